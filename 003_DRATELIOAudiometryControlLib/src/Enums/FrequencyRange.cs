@@ -1,0 +1,9 @@
+namespace DRATELIO.AudiometryControlLib.Enums
+{
+    public enum FrequencyRange
+    {
+        None,
+        Standard,
+        High
+    }
+}

@@ -1,0 +1,54 @@
+#pragma warning disable 1591
+
+namespace DBConverter.Views {
+    
+    
+    /// <summary>
+    /// SettingsView
+    /// </summary>
+    public partial class SettingsView : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
+        
+        
+        #line 159 "..\..\..\..\Views\SettingsView.xaml"
+        internal System.Windows.Controls.Primitives.UniformGrid EarSideGrid;
+        
+        #line default
+        #line hidden
+        
+        private bool _contentLoaded;
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "8.0.1.0")]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/DB Converter AUDIO-TYMP;component/views/settingsview.xaml", System.UriKind.Relative);
+            
+            #line 1 "..\..\..\..\Views\SettingsView.xaml"
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+            
+            #line default
+            #line hidden
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "8.0.1.0")]
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            switch (connectionId)
+            {
+            case 1:
+            this.EarSideGrid = ((System.Windows.Controls.Primitives.UniformGrid)(target));
+            return;
+            }
+            this._contentLoaded = true;
+        }
+    }
+}
+
+#pragma warning restore 1591

@@ -1,0 +1,9 @@
+namespace DRATELIO.GeneralViewLib.MeasurementViews
+{
+  public enum VisualizationTypeEnum
+  {
+    None,
+    Table,
+    Diagram
+  }
+}

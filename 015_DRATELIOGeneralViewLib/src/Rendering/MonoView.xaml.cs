@@ -1,0 +1,14 @@
+using System.Windows;
+using DRATELIO.MeasurementViewModels.Class;
+using DRATELIO.MeasurementViewModels.Graphics;
+
+namespace DRATELIO.GeneralViewLib.Rendering
+{
+   public partial class MonoView
+   {
+      public MonoView(object dataContext) : base(dataContext)
+      {
+         InitializeComponent();
+      }
+   }
+}

@@ -1,0 +1,26 @@
+using System;
+
+namespace DRATELIO.GuiViewModels
+{
+    public abstract class ControllerBase : IDisposable
+    {
+        #region Events
+
+        public event Action FocusRequested;
+
+        #endregion
+
+        #region Methods
+
+        public abstract void AddOrReplaceViewModel(object viewModel);
+        protected void RequestFocus()
+        {
+            FocusRequested?.Invoke();
+        }
+        public virtual void Dispose()
+        {
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,7 @@
+namespace DRATELIO.GuiViewModels.Interface
+{
+	public interface IFocusChangedReceiver
+	{
+		void OnFocusChanged(bool hasFocus);
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace DRATELIO.GuiViewModels.Interface
+{
+	public interface IVirtualizingItem<T>
+	{
+		Lazy<T> Data { get; }
+	}
+}

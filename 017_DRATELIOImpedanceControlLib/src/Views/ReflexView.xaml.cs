@@ -1,0 +1,15 @@
+/*
+ * Loads the markup of a user control that declares no content.
+ */
+using System.Windows.Controls;
+
+namespace DRATELIO.ImpedanceControlLib.Views
+{
+    public partial class ReflexView : UserControl
+    {
+        public ReflexView()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

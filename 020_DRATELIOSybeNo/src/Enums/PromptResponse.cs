@@ -1,0 +1,20 @@
+namespace DRATELIO.SybeNo.Enums
+{
+    public enum PromptResponse
+    {
+        None,
+        Ok,
+        Cancel,
+        Retry,
+        Abort,
+        Ignore,
+        Yes,
+        No,
+        Replace,
+        Add,
+        SaveAndExit,
+        Delete,
+        Continue,
+        Exit
+    };
+}

@@ -1,0 +1,7 @@
+namespace DRATELIO.SybeNo.Interface
+{
+    public interface IMigratable
+    {
+        void Migrate();
+    }
+}

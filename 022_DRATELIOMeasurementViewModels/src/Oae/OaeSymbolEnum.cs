@@ -1,0 +1,9 @@
+namespace DRATELIO.MeasurementViewModels.Oae
+{
+    public enum OaeSymbolEnum
+    {
+        LeftEmission,
+        RightEmission,
+        NoiseFloor
+    }
+}

@@ -1,0 +1,7 @@
+namespace DRATELIO.Database.Xml.Noah.Enums
+{
+    public enum ERASessionSizes
+    {
+        ERASession100_0 = 0,
+    }
+}

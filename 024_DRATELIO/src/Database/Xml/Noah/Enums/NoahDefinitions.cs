@@ -1,0 +1,7 @@
+namespace DRATELIO.Database.Xml.Noah.Enums
+{
+    public static class NoahDefinitions
+    {
+        public static int UndefInt = -32767;
+    }
+}

@@ -1,0 +1,13 @@
+/*
+ * Registry that maps a Type to an instance, read back by generic type.
+ */
+using System;
+
+namespace ZALNERO.Common.CommonTools.InterfaceTools
+{
+    public interface IInterfaceProvider
+    {
+        void Register(Type type, object instance);
+        T GetInterface<T>();
+    }
+}

@@ -1,0 +1,7 @@
+/*
+ * Parameterless callback signature used by the hardware ConnectionLost event.
+ */
+namespace ZALNERO.Common.GeneralHardware
+{
+    public delegate void ConnectionLostDelegate();
+}

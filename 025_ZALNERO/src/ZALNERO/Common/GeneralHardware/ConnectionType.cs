@@ -1,0 +1,14 @@
+/*
+ * How the hardware is reached: simulated, wired, wireless or offline.
+ */
+namespace ZALNERO.Common.GeneralHardware
+{
+    public enum ConnectionType
+    {
+        Simulation = 0,
+        Wired = 1,
+        Wireless = 2,
+
+        Offline = 3,
+    }
+}

@@ -1,0 +1,7 @@
+/*
+ * Signature of IMeasurement.EndMeasurement; it receives an integer error code.
+ */
+namespace ZALNERO.Common.GeneralHardware
+{
+    public delegate void EndMeasurementDelegate(int errorCode);
+}

@@ -1,0 +1,10 @@
+/*
+ * Exposes a single Program call for a battery meter.
+ */
+namespace ZALNERO.Common.GeneralHardware.HardwareCalibration
+{
+    public interface IBatteryMeter
+    {
+        void Program();
+    }
+}

@@ -1,0 +1,7 @@
+/*
+ * The signature of IHitRemBase.Warning, carrying a single warning code.
+ */
+namespace ZALNERO.Common.GeneralHardware.HitRem
+{
+    public delegate void WarningDelegate(WarningCode warningCode);
+}

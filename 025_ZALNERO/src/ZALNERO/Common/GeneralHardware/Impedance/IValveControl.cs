@@ -1,0 +1,10 @@
+/*
+ * Single-method contract whose Open call takes no arguments and returns nothing.
+ */
+namespace ZALNERO.Common.GeneralHardware.Impedance
+{
+  public interface IValveControl
+  {
+    void Open();
+  }
+}

@@ -1,0 +1,7 @@
+/*
+ * A parameterless void delegate type with no other members.
+ */
+namespace ZALNERO.Common.GeneralHardware
+{
+    public delegate void SimpleDelegate();
+}

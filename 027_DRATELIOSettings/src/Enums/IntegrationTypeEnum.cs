@@ -1,0 +1,11 @@
+using DRATELIO.SybeNo.Class;
+
+namespace DRATELIO.Settings.Enums
+{
+  public enum IntegrationTypeEnum
+  {
+    None,
+    Gdt,
+    Xml
+  }
+}

@@ -1,0 +1,12 @@
+namespace DRATELIO.Settings.Enums
+{
+  [System.Obsolete]
+  public enum ThresholdLevelEnum
+  {
+    Heavy,
+
+    Medium,
+
+    Normal
+  }
+}

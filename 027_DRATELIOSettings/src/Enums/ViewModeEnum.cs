@@ -1,0 +1,11 @@
+namespace DRATELIO.Settings.Enums
+{
+  public enum ViewModeEnum
+  {
+    None,
+    Stacked,
+    Combined,
+    Abreast,
+    Mono
+  }
+}

@@ -1,0 +1,9 @@
+namespace DRATELIO.Settings.Enums
+{
+  public enum XmlFormat
+  {
+    None,
+    Dratelio,
+    Noah
+  }
+}

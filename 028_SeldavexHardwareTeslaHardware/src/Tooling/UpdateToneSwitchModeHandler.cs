@@ -1,0 +1,11 @@
+/*
+ * Derives from ActionHandlerBase and adds no members of its own.
+ */
+using Seldavex.Common.HardwareTools.Handlers;
+
+namespace Seldavex.Hardware.TeslaHardware.Tooling
+{
+    internal class UpdateToneSwitchModeHandler : ActionHandlerBase
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace DRATELIO.Common.TestData.Device
+{
+    public class VersionInformation
+    {
+        public string JenkinsBuildNumber { get; set; }
+        public string MainboardRevision { get; set; }
+        public string MarketingVersion { get; set; }
+        public string PlatformVersion { get; set; }
+        public string SubversionRevision { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+namespace DRATELIO.Common.TestData.Enums
+{
+    public enum HearingProtectionType
+    {
+        Plugs,
+
+        Earmuffs,
+
+        Otoplastics,
+
+        Other,
+
+        NotSpecified
+    }
+}

@@ -1,0 +1,11 @@
+namespace DRATELIO.Common.TestData.Enums
+{
+    public enum InstrumentGraphType
+    {
+        None = -1,
+
+        SNR,
+
+        Value
+    }
+}

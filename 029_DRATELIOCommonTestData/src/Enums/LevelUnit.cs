@@ -1,0 +1,9 @@
+namespace DRATELIO.Common.TestData.Enums
+{
+    public enum LevelUnit
+    {
+        Undefined = -1,
+        HL,
+        SPL
+    }
+}

@@ -1,0 +1,11 @@
+namespace DRATELIO.Common.TestData.Enums
+{
+    public enum NoiseExposure
+    {
+        Predominant,
+
+        Occasionally,
+
+        Alternating
+    }
+}

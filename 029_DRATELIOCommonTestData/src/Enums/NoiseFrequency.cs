@@ -1,0 +1,9 @@
+namespace DRATELIO.Common.TestData.Enums
+{
+    public enum NoiseFrequency
+    {
+        MediumToHigh,
+
+        ClearlyLow
+    }
+}

@@ -1,0 +1,11 @@
+namespace DRATELIO.Common.TestData.Enums
+{
+    public enum PulseTypeEnum
+    {
+        Multi,
+
+        Single,
+
+        Continuous
+    }
+}

@@ -1,0 +1,17 @@
+namespace DRATELIO.Common.TestData.Enums
+{
+    public enum ReflexPulseType
+    {
+        Undefined = -1,
+
+        /// <summary>
+        /// Continuous activation of the reflex stimulus.
+        /// </summary>
+        Continuous,
+
+        /// <summary>
+        /// Pulsed signal.
+        /// </summary>
+        Pulsed
+    }
+}

@@ -1,0 +1,25 @@
+namespace DRATELIO.Common.TestData.Enums
+{
+    public enum ThresholdMethodEnum
+    {
+        None,
+
+        /// <summary>
+        ///  Tasten.
+        ///  Button press.
+        /// </summary>
+        Manual,
+
+        /// <summary>
+        /// Steigend.
+        /// Ascending.
+        /// </summary>
+        HughsonWestlake,
+
+        /// <summary>
+        /// Manuell.
+        /// Manual.
+        /// </summary>
+        SecondaryManual
+    }
+}

@@ -1,0 +1,9 @@
+namespace DRATELIO.Common.TestData.Enums
+{
+    public enum Vibrations
+    {
+        WholeBody,
+
+        HandArm
+    }
+}

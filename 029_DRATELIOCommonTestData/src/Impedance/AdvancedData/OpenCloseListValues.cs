@@ -1,0 +1,9 @@
+namespace DRATELIO.Common.TestData.Impedance.AdvancedData
+{
+    public struct OpenCloseListValues
+    {
+        public double Pressure;
+
+        public int Time;
+    }
+}

@@ -1,0 +1,7 @@
+namespace DRATELIO.Common.TestData.Interface
+{
+    public interface INameProvider
+    {
+        string GetName(ITestData testData);
+    }
+}

@@ -1,0 +1,11 @@
+namespace DRATELIO.Simulation.TestDataGenerator.Enums
+{
+    public enum CommandEnum
+    {
+        Reset,
+        LoadConfig,
+        SaveConfig,
+        TransferCurrent,
+        TransferAll
+    }
+}

@@ -1,0 +1,8 @@
+namespace DRATELIO.Simulation.TestDataGenerator.Enums
+{
+    public enum CurvesColorEnum
+    {
+        Swallow,
+        Valsalva
+    }
+}

@@ -1,0 +1,13 @@
+namespace DRATELIO.Simulation.TestDataGenerator.Enums
+{
+    public enum MeasurementItemType
+    {
+        Air,
+        InsertPhones,
+        Bone,
+        SoundField,
+        Aided,
+        UCL,
+        MCL
+    }
+}

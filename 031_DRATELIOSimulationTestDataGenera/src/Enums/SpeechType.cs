@@ -1,0 +1,9 @@
+namespace DRATELIO.Simulation.TestDataGenerator.Enums
+{
+    enum SpeechType
+    {
+        None,
+        Speech,
+        FreiburgerTest,
+    }
+}

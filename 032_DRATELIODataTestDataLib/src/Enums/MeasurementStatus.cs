@@ -1,0 +1,16 @@
+/*
+ * Result states used by the impedance and OAE status properties; Undefined is the default 0.
+ */
+namespace DRATELIO.Data.TestDataLib.Enums
+{
+    public enum MeasurementStatus
+    {
+        Undefined,
+        Pass,
+        Fail,
+        NotUsed,
+        Noisy,
+        NoFitError,
+        Error
+    }
+}

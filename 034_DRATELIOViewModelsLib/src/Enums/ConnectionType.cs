@@ -1,0 +1,8 @@
+namespace DRATELIO.ViewModelsLib.Enums
+{
+    public enum ConnectionType
+    {
+        Usb,
+        Bluetooth
+    }
+}

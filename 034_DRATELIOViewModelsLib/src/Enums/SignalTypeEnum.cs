@@ -1,0 +1,11 @@
+namespace DRATELIO.ViewModelsLib.Enums
+{
+    public enum SignalTypeEnum
+    {
+        None,
+        Steady,
+        Pulse,
+        Warble,
+        PulseWarble
+    }
+}

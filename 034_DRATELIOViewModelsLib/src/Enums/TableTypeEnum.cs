@@ -1,0 +1,8 @@
+namespace DRATELIO.ViewModelsLib.Enums
+{
+    public enum TableTypeEnum
+    {
+        Standard,
+        Masking
+    }
+}

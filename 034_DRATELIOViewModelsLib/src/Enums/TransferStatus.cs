@@ -1,0 +1,11 @@
+namespace DRATELIO.ViewModelsLib.Enums
+{
+    public enum TransferStatus
+    {
+        Unknown,
+        Completed,
+        Failed,
+        Canceled,
+        NotStarted
+    }
+}

@@ -1,0 +1,9 @@
+namespace DRATELIO.ViewModelsLib.Enums
+{
+    public enum ZoomEnum
+    {
+        None,
+        In,
+        Out
+    }
+}

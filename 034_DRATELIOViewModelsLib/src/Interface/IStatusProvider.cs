@@ -1,0 +1,10 @@
+using DRATELIO.ViewModelsLib.Enums;
+
+namespace DRATELIO.ViewModelsLib.Interface
+{
+    public interface IStatusProvider
+    {
+        MeasurementStatusEnum Status { get; }
+        string LocalizedStatus { get; }
+    }
+}
