@@ -166,7 +166,7 @@ namespace DRATELIO.SybeNo.Class
     public static T FirstOrFallback<T>(this T[] list, Func<T, bool> predicate, T fallback)
       => list.Any(predicate) ? list.First(predicate) : fallback;
 
-    public static KeyValuePair<TKey, TValue> FirstOrFallback<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, Func<KeyValuePair<TKey, TValue>, bool> predicate, KeyValuePair<TKey, TValue> fallback)
+    public static KeyValuePair<TKey, TValue> FirstOrFallback<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, Func<KeyValuePair<TKey, TValue>, bool> predicate, KeyValuePair<TKey, TValue> fallback = default)
       => dictionary.Any(predicate) ? dictionary.First(predicate) : fallback;
 
     public static void AddRange<T>(this IList<T> collection, IEnumerable<T> items)

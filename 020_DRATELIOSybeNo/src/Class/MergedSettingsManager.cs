@@ -12,7 +12,7 @@ namespace DRATELIO.SybeNo.Class
     where T : IMigratable, new()
     where U : IMigratable, new()
   {
-    public MergedSettingsManager(string tApplicationName, string uApplicationName, ILogger logger = null,
+    public MergedSettingsManager(string tApplicationName, string uApplicationName, Common.Logging.Interface.ILogger logger = null,
       bool throwsOnError = false)
     {
       Logger = logger;

@@ -16,5 +16,16 @@ namespace DRATELIO.SybeNo.Enums
         FS02,
         FS03,
         SY01,
+        FileNotFound,
+        WrongDataFormat,
+        DataFormatError = WrongDataFormat,
+        ConnectDevice,
+        Error,
+        Failure,
+        ApplicationFatal,
+        NoQuestionSaveDataAndShutdown,
+        NotEnoughMemory,
+        PDFCreationOutOfMemoryError,
+        SessionSaveFailed,
     }
 }

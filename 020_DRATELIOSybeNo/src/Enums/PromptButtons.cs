@@ -11,6 +11,16 @@ namespace DRATELIO.SybeNo.Enums
         YesNoCancel,
         ReplaceAdd,
         SaveAndExitDelete,
-        ContinueExit
+        ContinueExit,
+        None,
+        Retry,
+        YesCancel,
+        AffirmativeRejective,
+
+        OK = Ok,
+        OKCancel = OkCancel,
+        AbortRetryContinue = AbortRetryIgnore,
+        AddReplaceCancel = ReplaceAdd,
+        ExitDeleteCancel = SaveAndExitDelete
     }
 }

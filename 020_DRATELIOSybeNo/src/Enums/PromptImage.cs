@@ -6,6 +6,9 @@ namespace DRATELIO.SybeNo.Enums
         Error = 0x10,
         Question = 0x20,
         Warning = 0x30,
-        Information = 0x40
+        Information = 0x40,
+
+        Info = Information,
+        Stop = Error
     }
 }

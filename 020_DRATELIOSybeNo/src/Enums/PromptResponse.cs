@@ -15,6 +15,10 @@ namespace DRATELIO.SybeNo.Enums
         SaveAndExit,
         Delete,
         Continue,
-        Exit
+        Exit,
+        Unknown,
+
+        OK = Ok,
+        NO = No
     };
 }

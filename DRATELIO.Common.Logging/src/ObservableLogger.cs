@@ -1,0 +1,55 @@
+/*
+ * Logger that hands every entry to its writers and then raises MessageLogged. Writers are added
+ * with AddWriter; ShutdownWritersAsync takes them all off and lets each one close.
+ */
+namespace DRATELIO.Common.Logging
+{
+  using System;
+  using System.Collections.Generic;
+  using System.Linq;
+  using System.Threading.Tasks;
+  using Interface;
+
+  public class ObservableLogger : Logger
+  {
+    private readonly List<LogWriter> m_writers = new List<LogWriter>();
+
+    public event EventHandler<ILogEventArgs> MessageLogged;
+
+    public void AddWriter(LogWriter writer)
+    {
+      lock (m_writers)
+      {
+        m_writers.Add(writer);
+      }
+    }
+
+    public Task ShutdownWritersAsync()
+    {
+      LogWriter[] writers;
+      lock (m_writers)
+      {
+        writers = m_writers.ToArray();
+        m_writers.Clear();
+      }
+
+      return Task.WhenAll(writers.Select(writer => writer.ShutdownAsync()));
+    }
+
+    protected override void LogInternal(object source, ILogEventArgs args)
+    {
+      LogWriter[] writers;
+      lock (m_writers)
+      {
+        writers = m_writers.ToArray();
+      }
+
+      foreach (var writer in writers)
+      {
+        writer.Write(args);
+      }
+
+      MessageLogged?.Invoke(source, args);
+    }
+  }
+}
