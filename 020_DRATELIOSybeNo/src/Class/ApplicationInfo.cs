@@ -25,6 +25,6 @@ namespace DRATELIO.SybeNo.Class
 
     public static string SoftwareVersion => Assembly.GetName().Version?.ToString(3);
 
-    public static string ProductVersion => Assembly.GetProductVersion().Split('+')[0];
+    public static string ProductVersion => Assembly.GetProductVersion()?.Split('+')[0];
   }
 }
