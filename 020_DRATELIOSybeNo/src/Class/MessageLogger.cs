@@ -2,8 +2,9 @@
  * Process-wide logger reached through a singleton created on first use. Each static Log overload
  * wraps its arguments in a log event and hands it to LogInternal on that instance. The compiler
  * attributes fill in the caller's member name, file path and line number, so callers leave those
- * parameters out. Two overloads take a level with a message or an exception. The other two take an
- * ErrorEnum code and pass the static ErrorTranslator along with it.
+ * parameters out. Two overloads take a level with a message or an exception, and Error logs a
+ * message at Error level. The other two take an ErrorEnum code and pass the static ErrorTranslator
+ * along with it.
  */
 namespace DRATELIO.SybeNo.Class
 {
@@ -36,6 +37,10 @@ namespace DRATELIO.SybeNo.Class
       [CallerFilePath] string sourceFilePath = "", [CallerLineNumber] int sourceLineNumber = 0)
       => Instance.LogInternal(source,
         new LogEventArgs(level, source, (exception as AggregateException)?.InnerException?.Message ?? exception?.Message, exception, memberName, sourceFilePath, sourceLineNumber));
+
+    public static void Error(object source, string message, [CallerMemberName] string memberName = "",
+      [CallerFilePath] string sourceFilePath = "", [CallerLineNumber] int sourceLineNumber = 0)
+      => Log(LogLevel.Error, source, message, null, memberName, sourceFilePath, sourceLineNumber);
 
     public static void Log(object source, ErrorEnum error, Exception exception = null,
       [CallerMemberName] string memberName = "", [CallerFilePath] string sourceFilePath = "",
