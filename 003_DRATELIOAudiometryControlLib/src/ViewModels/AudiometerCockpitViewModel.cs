@@ -90,9 +90,9 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
 
         public SignalTypeEnum[] SignalTypes { get; }
 
-        public string LocalizedHertz => LanguageReader.Instance.GetString(StringIDEnum.IDS_HERTZ);
+        public string LocalizedHertz => LanguageReader.Instance.GetString(StringIDEnum.Unit_Hertz);
 
-        public string LocalizedDecibelsHearingLevel => LanguageReader.Instance.GetString(StringIDEnum.IDS_DECIBELSHEARINGLEVEL);
+        public string LocalizedDecibelsHearingLevel => LanguageReader.Instance.GetString(StringIDEnum.Unit_DecibelsHearingLevel);
 
         public Brush LhsBrush => IsEnabled ? (ShowEarSidesInterchanged ? EarSideBrushes.Left : EarSideBrushes.Right) : Brushes.Black;
 

@@ -474,11 +474,11 @@ namespace DRATELIO.GuiViewModels.Class
                     }
                 case FileNamePartEnum.Examiner:
                     {
-                        return LanguageReader.Instance.GetString(StringIDEnum.Examiner);
+                        return LanguageReader.Instance.GetString(StringIDEnum.Common_Examiner);
                     }
                 case FileNamePartEnum.Examiner3:
                     {
-                        return $"{LanguageReader.Instance.GetString(StringIDEnum.Examiner)} ({LanguageReader.Instance.GetString(StringIDEnum.ThreeLetterNaming)})";
+                        return $"{LanguageReader.Instance.GetString(StringIDEnum.Common_Examiner)} ({LanguageReader.Instance.GetString(StringIDEnum.ThreeLetterNaming)})";
                     }
                 default:
                     {

@@ -265,10 +265,10 @@ namespace DRATELIO.GuiViewModels.Navigation
                 switch (Model?.Gender)
                 {
                     case Gender.Female:
-                        return TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Female);
+                        return TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Gender_Female);
 
                     case Gender.Male:
-                        return TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Male);
+                        return TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Gender_Male);
 
                     case Gender.Unspecified:
                         return TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Unspecified);
@@ -279,59 +279,59 @@ namespace DRATELIO.GuiViewModels.Navigation
             }
         }
 
-        public string LocalizedFirstNameLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.FirstName);
+        public string LocalizedFirstNameLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_FirstName);
 
-        public string LocalizedLastNameLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.LastName);
+        public string LocalizedLastNameLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_LastName);
 
         public string LocalizedIdLabel => IsNoah ? TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.IdLabelNoah) ?? "" : TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientId) ?? "";
 
         public string LocalizedAlternateIdLabel => IsNoah ? TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.AlternateIdLabelNoah) ?? "" : TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.AlternatePatientId) ?? "";
 
-        public string LocalizedZipCodeLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.ZipCode);
+        public string LocalizedZipCodeLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_ZipCode);
 
-        public string LocalizedTitleLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Title);
+        public string LocalizedTitleLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_Title);
 
-        public string LocalizedStateLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.State);
+        public string LocalizedStateLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_State);
 
-        public string LocalizedSalutationLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Salutation);
+        public string LocalizedSalutationLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_Salutation);
 
-        public string LocalizedPhysicianLabel => IsGdt ? TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PhysicianLabel) : TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Physician);
+        public string LocalizedPhysicianLabel => IsGdt ? TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PhysicianLabel) : TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_Physician);
 
         public string LocalizedReferredByLabel => IsNoah ? TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.InstitutionLabelNoah) ?? "" : TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.InstitutionLabel) ?? "";
 
-        public string LocalizedPhoneLabel => HasMobile ? LocalizedMobileLabel : IsNoah ? TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.MobilePhoneLabelNoah) ?? "" : TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Phone) ?? "";
+        public string LocalizedPhoneLabel => HasMobile ? LocalizedMobileLabel : IsNoah ? TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.MobilePhoneLabelNoah) ?? "" : TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_Phone) ?? "";
 
         public string LocalizedPhoneLongLabel => IsNoah ? TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PhoneLongLabelNoah) ?? "" : TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PhoneLongLabel) ?? "";
 
         public string LocalizedMobileOrPhoneLabel => HasMobile ? LocalizedMobileLabel : LocalizedPhoneLabel;
 
-        public string LocalizedOccupationLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Occupation);
+        public string LocalizedOccupationLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_Occupation);
 
         public string LocalizedMunicipalityLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Municipal);
 
-        public string LocalizedMothersNameLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.MothersName);
+        public string LocalizedMothersNameLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_MothersName);
 
-        public string LocalizedMobileLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Mobile);
+        public string LocalizedMobileLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_Mobile);
 
-        public string LocalizedMiddlenameLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Middlename);
+        public string LocalizedMiddlenameLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_Middlename);
 
         public string LocalizedInsurerLabel => IsNoah ? TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.HealthInsuranceLabelNoah) ?? "" : TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.HealthInsuranceLabel) ?? "";
 
         public string LocalizedInsuranceNumberLabel => IsNoah ? TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.ClaimNumberLabelNoah) ?? "" : TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.ClaimNumberLabel) ?? "";
 
-        public string LocalizedInitialsLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Initials);
+        public string LocalizedInitialsLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_Initials);
 
-        public string LocalizedFaxLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Fax);
+        public string LocalizedFaxLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_Fax);
 
-        public string LocalizedExpectedBirthDateLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.ExpectedBirthDate);
+        public string LocalizedExpectedBirthDateLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_ExpectedBirthDate);
 
-        public string LocalizedEmailLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Email);
+        public string LocalizedEmailLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_Email);
 
-        public string LocalizedCountyLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.County);
+        public string LocalizedCountyLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_County);
 
-        public string LocalizedCountryLabel => IsGdt ? TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.CountryLabel) : TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Country);
+        public string LocalizedCountryLabel => IsGdt ? TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.CountryLabel) : TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_Country);
 
-        public string LocalizedCityLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.City);
+        public string LocalizedCityLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_City);
 
         /// <summary>
         ///     The localized date of birth label.
@@ -343,17 +343,17 @@ namespace DRATELIO.GuiViewModels.Navigation
         /// </summary>
         public string LocalizedBillingNumberLabel => IsGdt ? TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.NoOfHealthInsuranceLabel) : TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.BillingNumberLabel);
 
-        public string LocalizedAddressLabel => IsGdt ? TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.StreetLabel) : TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Address);
+        public string LocalizedAddressLabel => IsGdt ? TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.StreetLabel) : TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_Address);
 
-        public string LocalizedAddress2Label => IsGdt ? TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.ResidenceLabel) : TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Address) + " 2";
+        public string LocalizedAddress2Label => IsGdt ? TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.ResidenceLabel) : TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_Address) + " 2";
 
-        public string LocalizedAddress3Label => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Address) + " 3";
+        public string LocalizedAddress3Label => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_Address) + " 3";
 
-        public string LocalizedGenderLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Gender);
+        public string LocalizedGenderLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_Gender);
 
-        public string LocalizedOther1Label => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Other) + " 1";
+        public string LocalizedOther1Label => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_Other) + " 1";
 
-        public string LocalizedOther2Label => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.Other) + " 2";
+        public string LocalizedOther2Label => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.PatientField_Other) + " 2";
 
         public string LocalizedCityStateZipLabel => TranslationLanguageReader.Instance.GetString(TranslationStringIDEnum.CityStateZipLabel) ?? "";
 

@@ -78,14 +78,14 @@ namespace DRATELIO.GuiViewModels.Printing
 
         public FlowDocument Notes => m_sessionViewModel.Notes;
         
-        public string LocalizedNotesLabel => $"{LanguageReader.Instance.GetString(StringIDEnum.Notes)}: ";
+        public string LocalizedNotesLabel => $"{LanguageReader.Instance.GetString(StringIDEnum.Common_Notes)}: ";
         
         public string LocalizedCalibrationDateLabel => $"{m_deviceInformationViewModel.LocalizedCalibrationDateLabel}: ";
 
         public string Examiner => m_sessionViewModel.Examiner;
 
-        public string LocalizedExaminerLabel => $"{LanguageReader.Instance.GetString(StringIDEnum.Examiner)}: ";
+        public string LocalizedExaminerLabel => $"{LanguageReader.Instance.GetString(StringIDEnum.Common_Examiner)}: ";
 
-        public string LocalizedSignatureLabel => $"{LanguageReader.Instance.GetString(StringIDEnum.Signature)}: ";
+        public string LocalizedSignatureLabel => $"{LanguageReader.Instance.GetString(StringIDEnum.Common_Signature)}: ";
     }
 }

@@ -43,17 +43,17 @@ namespace DRATELIO.GuiViewModels.UserControls
         public bool IsSaveAndExitDelete => Button == PromptButtons.ExitDeleteCancel;
         public bool IsContinueExit => Button == PromptButtons.ContinueExit;
 
-        public SimpleCommand OkCommand => new SimpleCommand(delegate { SetResult(PromptResponse.Ok); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.Ok));
-        public SimpleCommand CancelCommand => new SimpleCommand(delegate { SetResult(PromptResponse.Cancel); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.Cancel));
-        public SimpleCommand YesCommand => new SimpleCommand(delegate { SetResult(PromptResponse.Yes); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.Yes));
-        public SimpleCommand NoCommand => new SimpleCommand(delegate { SetResult(PromptResponse.No); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.No));
-        public SimpleCommand ReplaceCommand => new SimpleCommand(delegate { SetResult(PromptResponse.Replace); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.Replace));
-        public SimpleCommand AddCommand => new SimpleCommand(delegate { SetResult(PromptResponse.Add); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.Add));
-        public SimpleCommand RetryCommand => new SimpleCommand(delegate { SetResult(PromptResponse.Retry); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.Retry));
-        public SimpleCommand SaveAndExitCommand => new SimpleCommand(delegate { SetResult(PromptResponse.SaveAndExit); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.SaveAndExit));
-        public SimpleCommand DeleteCommand => new SimpleCommand(delegate { SetResult(PromptResponse.Delete); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.Delete));
-        public SimpleCommand ContinueCommand => new SimpleCommand(delegate { SetResult(PromptResponse.Continue); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.Continue));
-        public SimpleCommand ExitCommand => new SimpleCommand(delegate { SetResult(PromptResponse.Exit); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.Exit));
+        public SimpleCommand OkCommand => new SimpleCommand(delegate { SetResult(PromptResponse.Ok); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.MessageBox_Ok));
+        public SimpleCommand CancelCommand => new SimpleCommand(delegate { SetResult(PromptResponse.Cancel); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.MessageBox_Cancel));
+        public SimpleCommand YesCommand => new SimpleCommand(delegate { SetResult(PromptResponse.Yes); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.MessageBox_Yes));
+        public SimpleCommand NoCommand => new SimpleCommand(delegate { SetResult(PromptResponse.No); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.MessageBox_No));
+        public SimpleCommand ReplaceCommand => new SimpleCommand(delegate { SetResult(PromptResponse.Replace); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.MessageBox_Replace));
+        public SimpleCommand AddCommand => new SimpleCommand(delegate { SetResult(PromptResponse.Add); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.Common_Add));
+        public SimpleCommand RetryCommand => new SimpleCommand(delegate { SetResult(PromptResponse.Retry); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.MessageBox_Retry));
+        public SimpleCommand SaveAndExitCommand => new SimpleCommand(delegate { SetResult(PromptResponse.SaveAndExit); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.MessageBox_SaveAndExit));
+        public SimpleCommand DeleteCommand => new SimpleCommand(delegate { SetResult(PromptResponse.Delete); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.Common_Delete));
+        public SimpleCommand ContinueCommand => new SimpleCommand(delegate { SetResult(PromptResponse.Continue); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.MessageBox_Continue));
+        public SimpleCommand ExitCommand => new SimpleCommand(delegate { SetResult(PromptResponse.Exit); }, "_" + LanguageReader.Instance.GetString(StringIDEnum.MessageBox_Exit));
 
         public PromptResponse Result { get; private set; }
 

@@ -161,13 +161,13 @@ namespace DRATELIO.GuiViewModels.UserControls
         }
 
         #region Localized Properties
-        public string LocalizedPrintLabel => LanguageReader.Instance.GetString(StringIDEnum.PRINT);
-        public string LocalizedPageSizeLabel => LanguageReader.Instance.GetString(StringIDEnum.PAGE_SIZE);
-        public string LocalizedColorModeLabel => LanguageReader.Instance.GetString(StringIDEnum.COLOR_MODE);
+        public string LocalizedPrintLabel => LanguageReader.Instance.GetString(StringIDEnum.Common_Print);
+        public string LocalizedPageSizeLabel => LanguageReader.Instance.GetString(StringIDEnum.Common_PageSize);
+        public string LocalizedColorModeLabel => LanguageReader.Instance.GetString(StringIDEnum.Common_ColorMode);
         public string LocalizedPagesModeLabel => LanguageReader.Instance.GetString(StringIDEnum.PAGES_MODE);
         public string LocalizedCopiesModeLabel => LanguageReader.Instance.GetString(StringIDEnum.COPIES_MODE);
-        public string LocalizedCancelLabel => LanguageReader.Instance.GetString(StringIDEnum.CANCEL);
-        public string LocalizedPrinterLabel => LanguageReader.Instance.GetString(StringIDEnum.PRINTER);
+        public string LocalizedCancelLabel => LanguageReader.Instance.GetString(StringIDEnum.MessageBox_Cancel);
+        public string LocalizedPrinterLabel => LanguageReader.Instance.GetString(StringIDEnum.Common_Printer);
         public string LocalizedTotalPagesLabel => LanguageReader.Instance.GetString(StringIDEnum.TOTAL_PAGES) + ": " + PrintingService.Document?.Preview?.DocumentPaginator?.PageCount + " " + LanguageReader.Instance.GetString(StringIDEnum.PAGES);
         #endregion Localized Properties
 

@@ -20,7 +20,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
 
         public string LocalizedFrequency
         {
-            get { return $"{LanguageReader.Instance.GetString(StringIDEnum.SID_Frequency)} {Model.Frequency} {LanguageReader.Instance.GetString(StringIDEnum.SID_Hz)}"; }
+            get { return $"{LanguageReader.Instance.GetString(StringIDEnum.Common_Frequency)} {Model.Frequency} {LanguageReader.Instance.GetString(StringIDEnum.SID_Hz)}"; }
         }
 
         public IEnumerable<IntensityPairTableViewModel> IntensityPairTableViewModel { get; }

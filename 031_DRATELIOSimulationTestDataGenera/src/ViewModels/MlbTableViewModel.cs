@@ -14,9 +14,9 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
         }
 
         public string LocalizedFrequency1 =>
-            $"{LanguageReader.Instance.GetString(StringIDEnum.STR_FREQUENCY)} {Model.ThresholdPairs.First().Frequency1} {LanguageReader.Instance.GetString(StringIDEnum.STR_HZ)}";
+            $"{LanguageReader.Instance.GetString(StringIDEnum.Common_Frequency)} {Model.ThresholdPairs.First().Frequency1} {LanguageReader.Instance.GetString(StringIDEnum.STR_HZ)}";
         public string LocalizedFrequency2 =>
-            $"{LanguageReader.Instance.GetString(StringIDEnum.STR_FREQUENCY)} {Model.ThresholdPairs.First().Frequency2} {LanguageReader.Instance.GetString(StringIDEnum.STR_HZ)}";
+            $"{LanguageReader.Instance.GetString(StringIDEnum.Common_Frequency)} {Model.ThresholdPairs.First().Frequency2} {LanguageReader.Instance.GetString(StringIDEnum.STR_HZ)}";
 
         internal Mlb Model { get; }
         public IEnumerable<ThresholdPairViewModel> ThresholdPairViewModels { get; }

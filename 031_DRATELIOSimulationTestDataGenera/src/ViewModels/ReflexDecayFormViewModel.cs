@@ -121,7 +121,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
         }
 
         public string LocalizedLevel => $"{Model.Level.GetValidatedDoubleString()} {LanguageReader.Instance.GetString(StringIDEnum.TSID_UNITS_DECIBEL)}";
-        public string LocalizedLevelTitle => LanguageReader.Instance.GetString(StringIDEnum.TSID_LEVEL);
+        public string LocalizedLevelTitle => LanguageReader.Instance.GetString(StringIDEnum.Common_Level);
 
         public int Marker
         {
@@ -162,7 +162,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
 
         public string LocalizedDuration =>
             $"{Model.Duration.GetValidatedDoubleString()} {LanguageReader.Instance.GetString(StringIDEnum.TSID_SEC)}";
-        public string LocalizedDurationTitle => LanguageReader.Instance.GetString(StringIDEnum.TSID_TIME);
+        public string LocalizedDurationTitle => LanguageReader.Instance.GetString(StringIDEnum.Common_Time);
 
         public double Decay
         {

@@ -247,7 +247,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
 
         public string LocalizedLevelUnit => LanguageReader.Instance.GetString(StringIDEnum.TSID_UNITS_DECIBEL);
 
-        public string LocalizedLevelTitle => LanguageReader.Instance.GetString(StringIDEnum.TSID_LEVEL);
+        public string LocalizedLevelTitle => LanguageReader.Instance.GetString(StringIDEnum.Common_Level);
         private void UpdateLevel()
         {
             if (!HasFixLevel)

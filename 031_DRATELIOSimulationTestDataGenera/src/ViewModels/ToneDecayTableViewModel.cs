@@ -31,7 +31,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
         /// <value>
         /// The localization frequency.
         /// </value>
-        public string LocalizedFrequency => $"{LanguageReader.Instance.GetString(StringIDEnum.StringIDFrequency, false)}: {Model.Frequency} {LanguageReader.Instance.GetString(StringIDEnum.StringIDSymdbHz, false)}";
+        public string LocalizedFrequency => $"{LanguageReader.Instance.GetString(StringIDEnum.Common_Frequency, false)}: {Model.Frequency} {LanguageReader.Instance.GetString(StringIDEnum.StringIDSymdbHz, false)}";
 
         /// <summary>
         /// Gets the localized base level.

@@ -85,7 +85,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
 
         public string LocalizedFrequencyTitle
         {
-            get { return LanguageReader.Instance.GetString(StringIDEnum.IDS_FREQUENCY); }
+            get { return LanguageReader.Instance.GetString(StringIDEnum.Common_Frequency); }
         }
 
         public string PumpSpeedTitle

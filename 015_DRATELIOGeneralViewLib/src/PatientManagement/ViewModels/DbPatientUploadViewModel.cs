@@ -125,7 +125,7 @@ namespace DRATELIO.GeneralViewLib.PatientManagement.ViewModels
                     IsModified = true;
                     p.IsEnabled = false;
                 }
-            }, TranslationLib.LanguageReader.Instance.GetString(StringIDEnum.str_ID_ADD));
+            }, TranslationLib.LanguageReader.Instance.GetString(StringIDEnum.Common_Add));
 
             SortDevicePatientsCommand = new SimpleCommand(() => SelectedDevicePatients.Any(), () =>
             {

@@ -21,7 +21,7 @@ namespace DRATELIO.MeasurementViewModels.Audiometry.Legend
             RhsHeader = LanguageReader.Instance.GetString(rhsIsActual ? StringIDEnum.IDS_MIRROR_IMAGE_OR_SIDE_RIGHT_EAR : StringIDEnum.IDS_SIDE_RIGHT_EAR);
             LhsHeader = LanguageReader.Instance.GetString(rhsIsActual ? StringIDEnum.IDS_SIDE_RIGHT_EAR : StringIDEnum.IDS_MIRROR_IMAGE_OR_SIDE_RIGHT_EAR);
 
-            BinauralHeader = LanguageReader.Instance.GetString(StringIDEnum.IDS_BINAURAL);
+            BinauralHeader = LanguageReader.Instance.GetString(StringIDEnum.Common_Binaural);
 
             if (MeasurementTypeEnum.FastLevel != measurementType &&
                 MeasurementTypeEnum.ContinuousCheck != measurementType &&
