@@ -38,7 +38,7 @@ namespace DRATELIO.TranslationLib
                 case LanguageEnum.Persian:
                     break;
                 case LanguageEnum.Russian:
-                    return "Pусский";
+                    return "Русский";
                 case LanguageEnum.ChineseSimplified:
                     return "中文";
                 case LanguageEnum.Svenska:

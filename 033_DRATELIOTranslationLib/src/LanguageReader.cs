@@ -68,6 +68,7 @@ namespace DRATELIO.TranslationLib
                     m_cultureId = "tr-TR";
                     break;
                 case LanguageEnum.Korean:
+                    m_cultureId = "ko-KR";
                     break;
                 case LanguageEnum.Polish:
                     m_cultureId = "pl-PL";
@@ -76,13 +77,16 @@ namespace DRATELIO.TranslationLib
                     m_cultureId = "nl";
                     break;
                 case LanguageEnum.Mandarin:
+                    m_cultureId = "zh-CN";
                     break;
                 case LanguageEnum.Japanese:
                     m_cultureId = "ja";
                     break;
                 case LanguageEnum.Arabic:
+                    m_cultureId = "ar";
                     break;
                 case LanguageEnum.Persian:
+                    m_cultureId = "fa";
                     break;
                 case LanguageEnum.Russian:
                     m_cultureId = "ru-RU";

@@ -472,6 +472,17 @@ namespace DRATELIO.TranslationLib
         Error_VA01,
         Error_VA02,
         Error_SY01,
+        Error_FileNotFound,
+        Error_WrongDataFormat,
+        Error_DataFormatError = Error_WrongDataFormat,
+        Error_ConnectDevice,
+        Error_Error,
+        Error_Failure,
+        Error_ApplicationFatal,
+        Error_NoQuestionSaveDataAndShutdown,
+        Error_NotEnoughMemory,
+        Error_PDFCreationOutOfMemoryError,
+        Error_SessionSaveFailed,
 
         // AudiometryControlLib
         db,
