@@ -46,6 +46,29 @@ namespace DRATELIO.Common.TestData.Enums
         /// <summary>
         /// Hong Kong symbol set.
         /// </summary>
-        HongKong
+        HongKong,
+
+        // Names used by other parts.
+        AudiogramBekessy,
+        AudiogramPediatric,
+        AudiogramTwoWay,
+        Custom,
+        FreiburgerSrt,
+        Other2,
+        PTB,
+        Semi,
+        MB,
+        DIN,
+
+        // Other names of the members above.
+        Undefined = None,
+        Default = Standard,
+        AudiogramStandard = Standard,
+        Uk = UK,
+        BritishSociety = UK,
+        SymbolSetAmerican = US,
+        SymbolSetAustralian = Australia,
+        SymbolSetHongKong = HongKong,
+        UserDefined = Custom
     }
 }

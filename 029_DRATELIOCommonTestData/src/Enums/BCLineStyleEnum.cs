@@ -25,5 +25,17 @@ namespace DRATELIO.Common.TestData.Enums
         /// No line
         /// </summary>
         NoLine,
+
+        // Names used by other parts.
+        Dotted,
+        AllLeft,
+        AllRight,
+        LeftLeftRightRight,
+        NotSized,
+        eBC_Unmasked,
+
+        // Other names of the members above.
+        Undefined = None,
+        Unknown = None
     }
 }

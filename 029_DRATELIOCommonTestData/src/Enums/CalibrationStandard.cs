@@ -30,6 +30,12 @@ namespace DRATELIO.Common.TestData.Enums
         /// <summary>
         /// Japanese calibration standard.
         /// </summary>
-        Japan
+        Japan,
+
+        // Names used by other parts.
+        Din6,
+
+        // Other names of the members above.
+        Ansi3 = ANSI
     }
 }

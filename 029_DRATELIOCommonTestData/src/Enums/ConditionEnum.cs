@@ -21,6 +21,17 @@ namespace DRATELIO.Common.TestData.Enums
         /// <summary>
         /// Aided hearing state.
         /// </summary>
-        Aided
+        Aided,
+
+        // Names used by other parts.
+        Unmasked,
+        Discomfort,
+
+        // Other names of the members above.
+        Unspecified = Undefined,
+        UnAided = Unaided,
+        Normal = Unaided,
+        RIC = Aided,
+        AttenuationActive = Aided
     }
 }

@@ -31,6 +31,49 @@ namespace DRATELIO.Common.TestData.Enums
         /// <summary>
         /// None.
         /// </summary>
-        None
+        None,
+
+        // Names used by other parts.
+        Mixed,
+        HighFrequency,
+        AirWithFreeField,
+        NoResponse,
+        Masking,
+        Other,
+        TEN,
+        Placebo,
+        HR_Spkr,
+        CptPrimary,
+        CptConfirmation,
+        BonePrimary,
+        BoneMasking,
+        MaskingCompleted,
+        AckageSWedel,
+        InComPoint,
+        MaskedAir,
+
+        // Other names of the members above.
+        Air = AC,
+        AirConduction = AC,
+        ac = AC,
+        Bone = BC,
+        BoneConduction = BC,
+        bc = BC,
+        SoundField = FF,
+        Soundfield = FF,
+        Free = FF,
+        FieldConduction = FF,
+        SF = FF,
+        ff = FF,
+        InsertPhones = IP,
+        INSERTPHONES = IP,
+        Insert = IP,
+        Phones = IP,
+        Inserphone = IP,
+        eh = IP,
+        AirConductionInsert = IP,
+        Undefined = None,
+        Unknown = None,
+        NotTested = None
     }
 }

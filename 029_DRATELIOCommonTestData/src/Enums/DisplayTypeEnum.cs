@@ -34,6 +34,43 @@ namespace DRATELIO.Common.TestData.Enums
         /// <summary>
         /// Two audiograms.
         /// </summary>
-        TwoAudiograms
+        TwoAudiograms,
+
+        // Names used by other parts.
+        Audiogram,
+        AudiogramAnsiS31996,
+        AudiogramIso389,
+        AudiogramIso8253,
+        AudiogramJis,
+        AudiogramTable,
+        CE,
+        Chart,
+        Complete,
+        EAR3x3,
+        EAR5x5,
+        Extended,
+        Graph,
+        Landscape,
+        Normal,
+        OldDinNotation,
+        RAW,
+        SNRUVL,
+        Screen,
+        SpeechMiddle,
+        Standard,
+        TableAndGraphLarger,
+        TableAndGraphSmaller,
+        Tablet,
+        Ucl,
+        UclPlus,
+        eDiagnostics,
+        Textual,
+
+        // Other names of the members above.
+        Undefined = None,
+        SingleAudiogram = OneAudiogram,
+        Combined = OneAudiogram,
+        OneGraph = OneAudiogram,
+        TwoGraphs = TwoAudiograms
     }
 }

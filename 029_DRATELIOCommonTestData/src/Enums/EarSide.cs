@@ -28,6 +28,43 @@ namespace DRATELIO.Common.TestData.Enums
         /// <summary>
         /// Binaural (not currently in use).
         /// </summary>
-        Binaural = 5
+        Binaural = 5,
+
+        // Names used by other parts.
+        AidedLeft,
+        AidedRight,
+        BA,
+        BDPT,
+        BTE,
+        Free,
+        Headphones,
+        Inserts,
+        Invalid,
+        LeftAndRight,
+        LeftToRight,
+        Mixed,
+        OneUnknown,
+        Optional,
+        Soundfield,
+        ToBe_Confirmed,
+
+        // Other names of the members above.
+        LEFT = Left,
+        LeftEar = Left,
+        OS = Left,
+        L = Left,
+        RIGHT = Right,
+        RightEar = Right,
+        OD = Right,
+        BothEars = Both,
+        Bilateral = Both,
+        LeftRight = Both,
+        BINAURAL = Binaural,
+        BinauralPresentation = Binaural,
+        BinauralSound = Binaural,
+        MonauralLeft = Binaural,
+        None = Undefined,
+        Unknown = Undefined,
+        NotDefined = Undefined
     }
 }

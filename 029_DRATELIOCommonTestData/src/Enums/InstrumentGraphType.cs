@@ -6,6 +6,17 @@ namespace DRATELIO.Common.TestData.Enums
 
         SNR,
 
-        Value
+        Value,
+
+        // Names used by other parts.
+        Linear,
+        LogMag,
+        Screen,
+        Tablet,
+        Whisper,
+        XY,
+
+        // Other names of the members above.
+        Unknown = None
     }
 }

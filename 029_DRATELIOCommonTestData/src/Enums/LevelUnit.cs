@@ -4,6 +4,16 @@ namespace DRATELIO.Common.TestData.Enums
     {
         Undefined = -1,
         HL,
-        SPL
+        SPL,
+
+        // Names used by other parts.
+        SNHLdB,
+        Unitless,
+        Daca,
+        ECV,
+
+        // Other names of the members above.
+        dbHL = HL,
+        HLdB = HL
     }
 }

@@ -6,6 +6,19 @@ namespace DRATELIO.Common.TestData.Enums
 
         Single,
 
-        Continuous
+        Continuous,
+
+        // Names used by other parts.
+        Pulse,
+        Sine,
+        PureTone,
+        Warble,
+        Q200ms,
+        Q500ms,
+        eThreshold,
+
+        // Other names of the members above.
+        MultiBleep = Multi,
+        OneBleep = Single
     }
 }

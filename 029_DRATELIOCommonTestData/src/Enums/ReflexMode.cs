@@ -15,6 +15,17 @@ namespace DRATELIO.Common.TestData.Enums
         /// <summary>
         /// Contralateral reflex mode.
         /// </summary>
-        CONTRA
+        CONTRA,
+
+        // Names used by other parts.
+        Ascending,
+        Descending,
+
+        // Other names of the members above.
+        Ipsi = IPSI,
+        Ipsilateral = IPSI,
+        Reflex = IPSI,
+        Contra = CONTRA,
+        Contralateral = CONTRA
     }
 }

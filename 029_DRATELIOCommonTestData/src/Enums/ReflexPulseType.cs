@@ -12,6 +12,13 @@ namespace DRATELIO.Common.TestData.Enums
         /// <summary>
         /// Pulsed signal.
         /// </summary>
-        Pulsed
+        Pulsed,
+
+        // Names used by other parts.
+        LowPressure,
+        HighPressure,
+
+        // Other names of the members above.
+        None = Undefined
     }
 }

@@ -35,6 +35,35 @@ namespace DRATELIO.Common.TestData.Enums
         /// <summary>
         /// Narrowband noise.
         /// </summary>
-        WB
+        WB,
+
+        // Names used by other parts.
+        NarrowBandNoise,
+        Sweep,
+        Other,
+        Ipsilateral,
+        Contra,
+        Decibel,
+        DbSL,
+        NonlinearTone,
+        ShortsTone,
+        LongPureTone,
+        ChirpTone,
+        CustomBandNoise,
+        NBNWithDecay,
+
+        // Other names of the members above.
+        Undefined = None,
+        Tone = PureTone,
+        TonePure = PureTone,
+        Frequency = PureTone,
+        Broadband = BB,
+        HighPassNoise = HP,
+        LowPassNoise = LP,
+        WideBandNoise = WB,
+        WBN = WB,
+        NarrowbandNoise = NarrowBandNoise,
+        NBN = NarrowBandNoise,
+        Ipsi = Ipsilateral
     }
 }

@@ -20,6 +20,17 @@ namespace DRATELIO.Common.TestData.Enums
         /// Manuell.
         /// Manual.
         /// </summary>
-        SecondaryManual
+        SecondaryManual,
+
+        // Names used by other parts.
+        GinanClinical,
+        Normal,
+        WeberHotBox,
+        ManualWithoutResult,
+        eThreshold,
+
+        // Other names of the members above.
+        Hughson = HughsonWestlake,
+        Automatic = HughsonWestlake
     }
 }

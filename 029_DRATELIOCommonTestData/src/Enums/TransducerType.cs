@@ -193,6 +193,53 @@ namespace DRATELIO.Common.TestData.Enums
         /// <summary>
         /// ER-3A.
         /// </summary>
-        ER36
+        ER36,
+
+        // Names used by other parts.
+        AirConductionLeft,
+        AirConductionLeftStsb,
+        AirConductionLeftStudy,
+        AirConductionLeftTemporaryReferenceTone,
+        AirConductionLeftTrbLf,
+        AirConductionLeftTrbNf,
+        AirConductionLeftTrbNfSd,
+        AirConductionLeftTrbPd,
+        AirConductionRight,
+        AirConductionRightStsb,
+        AirConductionRightStudy,
+        AirConductionRightTemporaryReferenceTone,
+        AirConductionRightTrbLf,
+        AirConductionRightTrbNf,
+        AirConductionRightTrbNfSd,
+        AirConductionRightTrbPd,
+        Automatic,
+        BcLeft,
+        BcLeftStsb,
+        BcLeftStudy,
+        BcLeftTemporaryReferenceTone,
+        BcRight,
+        BcRightStsb,
+        BcRightStudy,
+        Bone,
+        HeadPhone,
+        MaskingAirConductionLeft,
+        MaskingAirConductionLeftStudy,
+        MaskingAirConductionRight,
+        MaskingAirConductionRightStudy,
+        MaskingBcLeft,
+        MaskingBcRight,
+        MaskingSoundFieldLeft,
+        MaskingSoundFieldRight,
+        SoundFieldLeft,
+        SoundFieldLeftStsb,
+        SoundFieldRight,
+        UnIntialized,
+        IowProbe,
+        CIR55,
+        IowaProbe,
+
+        // Other names of the members above.
+        EarTone3A = EAR3A,
+        aTDH39 = TDH39
     }
 }

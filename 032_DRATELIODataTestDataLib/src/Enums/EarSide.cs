@@ -12,6 +12,9 @@ namespace DRATELIO.Data.TestDataLib.Enums
         Undefined = 1,
         Left = 2,
         Right = 3,
-        Both = 4
+        Both = 4,
+
+        // Other names of the members above.
+        Unknown = Undefined
     }
 }

@@ -11,6 +11,14 @@ namespace DRATELIO.Data.TestDataLib.Enums
         NotUsed,
         Noisy,
         NoFitError,
-        Error
+        Error,
+
+        // Names used by other parts.
+        Truncated,
+        TimeOut,
+        Cancelled,
+
+        // Other names of the members above.
+        Unknown = Undefined
     }
 }

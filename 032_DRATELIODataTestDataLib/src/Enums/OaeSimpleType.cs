@@ -7,6 +7,11 @@ namespace DRATELIO.Data.TestDataLib.Enums
     {
         Undefined,
         DP,
-        TE
+        TE,
+
+        // Other names of the members above.
+        DistortionsProduct = DP,
+        TransientOAE = TE,
+        Invalid = Undefined
     }
 }
