@@ -1,5 +1,7 @@
 namespace DRATELIO.Common.TestData.Class;
 
+using System;
+using System.IO;
 using System.Security.Cryptography;
 using System.Security.Cryptography.Xml;
 using System.Xml;
@@ -13,31 +15,27 @@ internal static class SigningExtensions
     private static readonly RSA m_privateKey;
     private static readonly RSA m_publicKey;
 
-    private const string m_privateKeyXmlString =
-        "<RSAKeyValue>" +
-        "<Modulus>MODULUS_PLACEHOLDER</Modulus>" +
-        "<Exponent>EXPONENT_PLACEHOLDER</Exponent>" +
-        "<P>P_PLACEHOLDER</P>" +
-        "<Q>Q_PLACEHOLDER</Q>" +
-        "<DP>DP_PLACEHOLDER</DP>" +
-        "<DQ>DQ_PLACEHOLDER</DQ>" +
-        "<InverseQ>INVERSEQ_PLACEHOLDER</InverseQ>" +
-        "<D>D_PLACEHOLDER</D>" +
-        "</RSAKeyValue>";
+    /// <summary>
+    ///     Setting (runtimeconfig.json configProperties) that names the file holding the RSA key pair as XML.
+    /// </summary>
+    internal const string KeyFileSetting = "DRATELIO.Common.TestData.SigningKeyFile";
 
-    private const string m_publicKeyXmlString =
-        "<RSAKeyValue>" +
-        "<Modulus>MODULUS_PLACEHOLDER</Modulus>" +
-        "<Exponent>EXPONENT_PLACEHOLDER</Exponent>" +
-        "</RSAKeyValue>";
+    /// <summary>
+    ///     Environment variable that names the key file when the setting is not given.
+    /// </summary>
+    internal const string KeyFileVariable = "DRATELIO_TESTDATA_SIGNING_KEY_FILE";
 
     static SigningExtensions()
     {
+        var keyFile = AppContext.GetData(KeyFileSetting) as string ?? Environment.GetEnvironmentVariable(KeyFileVariable);
+        if (string.IsNullOrEmpty(keyFile))
+            return; // No key: signing fails and every signature counts as invalid.
+
         m_privateKey = new RSACryptoServiceProvider();
-        m_privateKey.FromXmlString(m_privateKeyXmlString);
+        m_privateKey.FromXmlString(File.ReadAllText(keyFile));
 
         m_publicKey = new RSACryptoServiceProvider();
-        m_publicKey.FromXmlString(m_publicKeyXmlString);
+        m_publicKey.FromXmlString(m_privateKey.ToXmlString(false));
     }
 
     /// <summary>

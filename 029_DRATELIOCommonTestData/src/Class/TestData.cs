@@ -38,6 +38,8 @@ public class TestData<T> : ITestData where T : IMeasurements
 
     public bool HasData<TU>(EarSide earSide) where TU : IMeasurements => Measurements?.HasData<TU>(earSide) ?? false;
 
+    public TU Get<TU>() where TU : IMeasurements => Measurements is TU measurements ? measurements : default;
+
     public byte[] ToBytes(ILogger logger = null)
     {
         string[] toRemove = { "http://www.w3.org/2001/XMLSchema-instance", "http://www.w3.org/2001/XMLSchema" };

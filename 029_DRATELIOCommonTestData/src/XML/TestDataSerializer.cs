@@ -108,7 +108,7 @@ namespace DRATELIO.Common.TestData.XML
 
             hasValidSignature = xmlDocument.HasValidSignature();
             if (!hasValidSignature)
-                testData.HandleUnsignedInformation();
+                testData?.HandleUnsignedInformation();
 
             return testData;
         }
