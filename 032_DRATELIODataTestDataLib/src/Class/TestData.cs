@@ -52,6 +52,8 @@ namespace DRATELIO.Data.TestDataLib.Class
             return Measurements?.HasData<U>(earSide) == true;
         }
 
+        public U Get<U>() where U : IMeasurements => Measurements is U measurements ? measurements : default;
+
         public byte[] ToBytes(ILogger logger = null)
         {
             var serializer = new TestDataSerializer<TestData<T>>(logger);

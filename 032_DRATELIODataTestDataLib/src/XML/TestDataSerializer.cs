@@ -67,7 +67,7 @@ namespace DRATELIO.Data.TestDataLib.XML
             catch (Exception ex)
             {
                 // Callers get false here, and TestDataToXmlString turns that into an empty string.
-                Logger.LogError(GetType(), $"Failed to serialize type {typeof(T)}.", ex);
+                Logger?.LogError(GetType(), $"Failed to serialize type {typeof(T)}.", ex);
                 return false;
             }
         }
@@ -95,7 +95,7 @@ namespace DRATELIO.Data.TestDataLib.XML
             // as an error.
             if (string.IsNullOrEmpty(xmlTestData))
             {
-                Logger.LogWarning(GetType(), "XmlStringToTestData -> xmlTestData is null or empty");
+                Logger?.LogWarning(GetType(), "XmlStringToTestData -> xmlTestData is null or empty");
                 return default;
             }
 
@@ -116,7 +116,7 @@ namespace DRATELIO.Data.TestDataLib.XML
             }
             catch (Exception ex)
             {
-                Logger.LogError(GetType(), $"Failed to deserialize type {typeof(T)}.", ex);
+                Logger?.LogError(GetType(), $"Failed to deserialize type {typeof(T)}.", ex);
                 return default;
             }
         }
