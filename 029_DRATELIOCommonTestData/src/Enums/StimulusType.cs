@@ -38,7 +38,6 @@ namespace DRATELIO.Common.TestData.Enums
         WB,
 
         // Names used by other parts.
-        NarrowBandNoise,
         Sweep,
         Other,
         Ipsilateral,
@@ -60,10 +59,11 @@ namespace DRATELIO.Common.TestData.Enums
         Broadband = BB,
         HighPassNoise = HP,
         LowPassNoise = LP,
-        WideBandNoise = WB,
-        WBN = WB,
-        NarrowbandNoise = NarrowBandNoise,
-        NBN = NarrowBandNoise,
+        WideBandNoise = BB,
+        WBN = BB,
+        NarrowBandNoise = WB,
+        NarrowbandNoise = WB,
+        NBN = WB,
         Ipsi = Ipsilateral
     }
 }
