@@ -65,7 +65,7 @@ namespace DRATELIO.Database.Adapter.AdiAdapter.Class
 
         public static string GetRegistrationFilePath(string applicationGuid)
         {
-            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "OtoAccess", "Echo", "Applications", applicationGuid.ToUpper() + FileExtensions.Xml);
+            return Path.Combine(Environment.GetEnvironmentVariable("ProgramData") ?? Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "OtoAccess", "Echo", "Applications", applicationGuid.ToUpper() + FileExtensions.Xml);
         }
 
         public static bool RegistrationFileExists(string applicationGuid)

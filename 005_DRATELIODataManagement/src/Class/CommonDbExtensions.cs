@@ -1,7 +1,5 @@
-using SELDAVEX.Common.Helper;
 using DRATELIO.DataManagement.Enums;
 using DRATELIO.DataManagement.Interface;
-using DRATELIO.DataManagement.PropertyModel;
 using DRATELIO.SybeNo.Class;
 using System;
 using System.Collections.Generic;
@@ -56,6 +54,8 @@ namespace DRATELIO.DataManagement.Class
                 DatabaseType.Noah => "Noah",
                 DatabaseType.Mia => "MIA",
                 DatabaseType.Adi => "ADI",
+                DatabaseType.Atlas => "Atlas",
+                DatabaseType.Volatile => "Volatile",
                 _ => throw new ArgumentOutOfRangeException(),
             };
         }
@@ -79,8 +79,8 @@ namespace DRATELIO.DataManagement.Class
         {
             return database.DatabaseType switch
             {
-                DatabaseType.HIMSA or DatabaseType.Noah or DatabaseType.Mia or DatabaseType.Adi => false,
-                DatabaseType.Otobase => !database.IsReadOnly && database.ExtraData == null,
+                DatabaseType.HIMSA or DatabaseType.Noah or DatabaseType.Mia or DatabaseType.Adi or DatabaseType.Volatile => false,
+                DatabaseType.Otobase or DatabaseType.Atlas => !database.IsReadOnly && database.ExtraData == null,
                 _ => throw new ArgumentOutOfRangeException(),
             };
         }
@@ -94,8 +94,8 @@ namespace DRATELIO.DataManagement.Class
         {
             return database.DatabaseType switch
             {
-                DatabaseType.HIMSA or DatabaseType.Mia or DatabaseType.Adi => false,
-                DatabaseType.Otobase or DatabaseType.Noah => !database.IsReadOnly && database.ExtraData == null,
+                DatabaseType.HIMSA or DatabaseType.Mia or DatabaseType.Adi or DatabaseType.Volatile => false,
+                DatabaseType.Otobase or DatabaseType.Noah or DatabaseType.Atlas => !database.IsReadOnly && database.ExtraData == null,
                 _ => throw new ArgumentOutOfRangeException(),
             };
         }
@@ -246,7 +246,7 @@ namespace DRATELIO.DataManagement.Class
             int totalCount = 0;
             for (int i = 0; i <= totalCount; i += 100)
             {
-                list.AddRange(database.Find<IPatient>(string.Empty, i, i + 100, out totalCount));
+                list.AddRange(database.Find<IPatient>(string.Empty, i, 100, out totalCount));
             }
             
             return new ReadOnlyCollection<IPatient>(list);
@@ -295,7 +295,7 @@ namespace DRATELIO.DataManagement.Class
         /// <param name="report">The report.</param>
         /// <returns>The created session, or null if the patient is null.</returns>
         public static ISession CreateNewSession(this IModuleDatabase database, IPatient patient, string sessionName, string protocolName,
-            FlowDocument notesDocument, string sessionImage, IEnumerable<MeasurementCategory> measurementCategories, string report)
+            FlowDocument notesDocument, string sessionImage, IEnumerable<MeasurementCategory> measurementCategories, string report = null)
         {
             var session = patient?.GetInstance<ISession>();
             if (session == null)
@@ -337,7 +337,7 @@ namespace DRATELIO.DataManagement.Class
         /// <param name="privateDataBlob">The private data blob of the test.</param>
         /// <param name="publicDataBlob">The public data blob of the test.</param>
         /// <returns>The created test or null if the session is null.</returns>
-        public static ITest CreateTest(this ISession fromSession, string name, EarSideId earSide, StatusId status, byte[] privateDataBlob, string publicDataBlob)
+        public static ITest CreateTest(this ISession fromSession, string name, EarSideId earSide, StatusId status, byte[] privateDataBlob, string publicDataBlob = null)
         {
             if (fromSession == null)
             {

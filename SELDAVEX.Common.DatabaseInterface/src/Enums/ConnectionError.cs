@@ -1,0 +1,10 @@
+/*
+ * Why the connection to the database host failed; None while it works.
+ */
+namespace SELDAVEX.Common.DatabaseInterface
+{
+  public enum ConnectionError
+  {
+    None
+  }
+}

@@ -1,0 +1,10 @@
+/*
+ * State change of the connection to the database host, sent with IDatabase.ConnectionStatusChanged.
+ */
+namespace SELDAVEX.Common.DatabaseInterface
+{
+  public enum ConnectionStatus
+  {
+    BeforeDisconnect
+  }
+}

@@ -1,0 +1,19 @@
+// Stand-in for the ADI clinic database host's SDK entry point. The real factory connects to the
+// host's database server; this one opens a new in-memory database (EchoDatabase) that keeps the
+// patients, sessions and tests the caller stores in it.
+namespace OtoAccess.Echo.Database
+{
+  using System;
+  using SELDAVEX.Common.DatabaseInterface;
+
+  public static class DatabaseFactory
+  {
+    /// <param name="applicationGuid">The Guid of the application that connects.</param>
+    /// <param name="callback">A callback of the connecting application. The stand-in host has no
+    /// user interface of its own that would call it.</param>
+    public static IDatabase Create(Guid applicationGuid, Func<bool> callback)
+    {
+      return new EchoDatabase(applicationGuid);
+    }
+  }
+}
