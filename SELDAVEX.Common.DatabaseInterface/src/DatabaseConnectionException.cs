@@ -3,12 +3,12 @@
  */
 namespace SELDAVEX.Common.DatabaseInterface
 {
-  using System;
+    using System;
 
-  public class DatabaseConnectionException : Exception
-  {
-    public DatabaseConnectionException() : base("No connection to the database.")
+    public class DatabaseConnectionException : Exception
     {
+        public DatabaseConnectionException() : base("No connection to the database.")
+        {
+        }
     }
-  }
 }

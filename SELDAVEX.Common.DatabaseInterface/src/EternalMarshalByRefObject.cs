@@ -4,9 +4,9 @@
  */
 namespace SELDAVEX.Common.DatabaseInterface
 {
-  using System;
+    using System;
 
-  public abstract class EternalMarshalByRefObject : MarshalByRefObject
-  {
-  }
+    public abstract class EternalMarshalByRefObject : MarshalByRefObject
+    {
+    }
 }

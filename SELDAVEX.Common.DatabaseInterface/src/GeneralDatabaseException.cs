@@ -4,12 +4,12 @@
  */
 namespace SELDAVEX.Common.DatabaseInterface
 {
-  using System;
+    using System;
 
-  public class GeneralDatabaseException : Exception
-  {
-    public GeneralDatabaseException(string message) : base(message)
+    public class GeneralDatabaseException : Exception
     {
+        public GeneralDatabaseException(string message) : base(message)
+        {
+        }
     }
-  }
 }

@@ -5,17 +5,17 @@
  */
 namespace SELDAVEX.Common.DatabaseInterface
 {
-  using System;
-  using System.Linq;
+    using System;
+    using System.Linq;
 
-  public static class ModuleIdExtensions
-  {
-    public static Guid ToGuid(this ModuleId moduleId) => new Guid((int)moduleId, 0, 0, new byte[8]);
-
-    public static ModuleId ToModuleIdEnum(this Guid moduleGuid)
+    public static class ModuleIdExtensions
     {
-      var bytes = moduleGuid.ToByteArray();
-      return bytes.Skip(4).All(b => b == 0) ? (ModuleId)BitConverter.ToInt32(bytes, 0) : ModuleId.UnknownModule;
+        public static Guid ToGuid(this ModuleId moduleId) => new Guid((int)moduleId, 0, 0, new byte[8]);
+
+        public static ModuleId ToModuleIdEnum(this Guid moduleGuid)
+        {
+            var bytes = moduleGuid.ToByteArray();
+            return bytes.Skip(4).All(b => b == 0) ? (ModuleId)BitConverter.ToInt32(bytes, 0) : ModuleId.UnknownModule;
+        }
     }
-  }
 }

@@ -3,8 +3,8 @@
  */
 namespace SELDAVEX.Common.DatabaseInterface
 {
-  public enum ConnectionError
-  {
-    None
-  }
+    public enum ConnectionError
+    {
+        None
+    }
 }

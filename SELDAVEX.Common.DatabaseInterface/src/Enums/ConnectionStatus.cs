@@ -3,8 +3,8 @@
  */
 namespace SELDAVEX.Common.DatabaseInterface
 {
-  public enum ConnectionStatus
-  {
-    BeforeDisconnect
-  }
+    public enum ConnectionStatus
+    {
+        BeforeDisconnect
+    }
 }

@@ -4,21 +4,21 @@
  */
 namespace SELDAVEX.Common.DatabaseInterface
 {
-  public enum DatabaseType
-  {
-    Underfined = 0,
-    Local = 1,
-    HIMSA = 2,
-    Noah = 3,
-    Otobase = 4,
-    Mia = 5,
-    Adi = 6,
-    Atlas = 7,
-    Volatile = 8,
+    public enum DatabaseType
+    {
+        Underfined = 0,
+        Local = 1,
+        HIMSA = 2,
+        Noah = 3,
+        Otobase = 4,
+        Mia = 5,
+        Adi = 6,
+        Atlas = 7,
+        Volatile = 8,
 
-    NOAH = Noah,
-    Noah4 = Noah,
-    Noah2180 = Noah,
-    ADI = Adi
-  }
+        NOAH = Noah,
+        Noah4 = Noah,
+        Noah2180 = Noah,
+        ADI = Adi
+    }
 }

@@ -4,11 +4,11 @@
  */
 namespace SELDAVEX.Common.DatabaseInterface
 {
-  public enum EarSideId
-  {
-    None = 1,
-    Left = 2,
-    Right = 3,
-    Both = 4
-  }
+    public enum EarSideId
+    {
+        None = 1,
+        Left = 2,
+        Right = 3,
+        Both = 4
+    }
 }

@@ -4,17 +4,17 @@
  */
 namespace SELDAVEX.Common.DatabaseInterface
 {
-  public enum Gender
-  {
-    Unknown = 0,
-    Male = 1,
-    Female = 2,
+    public enum Gender
+    {
+        Unknown = 0,
+        Male = 1,
+        Female = 2,
 
-    Undefined = Unknown,
-    NotDefined = Unknown,
-    Unspecified = Unknown,
-    inapplicable = Unknown,
-    male = Male,
-    female = Female
-  }
+        Undefined = Unknown,
+        NotDefined = Unknown,
+        Unspecified = Unknown,
+        inapplicable = Unknown,
+        male = Male,
+        female = Female
+    }
 }

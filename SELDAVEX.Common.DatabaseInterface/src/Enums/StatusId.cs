@@ -3,10 +3,10 @@
  */
 namespace SELDAVEX.Common.DatabaseInterface
 {
-  public enum StatusId
-  {
-    None = 0,
-    Pass = 1,
-    Refer = 2
-  }
+    public enum StatusId
+    {
+        None = 0,
+        Pass = 1,
+        Refer = 2
+    }
 }

@@ -3,28 +3,28 @@
  */
 namespace SELDAVEX.Common.DatabaseInterface
 {
-  public interface IClinic
-  {
-    string Name { get; }
+    public interface IClinic
+    {
+        string Name { get; }
 
-    string Address { get; }
+        string Address { get; }
 
-    string Address2 { get; }
+        string Address2 { get; }
 
-    string City { get; }
+        string City { get; }
 
-    string ZipCode { get; }
+        string ZipCode { get; }
 
-    string County { get; }
+        string County { get; }
 
-    string State { get; }
+        string State { get; }
 
-    string Country { get; }
+        string Country { get; }
 
-    string Email { get; }
+        string Email { get; }
 
-    string Fax { get; }
+        string Fax { get; }
 
-    IImage Image { get; }
-  }
+        IImage Image { get; }
+    }
 }

@@ -5,58 +5,58 @@
  */
 namespace SELDAVEX.Common.DatabaseInterface
 {
-  using System;
-  using System.Collections.Generic;
-  using System.Linq.Expressions;
+    using System;
+    using System.Collections.Generic;
+    using System.Linq.Expressions;
 
-  public interface IDatabase : IPropertyCollection
-  {
-    event Action<int, int> PatientChanged;
+    public interface IDatabase : IPropertyCollection
+    {
+        event Action<int, int> PatientChanged;
 
-    event Action<int> ExaminerChanged;
+        event Action<int> ExaminerChanged;
 
-    event Action<int> SessionChanged;
+        event Action<int> SessionChanged;
 
-    event Action<bool> LogonStatusChanged;
+        event Action<bool> LogonStatusChanged;
 
-    event Action<ConnectionStatus> ConnectionStatusChanged;
+        event Action<ConnectionStatus> ConnectionStatusChanged;
 
-    event Action PrepareSwitchPatient;
+        event Action PrepareSwitchPatient;
 
-    DatabaseType DatabaseType { get; }
+        DatabaseType DatabaseType { get; }
 
-    bool IsConnected { get; }
+        bool IsConnected { get; }
 
-    ConnectionError ConnectionError { get; }
+        ConnectionError ConnectionError { get; }
 
-    bool HasData { set; }
+        bool HasData { set; }
 
-    bool AllowSwitchPatient { get; set; }
+        bool AllowSwitchPatient { get; set; }
 
-    bool AllowSwitchPatientServiceSide { get; }
+        bool AllowSwitchPatientServiceSide { get; }
 
-    bool LockEvents { get; set; }
+        bool LockEvents { get; set; }
 
-    IPatient SelectedPatient { get; set; }
+        IPatient SelectedPatient { get; set; }
 
-    IClinic SelectedClinic { get; }
+        IClinic SelectedClinic { get; }
 
-    ISession SelectedSession { get; }
+        ISession SelectedSession { get; }
 
-    IExaminer SelectedExaminer { get; }
+        IExaminer SelectedExaminer { get; }
 
-    IEnumerable<T> Find<T>(string searchCriteria, int skip, int take, out int count, Expression<Func<T, object>> sortProperty, bool ascending = true, bool searchOnSortProperty = false);
+        IEnumerable<T> Find<T>(string searchCriteria, int skip, int take, out int count, Expression<Func<T, object>> sortProperty, bool ascending = true, bool searchOnSortProperty = false);
 
-    IEnumerable<T> Find<T>(string searchCriteria, int skip, int take, out int count);
+        IEnumerable<T> Find<T>(string searchCriteria, int skip, int take, out int count);
 
-    IEnumerable<T> Find<T>(string searchCriteria);
+        IEnumerable<T> Find<T>(string searchCriteria);
 
-    T GetInterface<T>() where T : class;
+        T GetInterface<T>() where T : class;
 
-    T GetInstance<T>() where T : class;
+        T GetInstance<T>() where T : class;
 
-    bool ShowPatientSelector();
+        bool ShowPatientSelector();
 
-    void Disconnect();
-  }
+        void Disconnect();
+    }
 }

@@ -3,8 +3,8 @@
  */
 namespace SELDAVEX.Common.DatabaseInterface
 {
-  public interface IImage
-  {
-    byte[] Image { get; }
-  }
+    public interface IImage
+    {
+        byte[] Image { get; }
+    }
 }

@@ -4,17 +4,17 @@
  */
 namespace SELDAVEX.Common.DatabaseInterface
 {
-  using System;
-  using System.Collections.Generic;
+    using System;
+    using System.Collections.Generic;
 
-  public interface IPropertyCollection
-  {
-    IEnumerable<string> PropertyNames { get; }
+    public interface IPropertyCollection
+    {
+        IEnumerable<string> PropertyNames { get; }
 
-    object this[string propertyName] { get; set; }
+        object this[string propertyName] { get; set; }
 
-    bool PropertyExists(string propertyName);
+        bool PropertyExists(string propertyName);
 
-    Type GetPropertyType(string propertyName);
-  }
+        Type GetPropertyType(string propertyName);
+    }
 }

@@ -3,14 +3,14 @@
  */
 namespace SELDAVEX.Common.DatabaseInterface
 {
-  using System;
+    using System;
 
-  public interface IProtocol : IPropertyCollection
-  {
-    Guid UniqueId { get; set; }
+    public interface IProtocol : IPropertyCollection
+    {
+        Guid UniqueId { get; set; }
 
-    Guid ApplicationId { get; set; }
+        Guid ApplicationId { get; set; }
 
-    string Name { get; set; }
-  }
+        string Name { get; set; }
+    }
 }

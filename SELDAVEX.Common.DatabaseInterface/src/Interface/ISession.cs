@@ -4,54 +4,54 @@
  */
 namespace SELDAVEX.Common.DatabaseInterface
 {
-  using System;
-  using System.Collections.Generic;
-  using System.ComponentModel;
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel;
 
-  public interface ISession : IPropertyCollection, INotifyPropertyChanged
-  {
-    int Id { get; }
+    public interface ISession : IPropertyCollection, INotifyPropertyChanged
+    {
+        int Id { get; }
 
-    string Name { get; set; }
+        string Name { get; set; }
 
-    string Description { get; set; }
+        string Description { get; set; }
 
-    string Report { get; set; }
+        string Report { get; set; }
 
-    string ReportPath { get; set; }
+        string ReportPath { get; set; }
 
-    string Facility { get; set; }
+        string Facility { get; set; }
 
-    string ScreenerName { get; set; }
+        string ScreenerName { get; set; }
 
-    string Image { get; set; }
+        string Image { get; set; }
 
-    int MajorVersion { get; set; }
+        int MajorVersion { get; set; }
 
-    int MinorVersion { get; set; }
+        int MinorVersion { get; set; }
 
-    Guid ModuleId { get; set; }
+        Guid ModuleId { get; set; }
 
-    byte[] MetaData { get; set; }
+        byte[] MetaData { get; set; }
 
-    Guid ApplicationId { get; set; }
+        Guid ApplicationId { get; set; }
 
-    DateTime CreateDate { get; set; }
+        DateTime CreateDate { get; set; }
 
-    DateTime UpdateDate { get; set; }
+        DateTime UpdateDate { get; set; }
 
-    IProtocol Protocol { get; set; }
+        IProtocol Protocol { get; set; }
 
-    IExaminer Examiner { get; }
+        IExaminer Examiner { get; }
 
-    IPatient Patient { get; }
+        IPatient Patient { get; }
 
-    IEnumerable<ITest> Tests { get; }
+        IEnumerable<ITest> Tests { get; }
 
-    void Save(bool isLogging = true);
+        void Save(bool isLogging = true);
 
-    void Delete();
+        void Delete();
 
-    T GetInstance<T>() where T : class;
-  }
+        T GetInstance<T>() where T : class;
+    }
 }

@@ -4,26 +4,26 @@
  */
 namespace SELDAVEX.Common.DatabaseInterface
 {
-  public interface ITest : IPropertyCollection
-  {
-    int Id { get; }
+    public interface ITest : IPropertyCollection
+    {
+        int Id { get; }
 
-    string Name { get; set; }
+        string Name { get; set; }
 
-    string Settings { get; set; }
+        string Settings { get; set; }
 
-    byte[] Data { get; set; }
+        byte[] Data { get; set; }
 
-    string PublicData { get; set; }
+        string PublicData { get; set; }
 
-    string Image { get; set; }
+        string Image { get; set; }
 
-    int StatusId { get; set; }
+        int StatusId { get; set; }
 
-    string PathologyInfo { get; set; }
+        string PathologyInfo { get; set; }
 
-    int EarSideId { get; set; }
+        int EarSideId { get; set; }
 
-    ISession Session { get; }
-  }
+        ISession Session { get; }
+    }
 }

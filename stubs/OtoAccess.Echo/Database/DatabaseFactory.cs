@@ -3,17 +3,17 @@
 // patients, sessions and tests the caller stores in it.
 namespace OtoAccess.Echo.Database
 {
-  using System;
-  using SELDAVEX.Common.DatabaseInterface;
+    using System;
+    using SELDAVEX.Common.DatabaseInterface;
 
-  public static class DatabaseFactory
-  {
-    /// <param name="applicationGuid">The Guid of the application that connects.</param>
-    /// <param name="callback">A callback of the connecting application. The stand-in host has no
-    /// user interface of its own that would call it.</param>
-    public static IDatabase Create(Guid applicationGuid, Func<bool> callback)
+    public static class DatabaseFactory
     {
-      return new EchoDatabase(applicationGuid);
+        /// <param name="applicationGuid">The Guid of the application that connects.</param>
+        /// <param name="callback">A callback of the connecting application. The stand-in host has no
+        /// user interface of its own that would call it.</param>
+        public static IDatabase Create(Guid applicationGuid, Func<bool> callback)
+        {
+            return new EchoDatabase(applicationGuid);
+        }
     }
-  }
 }

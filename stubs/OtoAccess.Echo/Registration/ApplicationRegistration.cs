@@ -3,22 +3,22 @@
 // Applications folder; the host reads such files to show the module.
 namespace OtoAccess.Echo.Private.Registration
 {
-  using System;
+    using System;
 
-  public class ApplicationRegistration
-  {
-    public Guid Guid { get; set; }
+    public class ApplicationRegistration
+    {
+        public Guid Guid { get; set; }
 
-    public string ApplicationName { get; set; }
+        public string ApplicationName { get; set; }
 
-    public string Manufacturer { get; set; }
+        public string Manufacturer { get; set; }
 
-    public ModuleRegistration[] Modules { get; set; }
+        public ModuleRegistration[] Modules { get; set; }
 
-    public byte[] PngImage { get; set; }
+        public byte[] PngImage { get; set; }
 
-    public string ExecutablePath { get; set; }
+        public string ExecutablePath { get; set; }
 
-    public string Argument { get; set; }
-  }
+        public string Argument { get; set; }
+    }
 }

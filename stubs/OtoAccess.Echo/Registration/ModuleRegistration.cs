@@ -2,12 +2,12 @@
 // registered application, by its Guid and the short name the host shows.
 namespace OtoAccess.Echo.Private.Registration
 {
-  using System;
+    using System;
 
-  public class ModuleRegistration
-  {
-    public Guid Guid { get; set; }
+    public class ModuleRegistration
+    {
+        public Guid Guid { get; set; }
 
-    public string ModuleName { get; set; }
-  }
+        public string ModuleName { get; set; }
+    }
 }
