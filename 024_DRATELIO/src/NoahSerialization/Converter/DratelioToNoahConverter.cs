@@ -59,7 +59,8 @@ namespace DRATELIO.NoahSerialization.Converter
             if (impedanceMeasurements.HasReflexDecays)
             {
                 var reflexDecayConverter = new ReflexDecayConverter(impedanceMeasurements.ReflexDecays);
-                acousticImpedanceCompleteMeasurement.ReflexTest = reflexDecayConverter.GetReflexTestList().ToArray();
+                acousticImpedanceCompleteMeasurement.ReflexTest = (acousticImpedanceCompleteMeasurement.ReflexTest ?? Array.Empty<ReflexTest_Type>())
+                    .Concat(reflexDecayConverter.GetReflexTestList()).ToArray();
             }
 
             return acousticImpedanceCompleteMeasurement;

@@ -18,11 +18,11 @@ namespace DRATELIO.NoahSerialization.Converter
         {
             switch (inCorsicaTransducerType)
             {
-                case TransducerType.aTDH39:
+                case TransducerType.TDH39:
                     return Transducer_Type.TDH39;
                 case TransducerType.HDA200:
                     return Transducer_Type.HDA200;
-                case TransducerType.EarTone3A:
+                case TransducerType.EAR3A:
                     return Transducer_Type.EARTONE3A;
                 case TransducerType.B71:
                     return Transducer_Type.B71;
@@ -38,15 +38,15 @@ namespace DRATELIO.NoahSerialization.Converter
             {
                 case InputTypesEnum.Tone:
                     return AudioMetricMeasurementConditions_TypeStimulusSignalType.Warble;
-                case InputTypesEnum.Mic:
+                case InputTypesEnum.MIC:
                     return AudioMetricMeasurementConditions_TypeStimulusSignalType.Microphone;
-                case InputTypesEnum.NoiseNarrow:
+                case InputTypesEnum.NB:
                     return AudioMetricMeasurementConditions_TypeStimulusSignalType.NarrowBandNoise;
-                case InputTypesEnum.NoiseSpeech:
+                case InputTypesEnum.SN:
                     return AudioMetricMeasurementConditions_TypeStimulusSignalType.SpeechNoise;
                 case InputTypesEnum.Pure:
                     return AudioMetricMeasurementConditions_TypeStimulusSignalType.PureTone;
-                case InputTypesEnum.WhiteNoise:
+                case InputTypesEnum.WN:
                     return AudioMetricMeasurementConditions_TypeStimulusSignalType.WhiteNoise;
                 case InputTypesEnum.Click:
                 case InputTypesEnum.OpticalClick:
@@ -64,26 +64,26 @@ namespace DRATELIO.NoahSerialization.Converter
             if (EarSide.Headphones == earSide)
                 switch (conductionTypes)
                 {
-                    case ConductionTypes.ac:
+                    case ConductionTypes.AC:
                         return SignalOutput_Type.AirConductorBinaural;
-                    case ConductionTypes.bc:
+                    case ConductionTypes.BC:
                         return SignalOutput_Type.BoneConductorBinaural;
-                    case ConductionTypes.ff:
+                    case ConductionTypes.FF:
                         return SignalOutput_Type.FreeFieldBinaural;
-                    case ConductionTypes.eh:
+                    case ConductionTypes.IP:
                         return SignalOutput_Type.InsertPhoneBinaural;
                 }
 
             switch (conductionTypes)
             {
-                case ConductionTypes.ac:
+                case ConductionTypes.AC:
                     return earSide == EarSide.Left ? SignalOutput_Type.AirConductorLeft : SignalOutput_Type.AirConductorRight;
-                case ConductionTypes.bc:
+                case ConductionTypes.BC:
                     return earSide == EarSide.Left ? SignalOutput_Type.BoneConductorLeft : SignalOutput_Type.BoneConductorRight;
-                case ConductionTypes.ff:
+                case ConductionTypes.FF:
                     return earSide == EarSide.Left ? SignalOutput_Type.FreeFieldLeft : SignalOutput_Type.FreeFieldRight;
-                case ConductionTypes.eh:
-                    return earSide == EarSide.Left ? SignalOutput_Type.InsertPhoneMonauralLeft : SignalOutput_Type.InsertPhoneMonauralRight;
+                case ConductionTypes.IP:
+                    return earSide == EarSide.Left ? SignalOutput_Type.InsertPhoneLeft : SignalOutput_Type.InsertPhoneRight;
                 default:
                     return SignalOutput_Type.NoSignalOutput;
             }
@@ -143,7 +143,7 @@ namespace DRATELIO.NoahSerialization.Converter
         {
             var noahSignalOutput = SignalOutput_Type.Ipsilateral;
 
-            if (ReflexMode.Contralateral == reflexModeAtlas)
+            if (ReflexMode.CONTRA == reflexModeAtlas)
                 noahSignalOutput = SignalOutput_Type.Contralateral;
 
             return noahSignalOutput;
@@ -177,6 +177,12 @@ namespace DRATELIO.NoahSerialization.Converter
                     return buffer;
                 }
             }
+        }
+
+        internal static T Apply<T>(this T value, Action<T> action)
+        {
+            action(value);
+            return value;
         }
 
         internal static string ToWordListName(this Speech speech)

@@ -27,7 +27,7 @@ namespace DRATELIO.NoahSerialization.Converter.Audiometry
             {
                 StimulusPresentationType = AudioMetricMeasurementConditions_TypeStimulusPresentationType.Alternating,
                 StimulusSignalOutput = measurement.ConductionTypes.ToNoahSignalOutput(EarSide.Both),
-                StimulusSignalType = InputTypesEnum.Pure_Tones.ToNoahSignalType(),
+                StimulusSignalType = InputTypesEnum.Pure.ToNoahSignalType(),
                 StimulusdBWeighting = dBweighting_Type.HL,
                 MaskingdBWeighting = dBweighting_Type.HL,
                 MaskingSignalType = measurement.SignalTypeMasking.ToNoahSignalType(),

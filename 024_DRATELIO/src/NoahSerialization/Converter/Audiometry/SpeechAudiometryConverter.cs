@@ -18,10 +18,10 @@ namespace DRATELIO.NoahSerialization.Converter.Audiometry
 
         internal IEnumerable<Speech> SpeechList { get; }
 
-        internal virtual SubMeasurementTypesEnum SrtSubMeasurementType => SubMeasurementTypesEnum.Halthoerschwelle;
+        internal virtual SubMeasurementTypesEnum SrtSubMeasurementType => SubMeasurementTypesEnum.SRT;
 
         internal virtual SubMeasurementTypesEnum SpeechDiscriminationSubMeasurementType =>
-            SubMeasurementTypesEnum.Sprachverstaendlichkeit;
+            SubMeasurementTypesEnum.WRS;
 
         internal virtual AuxiliaryParameter_Type StimulusAuxiliary =>
             AuxiliaryParameter_Type.NoAuxiliaryParameter;
@@ -29,7 +29,7 @@ namespace DRATELIO.NoahSerialization.Converter.Audiometry
         internal IEnumerable<HIMSAAudiometricStandardSpeechMostComfortableLevel>
             CreateHimsaMostComfortableLevels() =>
             SpeechList
-                .Where(s => s.MeasurementType == SubMeasurementTypesEnum.Komfortbereich)
+                .Where(s => s.MeasurementType == SubMeasurementTypesEnum.MCL)
                 .Select(speech => new HIMSAAudiometricStandardSpeechMostComfortableLevel
                 {
                     AudMeasurementConditions = CreateAudMeasurementConditions(speech),
@@ -41,7 +41,7 @@ namespace DRATELIO.NoahSerialization.Converter.Audiometry
         internal IEnumerable<HIMSAAudiometricStandardSpeechUncomfortableLevel>
             CreateHimsaUncomfortableLevels() =>
             SpeechList
-                .Where(s => s.MeasurementType == SubMeasurementTypesEnum.Ungemuetlichkeitsschwelle)
+                .Where(s => s.MeasurementType == SubMeasurementTypesEnum.UCL)
                 .Select(speech => new HIMSAAudiometricStandardSpeechUncomfortableLevel
                 {
                     AudMeasurementConditions = CreateAudMeasurementConditions(speech),
@@ -58,7 +58,7 @@ namespace DRATELIO.NoahSerialization.Converter.Audiometry
                 {
                     AudMeasurementConditions = CreateAudMeasurementConditions(speech),
                     SpeechReceptionPoints = GetSpeechScorePoints(speech.Scores
-                        .Where(score => score.Status == ToneAudiometryStatus.GehoertesOhr)).ToArray()
+                        .Where(score => score.Status == ToneAudiometryStatus.Heard)).ToArray()
                 })
                 .Where(p => p.SpeechReceptionPoints.Length > 0);
 
@@ -70,7 +70,7 @@ namespace DRATELIO.NoahSerialization.Converter.Audiometry
                 {
                     AudMeasurementConditions = CreateAudMeasurementConditions(speech),
                     SpeechDiscriminationPoints = GetSpeechScorePoints(speech.Scores
-                        .Where(score => score.Status == ToneAudiometryStatus.GehoertesOhr), true).ToArray()
+                        .Where(score => score.Status == ToneAudiometryStatus.Heard), true).ToArray()
                 })
                 .Where(p => p.SpeechDiscriminationPoints.Length > 0);
 

@@ -18,7 +18,7 @@ namespace DRATELIO.NoahSerialization.Converter.Audiometry
         public IEnumerable<HIMSAAudiometricStandardToneThresholdAudiogram> CreateHimsaToneThresholdAudiograms()
         {
             return
-                m_toneList.Where(t => t.MeasurementType == SubMeasurementTypesEnum.Undefined)
+                m_toneList.Where(t => t.MeasurementType == SubMeasurementTypesEnum.HL)
                     .Select(tone => new HIMSAAudiometricStandardToneThresholdAudiogram
                     {
                         AudMeasurementConditions = CreateAudMeasurementConditions(tone),
@@ -30,7 +30,7 @@ namespace DRATELIO.NoahSerialization.Converter.Audiometry
         public IEnumerable<HIMSAAudiometricStandardMostComfortableLevel> CreateHimsaMostComfortableLevels()
         {
             return
-                m_toneList.Where(t => t.MeasurementType == SubMeasurementTypesEnum.Komfortbereich)
+                m_toneList.Where(t => t.MeasurementType == SubMeasurementTypesEnum.MCL)
                     .Select(tone => new HIMSAAudiometricStandardMostComfortableLevel
                     {
                         AudMeasurementConditions = CreateAudMeasurementConditions(tone),
@@ -42,7 +42,7 @@ namespace DRATELIO.NoahSerialization.Converter.Audiometry
         public IEnumerable<HIMSAAudiometricStandardUncomfortableLevel> CreateHimsaUncomfortableLevels()
         {
             return
-                m_toneList.Where(t => t.MeasurementType == SubMeasurementTypesEnum.Ungemuetlichkeitsschwelle)
+                m_toneList.Where(t => t.MeasurementType == SubMeasurementTypesEnum.UCL)
                     .Select(tone => new HIMSAAudiometricStandardUncomfortableLevel
                     {
                         AudMeasurementConditions = CreateAudMeasurementConditions(tone),
@@ -65,7 +65,7 @@ namespace DRATELIO.NoahSerialization.Converter.Audiometry
             audMeasuermentConditions.MaskingPresentationType = audMeasuermentConditions.StimulusPresentationType;
 
             audMeasuermentConditions.HearingInstrument_1_Condition =
-                tone.Condition == ConditionEnum.AttenuationActive
+                tone.Condition == ConditionEnum.Aided
                     ? HearingInstrumentCondition_Type.Aided
                     : HearingInstrumentCondition_Type.UnAided;
             audMeasuermentConditions.StimulusSignalOutput =
@@ -91,9 +91,9 @@ namespace DRATELIO.NoahSerialization.Converter.Audiometry
         {
             switch (toneAudiometry.ConductionTypes)
             {
-                case ConductionTypes.Air:
+                case ConductionTypes.AC:
                     return toneAudiometry.AvailableAirFrequencies;
-                case ConductionTypes.Bone:
+                case ConductionTypes.BC:
                     return toneAudiometry.AvailableBoneFrequencies;
                 default:
                     return toneAudiometry.Thresholds.Select(p => p.Frequency);
@@ -125,7 +125,7 @@ namespace DRATELIO.NoahSerialization.Converter.Audiometry
                     StimulusFrequency = threshold.Frequency.ToString()
                 };
 
-                if (threshold.Status == ToneAudiometryStatus.Unbekannt || threshold.Intensity == null)
+                if (threshold.Status == ToneAudiometryStatus.Undefined || threshold.Intensity == null)
                 {
                     tonePoint.TonePointStatus = PointStatus_Type.Unknown;
                 }
@@ -133,11 +133,11 @@ namespace DRATELIO.NoahSerialization.Converter.Audiometry
                 {
                     switch (threshold.Status)
                     {
-                        case ToneAudiometryStatus.GehoertesOhr:
+                        case ToneAudiometryStatus.Heard:
                             tonePoint.TonePointStatus = PointStatus_Type.Normal;
                             tonePoint.StimulusLevel = (decimal)threshold.Intensity;
                             break;
-                        case ToneAudiometryStatus.KeineAntwortVomOhr:
+                        case ToneAudiometryStatus.NotHeard:
                             tonePoint.TonePointStatus = PointStatus_Type.NoResponse;
                             tonePoint.StimulusLevel = (decimal)threshold.Intensity;
                             break;

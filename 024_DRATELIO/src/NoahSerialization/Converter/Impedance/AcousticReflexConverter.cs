@@ -44,14 +44,14 @@ namespace DRATELIO.NoahSerialization.Converter.Impedance
                     acousticReflex.ImpedanceMeasurementCondition.Frequency = reflex.Frequency;
                     acousticReflex.ImpedanceMeasurementCondition.ProbeFrequency = staticProbeId;
                     break;
-                case StimulusType.HighPassNoise:
+                case StimulusType.HP:
                     acousticReflex.ImpedanceMeasurementCondition.SignalType = SignalType_Type.HighPassNoise;
                     break;
-                case StimulusType.LowPassNoise:
+                case StimulusType.LP:
                     acousticReflex.ImpedanceMeasurementCondition.SignalType = SignalType_Type.LowPassNoise;
                     break;
-                case StimulusType.Broadband:
-                case StimulusType.NarrowbandNoise:
+                case StimulusType.BB:
+                case StimulusType.WB:
                     acousticReflex.ImpedanceMeasurementCondition.SignalType = SignalType_Type.BroadBandNoise;
                     break;
             }
@@ -63,7 +63,7 @@ namespace DRATELIO.NoahSerialization.Converter.Impedance
 
             acousticReflex.ImpedanceMeasurementCondition.SignalOutput = SignalOutput_Type.Ipsilateral;
 
-            if (ReflexMode.Contralateral == reflex.Mode)
+            if (ReflexMode.CONTRA == reflex.Mode)
                 acousticReflex.ImpedanceMeasurementCondition.SignalOutput = SignalOutput_Type.Contralateral;
 
             if (m_pressure != null && m_pressure.IsValid())

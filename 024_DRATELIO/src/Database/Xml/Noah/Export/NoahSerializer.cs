@@ -10,7 +10,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using DRATELIO.Database.Xml.Noah.Measurements;
 using DRATELIO.NoahSerialization.Converter;
-using DRATELIO.Database.Xml.Noah.ExtensionMethods;
 using DRATELIO.SybeNo.Class;
 using DRATELIO.Common.Logging.Enums;
 
