@@ -176,7 +176,7 @@ namespace DRATELIO.Database.Adapter.NoahAdapter
             var ds = PrepareSwitchPatientHelper.GetInvocationList();
             foreach (var d in ds)
             {
-                ((Action)d)();
+                ((System.Action)d)();
             }
             return AllowSwitchPatient;
         }

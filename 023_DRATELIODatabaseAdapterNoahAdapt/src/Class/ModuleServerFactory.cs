@@ -9,7 +9,7 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.Class
     using DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.Noah4_Implementation;
     using DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.NoahX_Interfaces;
     using DRATELIO.SybeNo.Class;
-    using DRATELIO.SybeNo.Interfaces;
+    using DRATELIO.SybeNo.Interface;
     using Dratelio.Class;
 
     public static class ModuleServerFactory

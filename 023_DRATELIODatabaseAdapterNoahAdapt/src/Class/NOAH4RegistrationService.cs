@@ -11,7 +11,6 @@ using DRATELIO.Common.Logging.Interface;
 using DRATELIO.DataManagement.Interface;
 using DRATELIO.Database.Adapter.NoahAdapter.Dratelio.Class;
 using DRATELIO.SybeNo.Class;
-using DRATELIO.SybeNo.Interfaces;
 
 namespace DRATELIO.Database.Adapter.NoahAdapter.Class
 {

@@ -3,7 +3,6 @@
  * takes over ownership of that pointer.
  */
 using HIMSAIMCSERVERCTRLLib;
-using IMC2DataDefinitions.Hardware;
 using ModuleServer;
 using DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.Noah_Interfaces;
 

@@ -4,6 +4,11 @@ using SELDAVEX.Common.DatabaseInterface;
 namespace DRATELIO.Database.Adapter.NoahAdapter.CommonDbCompatibility
 {
     /// <summary>
+    /// The callback of .NET Framework's System.CrossAppDomainDelegate, which .NET 10 does not have.
+    /// </summary>
+    public delegate void CrossAppDomainDelegate();
+
+    /// <summary>
     /// Interface declaration for database module.
     /// </summary>
     public interface IDatabaseModule

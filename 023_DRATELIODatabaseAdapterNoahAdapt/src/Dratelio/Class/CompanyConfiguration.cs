@@ -1,6 +1,6 @@
 namespace DRATELIO.Database.Adapter.NoahAdapter.Dratelio.Class
 {
-    using SELDAVEX.Common.DatabaseInterface;
+    using global::SELDAVEX.Common.DatabaseInterface;
     using DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.Noah_Interfaces;
     using DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.NoahX_Interfaces;
     using DRATELIO.Database.Adapter.NoahAdapter.Dratelio.SessionGenerators;

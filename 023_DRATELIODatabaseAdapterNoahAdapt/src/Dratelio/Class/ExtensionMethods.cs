@@ -9,7 +9,7 @@ using DRATELIO.Common.Logging.Enums;
 using DRATELIO.Common.Logging.Extensions;
 using DRATELIO.Common.Logging.Interface;
 using DRATELIO.Common.TestData.Class;
-using DRATELIO.Common.TestData.Extensions;
+using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Common.TestData.Interface;
 using DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.NoahX_Interfaces;
 using DRATELIO.Database.Adapter.NoahAdapter.Dratelio.SessionGenerators;
@@ -56,16 +56,16 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.Dratelio.Class
             {
                 case DataType.OAE_4K_DPOAE_LEFT:
                 case DataType.OAE_4K_DPOAE_RIGHT:
-                    return ModuleId.Echoque;
+                    return ModuleId.Tymp;
                 case DataType.L256NP_DPOAE:
                 case DataType.L256NP_TEOAE:
-                    return ModuleId.Inter;
+                    return ModuleId.Audio;
                 case DataType.OAE_2K_DPOAE_LEFT:
                 case DataType.OAE_2K_DPOAE_RIGHT:
-                    return ModuleId.EchoqueLowNoise;
+                    return ModuleId.OAE;
                 case DataType.OAE_2K_TEOAE_LEFT:
                 case DataType.OAE_2K_TEOAE_RIGHT:
-                    return ModuleId.ErodiAudio;
+                    return ModuleId.AOR;
                 case DataType.Filter:
                     return (ModuleId)(-1);
                 default:
@@ -82,19 +82,19 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.Dratelio.Class
         {
             switch (moduleId)
             {
-                case ModuleId.Echoque:
+                case ModuleId.Tymp:
                     yield return DataType.OAE_4K_DPOAE_LEFT;
                     yield return DataType.OAE_4K_DPOAE_RIGHT;
                     break;
-                case ModuleId.Inter:
+                case ModuleId.Audio:
                     yield return DataType.L256NP_TEOAE;
                     yield return DataType.L256NP_DPOAE;
                     break;
-                case ModuleId.EchoqueLowNoise:
+                case ModuleId.OAE:
                     yield return DataType.OAE_2K_DPOAE_LEFT;
                     yield return DataType.OAE_2K_DPOAE_RIGHT;
                     break;
-                case ModuleId.ErodiAudio:
+                case ModuleId.AOR:
                     yield return DataType.OAE_2K_TEOAE_LEFT;
                     yield return DataType.OAE_2K_TEOAE_RIGHT;
                     break;

@@ -7,6 +7,7 @@ using DRATELIO.Database.Adapter.NoahAdapter.Dratelio.Class;
 using DRATELIO.Database.Xml.Noah.Class;
 using DRATELIO.Database.Xml.Noah.Enums;
 using DRATELIO.Common.TestData.Class;
+using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Common.TestData.Interface;
 using DRATELIO.DataManagement.Class;
 using DRATELIO.SybeNo.Class;

@@ -17,7 +17,6 @@ using System.ComponentModel;
 using System.Timers;
 using DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.Noah_Interfaces;
 using DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.NoahX_Interfaces;
-using DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.NoahInterfaces;
 
 namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.IDatabase_Implementation
 {
@@ -749,7 +748,7 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.IDatabase_Implementatio
 		}
 
 		#region IPropertyCollection
-		public IEnumerable<string> PropertyNames => new string[] { "EditAllowed", "Validate", "Test" };
+		public IEnumerable<string> PropertyNames => new string[] { "EditAllowed", "Validated", "Test" };
 
 		public bool Test { get; set; }
 

@@ -9,13 +9,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.NoahXModuleTypes;
 using SELDAVEX.Common.DatabaseInterface;
 using DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.Noah_Interfaces;
-using DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.NoahInterfaces;
 using DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.NoahX_Interfaces;
 using DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.Registration;
-using DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.Utilities;
 
 namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.IDatabase_Implementation
 {

@@ -108,13 +108,13 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.IDatabase_Implementatio
             // Records this adapter assembly's version in the form major.minor.build.revision.
             ModuleVersion = typeof(NOAHSession).Assembly.GetName().Version.ToString();
 
-            // DisplayDateTime prefers the action's ActionGroup over its CreateDate when the
-            // configuration uses groups for that action and the group passes the year check. Going
-            // through the CreateDate setter also sets UseOwnCreateDate.
-            CreateDate = NoahActionA.DisplayDateTime(moduleId);
-
             if (NoahActionA != null)
             {
+                // DisplayDateTime prefers the action's ActionGroup over its CreateDate when the
+                // configuration uses groups for that action and the group passes the year check. Going
+                // through the CreateDate setter also sets UseOwnCreateDate.
+                CreateDate = NoahActionA.DisplayDateTime(moduleId);
+
                 // UpdateDate starts as the action's creation time, not its LastModifiedDate.
                 LastModifiedDate = NoahActionA.CreateDate;
             }

@@ -4,7 +4,6 @@
  * ModuleServerFactory passes it to Noah4ModuleInterface.
  */
 using System;
-using IMC2DataDefinitions.Hardware;
 using ModuleServer;
 
 namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.Noah_Interfaces

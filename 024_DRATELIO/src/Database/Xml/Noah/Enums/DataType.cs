@@ -57,5 +57,35 @@ namespace DRATELIO.Database.Xml.Noah.Enums
         dtc_ETONAProductOrder = 300,
         dtc_ETONAStatusUpdate = 301,
         dtc_ETONATransaction = 302,
+
+        // The names the Noah adapter's session generator uses for the codes it stores. The audiogram
+        // action carries the public audiogram; further audiometry tests of the session go into actions
+        // of code 2 with private data only; the session notes are a journal entry.
+        L256NP_DPOAE = dtc_Audiogram,
+        Data = dtc_Audiogram,
+        Audio = dtc_Audiogram,
+        L256NP_TEOAE = 2,
+        MeasurementGraphics = L256NP_TEOAE,
+        AudioAC440 = L256NP_TEOAE,
+        OAE_4K_DPOAE_LEFT = dtc_Impedance_L,
+        GraphicsS = dtc_Impedance_L,
+        Z2 = dtc_Impedance_L,
+        OAE_4K_DPOAE_RIGHT = dtc_Impedance_R,
+        GraphicsN = dtc_Impedance_R,
+        Tymp = dtc_Impedance_R,
+        OAE_2K_DPOAE_LEFT = dtc_DPOAE_L,
+        AppM = dtc_DPOAE_L,
+        Rotel = dtc_DPOAE_L,
+        OAE_2K_DPOAE_RIGHT = dtc_DPOAE_R,
+        AppN = dtc_DPOAE_R,
+        RotelOAE = dtc_DPOAE_R,
+        OAE_2K_TEOAE_LEFT = dtc_TEOAE_L,
+        AppSA = dtc_TEOAE_L,
+        OtoAO = dtc_TEOAE_L,
+        OAE_2K_TEOAE_RIGHT = dtc_TEOAE_R,
+        AppSB = dtc_TEOAE_R,
+        OtoAccousticIMP = dtc_TEOAE_R,
+        SavedGraphics = dtc_JournalEntry,
+        Filter = dtc_JournalEntry,
     }
 }

@@ -1,0 +1,10 @@
+/*
+ * The products an action refers to. The Noah 4 wrappers do not support it, so it carries no
+ * members.
+ */
+namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.NoahX_Interfaces
+{
+    public interface INoahXProducts
+    {
+    }
+}
