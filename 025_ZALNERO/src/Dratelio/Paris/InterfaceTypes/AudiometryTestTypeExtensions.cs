@@ -4,7 +4,7 @@
  * anything not listed. IsUsingToneSignalType, IsUsingToneTestType, IsToneSwitchModeChangeable and
  * CanStore also log an error through the shared log4net logger when a value falls into their
  * default branch. IsToneBased and IsSpeechBased split the types into eight tone-based and five
- * speech-based ones, and each consults the other in its default branch. IsUsingToneSignalType uses
+ * speech-based ones, and each logs a value that is neither in its default branch. IsUsingToneSignalType uses
  * IsToneBased as a guard. ToScreen throws for an unhandled value instead of returning a default.
  */
 using Dratelio.Paris;
@@ -185,9 +185,9 @@ namespace Dratelio.Paris.InterfaceTypes
                     }
                 default:
                     {
-                        // For a speech-based type this check returns true, so nothing is logged
-                        // and the result is false.
-                        if (!IsSpeechBased(audiometryTestType))
+                        // Every defined type is tone or speech based, so only an undefined value
+                        // is logged; the result is false.
+                        if (!Enum.IsDefined(typeof(AudiometryTestType), audiometryTestType))
                         {
                             // Wenn der audiometryTestType auch nicht Speech Based ist, dann haben wir ein Problem
                             log.Error("Test is neither tone nor speech based.");
@@ -211,9 +211,8 @@ namespace Dratelio.Paris.InterfaceTypes
                     }
                 default:
                     {
-                        // For a tone-based type, IsToneBased returns true here, so nothing is
-                        // logged.
-                        if (!IsToneBased(audiometryTestType))
+                        // As in IsToneBased, only an undefined value is logged.
+                        if (!Enum.IsDefined(typeof(AudiometryTestType), audiometryTestType))
                         {
                             // Wenn der audiometryTestType auch nicht Tone based ist, dann haben wir ein Problem
                             log.Error("Test is neither tone nor speech based.");

@@ -4,7 +4,6 @@
  * typed property.
  */
 using ZALNERO.Common.GeneralHardware.Audiometer;
-using ZALNERO.Common.IsoMath;
 using System.Collections.Generic;
 
 namespace Dratelio.Paris.InterfaceTypes
@@ -17,7 +16,7 @@ namespace Dratelio.Paris.InterfaceTypes
             IsDialogActive = false;
             // The settings are read only once, here, and their int values are copied into Levels.
             // Later changes to the settings do not reach an existing model.
-            ISettings settings = new Settings();
+            ISettings settings = new Settings(Region.International);
 
             Levels = new Dictionary<MonitorSignal, int>
             {

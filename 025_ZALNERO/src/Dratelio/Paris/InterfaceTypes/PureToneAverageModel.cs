@@ -21,15 +21,15 @@ namespace Dratelio.Paris.InterfaceTypes
 	{
 		/// <summary>
 		/// Unlike the properties, a missing key returns PtaNotCalculated instead of throwing.
-		/// Classic selects the integer half widened to double, and any other method selects the
-		/// extended half. For example, with (Phone, Right) holding (35, 32.5), Classic returns 35.0
+		/// Standard selects the integer half widened to double, and any other method selects the
+		/// extended half. For example, with (Phone, Right) holding (35, 32.5), Standard returns 35.0
 		/// and the other method returns 32.5.
 		/// </summary>
 		internal double GetPta(EarSide earSide, Transducer transducer, PtaCalculationMethod ptaCalculationMethod)
 		{
 			var key = new ValueTuple<Transducer, EarSide>(transducer, earSide);
 			return Values.ContainsKey(key)
-				? (ptaCalculationMethod == PtaCalculationMethod.Classic
+				? (ptaCalculationMethod == PtaCalculationMethod.Standard
 					? Values[key].Item1
 					: Values[key].Item2)
 				: PtaNotCalculated;

@@ -4,7 +4,6 @@
  * default.
  */
 using ZALNERO.Common.GeneralHardware.Audiometer;
-using ZALNERO.Common.IsoMath;
 using Dratelio.Common.Communication;
 using System;
 

@@ -7,7 +7,6 @@
  * reported as Left.
  */
 using ZALNERO.Common.GeneralHardware.Audiometer;
-using ZALNERO.Common.IsoMath;
 using Dratelio.Common.Communication;
 
 namespace Dratelio.Paris.InterfaceTypes

@@ -1128,8 +1128,6 @@ namespace ZALNERO.Common.GeneralHardware.Auxiliary
         Remote
     }
 
-    public delegate void DeviceChangedDelegate(string deivceName);
-
     public enum DialCommand
     {
         Wriggle = 0x0000,
@@ -1181,21 +1179,6 @@ namespace ZALNERO.Common.GeneralHardware.Auxiliary
     }
 
     public delegate void HardwareErrorDelegate(HardwareError error);
-
-    public enum HudStyle
-    {
-        Undefined = 0,
-        Tone = 1,
-        Speech = 2,
-        Auto = 3,
-        MHA = 4,
-        SISI = 5,
-        Weber = 6,
-        HLS = 7,
-        MLD = 8,
-        QuickSin = 9,
-        ToneDecay = 10
-    };
 
     public interface IAudioFile
     {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ZALNERO.Common.GeneralHardware.Audiometer.Calibration;
 
 namespace ZALNERO.Common.GeneralHardware.ABRIS.Calibration
 {

@@ -4,6 +4,7 @@
  * transducer, output and signal.
  */
 using System.Collections.Generic;
+using ZALNERO.Common.GeneralHardware.Audiometer.Calibration;
 
 namespace ZALNERO.Common.GeneralHardware.Impedance.Calibration
 {

@@ -3,7 +3,6 @@
  * result.
  */
 using System;
-using System.Windows.Forms;
 using System.Collections.Generic;
 
 namespace ZALNERO.Common.GeneralHardware.Impedance.Calibration

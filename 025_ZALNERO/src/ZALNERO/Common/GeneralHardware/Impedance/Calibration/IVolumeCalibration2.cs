@@ -3,7 +3,6 @@
  * variant that reports a double with its result.
  */
 using System;
-using System.Windows.Forms;
 
 namespace ZALNERO.Common.GeneralHardware.Impedance.Calibration
 {
