@@ -10,5 +10,9 @@ namespace ZALNERO.Common.GeneralHardware
         Wireless = 2,
 
         Offline = 3,
+
+        // Names used by the audiometer core and the device drivers.
+        None = Offline,
+        Usb = Wired,
     }
 }

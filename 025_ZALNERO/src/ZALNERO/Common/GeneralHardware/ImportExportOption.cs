@@ -50,5 +50,20 @@ namespace ZALNERO.Common.GeneralHardware
         Dpoae = 0x100000,
         Teoae = 0x200000,
         Ep = 0x400000,
+
+        // Names used by the audiometer core and the device drivers.
+        Air = 0x40,
+        AirIL = 0x80,
+        AudiometerCalibration = 0x40000,
+        Calibration = 0x80000,
+        FreeFieldConfigruation = 0x800000,
+        HighFrequency = 0x1000000,
+        Insert = 0x2000000,
+        Local = 0x4000000,
+        Monitor = 0x8000000,
+        Bone = AudBone,
+        Default = All,
+        FreeField = AudFreeFieldCalibration,
+        InsertMasking = AudInsertMasking,
     }
 }

@@ -8,6 +8,12 @@ namespace ZALNERO.Common.CommonTools.InterfaceTools
     public interface IInterfaceProvider
     {
         void Register(Type type, object instance);
+
+        /// <summary>
+        /// Registers the instance under every interface it implements.
+        /// </summary>
+        void RegisterInterface(object instance);
+
         T GetInterface<T>();
     }
 }

@@ -12,5 +12,20 @@ namespace ZALNERO.Common.GeneralHardware.Audiometer
         AllwaysOn,
         AllwaysOff,
         Undefined,
+
+        // Names used by the audiometer core and the device drivers.
+        Fixed20Db = 4,
+        Allowed = Manual,
+        AlwaysOff = AllwaysOff,
+        AlwaysOn = AllwaysOn,
+        Auto = Manual,
+        Disabled = AllwaysOff,
+        Enabled = AllwaysOn,
+        ExtendedRange = AllwaysOn,
+        None = Undefined,
+        Normal = AllwaysOff,
+        NormalRange = AllwaysOff,
+        Off = AllwaysOff,
+        On = AllwaysOn,
     }
 }

@@ -36,5 +36,31 @@ namespace ZALNERO.Common.GeneralHardware.Audiometer
         /// Not all modules supports this, so it should not be set if not support
         /// </summary>
         EquivalentFreeField = 0x04,
+
+        // Names used by the audiometer core and the device drivers.
+        A = 0x8,
+        B = 0x10,
+        Default = 0x20,
+        ENG = 0x40,
+        Flat = 0x80,
+        Free = 0x100,
+        FreeField = 0x200,
+        FreeFieldEquivalent = 0x400,
+        High = 0x800,
+        HpAndLpFilters = 0x1000,
+        HpFilter = 0x2000,
+        Linearised = 0x4000,
+        Low = 0x8000,
+        LpFilter = 0x10000,
+        Natural = 0x20000,
+        NaturalLinear = 0x40000,
+        Nfbuf = 0x80000,
+        NoFilter = 0x100000,
+        None = 0x00,
+        One = 0x200000,
+        PermanentRing = 0x400000,
+        SharedRing = 0x800000,
+        Unweighted = 0x1000000,
+        Weighted = 0x2000000,
     }
 }

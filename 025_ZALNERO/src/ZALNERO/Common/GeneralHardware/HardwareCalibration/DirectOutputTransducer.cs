@@ -77,5 +77,10 @@ namespace ZALNERO.Common.GeneralHardware.HardwareCalibration
         AuxSpeaker2Power = 0x0411,
         AuxSpeaker3Power = 0x0412,
         AuxSpeaker4Power = 0x0413,
+
+        // Names used by the audiometer core and the device drivers.
+        Both = 1044,
+        Left = Headset1Left,
+        Right = Headset1Right,
     }
 }

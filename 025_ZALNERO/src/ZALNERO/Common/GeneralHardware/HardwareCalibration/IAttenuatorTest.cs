@@ -37,7 +37,27 @@ namespace ZALNERO.Common.GeneralHardware.HardwareCalibration
 
         TalkForward,
         CD1,
-        CD2
+        CD2,
+
+        // Names used by the audiometer core and the device drivers.
+        ModulatedTone = 17,
+        Speech = 18,
+        TalkBack = 19,
+        MicrophoneInput1 = Input1,
+        MicrophoneInput2 = Input2,
+        MicrophoneInput3 = Input3,
+        MicrophoneInput4 = Input4,
+        MicrophoneInput5 = Input5,
+        MicrophoneInput6 = Input6,
+        MicrophoneInput7 = Input7,
+        Narrow = NBN,
+        Narrowband = NBN,
+        Noise = WN,
+        Pur = Tone,
+        PureTone = Tone,
+        WarbledTone = Warble,
+        WhiteNoise = WN,
+        Wide = WN,
     }
 
     public interface IAttenuatorTest : IMeasurement

@@ -29,6 +29,21 @@ namespace ZALNERO.Common.GeneralHardware.HitRem
         Headset1Left = 19,
         Headset1Right = 20,
         Headset2Left = 21,
-        Headset2Right = 22
+        Headset2Right = 22,
+
+        // Names used by the audiometer core and the device drivers.
+        FreeField1 = 23,
+        FreeField1TD6 = 24,
+        FreeField2 = 25,
+        FreeField2TD6 = 26,
+        FreeField3 = 27,
+        FreeField3TD6 = 28,
+        FreeField4 = 29,
+        FreeField4TD6 = 30,
+        FreeField5 = 31,
+        FreeField5TD6 = 32,
+        FreeField6 = 33,
+        FreeField6TD6 = 34,
+        NotSet = 35,
     }
 }

@@ -26,6 +26,9 @@ namespace ZALNERO.Common.GeneralHardware.HitRem
         /// <summary>
         /// Reference tone mix
         /// </summary>
-        ReferenceTone = 0x1000
+        ReferenceTone = 0x1000,
+
+        // Names used by the audiometer core and the device drivers.
+        Manual = ManualReference,
     }
 }

@@ -44,6 +44,10 @@ namespace ZALNERO.Common.GeneralHardware.Impedance
   {
     Continuous = 0,
     Pulsed = 1,
+
+    // Names used by the audiometer core and the device drivers.
+    ChirpPulse = 2,
+    NormalPulse = Pulsed,
   }
 
   /// <summary>
@@ -69,6 +73,14 @@ namespace ZALNERO.Common.GeneralHardware.Impedance
     PulseBroadBandNoise = 85,
     PulseCustom = 86,
     PulseClick = 87,
+
+    // Names used by the audiometer core and the device drivers.
+    NarrowBandNoiseWithDecay = 88,
+    Short1kHz = 89,
+    Short500Hz = 90,
+    NarrowBandNoise = NarrowBand,
+    Tone = PureTone,
+    WidebandNoise = BroadBand,
   }
 
   public enum ReflexType
