@@ -1,22 +1,28 @@
 /*
- * Wraps an enum value sent between the device and its clients. The wrapper is a struct with a
- * public Value property, so XmlSerializer writes and reads it like any other member (the wrapped
- * enum keeps its own XmlEnum names), and a plain enum value converts to it implicitly.
+ * Wraps an enum value sent between the device and its clients. In XML the wrapper is written like
+ * the plain enum, as element text holding the member's XmlEnum name (or its own name), so it reads
+ * what the other side writes. A value this side does not know, from a newer device, is not an
+ * error: a number is kept as it is and an unknown name reads as the default value.
  */
+using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
 
 namespace Dratelio.Common.Communication
 {
-    public struct AppLibEnum<T> where T : struct
+    public struct AppLibEnum<T> : IXmlSerializable where T : struct
     {
+        private static Dictionary<string, T> valuesByName;
+        private static Dictionary<T, string> namesByValue;
+
         public AppLibEnum(T value)
         {
             Value = value;
         }
 
-        /// <summary>
-        /// The wrapped value; settable for XML serialization.
-        /// </summary>
         public T Value { get; set; }
 
         public T Unwrap()
@@ -53,6 +59,57 @@ namespace Dratelio.Common.Communication
         public override string ToString()
         {
             return Value.ToString();
+        }
+
+        XmlSchema IXmlSerializable.GetSchema()
+        {
+            return null;
+        }
+
+        void IXmlSerializable.ReadXml(XmlReader reader)
+        {
+            var text = reader.ReadElementContentAsString().Trim();
+            BuildNames();
+            if (valuesByName.TryGetValue(text, out var value))
+            {
+                Value = value;
+            }
+            else if (long.TryParse(text, out var number))
+            {
+                Value = (T)Enum.ToObject(typeof(T), number);
+            }
+            else
+            {
+                Value = default(T);
+            }
+        }
+
+        void IXmlSerializable.WriteXml(XmlWriter writer)
+        {
+            BuildNames();
+            writer.WriteString(namesByValue.TryGetValue(Value, out var name) ? name : Convert.ToInt64(Value).ToString());
+        }
+
+        private static void BuildNames()
+        {
+            if (namesByValue != null)
+            {
+                return;
+            }
+            var byName = new Dictionary<string, T>();
+            var byValue = new Dictionary<T, string>();
+            foreach (var field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Static))
+            {
+                var value = (T)field.GetValue(null);
+                var name = field.GetCustomAttribute<XmlEnumAttribute>()?.Name ?? field.Name;
+                byName[name] = value;
+                if (!byValue.ContainsKey(value))
+                {
+                    byValue.Add(value, name);
+                }
+            }
+            valuesByName = byName;
+            namesByValue = byValue;
         }
     }
 }
