@@ -445,7 +445,17 @@ namespace ZALNERO.Common.GeneralHardware.Audiometer
     public enum LevelMode
     {
         SPL = 0,
-        HL = 1
+        HL = 1,
+
+        // Names used by the audiometer core and the device drivers.
+        Audiometric = HL,
+        CalibrateSpl = SPL,
+        DbSpl = SPL,
+        Hearing = HL,
+        HearingLevel = HL,
+        ReferenceEquivalentThresholdSoundPressureLevel = SPL,
+        SoundPressure = SPL,
+        SoundPressureLevel = SPL,
     }
 
     /// <summary>
@@ -529,7 +539,88 @@ namespace ZALNERO.Common.GeneralHardware.Audiometer
         Headset4Left = 21,
         Headset4Right = 22,
         FreeField3 = 23,
-        FreeField4 = 24
+        FreeField4 = 24,
+
+        // Names used by the audiometer core and the device drivers.
+        AirLeft = 25,
+        AirLeftIL = 26,
+        AirRight = 27,
+        AirRightIL = 28,
+        Airbone3DI = 29,
+        Airbone3DS = 30,
+        Airbone3DS_NC = 31,
+        Bone3DLeft = 32,
+        Bone3DLeft_H = 33,
+        Bone3DLeft_L = 34,
+        Bone3DLeft_M = 35,
+        Bone3DRight = 36,
+        Bone3DRight_L = 37,
+        BoneForeheadB71 = 38,
+        BoneLeft = 39,
+        BoneRight = 40,
+        ExternalReceiver1 = 41,
+        ExternalReceiver2 = 42,
+        ExternalReceiver3 = 43,
+        ExternalReceiver4 = 44,
+        ExternalReceiver5 = 45,
+        ExternalReceiver6 = 46,
+        ExternalReceiver7 = 47,
+        ExternalReceiver8 = 48,
+        Flatbed = 49,
+        FlatbedLeft = 50,
+        FreeField = 51,
+        FreeField1 = 52,
+        FreeField2 = 53,
+        FreeField5 = 54,
+        FreeField6 = 55,
+        FreeField7 = 56,
+        FreeField8 = 57,
+        FreeFieldBack = 58,
+        FreeFieldDirect = 59,
+        FreeFieldDirectLeft = 60,
+        FreeFieldDirectRight = 61,
+        FreeFieldFront = 62,
+        FreeFieldL30 = 63,
+        FreeFieldR30 = 64,
+        FreeFieldReverberant = 65,
+        FreeFieldReverberantLeft = 66,
+        FreeFieldReverberantRight = 67,
+        FreeFieldSideLeft = 68,
+        FreeFieldSideRight = 69,
+        Freefield20 = 70,
+        HdA200 = 71,
+        HdA200Left = 72,
+        Hda300 = 73,
+        Hda300Left = 74,
+        HighFrequencyLeft = 75,
+        HighFrequencyRight = 76,
+        InsertLeft = 77,
+        InsertRight = 78,
+        Intelligent1Left = 79,
+        Intelligent1Right = 80,
+        Intelligent2Left = 81,
+        Intelligent2Right = 82,
+        Ip30 = 83,
+        Left = 84,
+        LocalFieldSpeaker = 85,
+        Monitor = 86,
+        NoTransducer = 87,
+        None = 88,
+        NotSet = 89,
+        PressureModule = 90,
+        PressureModuleLeft = 91,
+        PressureModuleRight = 92,
+        Right = 93,
+        Soundfield = 94,
+        Supra1Left = 95,
+        Supra1Right = 96,
+        Supra2All = 97,
+        Supra2Right = 98,
+        Tdh = 99,
+        TdhLeft = 100,
+        Tens = 101,
+        TensLeft = 102,
+        TensRight = 103,
 
         #endregion
     }
@@ -543,7 +634,17 @@ namespace ZALNERO.Common.GeneralHardware.Audiometer
         LeftPress = 0,
         LeftRelease = 1,
         RightPress = 2,
-        RightRelease = 3
+        RightRelease = 3,
+
+        // Names used by the audiometer core and the device drivers.
+        HandSetDown = LeftPress,
+        HandSetUp = LeftRelease,
+        LeftOff = LeftRelease,
+        LeftOn = LeftPress,
+        ResponseButtonPressed = LeftPress,
+        ResponseButtonReleased = LeftRelease,
+        RightOff = RightRelease,
+        RightOn = RightPress,
     }
 
     /// <summary>
@@ -561,13 +662,34 @@ namespace ZALNERO.Common.GeneralHardware.Audiometer
         Off = 0,
         Single = 1,
         Multi = 2,
-        MultiRandom = 3
+        MultiRandom = 3,
+
+        // Names used by the audiometer core and the device drivers.
+        Alternating = 4,
+        Interrupted = 5,
+        MultiPulseMasking = 6,
+        OneSuspended = 7,
+        Pulse = 8,
+        Sequential = 9,
+        SingleOrMulti = 10,
+        ThreeSuspended = 11,
+        Continuous = Off,
+        Discrete = Single,
+        InterruptedRandomOffTime = MultiRandom,
+        MultiConstant = Multi,
+        MultiPulse = Multi,
     }
 
     public enum PulseType
     {
         ToneSwitch = 0,
-        AmPulse = 1
+        AmPulse = 1,
+
+        // Names used by the audiometer core and the device drivers.
+        Pulsed = 2,
+        Rectangular = 3,
+        Sinusoidal = 4,
+        AM = AmPulse,
     }
 
     /// <summary>
@@ -605,7 +727,12 @@ namespace ZALNERO.Common.GeneralHardware.Audiometer
 
         MasterHearingAidLowPass24 = 0x00001000,
 
-        MasterHearingAidHighPass24 = 0x00002000
+        MasterHearingAidHighPass24 = 0x00002000,
+
+        // Names used by the audiometer core and the device drivers.
+        HearingLossSimulation_VideoTests = 0x1,
+        HearingLossSimulation = HearingLossSimulatorOn,
+        Unweighted = None,
     }
 
     public enum SignalMode
@@ -613,6 +740,10 @@ namespace ZALNERO.Common.GeneralHardware.Audiometer
         Uncorrelated = 0,
         Duplicate = 1,
         Inverted = 2,
+
+        // Names used by the audiometer core and the device drivers.
+        Direct = Uncorrelated,
+        Invert = Inverted,
     }
 
     /// <summary>
@@ -670,6 +801,160 @@ namespace ZALNERO.Common.GeneralHardware.Audiometer
 
         AmbientNoise = 0x0014,
 
+        // Names used by the audiometer core and the device drivers.
+        AirMicrophone = 21,
+        Analog = 22,
+        Auditec = 23,
+        AutoKeyBoard = 24,
+        AutoSenseFreeFieldMicrophone = 25,
+        BatchTest = 26,
+        Bekesv_Left = 27,
+        Bekesv_NoSwitch = 28,
+        Bekesv_Right = 29,
+        Bekesy = 30,
+        BoneMicrophone = 31,
+        BoneVibratorHighThreshold = 32,
+        BroadBand = 33,
+        Calibration = 34,
+        Carquinez = 35,
+        CarquinezWarbled = 36,
+        Ce = 37,
+        Copy = 38,
+        CrosslinkMicrophone = 39,
+        DigSpeechGong = 40,
+        DigSpeechPlay = 41,
+        Diotic = 42,
+        EAR_SPL = 43,
+        ExtInput = 44,
+        External = 45,
+        ExternalInput2Ch = 46,
+        ExternalSine = 47,
+        FastBlipped = 48,
+        FireAlarm = 49,
+        FireAlarmILTASS = 50,
+        Free = 51,
+        FreeField12 = 52,
+        FreeFieldDualMicrophone = 53,
+        FreeFieldMicrophone1 = 54,
+        FreeFieldMicrophone2 = 55,
+        GroupModulatedTone = 56,
+        HFLTASS_Left = 57,
+        HFLTASS_Right = 58,
+        HighPassWhiteNoise = 59,
+        HighTone = 60,
+        Hwn = 61,
+        IntermittentTone = 62,
+        Invert = 63,
+        LTASS_Binaural = 64,
+        LTASS_Left = 65,
+        LTASS_NoSwitch = 66,
+        LTASS_Right = 67,
+        LeftBoneConductor = 68,
+        LeftDiagnostic = 69,
+        LeftHeadphone = 70,
+        LeftInsertPhone = 71,
+        LeftMicrophone = 72,
+        Ltass_From_File = 73,
+        Mandarin = 74,
+        Maryland = 75,
+        Mask = 76,
+        Masked_Left = 77,
+        Masked_Right = 78,
+        Mic = 79,
+        Microphone = 80,
+        MicrophonePerSpeakerChannel = 81,
+        MicrophonePerTransducer = 82,
+        MicrophoneSingle = 83,
+        MicrophoneSplitSingle = 84,
+        Modulated = 85,
+        Music = 86,
+        MusicBackgroundNoise = 87,
+        MusicBackgroundSpeech = 88,
+        MusicLowPass = 89,
+        NU6 = 90,
+        NU6Warble = 91,
+        Narrowband = 92,
+        NoSignal = 93,
+        Noise = 94,
+        None = 95,
+        Notch = 96,
+        PatientInterface = 97,
+        Pb = 98,
+        PbClosedSet = 99,
+        PbOpenSet = 100,
+        PlayWave = 101,
+        Pulsed = 102,
+        PulsedTone = 103,
+        PulsedWarble = 104,
+        Pure = 105,
+        Pure12 = 106,
+        PureSpeechGong = 107,
+        PureSpeechPlay = 108,
+        PureWarble = 109,
+        Pure_Tone = 110,
+        QuickSinDigit = 111,
+        QuickSinPb = 112,
+        QuickSinSpondee = 113,
+        QuickSinTest = 114,
+        RevWtWnPb = 115,
+        RightBoneConductor = 116,
+        RightDiagnostic = 117,
+        RightHeadphone = 118,
+        RightInsertPhone = 119,
+        RightMicrophone = 120,
+        Rustle = 121,
+        SinCap = 122,
+        SinusTone = 123,
+        SoundField = 124,
+        SpeechBackgroundSpeech = 125,
+        SpeechBand = 126,
+        SpeechHighFrequency30 = 127,
+        SpeechHp = 128,
+        SpeechInNoise = 129,
+        SpeechLaComplex = 130,
+        SpeechLeftSpeechNoiseRight = 131,
+        SpeechLowFrequency30 = 132,
+        SpeechLowFrequency60 = 133,
+        SpeechLowPass = 134,
+        SpeechLp = 135,
+        SpeechLpMasked = 136,
+        SpeechLpWfAmericanRecord = 137,
+        SpeechMidFrequency30 = 138,
+        SpeechMidFrequency60 = 139,
+        SpeechNoiseILTASS = 140,
+        SpeechNoiseREICSRUB536 = 141,
+        SpeechNoiseTenSecondsIltass1 = 142,
+        SpeechNoise_Left = 143,
+        SpeechNoise_Right = 144,
+        SpeechPhase = 145,
+        SpeechRightSpeechNoiseLeft = 146,
+        SpeechSpeechNoise = 147,
+        SpeechTalkForward = 148,
+        SpeechTenPercent = 149,
+        SpeechUnweightedChannelOne = 150,
+        SpeedAudiometry = 151,
+        SpeedAudiometryTone = 152,
+        SpindryTest = 153,
+        StarkeyMasked = 154,
+        SupraAuralMicrophone = 155,
+        SwitchedSineControlledH = 156,
+        SwitchedToneControlledC = 157,
+        SwitchedWhiteNoiseH = 158,
+        TenHzSineWaveModulatedNoise = 159,
+        Ten_Noise = 160,
+        Tone10Hz = 161,
+        ToneContinuous = 162,
+        Undefined = 163,
+        Unknown = 164,
+        UserDefinedSignal = 165,
+        Warble = 166,
+        WaveFile = 167,
+        WaveRight = 168,
+        WaveStreamLeft = 169,
+        WaveStreamRight = 170,
+        WhiteNoiseMasking = 171,
+        YellowTone = 172,
+
         #endregion
     }
 
@@ -680,7 +965,26 @@ namespace ZALNERO.Common.GeneralHardware.Audiometer
         Present = 0,
         Interrupt = 1,
         Simultaneous = 2,
-        Alternating = 3
+        Alternating = 3,
+
+        // Names used by the audiometer core and the device drivers.
+        Continuous = 4,
+        DampSlave = 5,
+        Left = 6,
+        MultipulseAutomaticSlave = 7,
+        Off = 8,
+        Press3PulseOn = 9,
+        Pulse = 10,
+        Right = 11,
+        Inverted = Interrupt,
+        Manual = Present,
+        Normal = Present,
+        PushToOn = Present,
+        Reverse = Interrupt,
+        SwitchedReverse = Interrupt,
+        Cont = Continuous,
+        Pulsed = Pulse,
+        Steady = Continuous,
     }
 
     public delegate void VuMeterDelegate(double level);
@@ -707,7 +1011,24 @@ namespace ZALNERO.Common.GeneralHardware.Audiometer.Calibration
         Quad45Degrees = 0x00010000 | 0x0004,
         Quad90Degrees = 0x00020000 | 0x0004,
         Quad45DegreeFrontBack = 0x00030000 | 0x0004,
-        CountMask = 0xFFFF
+        CountMask = 0xFFFF,
+
+        // The names the calibration files store. Same layout as above (speaker count in the low 16
+        // bits, angle layout above it, 4 for front/back at 45 degrees), told apart from it by bit 20.
+        // HearingIsBelievingEvoked and NoPinnae are flags of their own.
+        Dual_0 = 0x00100000 | 0x0002,
+        Dual_45 = 0x00110000 | 0x0002,
+        Dual_90 = 0x00120000 | 0x0002,
+        Dual_90_180 = 0x00130000 | 0x0004,
+        Dual_90_180_45 = 0x00140000 | 0x0004,
+        HearingIsBelievingEvoked = 0x01000000,
+        NoPinnae = 0x02000000,
+        None = 0x00100000,
+        Quad = 0x00100000 | 0x0004,
+        Quad_45 = 0x00110000 | 0x0004,
+        Single_0 = 0x00100000 | 0x0001,
+        Single_45 = 0x00110000 | 0x0001,
+        Single_90 = 0x00120000 | 0x0001,
     }
 
     /// <summary>
@@ -818,6 +1139,9 @@ namespace ZALNERO.Common.GeneralHardware.Audiometer.Calibration
     {
         NoError = 0,
         CustomMaxCalibrationMismatch = 1,
+
+        // Names used by the audiometer core and the device drivers.
+        DISMaxHLError = 0x2,
     }
 
     /// <summary>
@@ -947,6 +1271,10 @@ namespace ZALNERO.Common.GeneralHardware.Audiometer.Calibration
     {
         StableSpl,
         StableHl,
+
+        // Names used by the audiometer core and the device drivers.
+        Hearing_Level = StableHl,
+        SPL = StableSpl,
     }
 
     /// <summary>
@@ -991,6 +1319,113 @@ namespace ZALNERO.Common.GeneralHardware.Audiometer.Calibration
         DD65 = 33,
         Holmco9501Mono = 34,
         DD65v2 = 35,
+
+        // Names used by the audiometer core and the device drivers.
+        ActiveSpeaker = 36,
+        Airborne3DHPPTF = 37,
+        Airborne3DHPPTF_NC = 38,
+        Airborne3DHPPTT = 39,
+        Airborne3DHPPTT_NC = 40,
+        Airborne3DHPTT_HIE = 41,
+        Airborne3DInsert = 42,
+        Airborne3DInsert_HIE = 43,
+        B71BModell1 = 44,
+        B71BModell2 = 45,
+        B71BModell3 = 46,
+        B71BModell4 = 47,
+        B71Back = 48,
+        BC = 49,
+        BEKA = 50,
+        BEKAFonoFeldMask = 51,
+        BEKAFonoField = 52,
+        Bone = 53,
+        Bone3D = 54,
+        Bone3D_PW = 55,
+        BoneConductor = 56,
+        BoneConductorLeft = 57,
+        BoneConductorRight = 58,
+        Calibration = 59,
+        DB150 = 60,
+        DB150Mittellohr = 61,
+        Didel = 62,
+        DirectAd = 63,
+        EDT_LEFT_ISOCOUP = 64,
+        ER3A = 65,
+        ER3A1000 = 66,
+        ER3A250 = 67,
+        ER3A500 = 68,
+        ER4BNoise = 69,
+        ER4BNoise1000 = 70,
+        ER4BNoise250 = 71,
+        ER4BNoise500 = 72,
+        E_A_RCalFoamInsertP = 73,
+        E_A_RCalFoamInsertP30dB = 74,
+        E_A_RCalFoamInsertP70dB = 75,
+        EarPhoneHDA200 = 76,
+        EarPhoneHDA300 = 77,
+        EarPhoneSennheiser45 = 78,
+        ExternalAmplifier = 79,
+        Extra1 = 80,
+        Extra1Left = 81,
+        Extra1Right = 82,
+        Extra2 = 83,
+        Extra2Left = 84,
+        Extra2Right = 85,
+        FlatbedLeft = 86,
+        FlatbedRight = 87,
+        FreeField = 88,
+        FreeFieldF2 = 89,
+        FreeFieldF5 = 90,
+        FreeFieldLeft = 91,
+        FreeFieldRight = 92,
+        FreeFieldXXXDetail = 93,
+        HeadSet13 = 94,
+        HeadSet25 = 95,
+        HeadSet300_400 = 96,
+        HeadSet300_4000 = 97,
+        HeadSet45 = 98,
+        HeadSet70 = 99,
+        HeadSetBD712A = 100,
+        HeadSetIL28023 = 101,
+        HeadSetIL28023Occluded = 102,
+        HeadSetIL28023_2017 = 103,
+        HeadSetIL28023_2017Occ = 104,
+        HeadSetNHSHE2 = 105,
+        HeadSetSupra2017 = 106,
+        IL28023 = 107,
+        InsertInterin35H = 108,
+        InsertInterin35H3kMapped = 109,
+        InsertInterin35HMapped = 110,
+        InsertInterinP8A35H = 111,
+        InsertInterinP8A35H3kMapped = 112,
+        InsertInterinP8A35HMapped = 113,
+        InternalAmplifier = 114,
+        IpzHda200 = 115,
+        LeftInsert = 116,
+        MHC = 117,
+        None = 118,
+        NotSelected = 119,
+        Off = 120,
+        Phone = 121,
+        PhoneLeft = 122,
+        PhoneRight = 123,
+        RadioEar_B71 = 124,
+        RadioEar_B71Back = 125,
+        RadioEar_B81 = 126,
+        RadioEar_B81Back = 127,
+        RightInsert = 128,
+        RionB71 = 129,
+        Sennheiser25 = 130,
+        SennheiserHDA200_8000 = 131,
+        SoundField = 132,
+        Supraaural = 133,
+        Supraaural50 = 134,
+        TD06Tdh39 = 135,
+        TDH49 = 136,
+        TDH50FB = 137,
+        TDH50P = 138,
+        Telefon = 139,
+        _50 = 140,
     }
 }
 
@@ -1128,8 +1563,6 @@ namespace ZALNERO.Common.GeneralHardware.Auxiliary
         Remote
     }
 
-    public delegate void DeviceChangedDelegate(string deivceName);
-
     public enum DialCommand
     {
         Wriggle = 0x0000,
@@ -1181,21 +1614,6 @@ namespace ZALNERO.Common.GeneralHardware.Auxiliary
     }
 
     public delegate void HardwareErrorDelegate(HardwareError error);
-
-    public enum HudStyle
-    {
-        Undefined = 0,
-        Tone = 1,
-        Speech = 2,
-        Auto = 3,
-        MHA = 4,
-        SISI = 5,
-        Weber = 6,
-        HLS = 7,
-        MLD = 8,
-        QuickSin = 9,
-        ToneDecay = 10
-    };
 
     public interface IAudioFile
     {
