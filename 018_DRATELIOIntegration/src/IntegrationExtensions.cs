@@ -58,8 +58,10 @@ namespace DRATELIO.Integration
             return new IntegrationSession(
                 session.ScreenerName,
                 session.Facility,
-                comment: description,
-                date: session.CreateDate);
+                null,
+                null,
+                description,
+                session.CreateDate);
         }
 
         /// <summary>

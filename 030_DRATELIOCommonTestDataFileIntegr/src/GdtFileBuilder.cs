@@ -311,7 +311,7 @@ namespace DRATELIO.Common.TestData.FileIntegration
 
         private static Version EnsureValidVersion(Version version)
         {
-            if (!GdtAttributeExtensions.AvailableVersions.Select(tuple => tuple.version)
+            if (!GdtAttributeExtensions.AvailableVersions.Select(tuple => tuple.Version)
                                        .Contains(version))
             {
                 return GdtAttributeExtensions.Version21;

@@ -5,7 +5,6 @@ using System.Linq;
 using DRATELIO.Common.TestData.Audiometry;
 using DRATELIO.Common.TestData.Enums;
 using SELDAVEX.Common.DatabaseInterface;
-using Region = DRATELIO.Common.TestData.MeasurementRecord.Region;
 
 namespace DRATELIO.Integration.Gdt
 {

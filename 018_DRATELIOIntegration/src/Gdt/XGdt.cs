@@ -13,7 +13,7 @@ namespace DRATELIO.Integration.Gdt
         public static Version Version21 = new Version(2, 1);
         public static Version Version30 = new Version(3, 0);
         public static Version Version31OrGreater = new Version(3, 1);
-        public static (string, Version)[] AvailableVersions = { ("Version21", Version21), ("Version30", Version30), ("Version31OrGreater", Version31OrGreater) };
+        public static (string Name, Version Version)[] AvailableVersions = { ("Version21", Version21), ("Version30", Version30), ("Version31OrGreater", Version31OrGreater) };
 
         /// <summary>
         /// File's location

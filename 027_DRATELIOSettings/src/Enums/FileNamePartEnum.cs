@@ -10,6 +10,12 @@ namespace DRATELIO.Settings.Enums
     ShortFirstName,
     ShortLastName,
     Examiner,
-    ShortExaminer
+    ShortExaminer,
+
+    // Other names of the members above.
+    PatientId = ID,
+    FirstName3 = ShortFirstName,
+    LastName3 = ShortLastName,
+    Examiner3 = ShortExaminer
   }
 }

@@ -6,6 +6,17 @@ namespace DRATELIO.Settings.Enums
   {
     None,
     Gdt,
-    Xml
+    Xml,
+
+    // Names used by other parts.
+    Other,
+
+    // Other names of the members above.
+    NoIntegration = None,
+    GDT21 = Gdt,
+    GdtFile = Gdt,
+    CeusGdt = Gdt,
+    XML = Xml,
+    XmlFile = Xml
   }
 }

@@ -39,5 +39,52 @@ namespace DRATELIO.Settings.Enums
     Residence, //        Residence;Address.Structure3
     Patient, //          Patient;String -> concatenated in PatientEditor
     SessionDate, //      SessionDateTime
+
+    // Names used by other parts.
+    BirthDate,
+    PostalCode,
+    RemoteController,
+    Ear,
+    FirstName,
+    LastName,
+    Street,
+    Examiner,
+    Insurance,
+    HeaderLeft,
+    HeaderRight,
+    PatientIdExtern,
+    OrderNumber,
+    Hospital,
+    BirthYear,
+    Handed,
+    SchoolClass,
+    Sensation,
+    Language,
+    Equipment,
+    EquipmentSerialNumber,
+    ExaminationType,
+    ExaminationDate,
+    RequestDate,
+    Memo,
+    Age,
+    BodyHeight,
+    BodyMass,
+    BodyMassIndex,
+    Weight,
+    Diagnosis,
+    Remark,
+
+    // Other names of the members above.
+    Id = ID,
+    PatientID = ID,
+    AlternateId = AlternateID,
+    AlternativeID = AlternateID,
+    Referrer = ReferredBy,
+    Municipal = Municipality,
+    CityStateZip = City_State_ZipCode,
+    ZipCity = ZipCode_City,
+    Phone = Telephone,
+    Tel = Telephone,
+    Name = Patient,
   }
 }

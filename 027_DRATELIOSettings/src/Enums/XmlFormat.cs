@@ -4,6 +4,10 @@ namespace DRATELIO.Settings.Enums
   {
     None,
     Dratelio,
-    Noah
+    Noah,
+
+    // Other names of the members above.
+    ExportingXml = Dratelio,
+    OtoAccess = Noah
   }
 }

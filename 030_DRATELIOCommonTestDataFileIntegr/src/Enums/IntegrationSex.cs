@@ -18,5 +18,7 @@ public enum IntegrationSex
     /// <summary>
     /// The patient is female.
     /// </summary>
-    Female
+    Female,
+
+    Undefined = Unknown
 }

@@ -70,17 +70,17 @@ public class GdtSessionExporter : ISessionExporter
             m_softwareVersion);
 
         gdtFileBuilder.AddOrSetPatientData(patient);
-        gdtFileBuilder.AddOrSetData("ProcedureId", m_procedureId, allowOverride: false);
+        gdtFileBuilder.AddOrSetData("ProcedureId", m_procedureId, writeIfDataIsNull: false);
 
         // The date is passed as a DateTime, so the builder decides its text form.
         gdtFileBuilder.AddOrSetData("DateOfSession", session.Created);
         // The time is written as HHmmss, so a session created at 14:05:09 gives "140509".
-        gdtFileBuilder.AddOrSetData("TimeOfSession", $"{session.Created:HHmmss}", allowOverride: false);
-        gdtFileBuilder.AddOrSetData("Examiner", session.Screener, allowOverride: false);
+        gdtFileBuilder.AddOrSetData("TimeOfSession", $"{session.Created:HHmmss}", writeIfDataIsNull: false);
+        gdtFileBuilder.AddOrSetData("Examiner", session.Screener, writeIfDataIsNull: false);
 
         var notes = session.Notes;
 
-        gdtFileBuilder.AddOrSetData("Comment", notes, allowOverride: false);
+        gdtFileBuilder.AddOrSetData("Comment", notes, writeIfDataIsNull: false);
 
         // The PDF reference is added only when a non-empty path was given to the constructor.
         if (!string.IsNullOrEmpty(m_pdfReportFilePath))

@@ -172,7 +172,7 @@ namespace DRATELIO.Common.TestData.FileIntegration.Import
             if (m_throwExceptionOnUnsupportedVersion)
             {
                 // The parsed version must exactly equal one of the listed versions.
-                if (!GdtAttributeExtensions.AvailableVersions.Select(tuple => tuple.version).Contains(gdtPatient.Version))
+                if (!GdtAttributeExtensions.AvailableVersions.Select(tuple => tuple.Version).Contains(gdtPatient.Version))
                 {
                     throw new NotSupportedException($"GDT import file version '{gdtPatient.Version}' is not supported");
                 }

@@ -8,6 +8,7 @@
 using System;
 using DRATELIO.Common.TestData.FileIntegration.Attributes;
 using DRATELIO.Common.TestData.FileIntegration.Enums;
+using DRATELIO.Common.TestData.FileIntegration.Extensions;
 
 namespace DRATELIO.Common.TestData.FileIntegration.Models
 {
@@ -21,6 +22,10 @@ namespace DRATELIO.Common.TestData.FileIntegration.Models
     [GdtMultipleAllowedKeys(nameof(GdtFile.Version21), "8410", "8411", "8437", "8438")]
     public class GdtFile
     {
+        private static Version Version21 => GdtAttributeExtensions.Version21;
+        private static Version Version30 => GdtAttributeExtensions.Version30;
+        private static Version Version31OrGreater => GdtAttributeExtensions.Version31OrGreater;
+
         /// <summary>
         /// The builder writes this as two-digit major and minor parts, such as "02.10".
         /// </summary>

@@ -3,7 +3,7 @@
  * the serial as element text.
  */
 using System.Xml.Serialization;
-using DRATELIO.Data.TestDataLib.Enums;
+using DRATELIO.Common.TestData.Enums;
 
 namespace DRATELIO.Settings.AllUsers.Categories
 {

@@ -40,7 +40,7 @@ namespace DRATELIO.Settings.AllUsers.Categories
 
     internal IEnumerable<DeviceInfoItem> DefaultDeviceInfoItems { get; } =
       (from d in
-        from DeviceEnum d in Enum.GetValues( typeof(DeviceEnum) )
+        from d in Enum.GetValues<DeviceEnum>().Distinct()
         where DeviceEnum.NotSupported != d && DeviceEnum.Message != d && DeviceEnum.Any != d && 0 != (uint)d
         select d
       select new DeviceInfoItem( d, string.Empty, false )).ToList();
