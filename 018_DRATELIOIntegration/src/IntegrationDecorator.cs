@@ -25,6 +25,8 @@ namespace DRATELIO.Integration
 
     #region Constructors
 
+    static IntegrationDecorator() => Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+
     public IntegrationDecorator(IDatabaseService<T> databaseService, IntegrationSettings integrationSettings, ILogger logger = null)
     {
       this.DatabaseService = databaseService;
@@ -116,7 +118,7 @@ namespace DRATELIO.Integration
           return true;
         case IntegrationTypeEnum.GDT21:
         {
-          XGdt xGdt = GdtParser.GetXGdtDataFromGdtFile(File.ReadAllLines(importFilePath, Encoding.Default));
+          XGdt xGdt = GdtParser.GetXGdtDataFromGdtFile(File.ReadAllLines(importFilePath, Encoding.GetEncoding(0)));
           if (xGdt.RecordType != m_recordTypeNewExamination)
           {
             throw new InvalidDataException($"GDT record type must be '{m_recordTypeNewExamination}'.");

@@ -32,6 +32,8 @@ namespace DRATELIO.Common.TestData.FileIntegration
         /// </summary>
         private readonly GdtFileFormatEnum m_format = GdtFileFormatEnum.CP1252;
 
+        static GdtFileBuilder() => Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+
         /// <summary>
         /// An unavailable version falls back to Version21, and an unparseable format name leaves
         /// CP1252.

@@ -14,8 +14,8 @@ namespace DRATELIO.Tests
         [Fact]
         public void RegionalFactorySettingsFillEverySection()
         {
-            var germany = new Settings(Region.Germany);
-            var japan = new Settings(Region.Japan);
+            var germany = new Dratelio.Paris.InterfaceTypes.Settings(Region.Germany);
+            var japan = new Dratelio.Paris.InterfaceTypes.Settings(Region.Japan);
 
             Assert.Equal(AudiometryLevelUnit.SPL, germany.Speech.LevelUnit.Value);
             Assert.Equal(DefaultSpeechTest.Freiburger, germany.Speech.DefaultSpeechTest.Value);
@@ -34,11 +34,11 @@ namespace DRATELIO.Tests
         [Fact]
         public void SettingsSurviveXmlSerialization()
         {
-            var serializer = new XmlSerializer(typeof(Settings));
+            var serializer = new XmlSerializer(typeof(Dratelio.Paris.InterfaceTypes.Settings));
             var writer = new StringWriter();
-            serializer.Serialize(writer, new Settings(Region.USA));
+            serializer.Serialize(writer, new Dratelio.Paris.InterfaceTypes.Settings(Region.USA));
 
-            var read = (Settings)serializer.Deserialize(new StringReader(writer.ToString()));
+            var read = (Dratelio.Paris.InterfaceTypes.Settings)serializer.Deserialize(new StringReader(writer.ToString()));
 
             Assert.Equal(DateFormat.Date_MM_SLASH_dd_SLASH_yyyy, read.Basic.DateFormat.Value);
             Assert.Equal(SpeechAudiometryDisplayMode.Table, read.Speech.DisplayMode.Value);

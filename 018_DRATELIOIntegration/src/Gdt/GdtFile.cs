@@ -18,6 +18,8 @@ namespace DRATELIO.Integration.Gdt
         private readonly Version m_version;
         private readonly GdtFileFormatEnum m_format = GdtFileFormatEnum.CP1252;
 
+        static GdtFile() => Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+
         public GdtFile(Version gdtVersion, string format)
         {
             m_properties = new List<(string, string, int?)>();

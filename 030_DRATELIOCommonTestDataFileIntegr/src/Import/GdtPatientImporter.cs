@@ -24,6 +24,8 @@ namespace DRATELIO.Common.TestData.FileIntegration.Import
         /// </summary>
         private readonly bool m_throwExceptionOnUnsupportedVersion;
 
+        static GdtPatientImporter() => System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+
         public GdtPatientImporter(bool throwExceptionOnUnsupportedVersion = false)
         {
             m_throwExceptionOnUnsupportedVersion = throwExceptionOnUnsupportedVersion;
@@ -31,9 +33,9 @@ namespace DRATELIO.Common.TestData.FileIntegration.Import
 
         public GdtFile ImportFromFile(string importFilePath)
         {
-            // Decoded with the runtime's default encoding, not with the format named in the file's
-            // own format record.
-            return Import(File.ReadAllLines(importFilePath, System.Text.Encoding.Default));
+            // Decoded with the system's ANSI code page, not with the format named in the file's own
+            // format record.
+            return Import(File.ReadAllLines(importFilePath, System.Text.Encoding.GetEncoding(0)));
         }
 
         public GdtFile ImportFromContent(string importFileContent)
@@ -67,8 +69,9 @@ namespace DRATELIO.Common.TestData.FileIntegration.Import
                             break;
                         case "9218":
                             // Trailing zeros are trimmed, so "02.10" becomes "02.1", which parses
-                            // as version 2.1.
-                            gdtPatient.Version = new Version(data.Substring(4).TrimEnd('0'));
+                            // as version 2.1, and "03.00" becomes "03.0".
+                            var version = data.Substring(4).TrimEnd('0');
+                            gdtPatient.Version = new Version(version.EndsWith(".") ? version + "0" : version);
                             break;
                         case "3000":
                             gdtPatient.PatientNumber = data.Substring(4);
