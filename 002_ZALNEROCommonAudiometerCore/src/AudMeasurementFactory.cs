@@ -10,6 +10,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ZALNERO.Common.AudiometerCore.AmbientNoise;
 using ZALNERO.Common.AudiometerCore.Audiometer2;
 using ZALNERO.Common.AudiometerCore.Calibration;
 using ZALNERO.Common.CommonTools;
@@ -19,6 +20,7 @@ using ZALNERO.Common.GeneralHardware.Audiometer;
 using ZALNERO.Common.GeneralHardware.Audiometer.Calibration;
 using ZALNERO.Common.GeneralHardware.HardwareCalibration;
 using ZALNERO.Common.HardwareControl;
+using IInputCalibration = ZALNERO.Common.GeneralHardware.Audiometer.Calibration.IInputCalibration;
 
 namespace ZALNERO.Common.AudiometerCore
 {
@@ -40,13 +42,15 @@ namespace ZALNERO.Common.AudiometerCore
         /// </summary>
         private IAudiometerSettings audiometerSettings;
         protected internal readonly MaxLevelsChangeObserver maxLevelsChangeObserver;
+        private readonly IAmbientNoiseMonitorFactory ambientNoiseMonitorFactory;
 
         public AudMeasurementFactory(IMeasurementLogic measurementLogic, IHardwareControl hardwareControl, 
             IInterfaceProvider interfaceProvider, ICalibrationReader calibrationReader, ICalibrationValues calibrationValues,
             IAudiometerStandard standard, ICustomStandard customStandard, IHardwareCalibration hardwareCalibration,
             CalibrationFeatures calibrationFeatures,
             FeatureTable hardwareFeatures,
-            MaxLevelsChangeObserver maxLevelsChangeObserver)
+            MaxLevelsChangeObserver maxLevelsChangeObserver,
+            IAmbientNoiseMonitorFactory ambientNoiseMonitorFactory)
         {
             this.measurementLogic = measurementLogic;
             this.hardwareControl = hardwareControl;
@@ -58,6 +62,7 @@ namespace ZALNERO.Common.AudiometerCore
             this.calibrationFeatures = calibrationFeatures;
             this.hardwareFeatures = hardwareFeatures;
             this.maxLevelsChangeObserver = maxLevelsChangeObserver;
+            this.ambientNoiseMonitorFactory = ambientNoiseMonitorFactory;
 
             // The setup is built from the same calibration values and features stored above, so it
             // works on the same calibration state that the measurements created later are given.
@@ -92,7 +97,7 @@ namespace ZALNERO.Common.AudiometerCore
             {
                 // Each call builds a new object around the collaborators held by this factory, so
                 // repeated calls never return the same measurement instance.
-                return (T) (object) new Audiometer(measurementLogic, hardwareControl, calibrationReader, standard, calibrationFeatures, hardwareFeatures);
+                return (T) (object) new Audiometer(measurementLogic, hardwareControl, calibrationReader, standard, calibrationFeatures, hardwareFeatures, ambientNoiseMonitorFactory);
             }
             if (type == typeof (IAudiometerCalibration))
             {
@@ -123,7 +128,7 @@ namespace ZALNERO.Common.AudiometerCore
             if (type == typeof (IAudiometer2))
             {
                 return (T) (object) new Audiometer2.Audiometer2(measurementLogic, hardwareControl, calibrationReader, standard, 
-                    calibrationFeatures, audiometerSettings, hardwareFeatures);
+                    calibrationFeatures, audiometerSettings, hardwareFeatures, ambientNoiseMonitorFactory);
             }
             return default(T);
         }

@@ -11,6 +11,7 @@ using ZALNERO.Common.CommonTools;
 using ZALNERO.Common.GeneralHardware.Audiometer;
 using ZALNERO.Common.GeneralHardware.Audiometer.Calibration;
 using ZALNERO.Common.GeneralHardware.HardwareCalibration;
+using IInputCalibration = ZALNERO.Common.GeneralHardware.Audiometer.Calibration.IInputCalibration;
 
 namespace ZALNERO.Common.AudiometerCore
 {

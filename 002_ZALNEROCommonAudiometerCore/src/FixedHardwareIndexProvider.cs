@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ZALNERO.Common.GeneralHardware.Audiometer;
 using ZALNERO.Common.HardwareControl.Hardware;
+using SignalType = ZALNERO.Common.GeneralHardware.Audiometer.SignalType;
 
 namespace ZALNERO.Common.AudiometerCore
 {

@@ -16,6 +16,7 @@ using ZALNERO.Common.CommonTools.CollectionTools;
 using ZALNERO.Common.HardwareControl.Hardware;
 using ZALNERO.Common.AudiometerCore.Calibration;
 using ZALNERO.Common.GeneralHardware.Audiometer.Calibration;
+using SignalType = ZALNERO.Common.GeneralHardware.Audiometer.SignalType;
 
 namespace ZALNERO.Common.AudiometerCore
 {

@@ -111,4 +111,10 @@ namespace ZALNERO.Common.AudiometerCore.Annotations
     /// </summary>
     [AttributeUsage(AttributeTargets.Parameter)]
     public sealed class InvokerParameterNameAttribute : Attribute { }
+
+    /// <summary>
+    /// Marks the method that raises PropertyChanged for the property named by its argument.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class NotifyPropertyChangedInvocatorAttribute : Attribute { }
 }

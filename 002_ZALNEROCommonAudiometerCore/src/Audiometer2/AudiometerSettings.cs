@@ -47,6 +47,7 @@ namespace ZALNERO.Common.AudiometerCore.Audiometer2
         /// </summary>
         public double WarbleFrequency { get; set; }
         public double WarbleIntensity { get; set; }
+        public bool UseSharedPulsing { get; set; }
 
         public IEnumerable<SignalType> SupportedSignals
         {

@@ -25,6 +25,10 @@ using FilterType = ZALNERO.Common.GeneralHardware.Audiometer.FilterType;
 
 namespace ZALNERO.Common.AudiometerCore.Audiometer2
 {
+    // Inside the namespace, so they win over the classic audiometer's types of the same names.
+    using PulseSettings = ZALNERO.Common.AudiometerCore.Audiometer2.Pulse.PulseSettings;
+    using PulseSettingsBase = ZALNERO.Common.AudiometerCore.Audiometer2.Pulse.PulseSettingsBase;
+
     /// <summary>
     /// Wraps a list of SubChannel objects, and broadcast all actions to them.
     /// This ensures that all child SubChannels perform actions at the same time, which can help

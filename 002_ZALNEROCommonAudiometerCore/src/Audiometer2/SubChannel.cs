@@ -20,6 +20,8 @@ namespace ZALNERO.Common.AudiometerCore.Audiometer2
     using HardwareControl;
     using HardwareControl.Audiometer;
     using HardwareControl.Hardware;
+    using FilterType = GeneralHardware.Audiometer.FilterType;
+    using OutputTransducer = GeneralHardware.Audiometer.OutputTransducer;
     using SignalType = GeneralHardware.Audiometer.SignalType;
 
     /// <summary>

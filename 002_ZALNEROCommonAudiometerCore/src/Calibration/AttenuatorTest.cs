@@ -22,6 +22,9 @@ using ZALNERO.Common.HardwareControl;
 using ZALNERO.Common.HardwareControl.Audiometer;
 using ZALNERO.Common.HardwareControl.Hardware;
 using ZALNERO.Common.HardwareControl.HitRem;
+using IFftMultiInputsMeasurement = ZALNERO.Common.HardwareControl.HitRem.IFftMultiInputsMeasurement;
+using OutputTransducer = ZALNERO.Common.HardwareControl.Hardware.OutputTransducer;
+using MeasurementType = ZALNERO.Common.GeneralHardware.HardwareCalibration.MeasurementType;
 
 namespace ZALNERO.Common.AudiometerCore.Calibration
 {
@@ -402,7 +405,8 @@ namespace ZALNERO.Common.AudiometerCore.Calibration
         /// also raises ArgumentException, and a null first monitor raises
         /// InvalidOperationException, but only after the input attenuators are built.
         /// </summary>
-        public AttenuatorTest(IHardwareControl hardwareControl)
+        public AttenuatorTest(IMeasurementLogic measurementLogic, IHardwareControl hardwareControl, CalibrationFeatures calibrationFeatures)
+            : base(measurementLogic)
         {
 
             var inputControl = hardwareControl.GetControlInterface<IInputControl>();
@@ -427,7 +431,7 @@ namespace ZALNERO.Common.AudiometerCore.Calibration
                 throw new ArgumentException("Attenuator test needs at least two input channels.");
             }
 
-            this.fftMeasurement = SetupFft(hardwareControl, inputControl, outputControl);
+            this.fftMeasurement = calibrationFeatures.AttenuatorTestFft ? SetupFft(hardwareControl, inputControl, outputControl) : null;
             // Input attenuators are indexed by channel number; the talkback attenuator is appended
             // last and uses the talkback control's own Index.
             Inputs = CreateMany<IInputAttenuator>(inputControl.NumberOfInputChannels, i => new InputAttenuator(this, hardwareControl, i, fftMeasurement));
@@ -441,10 +445,10 @@ namespace ZALNERO.Common.AudiometerCore.Calibration
             var monitorOutput1 = audiometerControl.MonitorOutputs[0];
             var monitorOutput2 = audiometerControl.MonitorOutputs[1];
             MonitorOutput = monitorOutput1;
-            monitorControl1 = monitorOutput1 != null ? MonitorOutput.Monitor : null;
+            monitorControl1 = monitorOutput1 != null ? monitorOutput1.Monitor : null;
 
             AssistantMonitorOutput = monitorOutput2;
-            monitorControl2 = monitorOutput2 != null ? AssistantMonitorOutput.Monitor : null;
+            monitorControl2 = monitorOutput2 != null ? monitorOutput2.Monitor : null;
             
             this.audiometerControl = audiometerControl;
             if (monitorControl1 == null)

@@ -21,6 +21,7 @@ using ZALNERO.Common.GeneralHardware.Audiometer.Calibration;
 using ZALNERO.Common.HardwareControl;
 using ZALNERO.Common.HardwareControl.Audiometer;
 using ZALNERO.Common.XmlTools;
+using FilterType = ZALNERO.Common.GeneralHardware.Audiometer.FilterType;
 
 namespace ZALNERO.Common.AudiometerCore.Calibration
 {

@@ -417,7 +417,7 @@ namespace ZALNERO.Common.AudiometerCore.Calibration
 				return levelInfo;
 			}
 
-			var signal = FreeFieldConfigurationStandard.GetCalibrationSignal(levelInfo.SignalType);
+			var signal = CalibrationValues.GetCalibrationSignal(levelInfo.SignalType);
 			var frequency = levelInfo.Frequency;
 			var maxSpl = ReadMaxLevel(signal, frequency);
 

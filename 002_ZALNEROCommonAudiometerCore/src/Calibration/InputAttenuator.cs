@@ -12,9 +12,11 @@ using ZALNERO.Common.CommonTools.ConvertTools;
 using ZALNERO.Common.GeneralHardware.Audiometer;
 using ZALNERO.Common.GeneralHardware.HardwareCalibration;
 using ZALNERO.Common.GeneralHardware.HitRem;
+using ZALNERO.Common.HardwareControl;
 using ZALNERO.Common.HardwareControl.Audiometer;
 using ZALNERO.Common.HardwareControl.Hardware;
 using ZALNERO.Common.HardwareControl.HitRem;
+using IFftMultiInputsMeasurement = ZALNERO.Common.HardwareControl.HitRem.IFftMultiInputsMeasurement;
 
 namespace ZALNERO.Common.AudiometerCore.Calibration
 {

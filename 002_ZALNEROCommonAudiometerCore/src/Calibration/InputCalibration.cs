@@ -20,6 +20,7 @@ using ZALNERO.Common.HardwareControl.Audiometer;
 using ZALNERO.Common.HardwareControl.Hardware;
 using OutputTransducer = ZALNERO.Common.HardwareControl.Hardware.OutputTransducer;
 using SignalType = ZALNERO.Common.HardwareControl.Hardware.SignalType;
+using IInputCalibration = ZALNERO.Common.GeneralHardware.Audiometer.Calibration.IInputCalibration;
 
 namespace ZALNERO.Common.AudiometerCore.Calibration
 {

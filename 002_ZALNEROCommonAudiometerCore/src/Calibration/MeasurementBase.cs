@@ -8,6 +8,7 @@ using System;
 using ZALNERO.Common.GeneralHardware;
 using ZALNERO.Common.GeneralHardware.Audiometer;
 using ZALNERO.Common.GeneralHardware.HardwareCalibration;
+using MeasurementType = ZALNERO.Common.GeneralHardware.HardwareCalibration.MeasurementType;
 
 namespace ZALNERO.Common.AudiometerCore.Calibration
 {
@@ -49,5 +50,16 @@ namespace ZALNERO.Common.AudiometerCore.Calibration
         }
 
         public event EndMeasurementDelegate EndMeasurement;
+
+        /// <summary>
+        /// One item per channel, made from the channel index.
+        /// </summary>
+        protected static T[] CreateMany<T>(int count, Func<int, T> create)
+        {
+            var items = new T[count];
+            for (int i = 0; i < count; i++)
+                items[i] = create(i);
+            return items;
+        }
     }
 }

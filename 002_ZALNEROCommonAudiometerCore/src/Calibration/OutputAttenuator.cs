@@ -63,12 +63,12 @@ namespace ZALNERO.Common.AudiometerCore.Calibration
         {
             get
             {
-                return outputControl.Output;
+                return (GeneralHardware.HardwareCalibration.DirectOutputTransducer)outputControl.Output;
                 
             }
             set
             {
-                outputControl.Output = value;
+                outputControl.Output = (HardwareControl.Hardware.OutputTransducer)value;
             }
         }
 

@@ -15,6 +15,8 @@ using ZALNERO.Common.GeneralHardware.Audiometer;
 using ZALNERO.Common.GeneralHardware.Audiometer.Calibration;
 using ZALNERO.Common.HardwareControl.Audiometer;
 using ZALNERO.Common.HardwareControl.Hardware;
+using OutputTransducer = ZALNERO.Common.GeneralHardware.Audiometer.OutputTransducer;
+using SignalType = ZALNERO.Common.GeneralHardware.Audiometer.SignalType;
 
 namespace ZALNERO.Common.AudiometerCore.TalkForwardBack
 {
@@ -385,8 +387,8 @@ namespace ZALNERO.Common.AudiometerCore.TalkForwardBack
 
             switch (hardwareChannel.ExtendedRangeMode)
             {
-                case ExtendedRangeMode.Auto:
-                    // Without AutoExtendedRange, Auto mode holds back the top 20 dB: a hardware
+                case ExtendedRangeMode.Allowed:
+                    // Without AutoExtendedRange, Allowed mode holds back the top 20 dB: a hardware
                     // maximum of 120 gives 100.
                     return hardwareChannel.MaxLevel - 20;
                 case ExtendedRangeMode.NormalRange:
@@ -405,7 +407,7 @@ namespace ZALNERO.Common.AudiometerCore.TalkForwardBack
             // stored level stays 110.
             var actualLevel = Math.Min(level, max);
             var extendedRange = false;
-            if (AutoExtendedRange && hardwareChannel.ExtendedRangeMode == ExtendedRangeMode.Auto)
+            if (AutoExtendedRange && hardwareChannel.ExtendedRangeMode == ExtendedRangeMode.Allowed)
             {
                 // Extended range covers the top 20 dB of the full range: with a maximum of 120,
                 // level 105 selects it and 95 does not.

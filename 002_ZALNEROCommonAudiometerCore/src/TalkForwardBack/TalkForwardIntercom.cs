@@ -14,6 +14,7 @@ using ZALNERO.Common.GeneralHardware.Audiometer;
 using ZALNERO.Common.GeneralHardware.Audiometer.Calibration;
 using ZALNERO.Common.HardwareControl.Audiometer;
 using ZALNERO.Common.HardwareControl.Hardware;
+using SignalType = ZALNERO.Common.GeneralHardware.Audiometer.SignalType;
 
 namespace ZALNERO.Common.AudiometerCore.TalkForwardBack
 {

@@ -415,7 +415,7 @@ namespace ZALNERO.Common.AudiometerCore.Calibration.FreeFieldAdjustment
             audiometerOutput = output;
             transducerType = calibrationValues.FreeFieldSetup.TransducerType;
 
-            CalibrationInfos = audiometerStandard.GetCalibrationInfo(transducerType, FreeFieldMode.On).ToArray();
+            CalibrationInfos = audiometerStandard.GetCalibrationInfo(transducerType, FreeFieldMode.On, calibrationValues.GetFreeFieldAngle(output)).ToArray();
 
             if (output == OutputTransducer.NotSet)
             {
