@@ -17,14 +17,12 @@ using System.Linq;
 using System.Threading;
 using ZALNERO.Common.AudiometerCore.Properties;
 using ZALNERO.Common.CommonTools.EventTools;
-using ZALNERO.Common.CommonTools.Extentions;
 using ZALNERO.Common.CommonTools.MarshalTools;
 using ZALNERO.Common.GeneralHardware.Audiometer;
 using ZALNERO.Common.HardwareControl;
 using ZALNERO.Common.HardwareControl.Hardware;
 using ZALNERO.Common.Logic.Tools;
 using ZALNERO.Common.Logic.Tools.IO;
-using ZALNERO.Common.NewLogicTools;
 
 #endregion
 

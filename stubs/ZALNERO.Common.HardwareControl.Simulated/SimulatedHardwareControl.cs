@@ -5,11 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ZALNERO.Common.GeneralHardware.Audiometer;
-using ZALNERO.Common.GeneralHardware.Audiometer.Calibration;
 using ZALNERO.Common.GeneralHardware.HardwareCalibration;
-using ZALNERO.Common.HardwareControl.Hardware;
-using OutputTransducer = ZALNERO.Common.GeneralHardware.Audiometer.OutputTransducer;
 
 namespace ZALNERO.Common.HardwareControl.Simulated
 {
@@ -29,6 +25,7 @@ namespace ZALNERO.Common.HardwareControl.Simulated
             TalkBack = new SimulatedTalkBack(inputChannels);
             Audiometer = new SimulatedAudiometerControl(outputChannels, inputChannels, TalkBack);
             WaveFile = new SimulatedWaveFileControl();
+            Calibration = new SimulatedHardwareCalibration(inputChannels, outputChannels);
             controls = new List<object> { Outputs, Inputs, Audiometer, TalkBack, WaveFile };
         }
 
@@ -41,6 +38,11 @@ namespace ZALNERO.Common.HardwareControl.Simulated
         public SimulatedTalkBack TalkBack { get; }
 
         public SimulatedWaveFileControl WaveFile { get; }
+
+        /// <summary>
+        /// The calibration stored in the device.
+        /// </summary>
+        public SimulatedHardwareCalibration Calibration { get; }
 
         public bool Connected { get; private set; }
 

@@ -16,7 +16,6 @@ using ZALNERO.Common.AudiometerCore.Audiometer2.Wave;
 using ZALNERO.Common.AudiometerCore.Calibration;
 using ZALNERO.Common.CommonTools.BitTools;
 using ZALNERO.Common.CommonTools.CollectionTools;
-using ZALNERO.Common.CommonTools.CommonClasses;
 using ZALNERO.Common.GeneralHardware.Audiometer;
 using ZALNERO.Common.GeneralHardware.Audiometer.Calibration;
 using ZALNERO.Common.HardwareControl;

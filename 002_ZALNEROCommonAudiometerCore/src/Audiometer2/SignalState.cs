@@ -36,7 +36,7 @@ namespace ZALNERO.Common.AudiometerCore.Audiometer2
 		{
 			SignalType = SignalType.None;
 			Frequency = 0;
-			FilterPriority = new[] {FilterType.Low, FilterType.High};
+			FilterPriority = new[] {FilterType.LpFilter, FilterType.HpFilter};
 			LevelMode = LevelMode.HL;
 			FreeFieldMode = FreeFieldMode.SingleSpeaker;
 		}

@@ -29,9 +29,9 @@ namespace ZALNERO.Common.HardwareControl.Audiometer
 
         /// <summary>
         /// The filters a transducer is calibrated with: L1000 for supra-aural phones, Standard for
-        /// the others. Both are the plain path without high or low pass.
+        /// the others.
         /// </summary>
-        L1000 = NoFilter,
-        Standard = NoFilter,
+        L1000 = 0x00400000,
+        Standard = 0x00800000,
     }
 }

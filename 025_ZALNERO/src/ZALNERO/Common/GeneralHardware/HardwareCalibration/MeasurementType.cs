@@ -18,5 +18,6 @@ namespace ZALNERO.Common.GeneralHardware.HardwareCalibration
         DirectTest              = 0x40000006,
         ClickMonitorCalibration = 0x40020007,
         InputCalibration        = 0x40000008,
+        DampSig                 = 0x40000009,
     }
 }
