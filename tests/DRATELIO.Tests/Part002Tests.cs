@@ -30,6 +30,9 @@ namespace DRATELIO.Tests
             "<CalibrationData SignalType='Tone' Frequency='1000'><CalibrationLevel>130</CalibrationLevel></CalibrationData>" +
             "<CalibrationData SignalType='Tone' Frequency='2000'><CalibrationLevel>132</CalibrationLevel></CalibrationData>" +
             "</Tone><Speech /></Transducer>" +
+            "<Transducer Output='AirRight' Type='TDH39' Serial='A2'><Tone Filter='Flat'>" +
+            "<CalibrationData SignalType='Tone' Frequency='1000'><CalibrationLevel>130</CalibrationLevel></CalibrationData>" +
+            "</Tone><Speech /></Transducer>" +
             "</Outputs></Audiometer></Calibration>";
 
         [Fact]
@@ -88,16 +91,7 @@ namespace DRATELIO.Tests
             audiometer.Start();
             try
             {
-                var channel = audiometer.VirtualChannel1;
-                channel.FilterType = FilterType.Natural;
-                channel.LevelMode = LevelMode.HL;
-                var hardwareChannel = channel.HardwareChannel1;
-                hardwareChannel.Output = OutputTransducer.AirLeft;
-                channel.SignalType = SignalType.PureTone;
-                channel.Frequency = 1000;
-                channel.Level = 60;
-                channel.Mute = false;
-                channel.ToneSwitch = true;
+                var hardwareChannel = PresentTone(audiometer.VirtualChannel1, OutputTransducer.AirLeft).HardwareChannel1;
 
                 var index = rig.Hardware.Outputs.IndexOf(HardwareOutput.AirLeft);
                 var output = rig.Hardware.Outputs[index];
@@ -150,6 +144,56 @@ namespace DRATELIO.Tests
             {
                 audiometer.Stop();
             }
+        }
+
+        [Fact]
+        public void ClassicAudiometerTakesAnOutputOnlyFromAMutedChannel()
+        {
+            var rig = new Rig(outputChannels: 1);
+            var audiometer = rig.Factory.CreateMeasurement<IAudiometer>();
+            audiometer.Start();
+            try
+            {
+                var first = PresentTone(audiometer.VirtualChannel1, OutputTransducer.AirLeft);
+                var second = audiometer.VirtualChannel2;
+                second.FilterType = FilterType.Natural;
+                second.HardwareChannel1.Output = OutputTransducer.AirRight;
+                second.SignalType = SignalType.PureTone;
+                second.Frequency = 1000;
+
+                Assert.Throws<OutOfHardwareResourcesException>(() => second.Mute = false);
+
+                first.Mute = true;
+                second.Mute = false;
+                Assert.Equal(HardwareOutput.AirRight, rig.Hardware.Outputs[0].Output);
+                Assert.Equal(-1, ((HardwareChannel)first.HardwareChannel1).HardwareOutputIndex);
+            }
+            finally
+            {
+                audiometer.Stop();
+            }
+        }
+
+        [Fact]
+        public void NewAudiometerPlaysALoadedWaveThroughTheDevice()
+        {
+            var rig = new Rig();
+            var player = rig.Factory.CreateMeasurement<IAudiometer2>().WavePlayer;
+            var started = -1;
+            var ended = false;
+            player.PlayBackStarted += index => started = index;
+            player.PlayBackEnded += () => ended = true;
+            var data = new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 };
+
+            player.LoadWaveStream(new MemoryStream(data), 2);
+            player.PlayWave();
+            var played = rig.Hardware.WaveFile.Play(4096);
+
+            Assert.Equal(data, played.Take(data.Length));
+            Assert.All(played.Skip(data.Length), b => Assert.Equal(0, b));
+            Assert.Equal(0, started);
+            Assert.True(ended);
+            Assert.False(rig.Hardware.WaveFile.Playing);
         }
 
         [Fact]
@@ -257,6 +301,22 @@ namespace DRATELIO.Tests
             }
         }
 
+        /// <summary>
+        /// A 1000 Hz tone at 60 dB HL on the first hardware channel, switched on.
+        /// </summary>
+        private static IVirtualChannel PresentTone(IVirtualChannel channel, OutputTransducer output)
+        {
+            channel.FilterType = FilterType.Natural;
+            channel.LevelMode = LevelMode.HL;
+            channel.HardwareChannel1.Output = output;
+            channel.SignalType = SignalType.PureTone;
+            channel.Frequency = 1000;
+            channel.Level = 60;
+            channel.Mute = false;
+            channel.ToneSwitch = true;
+            return channel;
+        }
+
         private static AudiometerStandard LoadStandard(out CalibrationConditions conditions)
         {
             conditions = new CalibrationConditions(null);
@@ -272,15 +332,16 @@ namespace DRATELIO.Tests
         /// </summary>
         private sealed class Rig
         {
-            public readonly SimulatedHardwareControl Hardware = new SimulatedHardwareControl();
+            public readonly SimulatedHardwareControl Hardware;
             public readonly MeasurementLogic Logic = new MeasurementLogic();
             public readonly CalibrationFeatures Features;
             public readonly CalibrationValues Values;
             public readonly XmlElement Outputs;
             public readonly AudMeasurementFactory Factory;
 
-            public Rig(XmlDocument calibration = null)
+            public Rig(XmlDocument calibration = null, int outputChannels = 4)
             {
+                Hardware = new SimulatedHardwareControl(outputChannels);
                 if (calibration == null)
                 {
                     calibration = new XmlDocument();

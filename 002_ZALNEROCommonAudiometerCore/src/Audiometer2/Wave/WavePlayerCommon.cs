@@ -9,7 +9,6 @@ using System;
 using System.IO;
 using System.Linq;
 using ZALNERO.Common.AudiometerCore.Audiometer2.Wave.WaveSources;
-using ZALNERO.Common.AudiometerCore.Extentions;
 using ZALNERO.Common.CommonTools.StreamTools;
 using ZALNERO.Common.HardwareControl.Hardware;
 
@@ -131,12 +130,12 @@ namespace ZALNERO.Common.AudiometerCore.Audiometer2.Wave
         private void ReadFromSource(byte[] data, int count)
         {
             var samples = new short[count / 2];
-            var filled = waveSource.SafeRead(samples, samples.Length);
+            var read = waveSource.Read(samples);
             Buffer.BlockCopy(samples, 0, data, 0, count);
-            // The block in which the data runs out is the last one played; its rest is silence.
-            if (!filled && endPosition == long.MaxValue)
+            // A short read is the end of the data; the rest of the block is silence.
+            if (read < samples.Length && endPosition == long.MaxValue)
             {
-                endPosition = bytesRead + count;
+                endPosition = bytesRead + read * 2L;
             }
 
             bytesRead += count;
