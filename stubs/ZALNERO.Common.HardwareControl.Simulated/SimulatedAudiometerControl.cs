@@ -20,7 +20,6 @@ namespace ZALNERO.Common.HardwareControl.Simulated
         private readonly SimulatedAudiometerChannel[] channels;
         private readonly SimulatedAudiometerInput[] analogInputs;
         private readonly SimulatedMonitorOutput[] monitorOutputs;
-        private readonly List<SimulatedVuMeter> vuMeters = new List<SimulatedVuMeter>();
 
         public SimulatedAudiometerControl(int outputChannels, int inputChannels, ITalkBackControl talkBack)
         {
@@ -70,8 +69,6 @@ namespace ZALNERO.Common.HardwareControl.Simulated
 
         public int FreeFieldSpeakers { get; set; }
 
-        public IEnumerable<SimulatedVuMeter> VuMeters => vuMeters;
-
         public int CountSupportedFreeField(TransducerType transducerType)
         {
             return FreeFieldSpeakers;
@@ -92,9 +89,7 @@ namespace ZALNERO.Common.HardwareControl.Simulated
 
         public IVuMeter NewVuMeter()
         {
-            var vuMeter = new SimulatedVuMeter();
-            vuMeters.Add(vuMeter);
-            return vuMeter;
+            return new SimulatedVuMeter();
         }
 
         public void SetSynchronousToneSwitch(bool toneSwitch, params int[] indexes)
@@ -177,11 +172,6 @@ namespace ZALNERO.Common.HardwareControl.Simulated
         public bool UseSharedPulsing { get; set; }
 
         /// <summary>
-        /// The pulse mode sent by the last Apply.
-        /// </summary>
-        public PulseMode AppliedPulseMode { get; private set; }
-
-        /// <summary>
         /// An AM pulse rises by its modulation level above the tone; other pulses need no room.
         /// </summary>
         public double FindExtraLevel(PulseType pulseType, double amPulseLevel)
@@ -189,23 +179,16 @@ namespace ZALNERO.Common.HardwareControl.Simulated
             return pulseType == PulseType.AmPulse ? amPulseLevel : 0;
         }
 
+        /// <summary>
+        /// The simulated pulse takes every setting at once.
+        /// </summary>
         public void Apply()
         {
-            AppliedPulseMode = PulseMode;
         }
 
         public event SoundChangeDelegate ToneSwitchPulseChange = soundOn => { };
 
         public event SoundChangeDelegate AmPulseChange = soundOn => { };
-
-        /// <summary>
-        /// One pulse edge, as the device reports it.
-        /// </summary>
-        public void RaisePulse(bool soundOn)
-        {
-            ToneSwitchPulseChange(soundOn);
-            AmPulseChange(soundOn);
-        }
     }
 
     public class SimulatedFilter : IFilter
@@ -218,19 +201,16 @@ namespace ZALNERO.Common.HardwareControl.Simulated
 
         public IDictionary<int, double> HearingLossLevels { get; } = new Dictionary<int, double>();
 
-        /// <summary>
-        /// The filter sent by the last Apply.
-        /// </summary>
-        public FilterType AppliedFilter { get; private set; }
-
         public void SetHearingLossLevel(int frequency, double level)
         {
             HearingLossLevels[frequency] = level;
         }
 
+        /// <summary>
+        /// The simulated filter takes every setting at once.
+        /// </summary>
         public void Apply()
         {
-            AppliedFilter = Filter;
         }
     }
 
@@ -343,14 +323,6 @@ namespace ZALNERO.Common.HardwareControl.Simulated
         }
 
         public event VuMeterDelegate VuMeterData = level => { };
-
-        /// <summary>
-        /// One reading, as the device reports it.
-        /// </summary>
-        public void Report(double level)
-        {
-            VuMeterData(level);
-        }
     }
 
     public class SimulatedTalkBack : ITalkBackControl, IAudiometerInput

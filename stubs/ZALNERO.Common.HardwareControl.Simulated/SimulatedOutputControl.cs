@@ -70,16 +70,10 @@ namespace ZALNERO.Common.HardwareControl.Simulated
         public double WarbleIntensity { get; set; }
 
         /// <summary>
-        /// The warble settings last sent by ApplyWarble.
+        /// The simulated signal takes the warble settings at once.
         /// </summary>
-        public double AppliedWarbleFrequency { get; private set; }
-
-        public double AppliedWarbleIntensity { get; private set; }
-
         public void ApplyWarble()
         {
-            AppliedWarbleFrequency = WarbleFrequency;
-            AppliedWarbleIntensity = WarbleIntensity;
         }
     }
 }
