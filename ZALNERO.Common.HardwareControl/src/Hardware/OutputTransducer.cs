@@ -42,5 +42,6 @@ namespace ZALNERO.Common.HardwareControl.Hardware
         ActiveSpeakers = 64,
         CalibrationOutput = 65,
         HdA200 = 66,
+        Ip30 = 67,
     }
 }
