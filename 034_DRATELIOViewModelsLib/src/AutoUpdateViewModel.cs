@@ -19,6 +19,7 @@ using DRATELIO.SybeNo.Interface;
 using DRATELIO.TranslationLib;
 using DRATELIO.ViewModelsLib.Class;
 using DRATELIO.ViewModelsLib.Interface;
+using ILogger = DRATELIO.Common.Logging.Interface.ILogger;
 
 namespace DRATELIO.ViewModelsLib
 {

@@ -75,16 +75,20 @@ namespace DRATELIO.ViewModelsLib.Class
                 }
 
                 bool hasCompleted = false;
-                AutoUpdateService.DownloadUpdate(CurrentResult, filename);
-                AutoUpdateService.DownloadCompleted += (object sender, DownloadCompletedEventArgs args) =>
+                // Taken before the start, so a completion that comes before the wait still ends it.
+                SemaphoreSlim semaphore = SemaphoreSlim;
+                EventHandler<DownloadCompletedEventArgs> onCompleted = (object sender, DownloadCompletedEventArgs args) =>
                     {
-                        ResetSemaphore();
                         hasCompleted = true;
+                        ResetSemaphore();
                     };
+                AutoUpdateService.DownloadCompleted += onCompleted;
+                AutoUpdateService.DownloadUpdate(CurrentResult, filename);
 
                 // Gives up after five minutes without a signal; hasCompleted then stays false and
                 // the download counts as failed.
-                await SemaphoreSlim.WaitAsync(TimeSpan.FromMinutes(5));
+                await semaphore.WaitAsync(TimeSpan.FromMinutes(5));
+                AutoUpdateService.DownloadCompleted -= onCompleted;
                 return hasCompleted;
             });
         }

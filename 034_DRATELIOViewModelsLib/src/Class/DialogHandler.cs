@@ -213,7 +213,7 @@ namespace DRATELIO.ViewModelsLib.Class
         /// <param name="userMessage">The message displayed to the user.</param>
         /// <param name="buttons">Specifies which buttons to display on the message box.</param>
         /// <returns>The user's message box response.</returns>
-        public static PromptResponse PromptUserAndLogError(object source, ErrorEnum error, Exception exception, string userMessage, PromptButtons buttons)
+        public static PromptResponse PromptUserAndLogError(object source, ErrorEnum error, Exception exception, string userMessage, PromptButtons buttons = PromptButtons.Ok)
         {
             MessageLogger.Log(source, error, exception);
 
@@ -229,7 +229,7 @@ namespace DRATELIO.ViewModelsLib.Class
         /// <param name="userMessage">The message displayed to the user.</param>
         /// <param name="buttons">Specifies which buttons to display on the message box.</param>
         /// <returns>The user's message box response.</returns>
-        public static Task<PromptResponse> PromptUserAndLogErrorAsync(object source, ErrorEnum error, Exception exception, string userMessage, PromptButtons buttons)
+        public static Task<PromptResponse> PromptUserAndLogErrorAsync(object source, ErrorEnum error, Exception exception, string userMessage, PromptButtons buttons = PromptButtons.Ok)
         {
             MessageLogger.Log(source, error, exception);
 
@@ -246,7 +246,7 @@ namespace DRATELIO.ViewModelsLib.Class
         /// <param name="stringId">The message setting key between 0 & 5000 defined in the resource file.</param>
         /// <param name="buttons">Specifies which buttons to display on the message box.</param>
         /// <returns>The user's message box response.</returns>
-        public static PromptResponse PromptUserAndLogError(object source, ErrorEnum error, Exception exception, StringIDEnum stringId, PromptButtons buttons)
+        public static PromptResponse PromptUserAndLogError(object source, ErrorEnum error, Exception exception, StringIDEnum stringId, PromptButtons buttons = PromptButtons.Ok)
         {
             MessageLogger.Log(source, error, exception);
 
@@ -263,7 +263,7 @@ namespace DRATELIO.ViewModelsLib.Class
         /// <param name="stringId">The message setting key between 0 & 5000 defined in the resource file.</param>
         /// <param name="buttons">Specifies which buttons to display on the message box.</param>
         /// <returns>The user's message box response.</returns>
-        public static Task<PromptResponse> PromptUserAndLogErrorAsync(object source, ErrorEnum error, Exception exception, StringIDEnum stringId, PromptButtons buttons)
+        public static Task<PromptResponse> PromptUserAndLogErrorAsync(object source, ErrorEnum error, Exception exception, StringIDEnum stringId, PromptButtons buttons = PromptButtons.Ok)
         {
             MessageLogger.Log(source, error, exception);
 

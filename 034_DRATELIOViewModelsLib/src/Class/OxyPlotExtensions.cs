@@ -29,7 +29,7 @@ namespace DRATELIO.ViewModelsLib.Class
 				return;
 			}
 
-			var lowerXBorder = ((Array)xValues).GetLargestArray((Array)yValues).Length;
+			var lowerXBorder = Math.Min(xValues.Length, yValues.Length);
 			var curvePoints = new Point[lowerXBorder];
 			for (var i = 0; i < lowerXBorder; i++)
 			{
@@ -47,7 +47,7 @@ namespace DRATELIO.ViewModelsLib.Class
 				return;
 			}
 
-			var lowerXBorder = ((Array)xValues).GetLargestArray((Array)yValues).Length;
+			var lowerXBorder = Math.Min(xValues.Length, yValues.Length);
 			var curvePoints = new Point[lowerXBorder];
 			for (var i = 0; i < lowerXBorder; i++)
 			{

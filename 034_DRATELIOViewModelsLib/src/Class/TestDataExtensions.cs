@@ -14,7 +14,6 @@ using DRATELIO.Common.TestData.Oae;
 using DRATELIO.DataManagement.Enums;
 using DRATELIO.SybeNo.Class;
 using DRATELIO.TranslationLib;
-using DRATELIO.TranslationLib.Class;
 using DRATELIO.ViewModelsLib.Enums;
 
 namespace DRATELIO.ViewModelsLib.Class {

@@ -7,7 +7,7 @@ using DRATELIO.Common.Logging.Interface;
 
 namespace DRATELIO.ViewModelsLib.Class
 {
-    public class Translator : ITranslator<StringIDEnum>, IErrorTranslator<ErrorEnum>
+    public class Translator : ITranslator<StringIDEnum>, Common.Logging.Interface.IErrorTranslator<ErrorEnum>
     {
         private readonly ITranslator<StringIDEnum> m_translator;
         private const string ErrorPrefix = "Error_";

@@ -18,6 +18,28 @@ namespace DRATELIO.ViewModelsLib.Enums
         ExportXml,
         UploadPatients,
         DownloadSessions,
-        ShowGradesOfHearingLoss
+        ShowGradesOfHearingLoss,
+
+        // Names used by other parts.
+        DownloadPatient,
+        LoadPatient,
+        StartOae,
+        ShowCockpit,
+        Unmask,
+        ClearMultimeasurementSelection,
+        ExportIntegration,
+        SELECTED_EXPORT_PDF,
+        SELECTED_EXPORT_XML,
+        SELECTED_ICON_NONE,
+
+        // Other names of the members above.
+        CompareSessions = CompareTests,
+        UploadPatient = UploadPatients,
+        ShowSessionNotes = ShowNotes,
+        ShowHideLegend = ShowLegend,
+        ToggleAudiogramLegend = ShowLegend,
+        GradeHearingLoss = ShowGradesOfHearingLoss,
+        ToggleGradesOfHearingLoss = ShowGradesOfHearingLoss,
+        Filtering = ToggleStimulusFilter
     }
 }

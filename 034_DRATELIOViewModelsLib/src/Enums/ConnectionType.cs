@@ -3,6 +3,13 @@ namespace DRATELIO.ViewModelsLib.Enums
     public enum ConnectionType
     {
         Usb,
-        Bluetooth
+        Bluetooth,
+
+        Cable,
+        Undefined,
+
+        // Other names of the members above.
+        USB = Usb,
+        BlueTooth = Bluetooth
     }
 }

@@ -43,6 +43,16 @@ namespace DRATELIO.ViewModelsLib.Enums
         Feedback,
 
         Bluetooth,
-        Synchronize
+        Synchronize,
+
+        // Names used by other parts.
+        Database,
+        GENERAL_DATA_SETTINGS,
+        DIALOG_USER_SENTIMENT_OK,
+        Debug,
+        Custom,
+
+        // Other names of the members above.
+        Integration = IntegrationSettings
     }
 }

@@ -7,6 +7,10 @@ namespace DRATELIO.ViewModelsLib.Enums
         Refer,
         NoSeal,
         FitError,
-        Noisy
+        Noisy,
+
+        // Other names of the members above.
+        NO_STATUS = None,
+        NoResultAvailable = None
     }
 }

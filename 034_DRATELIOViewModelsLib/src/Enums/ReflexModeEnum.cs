@@ -4,6 +4,13 @@ namespace DRATELIO.ViewModelsLib.Enums
     {
         None,
         Ipsi,
-        Contra
+        Contra,
+
+        Manual,
+
+        // Other names of the members above.
+        NoReflex = None,
+        Ipsilateral = Ipsi,
+        Contralateral = Contra
     }
 }

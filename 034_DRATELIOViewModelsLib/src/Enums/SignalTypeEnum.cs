@@ -6,6 +6,12 @@ namespace DRATELIO.ViewModelsLib.Enums
         Steady,
         Pulse,
         Warble,
-        PulseWarble
+        PulseWarble,
+
+        SineDbSL,
+        PulseDbSL,
+
+        // Other names of the members above.
+        Sine = Steady
     }
 }

@@ -4,6 +4,15 @@ namespace DRATELIO.ViewModelsLib.Enums
     {
         ShowAll,
         ShowPureTone,
-        ShowNoise
+        ShowNoise,
+
+        Off,
+        OnUnweighted,
+        OnWeighted,
+
+        // Other names of the members above.
+        All = ShowAll,
+        Tone = ShowPureTone,
+        Noise = ShowNoise
     }
 }

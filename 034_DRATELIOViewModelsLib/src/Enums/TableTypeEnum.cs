@@ -3,6 +3,10 @@ namespace DRATELIO.ViewModelsLib.Enums
     public enum TableTypeEnum
     {
         Standard,
-        Masking
+        Masking,
+
+        // Other names of the members above.
+        BASE = Standard,
+        MASKING = Masking
     }
 }

@@ -6,6 +6,12 @@ namespace DRATELIO.ViewModelsLib.Enums
         Completed,
         Failed,
         Canceled,
-        NotStarted
+        NotStarted,
+
+        // Other names of the members above.
+        Success = Completed,
+        Finished = Completed,
+        Error = Failed,
+        Cancelled = Canceled
     }
 }

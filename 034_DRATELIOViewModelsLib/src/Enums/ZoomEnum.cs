@@ -4,6 +4,12 @@ namespace DRATELIO.ViewModelsLib.Enums
     {
         None,
         In,
-        Out
+        Out,
+
+        Auto,
+
+        // Other names of the members above.
+        ZoomIn = In,
+        ZoomOut = Out
     }
 }
