@@ -53,7 +53,7 @@ namespace DRATELIO.ViewModelsLib.Class
                 SettingsManager.Get<GeneralSettings>().DeviceInfoItems.MarkAsLinked(e.Device);
                 SettingsManager.Save<DRATELIO.Settings.AllUsers.ModuleSettings>();
 
-                Tracker.Instance.TrackEvent("PLUG", "Device", "New device linked", (int)e.Device,
+                Common.Tracking.Wpf.Tracker.Instance.TrackEvent("PLUG", "Device", "New device linked", (int)e.Device,
                     additionalParameters: TrackedProperties.ToList());
             }
         }

@@ -8,9 +8,9 @@ namespace DRATELIO.ViewModelsLib.Class
 {
     public class TrackingLogWriter : LogWriter
     {
-        private readonly Tracker m_tracker;
+        private readonly Common.Tracking.Wpf.Tracker m_tracker;
 
-        public TrackingLogWriter(Tracker tracker)
+        public TrackingLogWriter(Common.Tracking.Wpf.Tracker tracker)
         {
             m_tracker = tracker;
         }
