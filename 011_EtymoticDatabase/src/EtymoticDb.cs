@@ -21,6 +21,7 @@ using DBHandlers.AccessDbHandler;
 using DBHandlers.Interfaces;
 using DRATELIO.Data.TestDataLib.Enums;
 using DRATELIO.SybeNo.Class;
+using MessageLogger = DRATELIO.LoggingLib.MessageLogger;
 
 namespace EtymoticDatabase
 {

@@ -32,7 +32,7 @@ namespace EtymoticDatabase
             if (string.IsNullOrEmpty(friendlySourceName))
             {
                 MessageLogger.Log(LevelEnum.Error, this, errorMessageArgumentException1);
-                throw new ArgumentException(errorMessageArgumentException);
+                throw new ArgumentException(errorMessageArgumentException1);
             }
             // Frequencies is a deferred sequence over the handler's table query, so the handler
             // has to stay open until the sequence is enumerated. ToMeasurement does this through

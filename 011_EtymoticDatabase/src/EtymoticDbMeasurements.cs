@@ -18,6 +18,7 @@ using DRATELIO.Data.TestDataLib.Enums;
 using DRATELIO.Data.TestDataLib.Interface;
 using DRATELIO.LoggingLib;
 using DRATELIO.SybeNo.Class;
+using MessageLogger = DRATELIO.LoggingLib.MessageLogger;
 
 namespace EtymoticDatabase
 {

@@ -80,7 +80,7 @@ namespace EtymoticDatabase.Extensions
             // date, and also becomes the first date when the row has no TestDate.
             var createDate = DateTime.Now;
             testDataCreator.CreateNewTestData(createDate);
-            testDataCreator.AddOaeItems(measurement);
+            testDataCreator.AddOaeItems(new[] { measurement });
             testDataCreator.AddDeviceInformation(new DeviceInformation { IsDualEarTransferSupported = false });
             // The note names the source and then, on a new line, adds the row's Notes text, which
             // is empty when that column is null.
