@@ -13,11 +13,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using Seldavex.Hardware.TeslaAPI;
 using Seldavex.Hardware.TeslaAPI.Enums;
-using Dratelio.Platform.DD65.Enums;
 using Dratelio.Platform.DD65.Interfaces;
 
 namespace Dratelio.Platform.DD65.Class
 {
+    using Dratelio.Platform.DD65.Enums;
+
     /// <summary>
     /// Wrapper class to provide more realistic types for the teslas channel functions
     /// </summary>
