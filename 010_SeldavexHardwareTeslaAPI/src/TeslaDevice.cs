@@ -67,7 +67,7 @@ namespace Seldavex.Hardware.TeslaAPI
         {
             var stream = new MemoryStream();
             writeParameters?.Invoke(new BinaryWriter(stream));
-            return m_communication.Send((ushort)command, stream.ToArray());
+            return m_communication.Transfer(0, (ushort)command, stream.ToArray());
         }
 
         private void OnEventReceived(ushort code, byte[] payload)

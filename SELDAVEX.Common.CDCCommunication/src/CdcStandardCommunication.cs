@@ -74,9 +74,10 @@ namespace SELDAVEX.Common.CDCCommunication
         }
 
         /// <summary>
-        /// Sends one command and returns the payload of the device's reply.
+        /// Sends one command and returns the payload of the device's reply. A CDC link carries one
+        /// device, so every address reaches it.
         /// </summary>
-        public byte[] Send(ushort code, byte[] payload)
+        public byte[] Transfer(ushort address, ushort code, byte[] payload)
         {
             lock (m_sendLock)
             {

@@ -67,7 +67,11 @@ namespace UsbCdcDevices
             byte[] reply;
             try
             {
-                reply = OnCommand(code, new BinaryReader(new MemoryStream(payload)));
+                var parameters = new BinaryReader(new MemoryStream(payload));
+                reply = OnCommand(code, parameters);
+                // Like the firmware, a command whose parameters are longer than it takes is refused.
+                if (parameters.BaseStream.Position != payload.Length)
+                    throw new ArgumentException($"Command 0x{code:X4} takes fewer parameter bytes.");
             }
             catch (Exception exception) when (exception is EndOfStreamException || exception is NotSupportedException || exception is ArgumentException)
             {

@@ -261,6 +261,7 @@ namespace Seldavex.Hardware.TeslaHardware.Audiometer
         /// </summary>
         private void UpdateMaxLevel()
         {
+            if (MaxLevels.All(info => info.Frequency != frequency)) return;
             var maxLevels = MaxLevels.FirstOrDefault(info => info.Frequency == frequency).Level;
             if (Math.Abs(MaxLevel - maxLevels) < 0.1) return;
             MaxLevel = maxLevels;

@@ -99,7 +99,7 @@ namespace Seldavex.Hardware.TeslaHardware.Calibration
 				pulse = value;
 
 				// Always sends byte 1, followed by 2 when pulsing and 1 when steady.
-				communicationHelper.SendChannel1((Command) PulseCommandId, (byte) 1, pulse ? 2 : 1);
+				communicationHelper.SendChannel1((Command) PulseCommandId, (byte) 1, (byte) (pulse ? 2 : 1));
 			}
 
 		}

@@ -11,6 +11,7 @@ using Seldavex.Hardware.TeslaHardware.Audiometer;
 using Seldavex.Hardware.TeslaHardware.Auxillary;
 using Seldavex.Hardware.TeslaHardware.Calibration;
 using Seldavex.Hardware.TeslaHardware.Calibration.ValueHandlers;
+using ZALNERO.Common.AudiometerCore.Calibration;
 using ZALNERO.Common.CommonTools;
 using ZALNERO.Common.GeneralHardware;
 using ZALNERO.Common.GeneralHardware.Audiometer;
@@ -34,7 +35,6 @@ namespace Seldavex.Hardware.TeslaHardware.Tooling
             yield return TypeMap.Create<ICalibrationManager, CalibrationManager>();
             yield return TypeMap.Create<IAudiometerStandard, TeslaAudiometerStandard>();
 
-            yield return TypeMap.Create<IVersionInfo, VersionInfo>();
             yield return TypeMap.Create<IDeviceSerialNumber, DeviceSerialNumber>();
             yield return TypeMap.Create<IAmbientNoiseMonitor, AmbientNoiseMonitor>(); ;
         }
