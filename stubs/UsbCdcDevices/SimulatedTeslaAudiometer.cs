@@ -152,7 +152,7 @@ namespace UsbCdcDevices
                 case 0x0404: Set(channels, p.ReadByte(), (c, v) => c.Signal = v); return null;
                 case 0x0405: return new[] { first.Signal };
                 case 0x0501:
-                    bool on = p.ReadByte() != 0;
+                    bool on = p.ReadByte() == 1;
                     m_toneSwitchChanged = first.ToneSwitch != on;
                     Set(channels, on, (c, v) => c.ToneSwitch = v);
                     return null;
