@@ -10,10 +10,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using UsbCdcDevices;
+using ZALNERO.Common.StandardCommunication;
 
 namespace SELDAVEX.Common.CDCCommunication
 {
-    public class CdcStandardCommunication
+    public class CdcStandardCommunication : IStandardCommunication
     {
         private const byte CommandFrame = 1;
         private const byte ReplyFrame = 2;

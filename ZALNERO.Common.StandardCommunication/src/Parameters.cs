@@ -16,6 +16,10 @@ namespace ZALNERO.Common.StandardCommunication
 
         public byte ReadByte() => reader.ReadByte();
 
+        public ushort ReadUInt16() => reader.ReadUInt16();
+
+        public float ReadSingle() => reader.ReadSingle();
+
         /// <summary>
         /// One byte; any value other than 0 is true.
         /// </summary>
