@@ -125,7 +125,7 @@ namespace Seldavex.Hardware.TeslaHardware.Audiometer
             set => UpdateOutput(output = value);
         }
 
-        public TransducerType TransducerType => TransducerType._50;
+        public TransducerType TransducerType => TransducerType.DD45;
 
         public OutputTransducer[] SecondaryOutputs
         {

@@ -1,5 +1,5 @@
 /*
- * Thrown when a measurement is to start while another one still runs on the same hardware.
+ * Raised when a measurement cannot start or act because another measurement holds the hardware.
  */
 using System;
 
@@ -11,9 +11,14 @@ namespace ZALNERO.Common.GeneralHardware
         {
         }
 
-        public MeasurementRunningException(IMeasurement activeMeasurement, IMeasurement requestedMeasurement)
-            : base($"{requestedMeasurement?.GetType().Name} cannot start while {activeMeasurement?.GetType().Name} is running.")
+        public MeasurementRunningException(IMeasurement activeMeasurement, IMeasurement measurement)
+            : base(string.Format("{0} cannot start while {1} is running.", Describe(measurement), Describe(activeMeasurement)))
         {
+        }
+
+        private static string Describe(IMeasurement measurement)
+        {
+            return measurement == null ? "No measurement" : measurement.GetInterfaceType.Name;
         }
     }
 }
