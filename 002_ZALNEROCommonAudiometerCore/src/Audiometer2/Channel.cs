@@ -16,7 +16,6 @@ using ZALNERO.Common.AudiometerCore.Audiometer2.Wave;
 using ZALNERO.Common.AudiometerCore.Calibration;
 using ZALNERO.Common.CommonTools.BitTools;
 using ZALNERO.Common.CommonTools.CollectionTools;
-using ZALNERO.Common.CommonTools.CommonClasses;
 using ZALNERO.Common.GeneralHardware.Audiometer;
 using ZALNERO.Common.GeneralHardware.Audiometer.Calibration;
 using ZALNERO.Common.HardwareControl;
@@ -25,6 +24,10 @@ using FilterType = ZALNERO.Common.GeneralHardware.Audiometer.FilterType;
 
 namespace ZALNERO.Common.AudiometerCore.Audiometer2
 {
+    // Inside the namespace, so they win over the classic audiometer's types of the same names.
+    using PulseSettings = ZALNERO.Common.AudiometerCore.Audiometer2.Pulse.PulseSettings;
+    using PulseSettingsBase = ZALNERO.Common.AudiometerCore.Audiometer2.Pulse.PulseSettingsBase;
+
     /// <summary>
     /// Wraps a list of SubChannel objects, and broadcast all actions to them.
     /// This ensures that all child SubChannels perform actions at the same time, which can help
