@@ -3,6 +3,7 @@ using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Common.TestData.Interface;
 using DRATELIO.Common.Tracking;
 using DRATELIO.Common.Tracking.Wpf;
+using Tracker = DRATELIO.Common.Tracking.Wpf.Tracker;
 using DRATELIO.SybeNo.Class;
 using DRATELIO.SybeNo.Enums;
 using DRATELIO.SybeNo.Interface;
@@ -231,7 +232,7 @@ namespace DRATELIO.GuiViewModels
         {
             if (testData == null)
             {
-                MessageLogger.Log(LogLevel.Warning, ErrorEnum.NotEnoughMemory);
+                MessageLogger.Log(GetType(), ErrorEnum.NotEnoughMemory);
                 return;
             }
 

@@ -1,5 +1,6 @@
 /*
- * A printer that documents are sent to, with its capabilities and the page size it prints on.
+ * A printer that documents are sent to, with its capabilities and the page size, orientation,
+ * copies, duplexing and colour it prints with.
  */
 using System.ComponentModel;
 using System.Printing;
@@ -17,6 +18,14 @@ namespace DRATELIO.Common.WpfPrinting
         PrintCapabilities PrintCapabilities { get; }
 
         PageMediaSize PageMediaSize { get; set; }
+
+        PageOrientation PageOrientation { get; set; }
+
+        int CopyCount { get; set; }
+
+        Duplexing Duplexing { get; set; }
+
+        OutputColor OutputColor { get; set; }
 
         void Print(DocumentPaginator paginator);
     }

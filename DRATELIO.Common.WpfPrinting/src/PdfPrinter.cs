@@ -22,6 +22,14 @@ namespace DRATELIO.Common.WpfPrinting
 
         public string Filename { get; set; }
 
+        public PageOrientation PageOrientation { get; set; } = PageOrientation.Portrait;
+
+        public int CopyCount { get; set; } = 1;
+
+        public Duplexing Duplexing { get; set; } = Duplexing.OneSided;
+
+        public OutputColor OutputColor { get; set; } = OutputColor.Color;
+
         public PageMediaSize PageMediaSize
         {
             get => m_pageMediaSize;

@@ -29,6 +29,9 @@ namespace DRATELIO.Common.Tracking.Wpf
             m_pending.Enqueue($"Event {category}/{action}: {label} [{value}] {parameters}");
         }
 
+        public void TrackEvent(string action, string category, string label, List<Tuple<string, string>> properties, int? value = null,
+            bool nonInteraction = false) => TrackEvent(action, category, label, value, nonInteraction, properties);
+
         public void TrackTrace(string message, TraceEventType type)
         {
             m_pending.Enqueue($"Trace {type}: {message}");

@@ -4,7 +4,6 @@ namespace DRATELIO.GuiViewModels.Class
     using Common.TestData.Enums;
     using Navigation;
     using Settings.Enums;
-    using Translation;
     using UserControls;
 
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using DRATELIO.GuiViewModels.Class;
-using DRATELIO.GuiViewModels.Controllers;
 using DRATELIO.SybeNo.Interface;
 
 namespace DRATELIO.GuiViewModels.Interface

@@ -2,6 +2,7 @@ using SELDAVEX.Common.DatabaseInterface;
 using DRATELIO.Common.Logging;
 using DRATELIO.Common.TestData.Interface;
 using DRATELIO.Common.Tracking.Wpf;
+using Tracker = DRATELIO.Common.Tracking.Wpf.Tracker;
 using DRATELIO.DataManagement.Class;
 using DRATELIO.DataManagement.Interface;
 using DRATELIO.Integration.Gdt;

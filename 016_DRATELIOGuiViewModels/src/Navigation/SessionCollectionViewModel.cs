@@ -14,23 +14,18 @@ using DRATELIO.Common.Logging.Interface;
 using DRATELIO.Common.TestData.Class;
 using DRATELIO.Common.Tracking;
 using DRATELIO.Common.Tracking.Wpf;
+using Tracker = DRATELIO.Common.Tracking.Wpf.Tracker;
 using DRATELIO.DataManagement.Interface;
-using DRATELIO.Dratelio.GuiViewModels.Property;
 using DRATELIO.SybeNo.Class;
 using DRATELIO.SybeNo.Enums;
-using DRATELIO.SettingsLib.Settings;
 using DRATELIO.TranslationLib;
 using DRATELIO.ViewModelsLib;
 using DRATELIO.ViewModelsLib.Class;
 using DRATELIO.ViewModelsLib.Commands;
 using DRATELIO.ViewModelsLib.Enums;
 using DRATELIO.ViewModelsLib.Interface;
-using DRATELIO.ViewModelsLib.Printing;
 using DRATELIO.Common.TestData.Interface;
 using SELDAVEX.Common.DatabaseInterface;
-using DRATELIO.Common.Reporting.Printing.EventArgs;
-using DRATELIO.ViewModelsLib.EventArgs;
-using DRATELIO.Wpf.Printing;
 using DRATELIO.SybeNo.Interface;
 
 namespace DRATELIO.GuiViewModels.Navigation

@@ -423,7 +423,7 @@ namespace DRATELIO.GuiViewModels.Pages
         {
             if (HasErrors || !VerifyExportFilePath())
             {
-                DialogHandler.PromptUser(m_propertyErrors.FirstOrDefault().Value?.FirstOrDefault(), LanguageReader.Instance.GetString(StringIDEnum.GENERAL_SETTINGS_ERROR_SAVE), addButtons: PromptButtons.OK, image: PromptImage.Error);
+                DialogHandler.PromptUser(m_propertyErrors.FirstOrDefault().Value?.FirstOrDefault(), LanguageReader.Instance.GetString(StringIDEnum.GENERAL_SETTINGS_ERROR_SAVE), buttons: PromptButtons.OK, image: PromptImage.Error);
                 RevertFaultyProperties();
             }
 

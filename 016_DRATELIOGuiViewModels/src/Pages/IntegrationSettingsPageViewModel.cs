@@ -6,7 +6,6 @@ using System.Linq;
 using System.Printing;
 using System.Windows;
 using System.Windows.Input;
-using DRATELIO.GuiViewModels.Pages.AdministrativeOptions;
 using DRATELIO.SybeNo.Class;
 using DRATELIO.SybeNo.Enums;
 using DRATELIO.SybeNo.Interface;

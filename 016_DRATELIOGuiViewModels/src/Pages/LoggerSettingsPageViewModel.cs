@@ -1,6 +1,7 @@
 using System;
 using DRATELIO.Settings.AllUsers.Categories;
 using DRATELIO.Settings.Enums;
+using DRATELIO.SybeNo.Class;
 using DRATELIO.ViewModelsLib.Class;
 using DRATELIO.ViewModelsLib.Commands;
 using DRATELIO.ViewModelsLib.Enums;

@@ -1,7 +1,6 @@
 using System.Text;
 using System.Windows.Documents;
 using DRATELIO.GuiViewModels.Navigation;
-using DRATELIO.SybeNo.Enum;
 using DRATELIO.MeasurementViewModels;
 using DRATELIO.Settings.AllUsers.Categories;
 using DRATELIO.TranslationLib;

@@ -6,9 +6,9 @@ using System.Windows;
 using System.Windows.Documents;
 using DRATELIO.Common.Logging.Enums;
 using DRATELIO.Common.Tracking.Wpf;
+using Tracker = DRATELIO.Common.Tracking.Wpf.Tracker;
 using DRATELIO.SybeNo.Class;
 using DRATELIO.SybeNo.Enums;
-using DRATELIO.SybeNo.Interface.Print;
 using DRATELIO.Settings.AllUsers.Categories;
 using DRATELIO.TranslationLib;
 using DRATELIO.ViewModelsLib;
@@ -234,7 +234,7 @@ namespace DRATELIO.GuiViewModels.UserControls
                 }
                 else if (PrintingService.SelectedPrinter.PrintCapabilities.OutputColorCapability.Contains(OutputColor.Grayscale))
                 {
-                    capability.Add(OutputColor.Monochrome, LanguageReader.Instance.GetString(StringIDEnum.OUTPUT_MONOCHROME));
+                    capability.Add(OutputColor.Grayscale, LanguageReader.Instance.GetString(StringIDEnum.OUTPUT_MONOCHROME));
                 }
 
                 if (PrintingService.SelectedPrinter.PrintCapabilities.OutputColorCapability.Contains(OutputColor.Color))

@@ -65,12 +65,16 @@ namespace DRATELIO.Common.TestData.Enums
         UclPlus,
         eDiagnostics,
         Textual,
+        InLine,
+        Separated,
 
         // Other names of the members above.
         Undefined = None,
+        Unknown = None,
         SingleAudiogram = OneAudiogram,
         Combined = OneAudiogram,
         OneGraph = OneAudiogram,
-        TwoGraphs = TwoAudiograms
+        TwoGraphs = TwoAudiograms,
+        SideBySide = TwoAudiograms
     }
 }

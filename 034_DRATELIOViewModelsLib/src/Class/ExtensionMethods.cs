@@ -23,6 +23,22 @@ namespace DRATELIO.ViewModelsLib.Class
         public static Task<T> RunOnUiAsync<T>(Func<T> func) => Application.Current.Dispatcher.InvokeAsync(func).Task;
 
         /// <summary>
+        /// Runs the action on the dispatcher's thread and waits for it; does nothing once the
+        /// dispatcher is shutting down.
+        /// </summary>
+        public static void SafeInvoke(this System.Windows.Threading.Dispatcher dispatcher, Action action)
+        {
+            if (dispatcher.CheckAccess())
+            {
+                action();
+            }
+            else if (!dispatcher.HasShutdownStarted)
+            {
+                dispatcher.Invoke(action);
+            }
+        }
+
+        /// <summary>
         /// Sets the printer's page size when it supports the size, or when it does not report its
         /// capabilities; returns false and leaves the page size otherwise.
         /// </summary>
@@ -38,6 +54,17 @@ namespace DRATELIO.ViewModelsLib.Class
 
             printer.PageMediaSize = pageMediaSize;
             return true;
+        }
+
+        /// <summary>
+        /// Gets the name of the printer's page size; returns false, with the default name, when the
+        /// printer has none.
+        /// </summary>
+        public static bool TryGetPageSize(this IPrinter printer, out PageMediaSizeName pageMediaSizeName, PageMediaSizeName defaultPageMediaSizeName)
+        {
+            var name = printer?.PageMediaSize?.PageMediaSizeName;
+            pageMediaSizeName = name ?? defaultPageMediaSizeName;
+            return name.HasValue;
         }
 
         /// <summary>

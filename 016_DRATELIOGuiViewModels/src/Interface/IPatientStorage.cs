@@ -1,0 +1,6 @@
+namespace DRATELIO.GuiViewModels.Interface
+{
+	public interface IPatientStorage : IPatientSource, IPatientDestination
+	{
+	}
+}
