@@ -590,9 +590,9 @@ namespace DRATELIO.MeasurementViewModels
         {
             var sisiAudiometryViewModels = this.RawViewModels.OfType<SisiAudiometryViewModel>().ToList();
             EarMeasurementViewModel leftViewModel =
-                sisiAudiometryViewModels.GetLeftViewModels().OfType<SisiAudiometryViewModel>().SingleOrDefault();
+                sisiAudiometryViewModels.GetLeftViewModels().OfType<SisiAudiometryViewModel>().LastOrDefault();
             EarMeasurementViewModel rightViewModel =
-                sisiAudiometryViewModels.GetRightViewModels().OfType<SisiAudiometryViewModel>().SingleOrDefault();
+                sisiAudiometryViewModels.GetRightViewModels().OfType<SisiAudiometryViewModel>().LastOrDefault();
             Synchronize(ref leftViewModel, ref rightViewModel);
             (leftViewModel as SisiAudiometryViewModel)?.UpdateResultFrequencyAvailabilities(this.DeviceViewModel);
             (rightViewModel as SisiAudiometryViewModel)?.UpdateResultFrequencyAvailabilities(this.DeviceViewModel);

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using DRATELIO.Common.TestData.Audiometry;
-using DRATELIO.Common.TestData.Device.AudiometryDevices;
 using DRATELIO.Common.TestData.Enums;
 using DRATELIO.TranslationLib;
 using DRATELIO.ViewModelsLib;

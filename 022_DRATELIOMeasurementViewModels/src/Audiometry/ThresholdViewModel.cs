@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using JetBrains.Annotations;
 using DRATELIO.Common.TestData.Audiometry;
-using DRATELIO.Common.TestData.Device.AudiometryDevices.Settings;
 using DRATELIO.Common.TestData.Enums;
 using DRATELIO.TranslationLib;
 using DRATELIO.ViewModelsLib;

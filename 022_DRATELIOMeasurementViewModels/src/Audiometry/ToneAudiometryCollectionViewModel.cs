@@ -5,9 +5,7 @@ using System.Text;
 using System.Windows.Media;
 using DRATELIO.Common.TestData.Audiometry;
 using DRATELIO.Common.TestData.Device;
-using DRATELIO.Common.TestData.Device.AudiometryDevices;
 using DRATELIO.Common.TestData.Enums;
-using DRATELIO.Common.TestData.Settings;
 using DRATELIO.MeasurementViewModels.Class;
 using DRATELIO.MeasurementViewModels.Interfaces;
 using DRATELIO.TranslationLib;
@@ -46,7 +44,7 @@ namespace DRATELIO.MeasurementViewModels.Audiometry
             {
                 audiometryViewModel.UpdateThresholdFrequencyAvailabilities(DeviceViewModel);
                 ToneAudiometryItems.Add(new ToneAudiometryItem{ViewModel = audiometryViewModel, ConductionTypeLabelProvider = ConductionTypeLabelProvider, IsMask = false});
-                if (audiometryViewModel.SubMeasurementType == SubMeasurementTypesEnum.StandardMeasurement && EarSide.Optional != audiometryViewModel.EarSide)
+                if (audiometryViewModel.SubMeasurementType == SubMeasurementTypesEnum.HearingLoss && EarSide.Optional != audiometryViewModel.EarSide)
                 {
                     if ((audiogramOptions.ShowAirConductionMask && ConductionTypes.AC == audiometryViewModel.ConductionType) ||
                         (audiogramOptions.ShowBoneConductionMask && ConductionTypes.BC == audiometryViewModel.ConductionType) ||

@@ -25,7 +25,7 @@ namespace DRATELIO.MeasurementViewModels.Audiometry
                 {
                     case SubMeasurementTypesEnum.UnDefinedMeasurement:
                         throw new InvalidEnumArgumentException();
-                    case SubMeasurementTypesEnum.StandardMeasurement:
+                    case SubMeasurementTypesEnum.HearingLoss:
                         return SubMeasurementTypesEnum.StandardMeasurement.ToString();
                     case SubMeasurementTypesEnum.HighFrequencyMeasurement:
                         return LanguageReader.Instance.GetString(StringIDEnum.IDS_HIGH_FREQUENCIES_MEASUREMENT);

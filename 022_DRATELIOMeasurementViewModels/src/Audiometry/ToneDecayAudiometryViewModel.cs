@@ -2,15 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using JetBrains.Annotations;
 using DRATELIO.Common.TestData.Audiometry;
-using DRATELIO.Common.TestData.Device.AudiometryDevices;
-using DRATELIO.Common.TestData.Device.AudiometryDevices.Settings;
-using DRATELIO.Common.TestData.Device.Speakers;
 using DRATELIO.Common.TestData.Enums;
-using DRATELIO.Common.TestData.Settings;
 using DRATELIO.MeasurementViewModels.Class;
-using DRATELIO.MeasurementViewModels.Device.AudiometryDevices;
-using DRATELIO.MeasurementViewModels.Device.AudiometryDevices.Settings;
-using DRATELIO.MeasurementViewModels.Device.Speakers;
 using DRATELIO.ViewModelsLib.Enums;
 
 namespace DRATELIO.MeasurementViewModels.Audiometry

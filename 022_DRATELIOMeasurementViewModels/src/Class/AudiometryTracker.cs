@@ -51,7 +51,7 @@ namespace DRATELIO.MeasurementViewModels.Class
                         {
 
                             var ptaStrBuilder = new List<String>();
-                            foreach (ConductionTypes type in new ConductionTypes[] { ConductionTypes.Mixed, ConductionTypes.Air, ConductionTypes.Bone })
+                            foreach (ConductionTypes type in new ConductionTypes[] { ConductionTypes.Air, ConductionTypes.Bone })
                             {     
                                 double? pta = AudiometryMeasurements.PureToneAverages.GetValue(type, earSide);
                                 if (pta.HasValue)

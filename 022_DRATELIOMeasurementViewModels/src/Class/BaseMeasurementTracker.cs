@@ -1,6 +1,7 @@
 using DRATELIO.SybeNo.Class;
 using DRATELIO.MeasurementViewModels.Interfaces;
 using DRATELIO.ViewModelsLib.Class;
+using DRATELIO.Common.TestData.Impedance.Measurements;
 using DRATELIO.Common.TestData.Interface;
 using System;
 using System.Collections.Generic;
@@ -33,6 +34,10 @@ namespace DRATELIO.MeasurementViewModels.Class
                 yield break;
             }
         }
+
+        protected static string GetTrackedPropertyName(string name, string earSide) => $"{earSide} {name}";
+
+        protected static bool MeasurementExists(Tympanogram tympanogram) => tympanogram.YAxisData?.Length > 0;
 
 
     }

@@ -11,6 +11,7 @@ namespace DRATELIO.MeasurementViewModels.Class
     using DRATELIO.Settings.Enums;
     using DRATELIO.ViewModelsLib.Class;
     using DRATELIO.ViewModelsLib.Enums;
+    using DRATELIO.ViewModelsLib.Interface;
 
     /// <summary>
     /// Extension methods for a collection of <see cref="EarMeasurementViewModel"/>.
@@ -93,6 +94,24 @@ namespace DRATELIO.MeasurementViewModels.Class
             {
                 return ViewModeEnum.TympanometryReflex;
             }
+        }
+
+        /// <summary>
+        /// The view mode for the device's display type, as for a test from that device; null leaves it to the settings.
+        /// </summary>
+        public static ViewModeEnum? ViewMode(this IDeviceProperties deviceProperties)
+        {
+            switch (deviceProperties?.DisplayType)
+            {
+                case DisplayTypeEnum.Tablet:
+                    return ViewModeEnum.Full;
+                case DisplayTypeEnum.Screen:
+                    return ViewModeEnum.TympanometryReflex;
+                case DisplayTypeEnum.Standard:
+                    return ViewModeEnum.TympanometryReflexTransient;
+            }
+
+            return null;
         }
 
         public static bool HasHighFrequencies(this IEnumerable<Tone> tones) => tones?.Any(tone => tone.HasHighFrequencies()) ?? false;

@@ -29,35 +29,35 @@ namespace DRATELIO.MeasurementViewModels.Class
                     yield return trackedProperty;
                 }
 
-                foreach (var tympanogramsByEarAndPressure in ImpedanceMeasurements.Measurements.OfTypeTympanogram())
+                foreach (var tympanogramsByEarAndPressure in (ImpedanceMeasurements.Tympanograms ?? Enumerable.Empty<Tympanogram>()).GroupBy(t => t.Pressure))
                 {
                     foreach (var tympanogram in tympanogramsByEarAndPressure.Where(t => EarSide.Right == t.EarSide))
                     {
-                        yield return new Tuple<string, string>(GetTrackedPropertyName(string.Format("{0} {1}", Strings.TympanometryPressure, tympanogram.EarPressure), Strings.Right), MeasurementExists(tympanogram) ? "x" : string.Empty);
+                        yield return new Tuple<string, string>(GetTrackedPropertyName(string.Format("{0} {1}", Strings.TympanometryPressure, tympanogram.Pressure), Strings.Right), MeasurementExists(tympanogram) ? "x" : string.Empty);
                     }
 
                     foreach (var tympanogram in tympanogramsByEarAndPressure.Where(t => EarSide.Left == t.EarSide))
                     {
-                        yield return new Tuple<string, string>(GetTrackedPropertyName(string.Format("{0} {1}", Strings.TympanometryPressure, tympanogram.EarPressure), Strings.Left), MeasurementExists(tympanogram) ? "x" : string.Empty);
+                        yield return new Tuple<string, string>(GetTrackedPropertyName(string.Format("{0} {1}", Strings.TympanometryPressure, tympanogram.Pressure), Strings.Left), MeasurementExists(tympanogram) ? "x" : string.Empty);
                     }
                 }
 
-                foreach (var reflex in ImpedanceMeasurements.Measurements.OfTypeReflex().Where(r => EarSide.Right == r.EarSide))
+                foreach (var reflex in (ImpedanceMeasurements.Reflexes ?? Enumerable.Empty<Reflex>()).Where(r => EarSide.Right == r.EarSide))
                 {
                     yield return new Tuple<string, string>(GetTrackedPropertyName(reflex.Mode.ToLocalizedString(), Strings.Right), GetReflexInfo(reflex));
                 }
 
-                foreach (var reflex in ImpedanceMeasurements.Measurements.OfTypeReflex().Where(r => EarSide.Left == r.EarSide))
+                foreach (var reflex in (ImpedanceMeasurements.Reflexes ?? Enumerable.Empty<Reflex>()).Where(r => EarSide.Left == r.EarSide))
                 {
                     yield return new Tuple<string, string>(GetTrackedPropertyName(reflex.Mode.ToLocalizedString(), Strings.Left), GetReflexInfo(reflex));
                 }
 
-                foreach (var reflexDecay in ImpedanceMeasurements.Measurements.OfTypeReflexDecay().Where(r => EarSide.Right == r.EarSide))
+                foreach (var reflexDecay in (ImpedanceMeasurements.ReflexDecays ?? Enumerable.Empty<ReflexDecay>()).Where(r => EarSide.Right == r.EarSide))
                 {
                     yield return new Tuple<string, string>(GetTrackedPropertyName(reflexDecay.Mode.ToLocalizedString(), Strings.Right), reflexDecay.ToString());
                 }
 
-                foreach (var reflexDecay in ImpedanceMeasurements.Measurements.OfTypeReflexDecay().Where(r => EarSide.Left == r.EarSide))
+                foreach (var reflexDecay in (ImpedanceMeasurements.ReflexDecays ?? Enumerable.Empty<ReflexDecay>()).Where(r => EarSide.Left == r.EarSide))
                 {
                     yield return new Tuple<string, string>(GetTrackedPropertyName(reflexDecay.Mode.ToLocalizedString(), Strings.Left), reflexDecay.ToString());
                 }

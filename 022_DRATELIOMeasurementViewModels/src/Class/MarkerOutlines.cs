@@ -7,7 +7,7 @@
  * methods only choose among these arrays and set Shape and IsFilled; nothing is cached and no
  * state is shared, so calls may come in any order.
  */
-using DRATELIO.Data.TestDataLib.Enums;
+using DRATELIO.Common.TestData.Enums;
 using DRATELIO.MeasurementViewModels.Oae;
 using OxyPlot;
 using System;

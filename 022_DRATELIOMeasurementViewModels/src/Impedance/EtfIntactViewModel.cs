@@ -41,16 +41,16 @@ namespace DRATELIO.MeasurementViewModels.Impedance
             {
                 (Model.ValsalvaFirst ? PointsCurve3 : PointsCurve2).SetPoints(Model.Curves[1].XAxisData,
                     Model.Curves[1].YAxisData);
-                SharedDataRange = (Math.Min(SharedDataRange.min, Model.Curves[1].YAxisData.Min()),
-                    Math.Max(SharedDataRange.max, Model.Curves[1].YAxisData.Max()));
+                SharedDataRange = (Math.Min(SharedDataRange.Min, Model.Curves[1].YAxisData.Min()),
+                    Math.Max(SharedDataRange.Max, Model.Curves[1].YAxisData.Max()));
             }
 
             if (Model.Curves.Length > 2)
             {
                 (Model.ValsalvaFirst ? PointsCurve2 : PointsCurve3).SetPoints(Model.Curves[2].XAxisData,
                     Model.Curves[2].YAxisData);
-                SharedDataRange = (Math.Min(SharedDataRange.min, Model.Curves[2].YAxisData.Min()),
-                    Math.Max(SharedDataRange.max, Model.Curves[2].YAxisData.Max()));
+                SharedDataRange = (Math.Min(SharedDataRange.Min, Model.Curves[2].YAxisData.Min()),
+                    Math.Max(SharedDataRange.Max, Model.Curves[2].YAxisData.Max()));
             }
         }
 
@@ -92,7 +92,7 @@ namespace DRATELIO.MeasurementViewModels.Impedance
                 if (Model?.Curves == null)
                 {
                     MessageLogger.Log(LogLevel.Error, GetType(), message: "Model is Null");
-                    return Array.Empty<string>();
+                    return new[] { string.Empty, string.Empty, string.Empty };
                 }
 
                 var result = new[] { string.Empty, string.Empty, string.Empty };

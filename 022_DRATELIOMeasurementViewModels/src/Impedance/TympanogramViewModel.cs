@@ -4,7 +4,6 @@ using System.Linq;
 using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Common.TestData.Impedance.AdvancedData;
 using DRATELIO.Common.TestData.Impedance.Measurements;
-using DRATELIO.Common.Tracking.Wpf;
 using DRATELIO.TranslationLib;
 using DRATELIO.ViewModelsLib.Class;
 using DRATELIO.ViewModelsLib.Commands;

@@ -108,9 +108,9 @@ namespace DRATELIO.MeasurementViewModels.Oae
 
         public string LocalizedStatus => Status.ToLocalizedString();
 
-        public int? Quality => Model.Quality ?? (int) Math.Round(Frequencies.Where(f =>
+        public int? Quality => Model.Quality ?? (Frequencies.Where(f =>
             f.IsValid && f.IsUsed && f.NumberOfBlockAcceptedPercent.HasValue).Average(f =>
-            f.NumberOfBlockAcceptedPercent.Value));
+            f.NumberOfBlockAcceptedPercent) is double average ? (int) Math.Round(average) : (int?) null);
 
         public string LocalizedQuality => Quality.HasValue
             ? $@"{LanguageReader.Instance.GetString(StringIDEnum.OaeMeasurementQuality)}: {Quality.Value} {LanguageReader.Instance.GetString(StringIDEnum.UnitPercent)}"

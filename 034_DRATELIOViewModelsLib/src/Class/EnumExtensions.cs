@@ -113,6 +113,21 @@ namespace DRATELIO.ViewModelsLib.Class
         }
 
         /// <summary>
+        /// Gets the localized name of the reflex mode; other modes give an empty string.
+        /// </summary>
+        public static string ToLocalizedString(this ReflexMode mode)
+        {
+            switch (mode)
+            {
+                case ReflexMode.Ipsilateral:
+                    return LanguageReader.Instance?.GetString(StringIDEnum.ICID_MEAS_REFLEX_IPSI, false);
+                case ReflexMode.Contralateral:
+                    return LanguageReader.Instance?.GetString(StringIDEnum.ICID_MEAS_REFLEX_CONTRA, false);
+            }
+            return string.Empty;
+        }
+
+        /// <summary>
         /// Gets the name of the measurement type. This value can be displayed to user via the UI.
         /// </summary>
         /// <param name="measurementType">Type of the measurement.</param>

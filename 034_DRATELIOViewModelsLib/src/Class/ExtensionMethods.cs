@@ -1,15 +1,18 @@
 /*
  * Helpers for running work on the UI thread, choosing a printer's page size and serializing
- * fixed documents to XPS.
+ * fixed documents to XPS, and the formatting helpers of the measurement view models.
  */
 using System;
 using System.IO;
 using System.IO.Packaging;
 using System.Linq;
 using System.Printing;
+using System.Text;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Documents;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
 using System.Windows.Xps.Packaging;
 using DRATELIO.Common.WpfPrinting;
 
@@ -55,6 +58,60 @@ namespace DRATELIO.ViewModelsLib.Class
 
                 return Convert.ToBase64String(stream.ToArray());
             }
+        }
+
+        /// <summary>
+        /// Frequency label: values from 1000 on in thousands with a k, e.g. 1500 gives "1.5k", 250 gives "250".
+        /// </summary>
+        public static string ToKSuffixNumberString(this double value) =>
+            Math.Abs(value) >= 1000 ? (value / 1000).ToString("0.###") + "k" : value.ToString("0.###");
+
+        public static string ToKSuffixNumberString(this int value) => ((double)value).ToKSuffixNumberString();
+
+        public static bool IsElementOf(this double value, params double[] values) => values.Contains(value);
+
+        /// <summary>
+        /// A measured value for display, with the offset added, rounded (or cut down) to one decimal,
+        /// or two when asked; a value that was not measured (NaN, infinite, 9999 or beyond) gives "--".
+        /// </summary>
+        public static string GetValidatedDoubleString(this double value, bool roundingDown = false, double offset = 0, bool twoDecimals = false)
+        {
+            value += offset;
+            if (double.IsNaN(value) || double.IsInfinity(value) || Math.Abs(value) >= 9999)
+            {
+                return "--";
+            }
+
+            var factor = twoDecimals ? 100.0 : 10.0;
+            var rounded = roundingDown ? Math.Floor(value * factor) / factor : Math.Round(value * factor, MidpointRounding.AwayFromZero) / factor;
+            return rounded.ToString(twoDecimals ? "0.00" : "0.#");
+        }
+
+        public static RichString ToRichString(this string text) => new RichString(text);
+
+        public static RichString ToRichString(this char character) => new RichString(character.ToString());
+
+        public static RichString ToRichString(this StringBuilder stringBuilder) => new RichString(stringBuilder.ToString());
+
+        /// <summary>
+        /// A half-transparent copy of the brush's color.
+        /// </summary>
+        public static SolidColorBrush ToTransparentBrush(this SolidColorBrush brush) =>
+            new SolidColorBrush(Color.FromArgb(0x80, brush.Color.R, brush.Color.G, brush.Color.B));
+
+        public static BitmapImage ToBitmapImage(this byte[] data)
+        {
+            var image = new BitmapImage();
+            using (var stream = new MemoryStream(data))
+            {
+                image.BeginInit();
+                image.CacheOption = BitmapCacheOption.OnLoad;
+                image.StreamSource = stream;
+                image.EndInit();
+            }
+
+            image.Freeze();
+            return image;
         }
     }
 }

@@ -97,7 +97,7 @@ namespace DRATELIO.MeasurementViewModels.Audiometry.Legend
 
         private LegendSymbolViewModel CreateLegendSymbolViewModel(EarSide earSide, ConductionTypes conductionTypes, ConditionEnum condition, SubMeasurementTypesEnum subMeasurementType, bool hasMask)
         {
-            var markerItem = MarkerProvider.GetMarkerItem(earSide, conductionTypes, condition, subMeasurementType, ToneAudiometryStatus.Valid, hasMask);
+            var markerItem = MarkerProvider.GetMarkerItem(earSide, conductionTypes, condition, subMeasurementType, ToneAudiometryStatus.Responded, hasMask);
 
             return new LegendSymbolViewModel(earSide, subMeasurementType, conductionTypes, condition, hasMask, markerItem.Shape, markerItem.ScreenPoints.ToPointCollection(), markerItem.IsFilled, false);
         }

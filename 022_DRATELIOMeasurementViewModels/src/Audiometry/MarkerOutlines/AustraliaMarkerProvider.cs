@@ -493,21 +493,21 @@ namespace DRATELIO.MeasurementViewModels.Audiometry.MarkerOutlines
             {
                 case EarSide.Left:
                     marker.Shape = MarkerType.Custom;
-                    marker.ScreenPoints = status == ToneAudiometryStatus.HearingLevel ?
+                    marker.ScreenPoints = status == ToneAudiometryStatus.Responded ?
                         hasMask ? LeftAirMasked : LeftAir :
                         hasMask ? LeftAirMaskedNr : LeftAirNr;
                     break;
                 case EarSide.Right:
                     marker.Shape = MarkerType.Circle;
                     marker.IsFilled = hasMask;
-                    marker.ScreenPoints = status == ToneAudiometryStatus.HearingLevel ?
+                    marker.ScreenPoints = status == ToneAudiometryStatus.Responded ?
                         new ScreenPoint[0] :
                         hasMask ? RightAirMaskedNr : RightAirNr;
                     break;
                 case EarSide.None:
                     if (hasMask) break;
                     marker.Shape = MarkerType.Custom;
-                    marker.ScreenPoints = status == ToneAudiometryStatus.HearingLevel ? BinauralAir : BinauralAirNr;
+                    marker.ScreenPoints = status == ToneAudiometryStatus.Responded ? BinauralAir : BinauralAirNr;
                     break;
             }
 
@@ -529,13 +529,13 @@ namespace DRATELIO.MeasurementViewModels.Audiometry.MarkerOutlines
             {
                 case EarSide.Left:
                     marker.Shape = MarkerType.Custom;
-                    marker.ScreenPoints = status == ToneAudiometryStatus.HearingLevel ?
+                    marker.ScreenPoints = status == ToneAudiometryStatus.Responded ?
                         (hasMask ? LeftBoneMasked : LeftBone) :
                         (hasMask ? LeftBoneMaskedNr : LeftBoneNr);
                     break;
                 case EarSide.Right:
                     marker.Shape = MarkerType.Custom;
-                    marker.ScreenPoints = status == ToneAudiometryStatus.HearingLevel ?
+                    marker.ScreenPoints = status == ToneAudiometryStatus.Responded ?
                         (hasMask ? RightBoneMasked : RightBone) :
                         (hasMask ? RightBoneMaskedNr : RightBoneNr);
                     break;
@@ -558,19 +558,19 @@ namespace DRATELIO.MeasurementViewModels.Audiometry.MarkerOutlines
             {
                 case EarSide.Left:
                     marker.Shape = MarkerType.Square;
-                    marker.ScreenPoints = status == ToneAudiometryStatus.HearingLevel ?
+                    marker.ScreenPoints = status == ToneAudiometryStatus.Responded ?
                         new ScreenPoint[0] :
                         LeftSoundFieldNr;
                     break;
                 case EarSide.Right:
                     marker.Shape = MarkerType.Square;
-                    marker.ScreenPoints = status == ToneAudiometryStatus.HearingLevel ?
+                    marker.ScreenPoints = status == ToneAudiometryStatus.Responded ?
                         new ScreenPoint[0] :
                         RightSoundFieldNr;
                     break;
                 case EarSide.None:
                     marker.Shape = MarkerType.Square;
-                    marker.ScreenPoints = status == ToneAudiometryStatus.HearingLevel ?
+                    marker.ScreenPoints = status == ToneAudiometryStatus.Responded ?
                         new ScreenPoint[0] :
                         BinauralSoundFieldNr;
                     break;

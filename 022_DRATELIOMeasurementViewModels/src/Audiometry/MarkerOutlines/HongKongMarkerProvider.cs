@@ -153,7 +153,7 @@ namespace DRATELIO.MeasurementViewModels.Audiometry.MarkerOutlines
             {
                 case EarSide.Left:
                     data.Shape = OxyPlot.MarkerType.Custom;
-                    data.ScreenPoints = status == ToneAudiometryStatus.UnChecked
+                    data.ScreenPoints = status == ToneAudiometryStatus.Responded
                         ? (hasMask ? LeftAirMasked : LeftAir)
                         : (hasMask ? LeftAirMaskedNr : LeftAirNr);
                     break;
@@ -161,7 +161,7 @@ namespace DRATELIO.MeasurementViewModels.Audiometry.MarkerOutlines
                 case EarSide.Right:
                     data.Shape = OxyPlot.MarkerType.Circle;
                     data.IsFilled = hasMask;
-                    data.ScreenPoints = status == ToneAudiometryStatus.UnChecked
+                    data.ScreenPoints = status == ToneAudiometryStatus.Responded
                         ? new OxyPlot.ScreenPoint[] { }
                         : (hasMask ? RightAirMaskedNr : RightAirNr);
                     break;
@@ -171,7 +171,7 @@ namespace DRATELIO.MeasurementViewModels.Audiometry.MarkerOutlines
                         break;
 
                     data.Shape = OxyPlot.MarkerType.Custom;
-                    data.ScreenPoints = status == ToneAudiometryStatus.UnChecked
+                    data.ScreenPoints = status == ToneAudiometryStatus.Responded
                         ? BinauralAir
                         : BinauralAirNr;
                     break;

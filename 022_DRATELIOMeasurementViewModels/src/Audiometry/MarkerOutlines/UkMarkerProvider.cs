@@ -1367,20 +1367,20 @@ namespace DRATELIO.MeasurementViewModels.Audiometry.MarkerOutlines
             {
                 case EarSide.Left:
                     emptyOutline.Shape = MarkerType.Custom;
-                    if (status == ToneAudiometryStatus.Aided)
+                    if (status == ToneAudiometryStatus.Responded)
                         emptyOutline.ScreenPoints = hasMask == false ? LeftAir : LeftAirMasked;
                     else
                         emptyOutline.ScreenPoints = hasMask == false ? LeftAirNr : LeftAirMaskedNr;
                     break;
                 case EarSide.Right:
-                    emptyOutline.ScreenPoints = status == ToneAudiometryStatus.Aided ? new ScreenPoint[0] :
+                    emptyOutline.ScreenPoints = status == ToneAudiometryStatus.Responded ? new ScreenPoint[0] :
                         (hasMask == false ? RightAirNr : RightAirMaskedNr);
                     emptyOutline.Shape = MarkerType.Circle;
                     break;
                 case EarSide.Binaural:
                     if (hasMask) return emptyOutline; // Binaural masked does not exist in UK.
                     emptyOutline.Shape = MarkerType.Custom;
-                    emptyOutline.ScreenPoints = status == ToneAudiometryStatus.Aided ? BinauralAir : BinauralAirNr;
+                    emptyOutline.ScreenPoints = status == ToneAudiometryStatus.Responded ? BinauralAir : BinauralAirNr;
                     break;
                 default:
                     break;
@@ -1396,12 +1396,12 @@ namespace DRATELIO.MeasurementViewModels.Audiometry.MarkerOutlines
             switch (earSide)
             {
                 case EarSide.Left:
-                    emptyOutline.ScreenPoints = status == ToneAudiometryStatus.Aided ? (hasMask ? LeftBoneMasked : new ScreenPoint[0]) :
+                    emptyOutline.ScreenPoints = status == ToneAudiometryStatus.Responded ? (hasMask ? LeftBoneMasked : new ScreenPoint[0]) :
                         (hasMask == false ? LeftBoneNr : LeftBoneMaskedNr);
                     emptyOutline.Shape = hasMask ? MarkerType.Custom : MarkerType.Triangle;
                     break;
                 case EarSide.Right:
-                    emptyOutline.ScreenPoints = status == ToneAudiometryStatus.Aided ? (hasMask ? RightBoneMasked : new ScreenPoint[0]) :
+                    emptyOutline.ScreenPoints = status == ToneAudiometryStatus.Responded ? (hasMask ? RightBoneMasked : new ScreenPoint[0]) :
                         (hasMask == false ? RightBoneNr : RightBoneMaskedNr);
                     emptyOutline.Shape = hasMask ? MarkerType.Custom : MarkerType.Triangle;
                     break;
