@@ -351,7 +351,7 @@ namespace DRATELIO.GuiViewModels.Pages
         {
             ExportFileNamePartsViewModel.Items.Clear();
 
-            foreach (FileNamePartEnum value in Enum.GetValues(typeof(FileNamePartEnum)))
+            foreach (FileNamePartEnum value in Enum.GetValues(typeof(FileNamePartEnum)).Cast<FileNamePartEnum>().Distinct())
             {
                 VisibilityItemViewModel item = new VisibilityItemViewModel(patientViewModel.GetLocalizedLabel(value), patientViewModel.GetLocalizedValue(value), value, false, true, null)
                 {
