@@ -47,6 +47,11 @@ namespace DRATELIO.Hardware.DeviceManagement
 
         private readonly Dictionary<DeviceEnum, IDevice> m_supportedDevices = new Dictionary<DeviceEnum, IDevice>();
         /// <summary>
+        /// The wrapper made by Subscribe for each device and handler, so Unsubscribe removes that
+        /// same wrapper.
+        /// </summary>
+        private readonly List<(DeviceEnum DeviceType, Delegate Handler, Delegate Wrapper)> m_wrappers = new List<(DeviceEnum, Delegate, Delegate)>();
+        /// <summary>
         /// Vendor ids the detector watches for, passed to it once in the constructor.
         /// </summary>
         private readonly IEnumerable<int> m_detectorVendorIds = new[] { DratelioVendorId, 0x0403 };
@@ -110,16 +115,16 @@ namespace DRATELIO.Hardware.DeviceManagement
                     case EventHandler<DeviceConnectionStatusChangedEventArgs> evConnectionStatusChanged:
                         // Each device gets its own wrapper that carries device.Key, so one handler
                         // learns which device raised the event.
-                        device.Value.LinkStatusChanged += OnDeviceLinkStatusChanged(device.Key, evConnectionStatusChanged);
+                        device.Value.LinkStatusChanged += Track(device.Key, eventHandler, OnDeviceLinkStatusChanged(device.Key, evConnectionStatusChanged));
                         break;
                     case EventHandler<DeviceSettingsChangedEventArgs> evSettingsChanged:
-                        device.Value.DeviceSettingsChanged += OnDeviceSettingsChanged(device.Key, evSettingsChanged);
+                        device.Value.DeviceSettingsChanged += Track(device.Key, eventHandler, OnDeviceSettingsChanged(device.Key, evSettingsChanged));
                         break;
                     case EventHandler<DeviceTestDataReceivedEventArgs> evTestDataReceived:
-                        device.Value.TestDataReceived += OnDeviceTestDataReceived(device.Key, evTestDataReceived);
+                        device.Value.TestDataReceived += Track(device.Key, eventHandler, OnDeviceTestDataReceived(device.Key, evTestDataReceived));
                         break;
                     case EventHandler<DeviceTestDataClearedEventArgs> evTestDataCleared:
-                        device.Value.TestDataCleared += OnDeviceTestDataCleared(device.Key, evTestDataCleared);
+                        device.Value.TestDataCleared += Track(device.Key, eventHandler, OnDeviceTestDataCleared(device.Key, evTestDataCleared));
                         break;
                 }
             }
@@ -132,18 +137,46 @@ namespace DRATELIO.Hardware.DeviceManagement
                 switch (eventHandler)
                 {
                     case EventHandler<DeviceConnectionStatusChangedEventArgs> evConnectionStatusChanged:
-                        device.Value.LinkStatusChanged -= OnDeviceLinkStatusChanged(device.Key, evConnectionStatusChanged);
+                        device.Value.LinkStatusChanged -= Untrack<LinkStatusChangedDelegate>(device.Key, evConnectionStatusChanged);
                         break;
                     case EventHandler<DeviceSettingsChangedEventArgs> evSettingsChanged:
-                        device.Value.DeviceSettingsChanged -= OnDeviceSettingsChanged(device.Key, evSettingsChanged);
+                        device.Value.DeviceSettingsChanged -= Untrack<DeviceSettingsChangedDelegate>(device.Key, evSettingsChanged);
                         break;
                     case EventHandler<DeviceTestDataReceivedEventArgs> evTestDataReceived:
-                        device.Value.TestDataReceived -= OnDeviceTestDataReceived(device.Key, evTestDataReceived);
+                        device.Value.TestDataReceived -= Untrack<TestDataReceivedDelegate>(device.Key, evTestDataReceived);
                         break;
                     case EventHandler<DeviceTestDataClearedEventArgs> evTestDataCleared:
-                        device.Value.TestDataCleared -= OnDeviceTestDataCleared(device.Key, evTestDataCleared);
+                        device.Value.TestDataCleared -= Untrack<TestDataClearedDelegate>(device.Key, evTestDataCleared);
                         break;
                 }
+            }
+        }
+
+        private TWrapper Track<TWrapper>(DeviceEnum deviceType, Delegate eventHandler, TWrapper wrapper) where TWrapper : Delegate
+        {
+            lock (m_wrappers)
+            {
+                m_wrappers.Add((deviceType, eventHandler, wrapper));
+            }
+            return wrapper;
+        }
+
+        /// <summary>
+        /// Takes back the last wrapper subscribed for the device and handler; null, which removes
+        /// nothing, when there is none.
+        /// </summary>
+        private TWrapper Untrack<TWrapper>(DeviceEnum deviceType, Delegate eventHandler) where TWrapper : Delegate
+        {
+            lock (m_wrappers)
+            {
+                var index = m_wrappers.FindLastIndex(w => w.DeviceType == deviceType && Equals(w.Handler, eventHandler) && w.Wrapper is TWrapper);
+                if (index < 0)
+                {
+                    return null;
+                }
+                var wrapper = (TWrapper)m_wrappers[index].Wrapper;
+                m_wrappers.RemoveAt(index);
+                return wrapper;
             }
         }
 

@@ -60,7 +60,7 @@ namespace DRATELIO.Hardware.DeviceManagement
                 // Null test data is logged as a warning and never forwarded.
                 if (d == null)
                 {
-                    MessageLogger.Log(LogLevel.Warning, ErrorEnum.FileNotFound);
+                    MessageLogger.Log(LogLevel.Warning, this, ErrorEnum.FileNotFound.ToString());
                     return;
                 }
 

@@ -17,6 +17,8 @@ namespace DRATELIO.Common.TestData.Enums
         // Names used by other parts.
         LowPressure,
         HighPressure,
+        Normal,
+        Chirp,
 
         // Other names of the members above.
         None = Undefined

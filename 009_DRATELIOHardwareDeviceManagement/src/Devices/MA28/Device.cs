@@ -324,8 +324,13 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.MA28
             IEnumerable<IDevicePatient> devicePatients,
             IProgress<double?> progress = null)
         {
-            // The device must hold no patients, or InvalidOperationException is thrown; the
-            // connection check happens afterwards, inside AddDevicePatientsAsync.
+            // A disconnected device gives false; a connected one must hold no patients, or
+            // InvalidOperationException is thrown.
+            if (!IsConnected)
+            {
+                return false;
+            }
+
             IEnumerable<Patient> alreadyStoredPatients = await m_marsDevice.DownloadPatients(DownloadMode.PatientsOnly);
             if (alreadyStoredPatients.Any())
             {

@@ -83,7 +83,7 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.MA42
                             LeftEarIntensity = point.LeftEarLevel,
                             RightEarIntensity = point.RightEarLevel,
                         }).ToArray(),
-                    ShowEarSidesInterchanged = 1 == m_deviceSettings.Basic.Channel1DefaultEarSide.Value,
+                    ShowEarSidesInterchanged = 1 == (int)m_deviceSettings.Basic.Channel1DefaultEarSide.Value,
                     SymbolSet = m_deviceSettings.Basic.SymbolSet.ToAudiogramSymbolSet(),
                     Transducer = m_deviceInformationModel.ToTransducerType(measurement.First()),
                 };

@@ -18,7 +18,7 @@ using DRATELIO.Common.TestData.Class;
 using DRATELIO.Common.TestData.Device;
 using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Common.Logging.Enums;
-using ViewModelExtensions = DRATELIO.ViewModelsLib.Class.Extensions;
+using ViewModelExtensions = DRATELIO.ViewModelsLib.Class.ExtensionMethods;
 using DRATELIO.ViewModelsLib.Enums;
 using DRATELIO.Hardware.DeviceManagement.Class;
 using DRATELIO.ViewModelsLib.Class;
@@ -183,7 +183,7 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.MA42
             DeviceProperties.DisplayType        = settings.Tone.DisplayMode.ToDisplayTypeEnum();
             // A default channel-1 ear side value of 1 means the ear sides are shown interchanged,
             // matching the rule the converter uses for each record.
-            DeviceProperties.EarSideIsInterchanged = 1 == settings.Basic.Channel1DefaultEarSide.Value;
+            DeviceProperties.EarSideIsInterchanged = 1 == (int)settings.Basic.Channel1DefaultEarSide.Value;
         }
 
         private void UpdateDeviceInformation(Dratelio.Paris.InterfaceTypes.DeviceInformationModel deviceInformationModel)

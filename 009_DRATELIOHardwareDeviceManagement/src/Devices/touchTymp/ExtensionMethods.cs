@@ -12,7 +12,6 @@ using DRATELIO.Common.TestData.Class;
 using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Common.TestData.Impedance.AdvancedData;
 using DRATELIO.Common.TestData.Impedance.Measurements;
-using DRATELIO.Common.TestData.Impedance.Results;
 using DRATELIO.Common.TestData.Interface;
 using Dratelio.Common.Communication;
 using Dratelio.Rome;
@@ -96,7 +95,7 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.touchTymp
         /// </summary>
         public static InputTypesEnum ToMaskingType(this AppLibEnum<SimpleMaskingType>? romeSimpleMaskingType)
         {
-            switch (romeSimpleMaskingType)
+            switch (romeSimpleMaskingType?.Value)
             {
                 case SimpleMaskingType.NarrowBandNoise:
                     return InputTypesEnum.NarrowNoise;
@@ -213,7 +212,7 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.touchTymp
         /// </summary>
         public static Common.TestData.Enums.ReflexPulseType? ToTestDataReflexPulseType(this AppLibEnum<ReflexPulseType>? romePulseType)
         {
-            switch (romePulseType)
+            switch (romePulseType?.Value)
             {
                 case ReflexPulseType.NormalPulse:
                     return Common.TestData.Enums.ReflexPulseType.Normal;
@@ -232,7 +231,7 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.touchTymp
         public static DisplayTypeEnum ToTestDataDisplayType(this AppLibEnum<AudiometryDisplayType>? romeAudiometryDisplayEnum)
         {
             // A null argument and any unlisted display type both fall to Textual.
-            switch (romeAudiometryDisplayEnum)
+            switch (romeAudiometryDisplayEnum?.Value)
             {
                 case AudiometryDisplayType.Table:
                     return DisplayTypeEnum.Table;
@@ -253,7 +252,7 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.touchTymp
         public static BCLineStyleEnum ToTestDataBcLineStyleType(this AppLibEnum<BoneLineStyle>? romeBoneLineStyleEnum)
         {
             // A null argument and any unlisted line style both become Unknown.
-            switch (romeBoneLineStyleEnum)
+            switch (romeBoneLineStyleEnum?.Value)
             {
                 case BoneLineStyle.Dashed:
                     return BCLineStyleEnum.Dashed;
@@ -275,7 +274,7 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.touchTymp
         {
             // International maps to UserDefined rather than to a member of the same name. A null
             // argument and any unlisted set fall to SymbolSetAmerican.
-            switch (romeSymbolSetEnum)
+            switch (romeSymbolSetEnum?.Value)
             {
                 case SymbolSet.International:
                     return AudiogramSymbolSetEnum.UserDefined;
@@ -297,7 +296,7 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.touchTymp
         /// </summary>
         public static int ToPumpSpeed(this AppLibEnum<PumpSpeed>? romePumpSpeedEnum)
         {
-            switch (romePumpSpeedEnum)
+            switch (romePumpSpeedEnum?.Value)
             {
                 case null:
                 case PumpSpeed.Automatic: return 600;
@@ -481,7 +480,7 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.touchTymp
         public static TestDataBuilder<IImpedanceMeasurements> AddDbSession(
             this TestDataBuilder<IImpedanceMeasurements> builder,
             DBSession session,
-            Settings settings)
+            Dratelio.Rome.Settings settings)
         {
             // Each test kind is handled independently, so a session holding several kinds adds
             // items for all of them. Null entries are filtered out before conversion, so they
@@ -540,7 +539,7 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.touchTymp
         public static TestDataBuilder<IAudiometryMeasurements> AddDbSession(
             this TestDataBuilder<IAudiometryMeasurements> builder,
             DBSession session,
-            Settings settings)
+            Dratelio.Rome.Settings settings)
         {
             // The whole test array is converted at once, adding pure-tone averages first and then
             // tone audiometry items. A null or empty list makes no builder call.
