@@ -4,14 +4,11 @@
  * masking level. GetTestData adds the pure-tone averages, when there are any, to a record dated with
  * the session start; without points it returns the factory's null result.
  */
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using DRATELIO.Common.TestData.Class;
 using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Common.TestData.Interface;
-using DRATELIO.SybeNo.Class;
-using DRATELIO.ViewModelsLib.Class;
 
 using PA = Dratelio.Paris;
 using TD = DRATELIO.Common.TestData;
@@ -19,27 +16,14 @@ using TDDev = DRATELIO.Common.TestData.Device;
 
 namespace DRATELIO.Hardware.DeviceManagement.Devices.MA42
 {
-    public class LangenbeckDataConverter
+    public class LangenbeckDataConverter : DataConverterBase<PA.InterfaceTypes.LangenbeckMeasurementPoint>
     {
-        private readonly PA.InterfaceTypes.Session m_deviceSession;
-        private PA.ISettings m_deviceSettings;
-        private readonly PA.InterfaceTypes.DeviceInformationModel m_deviceInformationModel;
-
         public LangenbeckDataConverter(PA.InterfaceTypes.Session session, PA.ISettings settings, PA.InterfaceTypes.DeviceInformationModel deviceInformationModel)
+            : base(session, settings, deviceInformationModel)
         {
-            m_deviceSession = session ?? throw new ArgumentNullException();
-            m_deviceSettings = settings ?? throw new ArgumentNullException();
-            m_deviceInformationModel = deviceInformationModel ?? throw new ArgumentNullException();
         }
 
-        public IEnumerable<PA.InterfaceTypes.LangenbeckMeasurementPoint> AudiometryPoints => m_deviceSession.LangenbeckMeasurementPoints;
-
-        public int AudiometryPointCount => AudiometryPoints.Count();
-
-        internal void Update(PA.ISettings settings)
-        {
-            m_deviceSettings = settings ?? throw new ArgumentNullException();
-        }
+        public override IEnumerable<PA.InterfaceTypes.LangenbeckMeasurementPoint> AudiometryPoints => m_deviceSession.LangenbeckMeasurementPoints;
 
         public ITestData GetTestData(TDDev.DeviceInformation deviceInformation, TD.Audiometry.PureToneAverages pureToneAverages)
         {
@@ -47,10 +31,7 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.MA42
             if (!langenbeckMeasurements.Any())
                 return TestDataFactory.GetNull();
 
-            TestDataBuilder<IAudiometryMeasurements> testDataBuilder =
-                new TestDataBuilder<IAudiometryMeasurements>(t => t.GetName(), MessageLogger.Instance);
-            testDataBuilder.CreateNewTestData(m_deviceSession.StartDate);
-            testDataBuilder.AddDeviceInformation(deviceInformation);
+            var testDataBuilder = CreateTestDataBuilder(deviceInformation);
             testDataBuilder.AddLangenbeckAudiometryItems(langenbeckMeasurements);
             if (pureToneAverages?.HasAnyData ?? false)
             {

@@ -4,13 +4,9 @@
  * them in a record dated with the session start, or returns the factory's null result when the
  * session has no points. The settings can be replaced later through Update.
  */
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using DRATELIO.Common.TestData.Class;
 using DRATELIO.Common.TestData.Interface;
-using DRATELIO.SybeNo.Class;
-using DRATELIO.ViewModelsLib.Class;
 
 using PA = Dratelio.Paris;
 using TD = DRATELIO.Common.TestData;
@@ -18,41 +14,17 @@ using TDDev = DRATELIO.Common.TestData.Device;
 
 namespace DRATELIO.Hardware.DeviceManagement.Devices.MA42
 {
-    public class MlbDataConverter
+    public class MlbDataConverter : DataConverterBase<PA.InterfaceTypes.MlbMeasurementPoint>
     {
-        private readonly PA.InterfaceTypes.Session m_deviceSession;
-        private PA.ISettings m_deviceSettings;
-        private readonly PA.InterfaceTypes.DeviceInformationModel m_deviceInformationModel;
-
         public MlbDataConverter(PA.InterfaceTypes.Session session, PA.ISettings settings, PA.InterfaceTypes.DeviceInformationModel deviceInformationModel)
+            : base(session, settings, deviceInformationModel)
         {
-            m_deviceSession = session ?? throw new ArgumentNullException();
-            m_deviceSettings = settings ?? throw new ArgumentNullException();
-            m_deviceInformationModel = deviceInformationModel ?? throw new ArgumentNullException();
         }
 
-        public IEnumerable<PA.InterfaceTypes.MlbMeasurementPoint> AudiometryPoints => m_deviceSession.MlbMeasurementPoints;
+        public override IEnumerable<PA.InterfaceTypes.MlbMeasurementPoint> AudiometryPoints => m_deviceSession.MlbMeasurementPoints;
 
-        public int AudiometryPointCount => AudiometryPoints.Count();
-
-        internal void Update(PA.ISettings settings)
-        {
-            m_deviceSettings = settings ?? throw new ArgumentNullException();
-        }
-
-        public ITestData GetTestData(TDDev.DeviceInformation deviceInformation)
-        {
-            TD.Audiometry.Mlb[] mlbMeasurements = GetMlbMeasurements().ToArray();
-            if (!mlbMeasurements.Any())
-                return TestDataFactory.GetNull();
-
-            TestDataBuilder<IAudiometryMeasurements> testDataBuilder =
-                new TestDataBuilder<IAudiometryMeasurements>(t => t.GetName(), MessageLogger.Instance);
-            testDataBuilder.CreateNewTestData(m_deviceSession.StartDate);
-            testDataBuilder.AddDeviceInformation(deviceInformation);
-            testDataBuilder.AddMlbAudiometryItems(mlbMeasurements);
-            return testDataBuilder.GetTestData();
-        }
+        public ITestData GetTestData(TDDev.DeviceInformation deviceInformation) =>
+            GetTestData(deviceInformation, GetMlbMeasurements().ToArray(), (builder, items) => builder.AddMlbAudiometryItems(items));
 
         private IEnumerable<TD.Audiometry.Mlb> GetMlbMeasurements()
         {

@@ -4,15 +4,11 @@
  * carry no display settings, so the converter needs none. GetTestData wraps them in a record dated
  * with the session start, or returns the factory's null result when the session has no points.
  */
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dratelio.Common.Communication;
-using DRATELIO.Common.TestData.Class;
 using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Common.TestData.Interface;
-using DRATELIO.SybeNo.Class;
-using DRATELIO.ViewModelsLib.Class;
 
 using PA = Dratelio.Paris;
 using TD = DRATELIO.Common.TestData;
@@ -20,34 +16,17 @@ using TDDev = DRATELIO.Common.TestData.Device;
 
 namespace DRATELIO.Hardware.DeviceManagement.Devices.MA42
 {
-    public class QuickSinDataConverter
+    public class QuickSinDataConverter : DataConverterBase<PA.InterfaceTypes.QuickSinMeasurementPoint>
     {
-        private readonly PA.InterfaceTypes.Session m_deviceSession;
-        private readonly PA.InterfaceTypes.DeviceInformationModel m_deviceInformationModel;
-
         public QuickSinDataConverter(PA.InterfaceTypes.Session session, PA.InterfaceTypes.DeviceInformationModel deviceInformationModel)
+            : base(session, deviceInformationModel)
         {
-            m_deviceSession = session ?? throw new ArgumentNullException();
-            m_deviceInformationModel = deviceInformationModel ?? throw new ArgumentNullException();
         }
 
-        public IEnumerable<PA.InterfaceTypes.QuickSinMeasurementPoint> AudiometryPoints => m_deviceSession.QuickSinMeasurementPoints;
+        public override IEnumerable<PA.InterfaceTypes.QuickSinMeasurementPoint> AudiometryPoints => m_deviceSession.QuickSinMeasurementPoints;
 
-        public int AudiometryPointCount => AudiometryPoints.Count();
-
-        public ITestData GetTestData(TDDev.DeviceInformation deviceInformation)
-        {
-            TD.Audiometry.QuickSin[] quickSinMeasurements = AudiometryPoints.Select(ToQuickSin).ToArray();
-            if (!quickSinMeasurements.Any())
-                return TestDataFactory.GetNull();
-
-            TestDataBuilder<IAudiometryMeasurements> testDataBuilder =
-                new TestDataBuilder<IAudiometryMeasurements>(t => t.GetName(), MessageLogger.Instance);
-            testDataBuilder.CreateNewTestData(m_deviceSession.StartDate);
-            testDataBuilder.AddDeviceInformation(deviceInformation);
-            testDataBuilder.AddQuickSinAudiometryItems(quickSinMeasurements);
-            return testDataBuilder.GetTestData();
-        }
+        public ITestData GetTestData(TDDev.DeviceInformation deviceInformation) =>
+            GetTestData(deviceInformation, AudiometryPoints.Select(ToQuickSin).ToArray(), (builder, items) => builder.AddQuickSinAudiometryItems(items));
 
         private TD.Audiometry.QuickSin ToQuickSin(PA.InterfaceTypes.QuickSinMeasurementPoint point)
         {

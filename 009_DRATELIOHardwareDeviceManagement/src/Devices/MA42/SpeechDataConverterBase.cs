@@ -5,7 +5,6 @@
  * score per point, and returns a builder holding them for a record dated with the session start,
  * or null when the session holds none. The settings can be replaced later through Update.
  */
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using DRATELIO.Common.TestData.Audiometry;
@@ -13,39 +12,23 @@ using DRATELIO.Common.TestData.Class;
 using DRATELIO.Common.TestData.Device;
 using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Common.TestData.Interface;
-using DRATELIO.SybeNo.Class;
-using DRATELIO.ViewModelsLib.Class;
 
 using PA = Dratelio.Paris;
 using PT = Dratelio.Paris.InterfaceTypes;
 
 namespace DRATELIO.Hardware.DeviceManagement.Devices.MA42
 {
-    public abstract class SpeechDataConverterBase
+    public abstract class SpeechDataConverterBase : DataConverterBase<PT.SpeechAudiometryMeasurementPoint>
     {
-        protected readonly PT.Session m_deviceSession;
-        protected PA.ISettings m_deviceSettings;
-        protected readonly PT.DeviceInformationModel m_deviceInformationModel;
-
         protected SpeechDataConverterBase(PT.Session session, PA.ISettings settings, PT.DeviceInformationModel deviceInformationModel)
+            : base(session, settings, deviceInformationModel)
         {
-            m_deviceSession = session ?? throw new ArgumentNullException(nameof(session));
-            m_deviceSettings = settings ?? throw new ArgumentNullException(nameof(settings));
-            m_deviceInformationModel = deviceInformationModel ?? throw new ArgumentNullException(nameof(deviceInformationModel));
         }
 
-        public abstract IEnumerable<PT.SpeechAudiometryMeasurementPoint> AudiometryPoints { get; }
         public abstract IEnumerable<PT.SpeechTestType> DistinctSpeechTestTypes { get; }
         public abstract IEnumerable<PT.SpeechTestType> DistinctAidedSpeechTestTypes { get; }
         public abstract IEnumerable<PT.Signal> DistinctSignals { get; }
         public abstract LevelUnit LevelUnit { get; }
-
-        public int AudiometryPointCount => AudiometryPoints.Count();
-
-        internal void Update(PA.ISettings settings)
-        {
-            m_deviceSettings = settings ?? throw new ArgumentNullException(nameof(settings));
-        }
 
         /// <summary>
         /// The speech audiometry object for one group of points; Freiburger makes its own kind.
@@ -60,9 +43,7 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.MA42
                 return null;
             }
 
-            var testDataBuilder = new TestDataBuilder<IAudiometryMeasurements>(t => t.GetName(), MessageLogger.Instance);
-            testDataBuilder.CreateNewTestData(m_deviceSession.StartDate);
-            testDataBuilder.AddDeviceInformation(deviceInformation);
+            var testDataBuilder = CreateTestDataBuilder(deviceInformation);
             testDataBuilder.AddSpeechAudiometryItems(speechAudiometries);
             return testDataBuilder;
         }

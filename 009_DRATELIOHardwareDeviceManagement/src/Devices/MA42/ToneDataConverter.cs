@@ -5,14 +5,11 @@
  * replace. GetTestData adds the pure-tone averages, when there are any, to a record dated with the
  * session start; without tones and averages it returns the factory's null result.
  */
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using DRATELIO.Common.TestData.Class;
 using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Common.TestData.Interface;
-using DRATELIO.SybeNo.Class;
-using DRATELIO.ViewModelsLib.Class;
 
 using PA = Dratelio.Paris;
 using TD = DRATELIO.Common.TestData;
@@ -20,29 +17,16 @@ using TDDev = DRATELIO.Common.TestData.Device;
 
 namespace DRATELIO.Hardware.DeviceManagement.Devices.MA42
 {
-    public class ToneDataConverter
+    public class ToneDataConverter : DataConverterBase<PA.InterfaceTypes.ToneAudiometryMeasurementPoint>
     {
         private static readonly int[] m_frequencies = { 125, 250, 500, 750, 1000, 1500, 2000, 3000, 4000, 6000, 8000 };
 
-        private readonly PA.InterfaceTypes.Session m_deviceSession;
-        private PA.ISettings m_deviceSettings;
-        private readonly PA.InterfaceTypes.DeviceInformationModel m_deviceInformationModel;
-
         public ToneDataConverter(PA.InterfaceTypes.Session session, PA.ISettings settings, PA.InterfaceTypes.DeviceInformationModel deviceInformationModel)
+            : base(session, settings, deviceInformationModel)
         {
-            m_deviceSession = session ?? throw new ArgumentNullException();
-            m_deviceSettings = settings ?? throw new ArgumentNullException();
-            m_deviceInformationModel = deviceInformationModel ?? throw new ArgumentNullException();
         }
 
-        public IEnumerable<PA.InterfaceTypes.ToneAudiometryMeasurementPoint> AudiometryPoints => m_deviceSession.ToneAudiometryMeasurementPoints;
-
-        public int AudiometryPointCount => AudiometryPoints.Count();
-
-        internal void Update(PA.ISettings settings)
-        {
-            m_deviceSettings = settings ?? throw new ArgumentNullException();
-        }
+        public override IEnumerable<PA.InterfaceTypes.ToneAudiometryMeasurementPoint> AudiometryPoints => m_deviceSession.ToneAudiometryMeasurementPoints;
 
         public ITestData GetTestData(TDDev.DeviceInformation deviceInformation, TD.Audiometry.PureToneAverages pureToneAverages)
         {
@@ -51,10 +35,7 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.MA42
             if (!toneMeasurements.Any() && !hasPureToneAverages)
                 return TestDataFactory.GetNull();
 
-            TestDataBuilder<IAudiometryMeasurements> testDataBuilder =
-                new TestDataBuilder<IAudiometryMeasurements>(t => t.GetName(), MessageLogger.Instance);
-            testDataBuilder.CreateNewTestData(m_deviceSession.StartDate);
-            testDataBuilder.AddDeviceInformation(deviceInformation);
+            var testDataBuilder = CreateTestDataBuilder(deviceInformation);
             testDataBuilder.AddToneAudiometryItems(toneMeasurements);
             if (hasPureToneAverages)
             {
