@@ -21,6 +21,12 @@ namespace DRATELIO.Common.Tracking.Wpf
         /// <summary>Items that Flush has sent, oldest first.</summary>
         public IReadOnlyCollection<string> Sent => m_sent.ToArray();
 
+        /// <summary>Anonymous user id; the stand-in makes a new one each run.</summary>
+        public string UserId { get; } = Guid.NewGuid().ToString();
+
+        /// <summary>Id of this program run.</summary>
+        public string SessionId { get; } = Guid.NewGuid().ToString();
+
         public void TrackEvent(string action, string category, string label, int? value = null, bool nonInteraction = false,
             List<Tuple<string, string>> additionalParameters = null)
         {
@@ -31,6 +37,11 @@ namespace DRATELIO.Common.Tracking.Wpf
 
         public void TrackEvent(string action, string category, string label, List<Tuple<string, string>> properties, int? value = null,
             bool nonInteraction = false) => TrackEvent(action, category, label, value, nonInteraction, properties);
+
+        public void TrackScreenView(string screenName)
+        {
+            m_pending.Enqueue($"Screen {screenName}");
+        }
 
         public void TrackTrace(string message, TraceEventType type)
         {

@@ -7,7 +7,7 @@ namespace DRATELIO.ObviNor.Class
 {
     using System.Printing;
     using System.Windows;
-    using System.Windows.Interactivity;
+    using Microsoft.Xaml.Behaviors;
 
     using GrayscaleEffect;
 

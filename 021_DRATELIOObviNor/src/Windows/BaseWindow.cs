@@ -54,6 +54,13 @@ public class BaseWindow : Window, IBaseWindow
     private DockPanel? ButtonPanel;
     private StackPanel? TitlePanel;
 
+    static BaseWindow()
+    {
+        // Derived windows inherit this key, so they all take the theme's BaseWindow template with
+        // the three parts above.
+        DefaultStyleKeyProperty.OverrideMetadata(typeof(BaseWindow), new FrameworkPropertyMetadata(typeof(BaseWindow)));
+    }
+
     protected BaseWindow()
     {
         // Maximize and restore share OnCanResizeWindow, so both are disabled unless the window can

@@ -1,6 +1,6 @@
 /*
  * Records a screen view, then sets the thread's UI culture from LanguageReader, forcing zh-CN for
- * the CHINA language, and takes the title from the translated crash-report string.
+ * simplified Chinese, and takes the title from the translated crash-report string.
  */
 using System.Globalization;
 using System.Threading;
@@ -16,7 +16,7 @@ internal partial class CrashReportDialog
     {
         Tracker.Instance.TrackScreenView(nameof(CrashReportDialog));
 
-        if (LanguageReader.LanguageEnum.CHINA == LanguageReader.Instance.CurrentLanguage)
+        if (LanguageEnum.ChineseSimplified == LanguageReader.Instance.CurrentLanguage)
         {
             Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo("zh-CN");
         }
