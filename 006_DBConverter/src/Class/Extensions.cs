@@ -65,7 +65,7 @@ namespace DBConverter.Class {
                 return audiometryMeasurement.ToneAudiometries.Any(t => SubMeasurementTypesEnum.MCL == t.MeasurementType ||
                                                                        SubMeasurementTypesEnum.UCL == t.MeasurementType);
             } else if (audiometryMeasurement.HasSpeechAudiometry) {
-                return audiometryMeasurement.SpeechAudiometries.Any(s => 0 != s.MeasurementType ||
+                return audiometryMeasurement.SpeechAudiometries.Any(s => 0 != s.MeasurementType &&
                                                                          SubMeasurementTypesEnum.Undefined != s.MeasurementType);
             }
             return false;

@@ -11,7 +11,7 @@ namespace DBConverter.Class {
     using DBConverter.ViewModels;
     using SELDAVEX.Common.DatabaseInterface;
     using DRATELIO.SybeNo.Class;
-    using DRATELIO.ViewModelsLib.Interfaces;
+    using DRATELIO.ViewModelsLib.Interface;
     using DBConverter.Enums;
     using DRATELIO.Common.Logging.Enums;
     using System;

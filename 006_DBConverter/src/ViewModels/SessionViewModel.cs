@@ -12,7 +12,6 @@ using DBConverter.Class;
 using DBConverter.CommonExtensions;
 using DBConverter.Conversion;
 using DBConverter.Enums;
-using DBConverter.Exceptions;
 using DBConverter.Properties;
 using SELDAVEX.Common.DatabaseInterface;
 using DRATELIO.Common.Logging.Enums;

@@ -11,7 +11,14 @@ namespace DRATELIO.ViewModelsLib.Class
 
         private static ISettingsManager Instance
         {
-            get { return m_instance ?? (m_instance = new DualSettingsManager<UserSettings, ModuleSettings>(MessageLogger.Instance, false)); }
+            get { return m_instance ?? (m_instance = CreateDefaultInstance()); }
+        }
+
+        // Not inlined, so that an injected instance works where the WPF types of UserSettings cannot load.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static ISettingsManager CreateDefaultInstance()
+        {
+            return new DualSettingsManager<UserSettings, ModuleSettings>(MessageLogger.Instance, false);
         }
 
         public static void InjectInstance(ISettingsManager settingsManager)

@@ -247,8 +247,8 @@ namespace DBConverter.Conversion.Audiometry
     /// row with neither flag set is dropped. A binaural row is kept only when its two level values
     /// are equal according to object.Equals, so the boxed values must match in both type and value.
     /// </summary>
-    protected override (IList<DataRow> leftMeasurementDataRows, IList<DataRow> rightMeasurementDataRows, IList<DataRow>
-      binauralMeasurementDataRows) SplitSideDependentData( IEnumerable<DataRow> dataMeasurements )
+    protected override (IList<DataRow> LeftMeasurementDataRows, IList<DataRow> RightMeasurementDataRows, IList<DataRow>
+      BinauralMeasurementDataRows) SplitSideDependentData( IEnumerable<DataRow> dataMeasurements )
     {
       var leftMeasurementDataRows = new List<DataRow>();
       var rightMeasurementDataRows = new List<DataRow>();

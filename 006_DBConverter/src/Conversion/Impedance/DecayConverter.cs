@@ -111,7 +111,7 @@ namespace DBConverter.Conversion.Impedance
 		protected static int GetNumberOfCurvePoints(ref string numbers)
 		{
 			var tupel = numbers.GetNumberAndRemainder(3);
-			var result = tupel.number;
+			var result = tupel.value;
 			numbers = tupel.remainder;
 			return (int)result;
 		}
@@ -119,7 +119,7 @@ namespace DBConverter.Conversion.Impedance
 		protected static double GetLevel(ref string numbers)
 		{
 			var tupel = numbers.GetNumberAndRemainder(4);
-			var result = tupel.number;
+			var result = tupel.value;
 			numbers = tupel.remainder;
 			// The field is stored in tenths, so 855 becomes 85.5.
 			return result / 10.0;
@@ -128,7 +128,7 @@ namespace DBConverter.Conversion.Impedance
 		protected static int GetFrequency(ref string numbers)
 		{
 			var tupel = numbers.GetNumberAndRemainder(4);
-			var result = tupel.number;
+			var result = tupel.value;
 			numbers = tupel.remainder;
 			return (int)result;
 		}
@@ -136,7 +136,7 @@ namespace DBConverter.Conversion.Impedance
 		protected static double GetPressure(ref string numbers)
 		{
 			var tupel = numbers.GetNumberAndRemainder(4);
-			var result = tupel.number;
+			var result = tupel.value;
 			numbers = tupel.remainder;
 			return result;
 		}

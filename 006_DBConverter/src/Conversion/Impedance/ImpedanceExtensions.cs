@@ -25,7 +25,7 @@ namespace DBConverter.Conversion.Impedance
   {
     #region public
 
-    public static (double number, string remainigNumbers) GetNumber(this string numbers, int lengthNumber, bool cutNumber, int positionNumber)
+    public static (double value, string remainder) GetNumber(this string numbers, int lengthNumber, bool cutNumber, int positionNumber)
     {      
       var cuttedNumber = string.Empty;
       
@@ -59,10 +59,10 @@ namespace DBConverter.Conversion.Impedance
     /// </summary>
     public static double GetNumber(this string numbers, int lengthNumber, int indexNumber)
     {
-      return numbers.GetNumber(lengthNumber, false, indexNumber).number;
+      return numbers.GetNumber(lengthNumber, false, indexNumber).value;
     }
 
-    public static (double value, string remainingNumbers) GetNumberAndRemainder(this string numbers, int lengthNumber)
+    public static (double value, string remainder) GetNumberAndRemainder(this string numbers, int lengthNumber)
     {
       return numbers.GetNumber(lengthNumber, true, 0);
     }
@@ -187,7 +187,7 @@ namespace DBConverter.Conversion.Impedance
     /// not hex is logged and thrown as a FormatException, and Substring throws when the string is
     /// too short.
     /// </summary>
-    public static (int number, string remainingNumbers) HexNumber2Int(this string numbers, int lengthNumber)
+    public static (int value, string remainder) HexNumber2Int(this string numbers, int lengthNumber)
     {
       var numberAsString = numbers.Substring(0, lengthNumber);
       var remainder = numbers.Substring(lengthNumber, numbers.Length - lengthNumber);

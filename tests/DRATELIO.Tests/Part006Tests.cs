@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Concurrent;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Text;
+using DBConverter.Class;
+using DBConverter.Conversion;
+using DRATELIO.Common.TestData.Enums;
+using DRATELIO.Common.TestData.Interface;
+using DRATELIO.Database.Adapter.VolatileAdapter;
+using DRATELIO.SybeNo.Interface;
+using DRATELIO.ViewModelsLib.Class;
+using DratelioDatabase;
+using DratelioDatabase.Enums;
+using SELDAVEX.Common.DatabaseInterface;
+using Xunit;
+
+namespace DRATELIO.Tests
+{
+    public class Part006Tests
+    {
+        private readonly string m_dir = Directory.CreateTempSubdirectory("Part006").FullName;
+
+        // The converters read the process-wide settings manager; the default one loads WPF types, so these tests inject defaults.
+        private class DefaultSettings : ISettingsManager
+        {
+            private readonly ConcurrentDictionary<Type, object> m_settings = new ConcurrentDictionary<Type, object>();
+
+            public T Get<T>() where T : class, new() => (T)m_settings.GetOrAdd(typeof(T), _ => new T());
+
+            public void Save<T>() where T : class, new()
+            {
+            }
+        }
+
+        static Part006Tests()
+        {
+            try
+            {
+                SettingsManager.InjectInstance(new DefaultSettings());
+            }
+            catch (InvalidOperationException)
+            {
+                // Injected by another test class already.
+            }
+        }
+
+        // Writes <name>.dbf with the given "NAME:Type:Length" fields and rows.
+        private void WriteDbf(string name, string fields, params string[][] rows)
+        {
+            var columns = fields.Split(' ').Select(f => f.Split(':')).Select(f => (Name: f[0], Type: f[1][0], Length: byte.Parse(f[2]))).ToArray();
+            using var writer = new BinaryWriter(File.Create(Path.Combine(m_dir, name + ".dbf")));
+            writer.Write(new byte[] { 0x03, 120, 1, 1 });
+            writer.Write(rows.Length);
+            writer.Write((short)(33 + 32 * columns.Length));
+            writer.Write((short)(1 + columns.Sum(c => c.Length)));
+            writer.Write(new byte[20]);
+            foreach (var column in columns)
+            {
+                writer.Write(Encoding.ASCII.GetBytes(column.Name.PadRight(11, '\0')));
+                writer.Write((byte)column.Type);
+                writer.Write(new byte[4]);
+                writer.Write(column.Length);
+                writer.Write(new byte[15]);
+            }
+            writer.Write((byte)0x0D);
+            foreach (var row in rows)
+            {
+                writer.Write(Encoding.ASCII.GetBytes(" " + string.Concat(row.Select((value, i) => value.PadRight(columns[i].Length)))));
+            }
+            writer.Write((byte)0x1A);
+        }
+
+        private DataRow WriteSession(string idMessen, string typ, string wandler, string device)
+        {
+            WriteDbf("messen", "IDMESSEN:C:8 PATNR:C:8 DATUM:D:8 ZEIT:C:5 TYP:C:1 WANDLER:C:20 FORM:C:1 MGERAET:C:12 BEMERK:C:20",
+                new[] { idMessen, "P1", "20200102", "10:30", typ, wandler, "T", device, "" });
+            return DratelioDb().GetSessions("P1").Single();
+        }
+
+        private DratelioDb DratelioDb(bool insuranceNumberIsSource = false)
+        {
+            return new DratelioDb(m_dir, insuranceNumberIsSource, new PatientCreator(new VolatileDatabaseService<string>(null).CreateDatabase("volatile")));
+        }
+
+        [Fact]
+        public void ToneAudiogramSession_ConvertsToTonesPerEarAndConduction()
+        {
+            WriteDbf("patient", "PATNR:C:8 VERSNR:C:8", new[] { "P1", "" });
+            var head = WriteSession("T1", "T", "LL KL", "MA 42");
+            // Level columns hold (dB HL + 20) * 2; SW codes K = air, B = bone conduction.
+            WriteDbf("ton", "IDMESSEN:C:8 FLGRT:L:1 FLGBL:L:1 SIGNALRT:C:4 SIGNALBL:C:4 SWRT:C:1 SWBL:C:1 PEGELRT:N:4 PEGELBL:N:4 ABGERK:C:5 REPORT:C:10",
+                new[] { "T2", "T", "F", "T5", "", "K", "", "60", "0", "", "" },
+                new[] { "T1", "T", "F", "T7", "", "K", "", "120", "0", "", "" },
+                new[] { "T1", "T", "F", "T5", "", "K", "", "100", "0", "", "" },
+                new[] { "T1", "F", "T", "", "T5", "", "B", "0", "80", "", "" });
+
+            var converter = new TestConverter(DratelioDb());
+            var tones = converter.ConvertSession(head).Cast<IAudiometryMeasurements>().Single().ToneAudiometries.ToArray();
+
+            Assert.Equal(new[] { (EarSide.Left, ConductionTypes.BC), (EarSide.Right, ConductionTypes.AC) }, tones.Select(t => (t.EarSide, t.ConductionTypes)));
+            Assert.All(tones, t => Assert.Equal((ThresholdMethodEnum.Manual, "T1", InputTypesEnum.Undefined), (t.ThresholdMethod, t.DratelioDBIDMessen, t.SignalTypeMasking)));
+            Assert.Equal(new[] { (1000, (int?)20) }, tones[0].Thresholds.Select(t => (t.Frequency, t.Intensity)));
+            Assert.Equal(new[] { (1000, (int?)30), (2000, (int?)40) }, tones[1].Thresholds.Select(t => (t.Frequency, t.Intensity)));
+        }
+
+        [Fact]
+        public void TympanogramSession_ConvertsSingleValuesAndCurve()
+        {
+            WriteDbf("patient", "PATNR:C:8 VERSNR:C:8", new[] { "P1", "" });
+            var head = WriteSession("I1", "I", "TYM-R", "touchTymp");
+            // Right then left: volume 3 digits, pressure 4, compliance 3 hex digits, gradient 3.
+            WriteDbf("impleist", "IDMESSEN:C:8 TVOL:C:6 TDRUCK:C:8 TCOMP:C:6 TGRAD:C:6 RFREQ:C:20",
+                new[] { "I1", "150120", "-100  50", "0A5096", "100 80", "-150 0.3 50 1.5" });
+            // A curve row: its length, then points of 4 (pressure) and 3 (volume / 100) digits, then '#' and the probe frequency.
+            WriteDbf("impkurv", "IDMESSEN:C:8 TYP:C:4 FENR:N:3 FELD:C:40",
+                new[] { "I1", "TVAL", "1", "  30-200 30   0165 200 40#0000 226" },
+                new[] { "I1", "RVAL", "2", "  09#0000 678" });
+
+            var converter = new TestConverter(DratelioDb());
+            var impedance = converter.ConvertSession(head).Cast<IImpedanceMeasurements>().Single();
+            var tympanogram = impedance.Tympanograms.Single();
+
+            Assert.False(converter.IsNotSupportedSession);
+            Assert.Equal(new DateTimeOffset(new DateTime(2020, 1, 2, 10, 30, 0)), impedance.CreateDate);
+            Assert.Equal((EarSide.Right, 1.5, -100.0, 1.65, 100.0, 226, 3), (tympanogram.EarSide, tympanogram.ChannelVolume, tympanogram.Pressure, tympanogram.Compliance, tympanogram.Gradient, tympanogram.Frequency, tympanogram.NumberOfPoints));
+            Assert.Equal(new[] { -200.0, 0, 200 }, tympanogram.XAxisData);
+            Assert.Equal(new[] { 0.3, 1.65, 0.4 }, tympanogram.YAxisData.Select(y => Math.Round(y, 2)));
+            Assert.Equal((-150, 0.3, 50, 1.5), (tympanogram.NormativeBox.MinPressure, tympanogram.NormativeBox.MinVolume, tympanogram.NormativeBox.MaxPressure, tympanogram.NormativeBox.MaxVolume));
+        }
+
+        [Fact]
+        public void DratelioDb_ReadsPatientsWithTheChosenIdAndTheirSessions()
+        {
+            WriteDbf("patient", "PATNR:C:8 NAME:C:12 VORNAME:C:12 GEBDAT:D:8 GESCHL:C:1 VERSNR:C:10",
+                new[] { "P1", "Muster", "Erika", "19800501", "W", "V-77" },
+                new[] { "P2", "Beispiel", "Max", "", "M", "" });
+            WriteDbf("messen", "IDMESSEN:C:8 PATNR:C:8 TYP:C:1",
+                new[] { "A", "P1", "T" }, new[] { "B", "P2", "I" }, new[] { "C", "P1", "S" });
+
+            var db = DratelioDb(insuranceNumberIsSource: true);
+            var patients = db.GetPatients().ToArray();
+
+            Assert.Equal(0, db.NumberOfCorruptPatients);
+            Assert.Equal(new[] { ("V-77", "P1", "Muster", "Erika", new DateTime(1980, 5, 1), Gender.Female, "V-77"), ("P2", "P2", "Beispiel", "Max", default(DateTime), Gender.Male, "") },
+                patients.Select(p => (p.SocialSecurityNumber, p.PatientNo, p.LastName, p.FirstName, p.BirthDate, p.Gender, p.InsuranceNumber)));
+            Assert.Equal(new[] { "A", "C" }, db.GetSessions("V-77").Select(row => row.GetValue(ColumnName.IdMessen)));
+            Assert.Throws<GeneralDatabaseException>(() => db.GetRawData(DbfName.Ton, null));
+        }
+    }
+}
