@@ -154,7 +154,7 @@ namespace DBConverter
                 MessageLogger.Log(
                     LogLevel.Error,
                     this,
-                    Properties.Resources.ResourceManager.GetString(Enums.ErrorCodeEnum.DB01.ToString()));
+                    DBConverter.Properties.Resources.ResourceManager.GetString(Enums.ErrorCodeEnum.DB01.ToString()));
             }
 
             return database;

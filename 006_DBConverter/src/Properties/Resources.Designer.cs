@@ -52,5 +52,10 @@ namespace DBConverter.Properties
         ///   Looks up a localized string similar to The data of the normative box is wrong or missing..
         /// </summary>
         internal static string DB12 => ResourceManager.GetString("DB12", resourceCulture);
+
+        /// <summary>
+        ///   Looks up a localized string similar to The directory holds no DRATELIO database (patient.dbf)..
+        /// </summary>
+        internal static string DB14 => ResourceManager.GetString("DB14", resourceCulture);
     }
 }
