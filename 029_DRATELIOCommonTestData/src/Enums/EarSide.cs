@@ -40,7 +40,6 @@ namespace DRATELIO.Common.TestData.Enums
         Headphones,
         Inserts,
         Invalid,
-        LeftAndRight,
         LeftToRight,
         Mixed,
         OneUnknown,
@@ -63,6 +62,7 @@ namespace DRATELIO.Common.TestData.Enums
         BinauralPresentation = Binaural,
         BinauralSound = Binaural,
         MonauralLeft = Binaural,
+        LeftAndRight = Binaural,
         None = Undefined,
         Unknown = Undefined,
         NotDefined = Undefined

@@ -40,14 +40,14 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
 
             UpdateModel();
 
-            UpdateCollectionViewModel(new ToneAudiometryViewModel(Model));
+            UpdateCollectionViewModel(new ToneAudiometryViewModel(Model, false));
         }
 
         internal void ClearTable()
         {
             UpdateModel(createEmpty: true);
 
-            UpdateCollectionViewModel(new ToneAudiometryViewModel(Model));
+            UpdateCollectionViewModel(new ToneAudiometryViewModel(Model, false));
 
             FormIsEnabled = false;
         }
@@ -62,10 +62,10 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
                 new PureToneAverages(),
                 DeviceInformation,
                 MeasurementTypeEnum.Langenbeck,
-                hasAirLine: true,
-                isPreview: false,
-                showHearingRanges: false,
-                isLobbyMeasurement: false,
+                showAirConductionMask: false,
+                showBoneConductionMask: false,
+                showInsertPhonesConductionMask: false,
+                showHighFrequencies: false,
                 earSide: EarSide);
 
             OnPropertyChanged(nameof(DataViewModel));
@@ -119,7 +119,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
             else
             {
                 Model = langenbeck;
-                UpdateCollectionViewModel(new ToneAudiometryViewModel(Model));
+                UpdateCollectionViewModel(new ToneAudiometryViewModel(Model, false));
             }
 
             FormIsEnabled = true;

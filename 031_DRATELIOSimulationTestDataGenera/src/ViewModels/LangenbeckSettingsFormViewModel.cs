@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using DRATELIO.Common.TestData.Enums;
+using DRATELIO.MeasurementViewModels.Audiometry;
 using DRATELIO.SybeNo.Class;
 
 namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
@@ -18,6 +19,16 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
 
         public DisplayTypeEnum m_displayType;
         public event EventHandler<int[]> AvailableFrequenciesHasChanged;
+
+        public LangenbeckSettingsFormViewModel()
+        {
+            TransducerTypes = new[] { TransducerType.DD45, TransducerType.TDH39, TransducerType.HDA200 };
+            SymbolSets = new[] { AudiogramSymbolSetEnum.Standard, AudiogramSymbolSetEnum.UK, AudiogramSymbolSetEnum.Japan, AudiogramSymbolSetEnum.Australia, AudiogramSymbolSetEnum.HongKong };
+            DisplayTypes = new[] { DisplayTypeEnum.Audiogram, DisplayTypeEnum.Table };
+            AvailableFrequencies = AudiometryDeviceSettingsViewModel.DefaultFrequencies.Select(f => new FrequencyViewModel { Frequency = f }).ToArray();
+            AvailableFrequencies.ForEach(f => f.PropertyChanged += OnFrequencyPropertyChanged);
+            PropertyChanged += OnPropertyChanged;
+        }
 
         public override EarSide EarSide { get; set; }
 

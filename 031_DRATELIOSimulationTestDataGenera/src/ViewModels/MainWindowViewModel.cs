@@ -7,6 +7,7 @@ using DRATELIO.SybeNo.Class;
 using DRATELIO.Simulation.TestDataGenerator.Enums;
 using DRATELIO.Simulation.TestDataGenerator.Interfaces;
 using DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider;
+using DRATELIO.ViewModelsLib;
 using DRATELIO.ViewModelsLib.Class;
 using System;
 using System.Collections.Generic;

@@ -10,7 +10,6 @@ using DRATELIO.SybeNo.Class;
 using DRATELIO.ViewModelsLib.Commands;
 using DRATELIO.ViewModelsLib.Enums;
 using DRATELIO.Simulation.TestDataGenerator.Class.Audiometry;
-using DRATELIO.Simulation.TestDataGenerator.Class.Impedance;
 
 namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
 {
@@ -222,8 +221,8 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
                     break;
 
                 case "Marker":
-                case nameof(ReflexDecayFormViewModel.Sensitivity):
-                case nameof(ReflexDecayFormViewModel.TableModeView):
+                case nameof(ReflexFormViewModel.Sensitivity):
+                case nameof(ReflexFormViewModel.TableModeView):
                     if (typeof(ReflexFormViewModel) == sender.GetType())
                     {
                         OnPropertySyncRequested(e.PropertyName);

@@ -2,7 +2,6 @@ using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Common.TestData.Impedance.AdvancedData;
 using DRATELIO.TranslationLib;
 using DRATELIO.ViewModelsLib.Class;
-using DRATELIO.Simulation.TestDataGenerator.Class.Impedance;
 
 namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
 {
@@ -31,7 +30,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
         /// <summary>
         /// Lokalisierter title für "Maximum Pressure" eines definierten Bereichs wie im IXTADOR61/Titan dargestellt
         /// </summary>
-        public string LocalizedNormativeBoxMaxPressure => $"{Model.MaxPressure} {LanguageReader.Instance.GetString(StringIDEnum.STR_ADVDPMT_MMCC)}";
+        public string LocalizedNormativeBoxMaxPressure => $"{Model.MaxPressure} {LanguageReader.Instance.GetString(StringIDEnum.IDS_GRADIENT_UNIT)}";
         /// <summary>
         /// Lokalisierter title für "Minimum Compliance" eines definierten Bereichs wie im IXTADOR61/Titan dargestellt
         /// </summary>
@@ -39,7 +38,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
         /// <summary>
         /// Lokalisierter title für "Minimum Pressure" eines definierten Bereichs wie im IXTADOR61/Titan dargestellt
         /// </summary>
-        public string LocalizedNormativeBoxMinPressure => $"{Model.MinPressure} {LanguageReader.Instance.GetString(StringIDEnum.STR_ADVDPMT_MMCC)}";
+        public string LocalizedNormativeBoxMinPressure => $"{Model.MinPressure} {LanguageReader.Instance.GetString(StringIDEnum.IDS_GRADIENT_UNIT)}";
         public string LocalizedNormativeBoxTitle => LanguageReader.Instance.GetString(StringIDEnum.STR_INPUT_NORMATIVE_BOX);
         /// <summary>
         /// Wert für "Maximum Compliance" eines definierten Bereichs wie im IXTADOR61/Titan dargestellt
@@ -108,7 +107,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
             FormIsEnabled = true;
         }
 
-        internal void ToDefault(bool is226Hz)
+        internal void ToDefault(bool is226Hz = true)
         {
             NormativeBoxMaxPressure = 100;
             NormativeBoxMinPressure = -150;

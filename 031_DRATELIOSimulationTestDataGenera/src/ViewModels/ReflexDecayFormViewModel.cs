@@ -56,7 +56,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
                 OnPropertyChanged();
             }
         }
-        public string LocalizedFrequency => Model.StimulusType == StimulusType.Ipsi || Model.StimulusType == StimulusType.Contra
+        public string LocalizedFrequency => Model.StimulusType == StimulusType.TonePure
             ? $"{Model.Frequency} {LanguageReader.Instance.GetString(StringIDEnum.TSID_HERTZ_NO_UNITS)}"
             : Model.StimulusType.ToString();
 

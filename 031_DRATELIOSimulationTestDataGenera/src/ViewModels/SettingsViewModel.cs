@@ -7,6 +7,7 @@ using DRATELIO.GuiViewModels.UserControls;
 using DRATELIO.Simulation.TestDataGenerator.Class;
 using DRATELIO.Simulation.TestDataGenerator.Interfaces;
 using DRATELIO.TranslationLib;
+using DRATELIO.ViewModelsLib;
 
 namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DRATELIO.Common.TestData.Audiometry;
 using DRATELIO.Common.TestData.Enums;
-using DRATELIO.Settings.Settings.Audiometry;
 
 namespace DRATELIO.Simulation.TestDataGenerator.Class.Audiometry
 {

@@ -59,7 +59,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
 
         public override void Load(IEnumerable<ITestData> testDataList)
         {
-            var audiometryMeasurements = testDataList.Select(p => p.Get<IAudiometryMeasurements>()).FirstOrDefault(x => x.HasAblbAudiometry);
+            var audiometryMeasurements = testDataList.Select(p => p.Get<IAudiometryMeasurements>()).FirstOrDefault(x => x?.HasAblbAudiometry == true);
 
             if (audiometryMeasurements == null)
             {

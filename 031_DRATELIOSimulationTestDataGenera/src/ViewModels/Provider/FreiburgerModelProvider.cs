@@ -89,7 +89,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
         public override void Load(IEnumerable<ITestData> testDataList)
         {
             var testData = testDataList.Select(p => p.Get<IAudiometryMeasurements>())
-                .FirstOrDefault(x => x.HasFreiburgerAudiometry);
+                .FirstOrDefault(x => x?.HasFreiburgerAudiometry == true);
 
             if (testData == null)
             {

@@ -97,7 +97,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
 
         public override void Load(IEnumerable<ITestData> testDataList)
         {
-            var langenbeckAudiometry = testDataList.Select(p => p.Get<IAudiometryMeasurements>()).FirstOrDefault(x => x.HasLangenbeckAudiometry);
+            var langenbeckAudiometry = testDataList.Select(p => p.Get<IAudiometryMeasurements>()).FirstOrDefault(x => x?.HasLangenbeckAudiometry == true);
             if (null == langenbeckAudiometry)
             {
                 FormViewModelLeft.ClearTable();

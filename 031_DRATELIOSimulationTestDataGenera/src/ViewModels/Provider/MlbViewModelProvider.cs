@@ -89,7 +89,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
         #region TestViewModelProvider
         public override void Load(IEnumerable<ITestData> testDataList)
         {
-            var mlbAudiometry = testDataList.Select(p => p.Get<IAudiometryMeasurements>()).FirstOrDefault(x => x.HasMlbAudiometry);
+            var mlbAudiometry = testDataList.Select(p => p.Get<IAudiometryMeasurements>()).FirstOrDefault(x => x?.HasMlbAudiometry == true);
             if (null == mlbAudiometry)
             {
                 FormViewModelLeft.ClearTable();

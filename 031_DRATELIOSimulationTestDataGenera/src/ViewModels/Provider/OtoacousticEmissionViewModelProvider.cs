@@ -62,7 +62,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
 
         private void FormViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(OtoacousticEmissionFormViewModel.FormIsEnabled) && sender.GetType() == typeof(FormViewModel))
+            if (e.PropertyName == nameof(OtoacousticEmissionFormViewModel.FormIsEnabled) && sender is FormViewModel)
             {
                 var formViewModel = (FormViewModel)sender;
                 GenerateMeasurement(formViewModel.EarSide);

@@ -79,7 +79,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
         
         public override void Load(IEnumerable<ITestData> testDataList)
         {
-            var modelsEnum = testDataList.ToArray().Select(p => p.Get<IAudiometryMeasurements>()).FirstOrDefault(t => t.HasQuickSinAudiometry);
+            var modelsEnum = testDataList.ToArray().Select(p => p.Get<IAudiometryMeasurements>()).FirstOrDefault(t => t?.HasQuickSinAudiometry == true);
             if (null == modelsEnum)
             {
                 this.FormViewModel.LoadModel(Enumerable.Empty<Common.TestData.Audiometry.QuickSin>());

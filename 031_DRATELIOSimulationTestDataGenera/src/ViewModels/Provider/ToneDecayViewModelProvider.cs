@@ -1,4 +1,3 @@
-using DRATELIO.Common.Measurement.Tables;
 using DRATELIO.Common.TestData.Class;
 using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Common.TestData.Interface;
@@ -79,7 +78,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
         public override void Load(IEnumerable<ITestData> testDataList)
         {
             var toneDecayAudiometry =
-                testDataList.Select(p => p.Get<IAudiometryMeasurements>()).FirstOrDefault(x => x.HasToneDecayAudiometry);
+                testDataList.Select(p => p.Get<IAudiometryMeasurements>()).FirstOrDefault(x => x?.HasToneDecayAudiometry == true);
             if (toneDecayAudiometry == null)
             {
                 FormViewModelLeft.ClearTable();

@@ -27,8 +27,8 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
 
             TympanogramFormViewModelLeft = new TympanogramFormViewModel { EarSide = EarSide.Left };
             TympanogramFormViewModelRight = new TympanogramFormViewModel { EarSide = EarSide.Right };
-            LeftMeasurementCollectionFormViewModel = new MeasurementCollectionFormViewModel(EarSide.Left, ViewModelsLib.Enums.MeasurementTypeEnum.Impedance) { FormIsEnabled = false };
-            RightMeasurementCollectionFormViewModel = new MeasurementCollectionFormViewModel(EarSide.Right, ViewModelsLib.Enums.MeasurementTypeEnum.Impedance) { FormIsEnabled = false };
+            LeftMeasurementCollectionFormViewModel = new MeasurementCollectionFormViewModel(EarSide.Left, ViewModelsLib.Enums.MeasurementTypeEnum.Reflex) { FormIsEnabled = false };
+            RightMeasurementCollectionFormViewModel = new MeasurementCollectionFormViewModel(EarSide.Right, ViewModelsLib.Enums.MeasurementTypeEnum.Reflex) { FormIsEnabled = false };
 
             RegisterPropertyChangedEvent();
             RegisterSyncRequestedEvent();
