@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
-namespace DRATELIO.ImpedanceControlLib.UserControl
+namespace DRATELIO.ImpedanceControlLib.UserControls
 {
 	public partial class DataTableControl : ItemsControl
 	{

@@ -15,6 +15,7 @@ namespace DRATELIO.ImpedanceControlLib.Views
 
             DataContextChanged += (sender, eventArgs) =>
             {
+                if (ViewModel == null) return;
                 XAxis.Maximum = ViewModel.Duration.Equals(12) ? ViewModel.Duration : ViewModel.Duration + 2;
                 ShowHideValuesOnSize(true, true, ActualWidth);
             };
