@@ -351,7 +351,7 @@ namespace DRATELIO.GuiViewModels.Pages
         {
             ExportFileNamePartsViewModel.Items.Clear();
 
-            foreach (FileNamePartEnum value in Enum.GetValues(typeof(FileNamePartEnum)))
+            foreach (FileNamePartEnum value in Enum.GetValues(typeof(FileNamePartEnum)).Cast<FileNamePartEnum>().Distinct())
             {
                 VisibilityItemViewModel item = new VisibilityItemViewModel(patientViewModel.GetLocalizedLabel(value), patientViewModel.GetLocalizedValue(value), value, false, true, null)
                 {
@@ -423,7 +423,7 @@ namespace DRATELIO.GuiViewModels.Pages
         {
             if (HasErrors || !VerifyExportFilePath())
             {
-                DialogHandler.PromptUser(m_propertyErrors.FirstOrDefault().Value?.FirstOrDefault(), LanguageReader.Instance.GetString(StringIDEnum.GENERAL_SETTINGS_ERROR_SAVE), addButtons: PromptButtons.OK, image: PromptImage.Error);
+                DialogHandler.PromptUser(m_propertyErrors.FirstOrDefault().Value?.FirstOrDefault(), LanguageReader.Instance.GetString(StringIDEnum.GENERAL_SETTINGS_ERROR_SAVE), buttons: PromptButtons.OK, image: PromptImage.Error);
                 RevertFaultyProperties();
             }
 
