@@ -13,7 +13,7 @@ namespace DRATELIO.GuiViewModels
         #region Methods
 
         public abstract void AddOrReplaceViewModel(object viewModel);
-        protected void RequestFocus()
+        public void RequestFocus()
         {
             FocusRequested?.Invoke();
         }

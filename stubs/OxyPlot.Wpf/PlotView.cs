@@ -2,6 +2,7 @@
 // PlotModel by rendering it through a DrawingContext. No panning, zooming or tracker.
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using OxyPlot;
@@ -56,6 +57,22 @@ namespace OxyPlot.Wpf
                     ((IPlotModel)model).Render(new DrawingRenderContext(drawingContext), ActualWidth, ActualHeight);
                 }
             }
+        }
+
+        /// <summary>
+        /// Hands a click to the model, which raises its mouse events.
+        /// </summary>
+        protected override void OnMouseDown(MouseButtonEventArgs e)
+        {
+            base.OnMouseDown(e);
+            var position = e.GetPosition(this);
+            ActualModel?.HandleMouseDown(this, new OxyMouseDownEventArgs
+            {
+                ChangedButton = e.ChangedButton == MouseButton.Left ? OxyMouseButton.Left
+                    : e.ChangedButton == MouseButton.Right ? OxyMouseButton.Right : OxyMouseButton.Middle,
+                ClickCount = e.ClickCount,
+                Position = new ScreenPoint(position.X, position.Y)
+            });
         }
 
         protected override void OnRenderSizeChanged(SizeChangedInfo sizeInfo)

@@ -137,14 +137,14 @@ namespace DRATELIO.AudiometryControlLib.Class
                 FontSize = 16,
                 IsPanEnabled = false,
                 IsZoomEnabled = false,
-                MajorGridlineStyle = LineStyle.Hidden,
+                MajorGridlineStyle = LineStyle.None,
                 Maximum = 2,
                 Minimum = 0,
                 ExtraGridlineColor = OxyColors.DarkGray,
                 ExtraGridlineStyle = LineStyle.Solid,
                 ExtraGridlineThickness = 2,
                 ExtraGridlines = new double[] { 1 },
-                MinorGridlineStyle = LineStyle.Hidden,
+                MinorGridlineStyle = LineStyle.None,
                 Position = AxisPosition.Top,
                 TicklineColor = OxyColor.FromArgb(0x01, 0x00, 0x00, 0x00),
                 TextColor = OxyColor.FromArgb(0x01, 0x00, 0x00, 0x00)
@@ -354,7 +354,7 @@ namespace DRATELIO.AudiometryControlLib.Class
                 IsPanEnabled = false,
                 IsZoomEnabled = false,
                 MajorStep = 10,
-                MinorGridlineStyle = LineStyle.Hidden,
+                MinorGridlineStyle = LineStyle.None,
                 MinorTickSize = 0,
                 TickStyle = TickStyle.Crossing,
                 TicklineColor = OxyColors.DarkGray,
@@ -380,7 +380,7 @@ namespace DRATELIO.AudiometryControlLib.Class
             var yAxis = CreateSpeechAudiogramYAxis();
             yAxis.Title = Language.LanguageReader.Instance.GetString(Language.StringIDEnum.IDS_LABEL_DISCRIMINATION_LOSS);
             yAxis.Unit = Language.LanguageReader.Instance.GetString(Language.StringIDEnum.IDS_UNIT_PERCENT);
-            yAxis.MajorGridlineStyle = LineStyle.Hidden;
+            yAxis.MajorGridlineStyle = LineStyle.None;
             yAxis.ExtraGridlines = null;
             yAxis.StartPosition = 1;
             yAxis.EndPosition = 0;

@@ -275,7 +275,7 @@ namespace DRATELIO.AudiometryControlLib.Class
 
 		public void DrawMarker(IList<ScreenPoint> shape, ScreenPoint position, double size) =>
 			m_rc.DrawMarker(m_clippingRect, position, MarkerType.Custom, shape,
-				size, FillColor, m_transparentColor);
+				size, FillColor, m_transparentColor, StrokeThickness);
 
 		public void DrawText(string text, ScreenPoint position, double size) => m_rc.DrawText(
 			position, text,

@@ -133,7 +133,7 @@ namespace DRATELIO.AudiometryControlLib.Class
         }
 
         public bool IsPositionBlocked(int frequency, double hearingLevel)
-            => m_maxLevels.FirstOrFallback(i => i.frequency == frequency, (frequency, hearingLevel - 10)).maxHearingLevel 
+            => m_maxLevels.FirstOrFallback(i => i.frequency == frequency, (frequency, maxHearingLevel: hearingLevel - 10)).maxHearingLevel 
                < hearingLevel;
 
         private int GetPreviousFrequency(int currentFrequency)

@@ -8,8 +8,8 @@ namespace DRATELIO.AudiometryControlLib.Interfaces
     public interface IAudiometerAdapter
     {
         event EventHandler<bool> ConnectionChanged;
-        event EventHandler<(int, double)> ToneChanged;
-        event EventHandler<(bool, bool)> PresentationChanged;
+        event EventHandler<(int frequency, double hearingLevel)> ToneChanged;
+        event EventHandler<(bool tone, bool warble)> PresentationChanged;
         event EventHandler<bool> ResponseChanged;
         event EventHandler<EarSide> EarSideChanged;
         event EventHandler<SignalTypeEnum> SignalTypeChanged;
@@ -18,7 +18,7 @@ namespace DRATELIO.AudiometryControlLib.Interfaces
         bool ShowEarSidesInterchanged { get; }
 
         void SetTone((int frequency, double hearingLevel) tone);
-        void SetTonePresentation((bool pulsed, bool triggered) presentation);
+        void SetTonePresentation((bool tone, bool warble) presentation);
         void SwitchEarSide();
         void SetSignalType(SignalTypeEnum signalType);
     }

@@ -29,9 +29,9 @@ public class AblbLadderDiagramViewModel : LadderDiagramViewModelBase
 
         // scatterSeries1 holds the points at StartX and scatterSeries2 the points at EndX; their
         // ear symbols swap when sides are interchanged.
-        ScatterSeries scatterSeries1 = CreateEmptyScatterSeries(showEarSidesInterchanged ? EarSide.Right : EarSide.Left,
+        ScatterSeries scatterSeries1 = CreateEmptyScatterSeries(showEarSidesInterchanged ? EarSide.Left : EarSide.Right,
             symbolSet);
-        ScatterSeries scatterSeries2 = CreateEmptyScatterSeries(showEarSidesInterchanged ? EarSide.Left : EarSide.Right,
+        ScatterSeries scatterSeries2 = CreateEmptyScatterSeries(showEarSidesInterchanged ? EarSide.Right : EarSide.Left,
             symbolSet);
 
         foreach (var intensityPair in ablbAudiometryViewModel.IntensityPairs)

@@ -1,6 +1,6 @@
 using DRATELIO.AudiometryControlLib.Class;
 using DRATELIO.AudiometryControlLib.Enums;
-using DRATELIO.Common.Tracking.Wpf;
+using DRATELIO.ViewModelsLib.Class;
 using DRATELIO.GuiViewModels.Class;
 using DRATELIO.SybeNo.Class;
 using DRATELIO.MeasurementViewModels;
@@ -43,6 +43,18 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
                         SpeechAudiogramViewModel = speechAudiogramViewModel;
                         break;
                 }
+            }
+
+            if (baseViewModel is TestDataViewModel gradedViewModel)
+            {
+                ShowHideGradesOfHearingLoss(gradedViewModel.ShowGradesOfHearingLoss);
+                gradedViewModel.PropertyChanged += (sender, args) =>
+                {
+                    if (nameof(TestDataViewModel.ShowGradesOfHearingLoss) == args.PropertyName)
+                    {
+                        ShowHideGradesOfHearingLoss(gradedViewModel.ShowGradesOfHearingLoss);
+                    }
+                };
             }
 
             Resizer = new AudiogramResizer(this);
@@ -95,6 +107,12 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
         #endregion Properties
 
         #region Methods
+
+        private void ShowHideGradesOfHearingLoss(bool show)
+        {
+            StandardAudiogramViewModel?.ShowHideGradesOfHearingLoss(show);
+            HighFrequencyAudiogramViewModel?.ShowHideGradesOfHearingLoss(show);
+        }
 
         private void ToggleLayering()
         {

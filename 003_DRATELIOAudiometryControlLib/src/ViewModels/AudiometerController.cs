@@ -14,6 +14,7 @@ using DRATELIO.SybeNo.Interface;
 using DRATELIO.ViewModelsLib.Class;
 using DRATELIO.ViewModelsLib.Enums;
 using DRATELIO.ViewModelsLib.Interface;
+using ILogger = DRATELIO.Common.Logging.Interface.ILogger;
 
 namespace DRATELIO.AudiometryControlLib.ViewModels
 {
@@ -60,6 +61,8 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
         private ILogger Logger { get; }
 
         public AudiometerCockpitViewModel AudiometerCockpitViewModel { get; }
+
+        public IEnumerable<SignalTypeEnum> SupportedSignalTypes => m_signalTypeMapping.Keys;
 
         public bool ShowEarSidesInterchanged =>
             m_device?.DeviceProperties?.EarSideIsInterchanged ??

@@ -25,13 +25,13 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
 
 		public IReadOnlyList<TableHeaderViewModel> LocalizedTableHeaders => new[]
 		{
-			new TableHeaderViewModel(LanguageReader.Instance.GetString(StringIDEnum.IDS_PROTOCOL_QUIET)),
-			new TableHeaderViewModel(LanguageReader.Instance.GetString(StringIDEnum.IDS_PROTOCOL_NOISE_LEVEL)),
-			new TableHeaderViewModel(LanguageReader.Instance.GetString(StringIDEnum.IDS_DATA_NUMBER)),
-			new TableHeaderViewModel(LanguageReader.Instance.GetString(StringIDEnum.IDS_FREIBURGER_PERCENTAGE)),
-			new TableHeaderViewModel(LanguageReader.Instance.GetString(StringIDEnum.IDS_PROTOCOL_LEVEL)),
-			new TableHeaderViewModel(LanguageReader.Instance.GetString(StringIDEnum.IDS_SHORT_EQUALITY)),
-			new TableHeaderViewModel(LanguageReader.Instance.GetString(StringIDEnum.IDS_PROTOCOL_REMARK))
+			new TableHeaderViewModel(LanguageReader.Instance.GetString(StringIDEnum.IDS_PROTOCOL_QUIET), null),
+			new TableHeaderViewModel(LanguageReader.Instance.GetString(StringIDEnum.IDS_PROTOCOL_NOISE_LEVEL), null),
+			new TableHeaderViewModel(LanguageReader.Instance.GetString(StringIDEnum.IDS_DATA_NUMBER), null),
+			new TableHeaderViewModel(LanguageReader.Instance.GetString(StringIDEnum.IDS_FREIBURGER_PERCENTAGE), null),
+			new TableHeaderViewModel(LanguageReader.Instance.GetString(StringIDEnum.IDS_PROTOCOL_LEVEL), null),
+			new TableHeaderViewModel(LanguageReader.Instance.GetString(StringIDEnum.IDS_SHORT_EQUALITY), null),
+			new TableHeaderViewModel(LanguageReader.Instance.GetString(StringIDEnum.IDS_PROTOCOL_REMARK), null)
 		};
 
 

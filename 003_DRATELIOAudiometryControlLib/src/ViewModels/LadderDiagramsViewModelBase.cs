@@ -5,7 +5,6 @@ using DRATELIO.AudiometryControlLib.Class;
 using DRATELIO.MeasurementViewModels;
 using DRATELIO.MeasurementViewModels.Audiometry;
 using DRATELIO.MeasurementViewModels.Audiometry.Legend;
-using DRATELIO.MeasurementViewModels.Class.ValidationRules;
 using DRATELIO.ViewModelsLib;
 using DRATELIO.ViewModelsLib.Enums;
 

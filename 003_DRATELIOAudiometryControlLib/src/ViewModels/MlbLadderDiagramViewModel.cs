@@ -1,7 +1,6 @@
 using DRATELIO.AudiometryControlLib.Class;
 using DRATELIO.Common.TestData.Audiometry;
 using DRATELIO.MeasurementViewModels.Class;
-using DRATELIO.MeasurementViewModels.Class.ValidationRules;
 using DRATELIO.ViewModelsLib.Class;
 using OxyPlot;
 using OxyPlot.Axes;

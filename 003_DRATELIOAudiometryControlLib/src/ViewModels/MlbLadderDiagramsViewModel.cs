@@ -4,7 +4,6 @@ using DRATELIO.AudiometryControlLib.Class;
 using DRATELIO.Common.TestData.Audiometry;
 using DRATELIO.MeasurementViewModels;
 using DRATELIO.MeasurementViewModels.Audiometry;
-using DRATELIO.MeasurementViewModels.Class.ValidationRules;
 using DRATELIO.ViewModelsLib.Class;
 using DRATELIO.ViewModelsLib.Enums;
 

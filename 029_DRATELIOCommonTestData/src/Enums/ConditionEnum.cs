@@ -24,7 +24,6 @@ namespace DRATELIO.Common.TestData.Enums
         Aided,
 
         // Names used by other parts.
-        Unmasked,
         Discomfort,
 
         // Other names of the members above.
@@ -32,6 +31,7 @@ namespace DRATELIO.Common.TestData.Enums
         UnAided = Unaided,
         Normal = Unaided,
         RIC = Aided,
-        AttenuationActive = Aided
+        AttenuationActive = Aided,
+        Unmasked = Aided
     }
 }

@@ -14,6 +14,8 @@ namespace DRATELIO.Common.TestData.Enums
 
         // Other names of the members above.
         dbHL = HL,
+        dBHL = HL,
+        dBSPL = SPL,
         HLdB = HL
     }
 }
