@@ -80,6 +80,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
             var restPressure = Randomizer.GetRandomNumber(-50, 50);
             var pressures = new double[] { restPressure, restPressure + Randomizer.GetRandomNumber(-150, -20), restPressure + Randomizer.GetRandomNumber(20, 100) };
             var compliance = Randomizer.GetRandomDouble(0.3, 1.5);
+            Model.Curves = new Etf1Data[pressures.Length];
             for (int curve = 0; curve < pressures.Length; curve++)
             {
                 var points = TympCurveGenerator.Curve(pressures[curve] + m_pressureRange, pressures[curve] - m_pressureRange, compliance, m_numberOfPoints);

@@ -12,6 +12,8 @@ using DRATELIO.MeasurementViewModels.Audiometry;
 using DRATELIO.Simulation.TestDataGenerator.Class;
 using DRATELIO.Simulation.TestDataGenerator.Class.Audiometry;
 using DRATELIO.Simulation.TestDataGenerator.Interfaces;
+using DRATELIO.SybeNo.Class;
+using DRATELIO.TranslationLib;
 using DRATELIO.ViewModelsLib.Commands;
 
 namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
@@ -67,7 +69,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
 
         public override object RhsViewModel => IsEarSidesInterchanged == true ? FormViewModelRight : FormViewModelLeft;
 
-        public string Header => "Audiometry";
+        public string Header => LanguageReader.Instance.GetString(StringIDEnum.Common_ToneAudiometry);
         public string SubHeader1 { get; }
         public string SubHeader2 { get; }
 
@@ -90,7 +92,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
 
         private static void CheckFrequencies(ICollection<FrequencyViewModel> collection, IEnumerable<int> frequencies)
         {
-            collection.ToList().ForEach(f => f.IsChecked = false);
+            collection.ForEach(f => f.IsChecked = false);
             collection.UpdateAvailableFrequencies(frequencies);
         }
 
@@ -143,10 +145,12 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
                 frequency.IsChecked = frequency.IsEnabled;
             }
 
-            HwFrequencies.ToList().ForEach(f => f.IsChecked = true);
+            HwFrequencies.ForEach(f => f.IsChecked = true);
 
             FormViewModelLeft.Reset(deviceTypeViewModel, deviceInformation);
+            FormViewModelLeft.Update();
             FormViewModelRight.Reset(deviceTypeViewModel, deviceInformation);
+            FormViewModelRight.Update();
             OnPropertyChanged(nameof(SupportsAdditionalHwSettings));
         }
     }

@@ -58,7 +58,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
 
         public override object RhsViewModel => IsEarSidesInterchanged == true ? RightMeasurementCollectionFormViewModel : LeftMeasurementCollectionFormViewModel;
 
-        public string Header => LanguageReader.Instance.GetString(StringIDEnum.TSID_REFLEX);
+        public string Header => LanguageReader.Instance.GetString(StringIDEnum.Common_ReflexDecay);
         public string SubHeader1 { get; }
         public string SubHeader2 { get; }
 

@@ -10,6 +10,8 @@ using DRATELIO.GuiViewModels.UserControls;
 using DRATELIO.MeasurementViewModels.Audiometry;
 using DRATELIO.Simulation.TestDataGenerator.Class;
 using DRATELIO.Simulation.TestDataGenerator.Interfaces;
+using DRATELIO.SybeNo.Class;
+using DRATELIO.TranslationLib;
 using DRATELIO.ViewModelsLib.Commands;
 
 namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
@@ -56,7 +58,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
 
         public override object RhsViewModel => IsEarSidesInterchanged == true ? FormViewModelRight : FormViewModelLeft;
 
-        public string Header => "SISI";
+        public string Header => LanguageReader.Instance.GetString(StringIDEnum.Common_SisiTest);
         public string SubHeader1 { get; }
         public string SubHeader2 { get; }
 
@@ -83,7 +85,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
             var first = left ?? right;
             if (first != null)
             {
-                AvailableFrequencies.ToList().ForEach(f => f.IsChecked = false);
+                AvailableFrequencies.ForEach(f => f.IsChecked = false);
                 AvailableFrequencies.UpdateAvailableFrequencies(first.AvailableAirFrequencies);
             }
 
@@ -98,7 +100,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
 
         public override void Reset(DeviceTypeViewModel deviceTypeViewModel)
         {
-            AvailableFrequencies.ToList().ForEach(f => f.IsChecked = true);
+            AvailableFrequencies.ForEach(f => f.IsChecked = true);
             FormViewModelLeft.Reset(deviceTypeViewModel);
             FormViewModelRight.Reset(deviceTypeViewModel);
             OnFrequenciesChanged();

@@ -11,6 +11,7 @@ using DRATELIO.MeasurementViewModels;
 using DRATELIO.Simulation.TestDataGenerator.Class.Audiometry;
 using DRATELIO.Simulation.TestDataGenerator.Enums;
 using DRATELIO.Simulation.TestDataGenerator.Interfaces;
+using DRATELIO.TranslationLib;
 
 namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
 {
@@ -57,7 +58,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
 
         public override object RhsViewModel => null;
 
-        public string Header => "Speech";
+        public string Header => LanguageReader.Instance.GetString(StringIDEnum.Common_SpeechAudiometry);
         public string SubHeader1 { get; }
         public string SubHeader2 { get; }
 

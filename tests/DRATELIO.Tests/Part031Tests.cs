@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DRATELIO.Common.TestData.Audiometry;
+using DRATELIO.Common.TestData.Class;
+using DRATELIO.Common.TestData.Device;
+using DRATELIO.Common.TestData.Enums;
+using DRATELIO.Common.TestData.Interface;
+using DRATELIO.GuiViewModels.UserControls;
+using DRATELIO.Simulation.TestDataGenerator.Class.Audiometry;
+using DRATELIO.Simulation.TestDataGenerator.Enums;
+using DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider;
+using DRATELIO.SybeNo.Class;
+using Xunit;
+
+namespace DRATELIO.Tests
+{
+    // The generator's tabs whose view models load without WPF: OAE, QuickSIN, SISI, MLB and tone decay; the others
+    // build their displays from WPF types, so their rules are tested through the generators they call.
+    public class Part031Tests
+    {
+        private static readonly DeviceTypeViewModel Device = new DeviceTypeViewModel(DeviceEnum.Touch);
+
+        // As MainWindowViewModel.CreateNewBuilder, without the device's settings file.
+        private static ITestData Build<T>(TestViewModelProvider provider) where T : IMeasurements
+        {
+            var builder = new TestDataBuilder<T>(_ => "Generated", MessageLogger.Instance);
+            builder.CreateNewTestData(DateTime.Now);
+            builder.AddDeviceInformation(new DeviceInformation { Id = DeviceEnum.Touch });
+            provider.AddToTestData(builder);
+            return builder.GetTestData();
+        }
+
+        [Fact]
+        public void OaeTab_RecordsBothEars_AndAnEarEnabledAgainGetsNewData()
+        {
+            var provider = new OtoacousticEmissionViewModelProvider(Device);
+            provider.OtoacousticEmissionFormViewModelRight.FormIsEnabled = false;
+            provider.OtoacousticEmissionSettingsFormViewModel.GraphType = InstrumentGraphType.Whisper;
+            provider.OtoacousticEmissionFormViewModelRight.FormIsEnabled = true;
+
+            var emissions = Build<IOaeMeasurements>(provider).Get<IOaeMeasurements>().OtoacousticEmissions.ToArray();
+
+            Assert.Equal(new[] { EarSide.Left, EarSide.Right }, emissions.Select(e => e.EarSide).OrderBy(e => e));
+            Assert.All(emissions, e => Assert.Equal(InstrumentGraphType.Whisper, e.InstrumentGraphType));
+            Assert.All(emissions.SelectMany(e => e.Frequencies, (e, f) => (e, f)), x =>
+                Assert.Equal(x.f.SignalToNoiseRatio >= x.e.PassSignalToNoiseRatio ? MeasurementStatus.Pass : MeasurementStatus.Fail, x.f.Status));
+        }
+
+        [Fact]
+        public void OaeTab_ModifiedProtocol_TakesTheCustomLevels()
+        {
+            var provider = new OtoacousticEmissionViewModelProvider(Device);
+            var settings = provider.OtoacousticEmissionSettingsFormViewModel;
+            settings.Protocol = settings.Protocols.First(p => p.IsModified && OaeProtocolType.DPOAE_DpGram == p.ProtocolType);
+            settings.CustomValueViewModels.First(v => CustomValueType.Level1 == v.Type).Value = 70;
+
+            var emission = Build<IOaeMeasurements>(provider).Get<IOaeMeasurements>().OtoacousticEmissions.First();
+
+            Assert.True(emission.IsProtocolModified);
+            Assert.Equal(OaeSimpleType.DP, emission.Type);
+            Assert.Equal(70, emission.TargetSoundPressureLevel1);
+            Assert.All(emission.Frequencies, f => Assert.Equal(70, f.SoundPressureLevel1));
+        }
+
+        [Fact]
+        public void QuickSinTab_LeftAndRight_RecordsTestsOfEachEar()
+        {
+            var provider = new QuickSinViewModelProvider(Device, new TestDataBuilder<IAudiometryMeasurements>(_ => "QuickSin", MessageLogger.Instance));
+
+            var earSides = Build<IAudiometryMeasurements>(provider).Get<IAudiometryMeasurements>().QuickSinAudiometries.Select(q => q.EarSide).Distinct();
+
+            Assert.Equal(new[] { EarSide.Left, EarSide.Right }, earSides.OrderBy(e => e));
+        }
+
+        [Fact]
+        public void SavedFile_WithAnImpedanceRecordFirst_LoadsBackIntoTheAudiometryTabs()
+        {
+            var mlb = new MlbViewModelProvider();
+            var toneDecay = new ToneDecayViewModelProvider();
+            var sisi = new SisiViewModelProvider(Device);
+            new TestViewModelProvider[] { mlb, toneDecay }.ToList().ForEach(p => p.Reset(Device));
+            var impedance = new TestDataBuilder<IImpedanceMeasurements>(_ => "Impedance", MessageLogger.Instance).CreateNewTestData(DateTime.Now).GetTestData();
+            var saved = new[] { impedance, Build<IAudiometryMeasurements>(mlb), Build<IAudiometryMeasurements>(toneDecay), Build<IAudiometryMeasurements>(sisi) };
+
+            // As MainWindowViewModel.GetAllTestDataBytes and LoadTestData.
+            var buffer = new SerialBuffer<byte>(saved.ToBytes(12));
+            var loaded = new List<ITestData>();
+            while (buffer.HasChunksLeft)
+            {
+                loaded.Add(TestDataFactory.GetFromBytes(buffer.GetChunkUpTo(12), MessageLogger.Instance));
+            }
+            var loadedMlb = new MlbViewModelProvider();
+            var loadedToneDecay = new ToneDecayViewModelProvider();
+            var loadedSisi = new SisiViewModelProvider(Device);
+            new TestViewModelProvider[] { loadedMlb, loadedToneDecay, loadedSisi }.ToList().ForEach(p => p.Load(loaded));
+
+            Assert.Equal(Intensities(saved[1]), Intensities(Build<IAudiometryMeasurements>(loadedMlb)));
+            Assert.Equal(Durations(saved[2]), Durations(Build<IAudiometryMeasurements>(loadedToneDecay)));
+            var results = Build<IAudiometryMeasurements>(loadedSisi).Get<IAudiometryMeasurements>().SisiAudiometries.SelectMany(s => s.Results).ToArray();
+            Assert.Equal(saved[3].Get<IAudiometryMeasurements>().SisiAudiometries.SelectMany(s => s.Results).Select(r => r.Intensity), results.Select(r => r.Intensity));
+            Assert.All(results, r => Assert.Equal(r.RecognizedCount * 100 / r.GivenCount, r.Percentage));
+        }
+
+        private static IEnumerable<int> Intensities(ITestData testData) =>
+            testData.Get<IAudiometryMeasurements>().MlbAudiometries.SelectMany(m => m.ThresholdPairs).SelectMany(p => new[] { p.Intensity1, p.Intensity2 });
+
+        private static IEnumerable<string> Durations(ITestData testData) =>
+            testData.Get<IAudiometryMeasurements>().ToneDecayAudiometries.Select(t => $"{t.EarSide} {t.Frequency} {t.Increment} {string.Join(",", t.Durations)}");
+
+        [Fact]
+        public void FreiburgerSrt_IsInterpolatedAtFiftyPercent()
+        {
+            var scores = new[] { new Score { Index = 0, Intensity = 40, Percentage = 30 }, new Score { Index = 1, Intensity = 60, Percentage = 70 } };
+
+            var srt = FreiburgerGenerator.CreateFreiburgerSrt(InputTypesEnum.SpeechNoise, InputTypesEnum.NotMeasured, scores);
+
+            Assert.Equal(50, srt.LevelSPL, 6);
+            Assert.Equal(31.5, srt.LevelHL, 6);
+            Assert.Equal(1, srt.Index);
+            Assert.Equal(0, srt.OtherIndex);
+        }
+
+        [Fact]
+        public void ToneGenerator_PutsThresholdsOnTheFrequenciesOfTheConduction()
+        {
+            var air = new[] { 250, 500, 1000, 2000 };
+            var bone = new[] { 500, 1000 };
+
+            var ac = ToneGenerator.GetNewTone(null, SubMeasurementTypesEnum.HL, ConductionTypes.AC, ConditionEnum.Unaided, TransducerType.DD45, air, bone, new int[0], false);
+            var bc = ToneGenerator.GetNewTone(null, SubMeasurementTypesEnum.HL, ConductionTypes.BC, ConditionEnum.Unaided, TransducerType.B71, air, bone, new int[0], true);
+
+            Assert.Equal(air, ac.Thresholds.Select(t => t.Frequency));
+            Assert.All(ac.Thresholds, t => Assert.InRange(t.Intensity.Value, -10, 100));
+            Assert.Equal(bone, bc.Thresholds.Select(t => t.Frequency));
+            Assert.All(bc.Thresholds, t => Assert.InRange(t.Intensity.Value, -10, 80));
+        }
+    }
+}
