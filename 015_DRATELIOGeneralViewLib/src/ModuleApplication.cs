@@ -11,6 +11,7 @@ using DRATELIO.Common.Logging;
 using DRATELIO.Common.Logging.Enums;
 using DRATELIO.Common.Logging.Interface;
 using DRATELIO.Common.Tracking.Wpf;
+using Tracker = DRATELIO.Common.Tracking.Wpf.Tracker;
 using DRATELIO.DataManagement.Interface;
 using DRATELIO.GuiViewModels;
 using DRATELIO.GuiViewModels.Pages;

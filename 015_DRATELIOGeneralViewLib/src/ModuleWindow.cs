@@ -44,7 +44,7 @@ namespace DRATELIO.GeneralViewLib
             ExceptionHandler.ActivateUnhandledExceptionLogging(LogException);
             ExceptionHandler.ActivateDispatcherUnhandledExceptionLogging(LogException);
             ExceptionHandler.ActivateUnobservedTaskExceptionLogging(LogException);
-            SkinManager.SkinId = SkinIdEnum.DefaultSkin;
+            SkinManager.SkinId = SkinIdEnum.Dark;
         }
 
         #endregion

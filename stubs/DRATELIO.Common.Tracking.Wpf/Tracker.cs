@@ -48,6 +48,15 @@ namespace DRATELIO.Common.Tracking.Wpf
             m_pending.Enqueue($"Trace {type}: {message}");
         }
 
+        public void TrackTrace(string message) => TrackTrace(message, TraceEventType.Information);
+
+        /// <summary>Tracks the end of the program run and sends what is pending.</summary>
+        public void TrackApplicationExit()
+        {
+            m_pending.Enqueue("Application exit");
+            Flush();
+        }
+
         public void TrackException(Exception exception, bool isFatal)
         {
             m_pending.Enqueue($"Exception{(isFatal ? " (fatal)" : string.Empty)}: {exception}");

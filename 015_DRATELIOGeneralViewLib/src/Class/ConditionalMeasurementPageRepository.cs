@@ -1,5 +1,4 @@
 using DRATELIO.GeneralViewLib.Pages;
-using DRATELIO.Settings.Models;
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;

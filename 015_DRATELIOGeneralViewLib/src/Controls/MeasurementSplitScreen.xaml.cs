@@ -366,7 +366,7 @@ namespace DRATELIO.GeneralViewLib.Controls
             }
         }
 
-        protected override void ShowBottomControl(bool fixedHeight)
+        private void ShowBottomControl(bool fixedHeight)
         {
             // The flags are read from visibility, so callers must set visibility before calling
             // this.
@@ -375,7 +375,7 @@ namespace DRATELIO.GeneralViewLib.Controls
 
             // fixedHeight true means the cockpit height; false means the shared dragged height.
             MainGrid.RowDefinitions[1].Height = fixedHeight ? new GridLength(m_cockpitHeight) : new GridLength(m_bottomRowHeight);
-            base.ShowBottomControl(fixedHeight);
+            base.ShowBottomControl();
         }
 
         protected override void HideBottomControl()

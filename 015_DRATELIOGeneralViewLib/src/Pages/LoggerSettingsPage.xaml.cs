@@ -4,7 +4,6 @@
  */
 using System;
 using System.Windows;
-using Logging;
 using DRATELIO.GuiViewModels.Pages;
 using DRATELIO.ViewModelsLib.Enums;
 

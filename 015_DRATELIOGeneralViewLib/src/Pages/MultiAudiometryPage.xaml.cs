@@ -6,7 +6,6 @@
  */
 using System;
 using System.Collections.Generic;
-using GuiViewModels.Utility;
 using DRATELIO.GuiViewModels.Navigation;
 using DRATELIO.ViewModelsLib.Enums;
 

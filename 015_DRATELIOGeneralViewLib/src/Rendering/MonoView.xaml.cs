@@ -1,6 +1,5 @@
 using System.Windows;
 using DRATELIO.MeasurementViewModels.Class;
-using DRATELIO.MeasurementViewModels.Graphics;
 
 namespace DRATELIO.GeneralViewLib.Rendering
 {

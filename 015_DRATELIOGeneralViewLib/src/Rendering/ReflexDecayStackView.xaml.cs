@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Media;
 using DRATELIO.MeasurementViewModels.Class;
-using DRATELIO.MeasurementViewModels.Graphics;
 using DRATELIO.MeasurementViewModels.Rendering;
 
 namespace DRATELIO.GeneralViewLib.Rendering

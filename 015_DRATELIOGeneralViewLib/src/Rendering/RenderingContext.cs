@@ -6,7 +6,6 @@ using JetBrains.Annotations;
 using DRATELIO.Common.TestData.Interface;
 using DRATELIO.MeasurementViewModels;
 using DRATELIO.MeasurementViewModels.Class;
-using DRATELIO.MeasurementViewModels.Graphics;
 using DRATELIO.Settings.Enums;
 using DRATELIO.ViewModelsLib;
 using DRATELIO.ViewModelsLib.Class;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using DRATELIO.MeasurementViewModels.Class;
-using DRATELIO.MeasurementViewModels.Graphics;
 using DRATELIO.ViewModelsLib.Enums;
 
 namespace DRATELIO.GeneralViewLib.Rendering

@@ -1,6 +1,7 @@
 /*
- * Helpers for running work on the UI thread, choosing a printer's page size and serializing
- * fixed documents to XPS, and the formatting helpers of the measurement view models.
+ * Helpers for running work on the UI thread, laying elements out off screen, choosing a printer's
+ * page size and serializing fixed documents to XPS, and the formatting helpers of the measurement
+ * view models.
  */
 using System;
 using System.IO;
@@ -40,6 +41,23 @@ namespace DRATELIO.ViewModelsLib.Class
                 dispatcher.Invoke(action);
             }
         }
+
+        /// <summary>
+        /// Lays the element out at its desired size without showing it, so that it can be printed
+        /// or rendered into a document.
+        /// </summary>
+        public static void RenderOffScreen(this FrameworkElement element)
+        {
+            element.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+            element.Arrange(new Rect(element.DesiredSize));
+            element.UpdateLayout();
+        }
+
+        /// <summary>
+        /// The width of the size for a horizontal orientation, the height for a vertical one.
+        /// </summary>
+        public static double GetSide(this Size size, System.Windows.Controls.Orientation orientation)
+            => System.Windows.Controls.Orientation.Horizontal == orientation ? size.Width : size.Height;
 
         /// <summary>
         /// Sets the printer's page size when it supports the size, or when it does not report its

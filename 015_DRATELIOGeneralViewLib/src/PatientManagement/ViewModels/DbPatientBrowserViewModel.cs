@@ -47,7 +47,7 @@ namespace DRATELIO.GeneralViewLib.PatientManagement.ViewModels
         protected override async Task<IEnumerable<MatchedPatientViewModel>> GetSuggestedPatientsAsync(string searchTerm, CancellationToken ct)
         {
             List<MatchedPatientViewModel> suggestedPatients = new List<MatchedPatientViewModel>();
-            IEnumerable<IPatient> patients = await Task.Run(() => m_database.Find<IPatient>(searchTerm, 0, 6, out var _, (IPatient p) => (object)p.UpdateDate, arith_ascending: false, fulltext_mode: false), ct);
+            IEnumerable<IPatient> patients = await Task.Run(() => m_database.Find<IPatient>(searchTerm, 0, 6, out var _, (IPatient p) => (object)p.UpdateDate, ascending: false, searchOnSortProperty: false), ct);
             foreach (IPatient patient in patients.Where((IPatient p) => p.MatchesSearchTerm(searchTerm)))
             {
                 if (ct.IsCancellationRequested)

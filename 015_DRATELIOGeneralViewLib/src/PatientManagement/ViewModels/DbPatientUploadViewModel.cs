@@ -464,9 +464,9 @@ namespace DRATELIO.GeneralViewLib.PatientManagement.ViewModels
                         "UPLOAD",
                         "Patients",
                         "Patient upload was canceled.",
-                        currentMeasurementId: -1,
-                        block: false,
-                        trackedProperties: TrackedProperties.ToList());
+                        -1,
+                        false,
+                        TrackedProperties.ToList());
                 }
                 else
                 {
@@ -484,9 +484,9 @@ namespace DRATELIO.GeneralViewLib.PatientManagement.ViewModels
                     "UPLOAD",
                     "Patients",
                     "Patient upload was started.",
-                    currentMeasurementId: SelectedDevicePatients.Count,
-                    block: false,
-                    trackedProperties: TrackedProperties.ToList());
+                    SelectedDevicePatients.Count,
+                    false,
+                    TrackedProperties.ToList());
             }
         }
         public Task<bool> CheckForResponse() => Task.FromResult(true);
