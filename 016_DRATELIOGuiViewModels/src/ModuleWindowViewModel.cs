@@ -181,9 +181,9 @@ namespace DRATELIO.GuiViewModels
             var (patient, sessions, selectedSession) = await m_database.LoadSessionsAsync(m_database.SelectedPatient);
             HandlePatientChanged(patient, sessions);
 
-            if (selectedSession != null)
+            if (PatientViewModel.Model != null)
             {
-                PatientViewModel.SessionCollectionViewModel.SelectSessionViewModel(selectedSession.Id);
+                PatientViewModel.SessionCollectionViewModel.SelectFirstMeasurementViewModel(selectedSession?.Id ?? -1);
             }
 
             NavigateToCurrentMeasurement();
@@ -198,17 +198,26 @@ namespace DRATELIO.GuiViewModels
             var (patient, sessions, _) = await m_database.LoadSessionsAsync(m_database.SelectedPatient);
             HandlePatientChanged(patient, sessions);
 
-            if (PatientViewModel.HasAutosaveBackup)
+            if (PatientViewModel.Model != null)
             {
-                await PatientViewModel.RestoreAutosaveBackupAsync();
-                DialogService.ShowMessage(
-                    LanguageReader.Instance.GetString(StringIDEnum.MessageBox_Restored_Message),
-                    LanguageReader.Instance.GetString(StringIDEnum.MessageBox_Restored_Caption),
-                    PromptButtons.Ok,
-                    PromptImage.Information);
+                if (PatientViewModel.HasAutosaveBackup)
+                {
+                    if (PatientViewModel.SessionCollectionViewModel.MutableSessionViewModel == null)
+                    {
+                        PatientViewModel.SessionCollectionViewModel.AddNewSession();
+                    }
+
+                    await PatientViewModel.RestoreAutosaveBackupAsync();
+                    DialogService.ShowMessage(
+                        LanguageReader.Instance.GetString(StringIDEnum.MessageBox_Restored_Message),
+                        LanguageReader.Instance.GetString(StringIDEnum.MessageBox_Restored_Caption),
+                        PromptButtons.Ok,
+                        PromptImage.Information);
+                }
+
+                PatientViewModel.SessionCollectionViewModel.SelectFirstMeasurementViewModel(PatientViewModel.InitialSessionId);
             }
 
-            PatientViewModel.SessionCollectionViewModel.SelectSessionViewModel(PatientViewModel.InitialSessionId);
             NavigateToCurrentMeasurement();
         }
 

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Threading.Tasks;
 using DRATELIO.Common.TestData.Interface;
 using DRATELIO.Common.WpfPrinting;
