@@ -17,6 +17,7 @@ using DRATELIO.AudiometryControlLib.Class;
 using DRATELIO.Common.Tracking.Wpf;
 using DRATELIO.GuiViewModels;
 using DRATELIO.GuiViewModels.Interface;
+using DRATELIO.GuiViewModels.Pages;
 using DRATELIO.ObviNor.Behaviors;
 using DRATELIO.ObviNor.Class;
 using DRATELIO.ObviNor.Controls;
@@ -366,7 +367,7 @@ namespace DRATELIO.GeneralViewLib.Controls
             }
         }
 
-        protected override void ShowBottomControl(bool fixedHeight)
+        private void ShowBottomControl(bool fixedHeight)
         {
             // The flags are read from visibility, so callers must set visibility before calling
             // this.
@@ -375,7 +376,7 @@ namespace DRATELIO.GeneralViewLib.Controls
 
             // fixedHeight true means the cockpit height; false means the shared dragged height.
             MainGrid.RowDefinitions[1].Height = fixedHeight ? new GridLength(m_cockpitHeight) : new GridLength(m_bottomRowHeight);
-            base.ShowBottomControl(fixedHeight);
+            base.ShowBottomControl();
         }
 
         protected override void HideBottomControl()
@@ -422,8 +423,9 @@ namespace DRATELIO.GeneralViewLib.Controls
 
         private void UpdateControllerViewContent()
         {
-            // Reads the controller from the shared context on each call, so the view follows
-            // whichever controller is current.
+            // Hands the device of the current page to the shared context and reads its
+            // controller on each call, so the view follows the device of the page.
+            ControllerContext?.UpdateFrom(((DataContext as ModuleWindowViewModel)?.CurrentPageViewModel as MeasurementPageViewModel)?.CurrentInterfaceProvider);
             var controller = ControllerContext?.CurrentController;
 
             if (null != controller)
