@@ -15,6 +15,7 @@ using System.IO;
 using System.Linq;
 using DBConverterOAE.Enums;
 using DBConverterOAE.Settings;
+using DRATELIO.Common.TestData.Class;
 using DRATELIO.Data.TestDataLib.Interface;
 using DRATELIO.DataManagement.Class;
 using DRATELIO.LoggingLib;
@@ -22,7 +23,6 @@ using DRATELIO.SybeNo.Class;
 using DRATELIO.SybeNo.Interface;
 using DRATELIO.Settings.AllUsers.Categories;
 using static DRATELIO.LoggingLib.MessageLogger;
-using DRATELIO.GuiViewModels.ListViewModels;
 using DRATELIO.TranslationLib;
 using DRATELIO.ViewModelsLib;
 using DRATELIO.ViewModelsLib.Class;
@@ -46,7 +46,7 @@ namespace DBConverterOAE.Class
             // The name is produced in the language chosen in GeneralSettings. The reader is then
             // set back to English, so later lookups get English text.
             LanguageReader.Instance?.SetLanguage(SettingsManager.Get<GeneralSettings>().Language);
-            var value = testData.GetName();
+            var value = TestDataFactory.GetFromBytes(testData.ToBytes()).GetName();
             LanguageReader.Instance?.SetLanguage(LanguageEnum.English);
             return value;
         }
@@ -172,11 +172,11 @@ namespace DBConverterOAE.Class
         {
             // Example: for a file C:\Data\x.mdb, the result is DratelioDb if C:\Data\patient.dbf
             // exists and EtymoticDb otherwise. If the directory lookup fails, dirPath is empty and
-            // the check looks for \patient.dbf instead.
+            // the check looks for patient.dbf in the working directory instead.
             if (File.Exists(dbFilePath))
             {
                 var dirPath = dbFilePath.TryPathMethod(Path.GetDirectoryName);
-                return File.Exists(dirPath + @"\patient.dbf")
+                return File.Exists(Path.Combine(dirPath, "patient.dbf"))
                     ? TypeDbSource.DratelioDb
                     : TypeDbSource.EtymoticDb;
             }

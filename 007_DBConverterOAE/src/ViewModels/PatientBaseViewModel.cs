@@ -30,13 +30,15 @@ namespace DBConverterOAE.ViewModels
     using DRATELIO.GuiViewModels.Navigation;
     using DRATELIO.GuiViewModels.Printing;
     using DRATELIO.LoggingLib;
-    using DRATELIO.Data.TestDataLib.Interface;
+    using DRATELIO.MeasurementViewModels.Class;
+    using DRATELIO.Common.TestData.Interface;
     using DRATELIO.SybeNo.Class;
     using Settings;
     using DRATELIO.Settings.AllUsers.Categories;
     using DRATELIO.ViewModelsLib;
     using DRATELIO.ViewModelsLib.Class;
     using DRATELIO.ViewModelsLib.Interface;
+    using MessageLogger = DRATELIO.LoggingLib.MessageLogger;
 
     /// <summary>
     ///     ViewModel for a patient.
@@ -244,12 +246,12 @@ namespace DBConverterOAE.ViewModels
                 if (settings.PreviewIsCreated)
                 {
                     // Same dispatcher hand-off as for reports; the renderer is given the test data
-                    // and CreatePreview, and is disposed right after producing the Base64 XPS
+                    // and a PreviewGenerator, and is disposed right after producing the Base64 XPS
                     // string.
                     func = testDataCollection => Application.Current.Dispatcher?.InvokeAsync(() =>
                     {
                         using (PreviewRenderer<ITestData> previewRenderer =
-                            new PreviewRenderer<ITestData>(testDataCollection, CreatePreview))
+                            new PreviewRenderer<ITestData>(testDataCollection, new PreviewGenerator()))
                         {
                             return previewRenderer.ToBase64XpsString();
                         }
@@ -586,9 +588,9 @@ namespace DBConverterOAE.ViewModels
                 // model is built from it.
                 viewModel.SessionCollectionViewModel.SelectFirstMeasurementViewModel(session.Id);
                 SessionPreviewViewModel previewViewModel = new SessionPreviewViewModel(viewModel,
-                    SettingsManager.Get<ReportSettings>(), new SessionPrintTemplateProvider());
+                    SettingsManager.Get<ReportSettings>(), new SessionPrintTemplateProvider(), DisplayOptions.Report);
 
-                return previewViewModel.PrintService.Document.Preview.ToBase64XpsString();
+                return previewViewModel.PrintingService.Document.Preview.ToBase64XpsString();
             }
             finally
             {
@@ -604,7 +606,7 @@ namespace DBConverterOAE.ViewModels
         /// <returns>The preview within a <see cref="FixedDocument" />.</returns>
         private FixedDocument CreatePreview(ITestData testData)
         {
-            // Serves as the callback handed to PreviewRenderer in CreatePreviewFunc.
+            // The PreviewGenerator that CreatePreviewFunc hands to the renderer makes the same preview.
             return testData.ToPreviewFixedDocument();
         }
 

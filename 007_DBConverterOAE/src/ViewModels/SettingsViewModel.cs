@@ -7,7 +7,6 @@
  * invalid, and notifies both the path and IsDratelioDb. ValidatePath is the stricter check that the
  * file exists and that its access control can be read, and it clears earlier errors first.
  */
-using DRATELIO.GuiViewModels.ListViewModels;
 using DRATELIO.LoggingLib;
 using DRATELIO.SybeNo.Class;
 using DRATELIO.SybeNo.Interface;
@@ -389,8 +388,8 @@ namespace DBConverterOAE.ViewModels
 
             // The whole file is split on newline characters with empty lines dropped. The first
             // line containing the item name is taken, and the text from index ITEM_NAME.Length + 1
-            // onward is returned, which skips the item name plus one separator such as "=". When
-            // no line matches, the result is the empty string.
+            // onward is returned without its quotes, which skips the item name plus one separator
+            // such as "=". When no line matches, the result is the empty string.
             using (var reader = new StreamReader(path))
             {
                 // filePath is expected to be in on of the lines since it is left in there by EroScan
@@ -398,7 +397,7 @@ namespace DBConverterOAE.ViewModels
 
                 // filePath has some format like "db path and name=\"----db file path here----\""
                 // we need to extract "----db file path here----"
-                return iniFileContent.FirstOrDefault(line => line.Contains(ITEM_NAME))?.Substring(ITEM_NAME.Length + 1) ?? string.Empty;
+                return iniFileContent.FirstOrDefault(line => line.Contains(ITEM_NAME))?.Substring(ITEM_NAME.Length + 1).Trim('"') ?? string.Empty;
             }
         }
 
@@ -416,7 +415,7 @@ namespace DBConverterOAE.ViewModels
                 // GetAccessControl is called only as a probe and its result is discarded. An
                 // access refusal becomes the localized FS03 error, and any other exception adds
                 // its own message as the error on DratelioDbFilePath.
-                Directory.GetAccessControl(DratelioDbFilePath);
+                new DirectoryInfo(DratelioDbFilePath).GetAccessControl();
             }
             catch (UnauthorizedAccessException)
             {
