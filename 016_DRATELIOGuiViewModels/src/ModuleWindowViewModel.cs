@@ -6,7 +6,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using DRATELIO.Common.FeedbackReportingService;
 using DRATELIO.Common.TestData.Interface;
+using DRATELIO.Common.Tracking;
 using DRATELIO.DataManagement.Class;
 using DRATELIO.DataManagement.Interface;
 using DRATELIO.GuiViewModels.Class;
@@ -44,8 +46,10 @@ namespace DRATELIO.GuiViewModels
         private readonly IPrintContext m_printContext;
         private IPageViewModel m_currentPageViewModel;
 
-        protected ModuleWindowViewModel(Window window, IModuleDatabase database, IDialogService dialogService, IDeviceManager deviceManager, IPrintContext printContext)
+        protected ModuleWindowViewModel(Window window, IModuleDatabase database, IDialogService dialogService, IDeviceManager deviceManager, IPrintContext printContext, ApplicationInsightsTelemetryCollector telemetryCollector)
         {
+            Common.Tracking.Wpf.Tracker.Instance.TelemetryCollector = telemetryCollector;
+
             m_window = window ?? throw new ArgumentNullException(nameof(window));
             m_database = database ?? throw new ArgumentNullException(nameof(database));
             m_deviceManager = deviceManager ?? throw new ArgumentNullException(nameof(deviceManager));
@@ -250,6 +254,39 @@ namespace DRATELIO.GuiViewModels
                     PromptButtons.Ok,
                     PromptImage.Warning);
                 m_window.Close();
+            }
+        }
+
+        /// <summary>
+        /// A settings page that shows the given view under the given title.
+        /// </summary>
+        protected SettingsPageViewModel CreateSettingsPageViewModel(StringIDEnum titleId, FrameworkElement view)
+            => new ViewSettingsPageViewModel(titleId, view, Enumerable.Empty<SettingsPageViewModel>());
+
+        /// <summary>
+        /// A settings group under the given title that holds the module's own settings pages of the group:
+        /// the application pages (language, about, feedback) or the general pages (report, export, integration).
+        /// </summary>
+        protected SettingsPageViewModel CreateCompositeSettingsPageViewModel(StringIDEnum titleId)
+        {
+            switch (titleId)
+            {
+                case StringIDEnum.IDS_SETTINGS_APPLICATION:
+                    return new ViewSettingsPageViewModel(titleId, null, new SettingsPageViewModel[]
+                    {
+                        new BasicSettingsPageViewModel(SettingsManager.Get<GeneralSettings>()),
+                        new AboutPageViewModel(),
+                        new FeedbackPageViewModel(new FeedbackReportingService(), DialogService)
+                    });
+                case StringIDEnum.IDS_SETTINGS_GENERAL:
+                    return new ViewSettingsPageViewModel(titleId, null, new SettingsPageViewModel[]
+                    {
+                        new ReportSettingsPageViewModel(SettingsManager.Get<ReportSettings>()),
+                        new ExportSettingsPageViewModel(SettingsManager.Get<ExportSettings>(), DialogService),
+                        new IntegrationSettingsPageViewModel(SettingsManager.Get<IntegrationSettings>(), DialogService)
+                    });
+                default:
+                    return new ViewSettingsPageViewModel(titleId, null, Enumerable.Empty<SettingsPageViewModel>());
             }
         }
 

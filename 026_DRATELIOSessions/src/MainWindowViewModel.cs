@@ -14,6 +14,8 @@ using DRATELIO.DataManagement.Class;
 using DRATELIO.DataManagement.Interface;
 using DRATELIO.GeneralViewLib.Class;
 using DRATELIO.GeneralViewLib.PatientManagement.ViewModels;
+using DRATELIO.GeneralViewLib.Printing;
+using DRATELIO.GeneralViewLib.ViewModels;
 using DRATELIO.GuiViewModels;
 using DRATELIO.GuiViewModels.Class;
 using DRATELIO.GuiViewModels.Commands;
@@ -30,16 +32,18 @@ using DRATELIO.ViewModelsLib.Exporting;
 using DRATELIO.ViewModelsLib.Interface;
 using DRATELIO.Settings.Enums;
 using DRATELIO.MeasurementViewModels;
+using DeviceViewModel = DRATELIO.GuiViewModels.DeviceViewModel;
+using Tracker = DRATELIO.Common.Tracking.Wpf.Tracker;
 
 namespace DRATELIO.Sessions
 {
     public class MainWindowViewModel : ModuleWindowViewModel
     {
-        private readonly MeasurementPageViewModel m_impedancePageViewModel;
-        private readonly MeasurementPageViewModel m_audiometryPageViewModel;
-        private readonly MeasurementPageViewModel m_multiAudiometryPageViewModel;
-        private readonly MeasurementPageViewModel m_oaePageViewModel;
-        private readonly MeasurementPageViewModel m_noMeasurementPageViewModel;
+        private readonly MeasurementPageViewModel m_impedancePageViewModel = new ImpedancePageViewModel(new SessionPrintTemplateProvider());
+        private readonly MeasurementPageViewModel m_audiometryPageViewModel = new AudiometryPageViewModel(new SessionPrintTemplateProvider());
+        private readonly MeasurementPageViewModel m_multiAudiometryPageViewModel = new MultiAudiometryPageViewModel(new SessionPrintTemplateProvider());
+        private readonly MeasurementPageViewModel m_oaePageViewModel = new OaePageViewModel(new SessionPrintTemplateProvider());
+        private readonly MeasurementPageViewModel m_noMeasurementPageViewModel = new NoMeasurementPageViewModel();
 
         private static readonly string[] m_assemblyNames = { "GUIAudiometry.exe", "GUIImpedance.exe", "GUISessions.exe", "GUIOae.exe" };
         private static readonly DeviceEnum[] m_supportedDevices = { DeviceEnum.Otoconnect, DeviceEnum.Otoconnect2, DeviceEnum.DRATELIO_MID_41, DeviceEnum.Piccolo };

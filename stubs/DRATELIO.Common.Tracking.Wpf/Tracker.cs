@@ -1,6 +1,7 @@
 // Stand-in for the maker's telemetry client (DRATELIO.Common.Tracking.Wpf.Tracker).
 // The real client sends events, traces and exceptions to an analytics service; this one keeps
-// them in memory: tracked items wait in Pending until Flush moves them to Sent.
+// them in memory: tracked items wait in Pending until Flush moves them to Sent and hands them to
+// the telemetry collector, when one is set.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -20,6 +21,9 @@ namespace DRATELIO.Common.Tracking.Wpf
 
         /// <summary>Items that Flush has sent, oldest first.</summary>
         public IReadOnlyCollection<string> Sent => m_sent.ToArray();
+
+        /// <summary>Receives the items that Flush sends.</summary>
+        public ApplicationInsightsTelemetryCollector TelemetryCollector { get; set; }
 
         /// <summary>Anonymous user id; the stand-in makes a new one each run.</summary>
         public string UserId { get; } = Guid.NewGuid().ToString();
@@ -67,6 +71,7 @@ namespace DRATELIO.Common.Tracking.Wpf
             while (m_pending.TryDequeue(out var item))
             {
                 m_sent.Enqueue(item);
+                TelemetryCollector?.Collect(item);
             }
         }
     }

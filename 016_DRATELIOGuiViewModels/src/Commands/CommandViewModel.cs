@@ -25,6 +25,11 @@ namespace DRATELIO.GuiViewModels.Commands
             KeyGesture = keyGesture;
         }
 
+        public CommandViewModel(ICommand command, Func<object, bool> executabilityResolver, StringIDEnum stringId, KeyGesture keyGestures)
+            : this(command, null, stringId, executabilityResolver, keyGestures)
+        {
+        }
+
 
         public ICommand Command { get; }
 

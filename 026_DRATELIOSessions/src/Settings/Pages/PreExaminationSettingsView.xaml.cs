@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace DRATELIO.Settings.Pages
+{
+    public partial class PreExaminationSettingsView : UserControl
+    {
+        public PreExaminationSettingsView()
+        {
+            InitializeComponent();
+        }
+    }
+}
