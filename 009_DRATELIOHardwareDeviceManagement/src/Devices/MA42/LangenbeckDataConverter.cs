@@ -6,7 +6,6 @@
  */
 using System.Collections.Generic;
 using System.Linq;
-using DRATELIO.Common.TestData.Class;
 using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Common.TestData.Interface;
 
@@ -25,20 +24,15 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.MA42
 
         public override IEnumerable<PA.InterfaceTypes.LangenbeckMeasurementPoint> AudiometryPoints => m_deviceSession.LangenbeckMeasurementPoints;
 
-        public ITestData GetTestData(TDDev.DeviceInformation deviceInformation, TD.Audiometry.PureToneAverages pureToneAverages)
-        {
-            TD.Audiometry.Langenbeck[] langenbeckMeasurements = GetLangenbeckMeasurements().ToArray();
-            if (!langenbeckMeasurements.Any())
-                return TestDataFactory.GetNull();
-
-            var testDataBuilder = CreateTestDataBuilder(deviceInformation);
-            testDataBuilder.AddLangenbeckAudiometryItems(langenbeckMeasurements);
-            if (pureToneAverages?.HasAnyData ?? false)
+        public ITestData GetTestData(TDDev.DeviceInformation deviceInformation, TD.Audiometry.PureToneAverages pureToneAverages) =>
+            GetTestData(deviceInformation, GetLangenbeckMeasurements().ToArray(), (builder, items) =>
             {
-                testDataBuilder.AddPureToneAverages(pureToneAverages.Copy());
-            }
-            return testDataBuilder.GetTestData();
-        }
+                builder.AddLangenbeckAudiometryItems(items);
+                if (pureToneAverages?.HasAnyData ?? false)
+                {
+                    builder.AddPureToneAverages(pureToneAverages.Copy());
+                }
+            });
 
         private IEnumerable<TD.Audiometry.Langenbeck> GetLangenbeckMeasurements()
         {
