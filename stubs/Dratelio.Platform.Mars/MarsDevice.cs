@@ -70,20 +70,8 @@ namespace Dratelio.Platform.Mars.Devices
                 var unit = Unit;
                 lock (unit.Patients)
                 {
-                    IEnumerable<Patient> patients;
-                    switch (downloadMode)
-                    {
-                        case DownloadMode.MonitorPatient:
-                            patients = unit.Patients.Where(p => p.IsMonitor).Select(p => Copy(p, true));
-                            break;
-                        case DownloadMode.PatientsOnly:
-                            patients = unit.Patients.Where(p => !p.IsMonitor).Select(p => Copy(p, false));
-                            break;
-                        default:
-                            patients = unit.Patients.Where(p => !p.IsMonitor).Select(p => Copy(p, true));
-                            break;
-                    }
-                    var result = patients.ToList();
+                    var monitor = downloadMode == DownloadMode.MonitorPatient;
+                    var result = unit.Patients.Where(p => p.IsMonitor == monitor).Select(p => Copy(p, downloadMode != DownloadMode.PatientsOnly)).ToList();
                     progress?.Report(1.0);
                     return (IEnumerable<Patient>)result;
                 }
