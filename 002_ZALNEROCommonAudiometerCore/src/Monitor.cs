@@ -5,7 +5,6 @@
  * monitored channel uses it, and this is recomputed whenever the list or a channel's output index
  * changes.
  */
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZALNERO.Common.GeneralHardware.Audiometer;
@@ -29,20 +28,7 @@ namespace ZALNERO.Common.AudiometerCore
         /// </summary>
         public static Monitor CreateMonitor(Audiometer audiometer, IHardwareControl hardwareControl, int monitorIdx)
         {
-            var audiometerControl = hardwareControl.GetControlInterface<IAudiometerControl>();
-            IMonitorControl monitorControl;
-            switch (monitorIdx)
-            {
-                case 1:
-                    monitorControl = audiometerControl.Monitor1;
-                    break;
-                case 2:
-                    monitorControl = audiometerControl.Monitor2;
-                    break;
-                default:
-                    throw new ArgumentOutOfRangeException("monitorIdx");
-            }
-
+            var monitorControl = Audiometer2.Monitor.GetMonitorControl(hardwareControl, monitorIdx);
             return monitorControl == null
                 ? null
                 : new Monitor(audiometer, monitorControl, hardwareControl.GetControlInterface<IOutputControl>().NumberOfOutputChannels);

@@ -160,7 +160,7 @@ namespace ZALNERO.Common.AudiometerCore.Audiometer2
 			}
 		}
 
-		private static IMonitorControl GetMonitorControl(IHardwareControl hardwareControl, int monitorIdx)
+		internal static IMonitorControl GetMonitorControl(IHardwareControl hardwareControl, int monitorIdx)
 		{
 			switch (monitorIdx)
 			{
