@@ -21,6 +21,11 @@ namespace SELDAVEX.Common.CDCCommunication
         private const byte EventFrame = 3;
         private const byte RefusedFrame = 4;
 
+        /// <summary>
+        /// How long a command waits for its reply, in milliseconds.
+        /// </summary>
+        private const int ReplyTimeout = 2000;
+
         private readonly object m_sendLock = new object();
         private UsbCdcPort m_port;
         private PendingReply m_pending;
@@ -39,11 +44,6 @@ namespace SELDAVEX.Common.CDCCommunication
         public long Serial { get; private set; }
 
         public bool IsConnected => m_port?.IsOpen ?? false;
-
-        /// <summary>
-        /// How long a command waits for its reply, in milliseconds.
-        /// </summary>
-        public int ReplyTimeout { get; set; } = 2000;
 
         public IList<long> FindDevices() => UsbCdcBus.FindDevices(ProductId);
 
