@@ -17,7 +17,7 @@ namespace EtymoticDatabase.Extensions
         /// <summary>
         /// Matching is exact and case-sensitive, so "r", an empty string or null all give Unknown.
         /// </summary>
-        private static EarSide ToEarSide(this string earSide)
+        internal static EarSide ToEarSide(this string earSide)
         {
             switch (earSide)
             {
@@ -77,7 +77,7 @@ namespace EtymoticDatabase.Extensions
         /// transient type even though ToProtocolEnum rejects that spelling. Names of two characters
         /// or fewer are Invalid.
         /// </summary>
-        private static OaeSimpleType ToMeasurementType(this string protocolName)
+        internal static OaeSimpleType ToMeasurementType(this string protocolName)
         {
             if (string.IsNullOrEmpty(protocolName)
                 || protocolName.Length <= 2)

@@ -1,7 +1,8 @@
 /*
  * Turns the rows of an EroScan database into the application's objects: a patient row is copied
  * onto a patient created by the converter, and a measurement row with its frequency rows becomes
- * an OtoacousticEmission. Unknown codes become Undefined members.
+ * an OtoacousticEmission. The ear and protocol names are read by the Etymotic database's
+ * conversions. Unknown codes become Undefined members.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -63,34 +64,6 @@ namespace EroscanDatabase.Extensions
                     ? MeasurementStatus.Pass
                     : frequency.Result == "F" ? MeasurementStatus.Fail : (MeasurementStatus?)null
             };
-        }
-
-        private static EarSide ToEarSide(this string ear)
-        {
-            switch (ear)
-            {
-                case "R":
-                    return EarSide.Right;
-                case "L":
-                    return EarSide.Left;
-                case "B":
-                    return EarSide.Both;
-                default:
-                    return EarSide.Undefined;
-            }
-        }
-
-        private static OaeSimpleType ToMeasurementType(this string protocolName)
-        {
-            switch (protocolName?.Length > 2 ? protocolName.Substring(0, 2).ToUpper() : null)
-            {
-                case "TE":
-                    return OaeSimpleType.TE;
-                case "DP":
-                    return OaeSimpleType.DP;
-                default:
-                    return OaeSimpleType.Undefined;
-            }
         }
 
         private static MeasurementStatus ToMeasurementStatus(this int? testOutcome)
