@@ -12,17 +12,15 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
         private const int m_numberOfPoints = 450;
         private const double m_pressureRange = 300;
 
-        private EarSide m_earSide;
         private CurvesColorEnum m_curvesColorMode;
 
         internal ETF1 Model { get; private set; } = new ETF1();
 
         public override EarSide EarSide
         {
-            get => m_earSide;
+            get => Model.EarSide;
             set
             {
-                m_earSide = value;
                 Model.EarSide = value;
                 OnPropertyChanged(nameof(EarSide));
             }
@@ -103,7 +101,6 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
             }
 
             Model = model;
-            m_earSide = model.EarSide;
             m_curvesColorMode = supportsMultipleColors && model.ValsalvaFirst ? CurvesColorEnum.Valsalva : CurvesColorEnum.Swallow;
             OnPropertyChanged(nameof(CurvesColorMode));
             OnPropertyChanged(nameof(PumpSpeed));

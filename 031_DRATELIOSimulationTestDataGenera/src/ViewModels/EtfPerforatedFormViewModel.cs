@@ -9,16 +9,13 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
     {
         private const int m_numberOfPoints = 450;
 
-        private EarSide m_earSide;
-
         internal ETF2 Model { get; private set; } = new ETF2();
 
         public override EarSide EarSide
         {
-            get => m_earSide;
+            get => Model.EarSide;
             set
             {
-                m_earSide = value;
                 Model.EarSide = value;
                 OnPropertyChanged(nameof(EarSide));
             }
@@ -76,7 +73,6 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
             }
 
             Model = model;
-            m_earSide = model.EarSide;
             OnPropertyChanged(nameof(StartPressure));
             OnPropertyChanged(nameof(TestDuration));
             FormIsEnabled = true;
