@@ -5,8 +5,6 @@ namespace DRATELIO.Simulation.TestDataGenerator.Class
 {
     public static class ReflexCurveGenerator
     {
-        private static readonly Random m_random = new Random();
-
         private const double ReflexDurationMs = 1500;
         private const double StimulusStartMs = 200;
         private const double StimulusEndMs = 900;
@@ -21,7 +19,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.Class
         /// </summary>
         public static Point[] Curve(int numberOfPoints)
         {
-            var amplitude = NextDouble(m_random, 0.02, 0.1);
+            var amplitude = Randomizer.GetRandomDouble(0.02, 0.1);
             var points = new Point[numberOfPoints];
             for (int i = 0; i < numberOfPoints; i++)
             {
@@ -29,7 +27,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.Class
                 var change = time < StimulusStartMs ? 0
                     : time < StimulusEndMs ? 1 - Math.Exp(-(time - StimulusStartMs) / 60)
                     : (1 - Math.Exp(-(StimulusEndMs - StimulusStartMs) / 60)) * Math.Exp(-(time - StimulusEndMs) / 80);
-                points[i] = new Point(time, -(amplitude * change) + NextDouble(m_random, -0.002, 0.002));
+                points[i] = new Point(time, -(amplitude * change) + Randomizer.GetRandomDouble(-0.002, 0.002));
             }
 
             return points;
@@ -40,13 +38,13 @@ namespace DRATELIO.Simulation.TestDataGenerator.Class
         /// </summary>
         public static Point[] Curve(double duration, double compliance, int numberOfPoints)
         {
-            var decayTime = NextDouble(m_random, duration / 4, duration * 2);
+            var decayTime = Randomizer.GetRandomDouble(duration / 4, duration * 2);
             var points = new Point[numberOfPoints];
             for (int i = 0; i < numberOfPoints; i++)
             {
                 var time = i * duration / Math.Max(numberOfPoints - 1, 1);
                 var response = compliance * (1 - Math.Exp(-time / 0.3)) * Math.Exp(-time / decayTime);
-                points[i] = new Point(time, response + NextDouble(m_random, -0.002, 0.002));
+                points[i] = new Point(time, response + Randomizer.GetRandomDouble(-0.002, 0.002));
             }
 
             return points;

@@ -5,15 +5,13 @@ namespace DRATELIO.Simulation.TestDataGenerator.Class
 {
     public static class TympCurveGenerator
     {
-        private static readonly Random m_random = new Random();
-
         /// <summary>
         /// Tympanogram from start to stop pressure with its peak (the compliance) midway, where the form puts the pressure.
         /// </summary>
         public static Point[] Curve(double startPressure, double stopPressure, double compliance, int numberOfPoints)
         {
             var peakPressure = (startPressure + stopPressure) / 2.0;
-            var width = ReflexCurveGenerator.NextDouble(m_random, 40, 100);
+            var width = Randomizer.GetRandomDouble(40, 100);
             var points = new Point[numberOfPoints];
             for (int i = 0; i < numberOfPoints; i++)
             {
