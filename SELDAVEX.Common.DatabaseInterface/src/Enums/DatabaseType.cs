@@ -1,13 +1,13 @@
 /*
  * The kind of patient database behind an IDatabase. The spellings that callers use for one host
- * (Noah, NOAH, Noah4, Noah2180; Adi, ADI) are aliases of one value.
+ * (Noah, NOAH, Noah4, Noah2180, and Local, which the hearing-care host's adapter reports; Adi, ADI)
+ * are aliases of one value.
  */
 namespace SELDAVEX.Common.DatabaseInterface
 {
     public enum DatabaseType
     {
         Underfined = 0,
-        Local = 1,
         HIMSA = 2,
         Noah = 3,
         Otobase = 4,
@@ -19,6 +19,7 @@ namespace SELDAVEX.Common.DatabaseInterface
         NOAH = Noah,
         Noah4 = Noah,
         Noah2180 = Noah,
+        Local = Noah,
         ADI = Adi
     }
 }
