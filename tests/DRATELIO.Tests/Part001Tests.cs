@@ -8,12 +8,14 @@ using DRATELIO.Database.Adapter.AdiAdapter;
 using DRATELIO.Database.Adapter.AdiAdapter.Class;
 using DRATELIO.DataManagement.Class;
 using DRATELIO.DataManagement.Enums;
+using OtoAccess.Echo.Database;
 using OtoAccess.Echo.Private.Registration;
 using SELDAVEX.Common.DatabaseInterface;
 using Xunit;
 
 namespace DRATELIO.Tests
 {
+    [Collection("Host stand-ins")]
     public class Part001Tests
     {
         private static readonly Guid Impedance = Guid.NewGuid();
@@ -28,6 +30,9 @@ namespace DRATELIO.Tests
             new KeyValuePair<Guid, MeasurementCategory>(Oae, MeasurementCategory.Oae),
             new KeyValuePair<Guid, MeasurementCategory>(Multiple, MeasurementCategory.DRATELIO),
         };
+
+        // The stand-in ADI host keeps its patients across connections; these tests start from an empty host.
+        public Part001Tests() => EchoHost.Patients.Clear();
 
         [Fact]
         public void AdiAdapter_FindsPatientsAndStoresASessionWithTwoTests()

@@ -5,13 +5,18 @@ using DRATELIO.Database.Adapter.AdiAdapter;
 using DRATELIO.Database.Adapter.VolatileAdapter;
 using DRATELIO.DataManagement.Class;
 using DRATELIO.DataManagement.Interface;
+using OtoAccess.Echo.Database;
 using SELDAVEX.Common.DatabaseInterface;
 using Xunit;
 
 namespace DRATELIO.Tests
 {
+    [Collection("Host stand-ins")]
     public class Part005Tests
     {
+        // The stand-in ADI host keeps its patients across connections; these tests start from an empty host.
+        public Part005Tests() => EchoHost.Patients.Clear();
+
         // An IModuleDatabase that only answers DatabaseType and IsReadOnly, for the per-type rules.
         public class TypedDatabase : DispatchProxy
         {

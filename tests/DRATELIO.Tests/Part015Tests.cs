@@ -8,6 +8,7 @@ using DRATELIO.DataManagement.Class;
 using DRATELIO.DataManagement.Enums;
 using DRATELIO.DataManagement.Interface;
 using DRATELIO.GeneralViewLib.PatientManagement.ViewModels;
+using OtoAccess.Echo.Database;
 using SELDAVEX.Common.DatabaseInterface;
 using Xunit;
 
@@ -15,8 +16,12 @@ namespace DRATELIO.Tests
 {
     // 015 is WPF; only the database patient browser of the download dialog (assigning a device patient
     // to a database patient) runs here.
+    [Collection("Host stand-ins")]
     public class Part015Tests
     {
+        // The stand-in ADI host keeps its patients across connections; these tests start from an empty host.
+        public Part015Tests() => EchoHost.Patients.Clear();
+
         private static IModuleDatabase Database()
         {
             var modules = new[] { new KeyValuePair<Guid, MeasurementCategory>(Guid.NewGuid(), MeasurementCategory.Audiometry) };

@@ -19,6 +19,7 @@ using NoahDataType = DRATELIO.Database.Xml.Noah.Enums.DataType;
 namespace DRATELIO.Tests
 {
     // The stand-in host keeps its state in static members, so these tests run one after another.
+    [Collection("Host stand-ins")]
     public class Part023Tests
     {
         private static readonly KeyValuePair<Guid, MeasurementCategory>[] Modules =

@@ -1,6 +1,6 @@
 // Stand-in for the ADI clinic database host's SDK entry point. The real factory connects to the
-// host's database server; this one opens a new in-memory database (EchoDatabase) that keeps the
-// patients, sessions and tests the caller stores in it.
+// host's database server; this one opens a connection (EchoDatabase) to the in-memory host (EchoHost),
+// which keeps the patients, sessions, tests and selected patient across connections.
 namespace OtoAccess.Echo.Database
 {
     using System;

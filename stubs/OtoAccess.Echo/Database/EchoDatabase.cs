@@ -1,6 +1,7 @@
-// Stand-in for the ADI clinic database host's database server as its SDK presents it. It keeps
-// the stored patients in memory, hands out numbers as the server would, and answers the paged,
-// sorted text search. There is no host user interface: no patient selector, clinic or examiner.
+// Stand-in for the ADI clinic database host's database server as one connection of its SDK presents
+// it. The patients, the numbers and the selected patient are the host's (EchoHost), shared by every
+// connection; it answers the paged, sorted text search. There is no host user interface: no patient
+// selector, clinic or examiner.
 namespace OtoAccess.Echo.Database
 {
     using System;
@@ -11,10 +12,6 @@ namespace OtoAccess.Echo.Database
 
     public class EchoDatabase : PropertyBag, IDatabase
     {
-        private readonly List<EchoPatient> m_patients = new List<EchoPatient>();
-
-        private int m_lastId;
-
         internal EchoDatabase(Guid applicationGuid)
         {
             ApplicationGuid = applicationGuid;
@@ -49,7 +46,11 @@ namespace OtoAccess.Echo.Database
 
         public bool LockEvents { get; set; }
 
-        public IPatient SelectedPatient { get; set; }
+        public IPatient SelectedPatient
+        {
+            get => EchoHost.SelectedPatient;
+            set => EchoHost.SelectedPatient = value;
+        }
 
         public IClinic SelectedClinic => null;
 
@@ -57,17 +58,15 @@ namespace OtoAccess.Echo.Database
 
         public IExaminer SelectedExaminer => null;
 
-        internal IEnumerable<EchoPatient> Patients => m_patients;
-
-        internal int NextId() => ++m_lastId;
+        internal int NextId() => EchoHost.NextId();
 
         internal void Store(EchoPatient patient)
         {
-            if (!m_patients.Contains(patient))
-                m_patients.Add(patient);
+            if (!EchoHost.Patients.Contains(patient))
+                EchoHost.Patients.Add(patient);
         }
 
-        internal void Remove(EchoPatient patient) => m_patients.Remove(patient);
+        internal void Remove(EchoPatient patient) => EchoHost.Patients.Remove(patient);
 
         /// <summary>
         /// Finds the stored records of type T whose first name, last name, social security number,
@@ -78,7 +77,7 @@ namespace OtoAccess.Echo.Database
         public IEnumerable<T> Find<T>(string searchCriteria, int skip, int take, out int count, Expression<Func<T, object>> sortProperty, bool ascending = true, bool searchOnSortProperty = false)
         {
             var sortKey = sortProperty?.Compile();
-            var found = m_patients.OfType<T>()
+            var found = EchoHost.Patients.OfType<T>()
                 .Where(item => string.IsNullOrEmpty(searchCriteria) || SearchedValues(item, searchOnSortProperty ? sortKey : null)
                     .Any(value => value?.ToString()?.StartsWith(searchCriteria, StringComparison.CurrentCultureIgnoreCase) == true))
                 .ToList();
