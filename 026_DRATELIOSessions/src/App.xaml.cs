@@ -29,7 +29,7 @@ namespace DRATELIO.Sessions
     /// </summary>
     public partial class App : ModuleApplication
     {
-        private const string m_adiApplicationGuid = "E4B215E8-310D-4495-A751-71B36D3390BC";
+        private const string m_adiApplicationGuid = "C5980B99-45CC-4857-982F-9F643FBCD8AB";
         private const string m_adiStartArg = "-echo";
         private const string m_volatileStartArg = "-volatile";
         private const string m_registerArgNoah = "regNoah";
