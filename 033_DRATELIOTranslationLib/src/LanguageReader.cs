@@ -68,7 +68,6 @@ namespace DRATELIO.TranslationLib
                     m_cultureId = "tr-TR";
                     break;
                 case LanguageEnum.Korean:
-                    m_cultureId = "ko-KR";
                     break;
                 case LanguageEnum.Polish:
                     m_cultureId = "pl-PL";
@@ -77,16 +76,13 @@ namespace DRATELIO.TranslationLib
                     m_cultureId = "nl";
                     break;
                 case LanguageEnum.Mandarin:
-                    m_cultureId = "zh-CN";
                     break;
                 case LanguageEnum.Japanese:
                     m_cultureId = "ja";
                     break;
                 case LanguageEnum.Arabic:
-                    m_cultureId = "ar";
                     break;
                 case LanguageEnum.Persian:
-                    m_cultureId = "fa";
                     break;
                 case LanguageEnum.Russian:
                     m_cultureId = "ru-RU";

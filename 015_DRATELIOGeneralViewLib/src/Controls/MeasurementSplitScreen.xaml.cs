@@ -17,7 +17,6 @@ using DRATELIO.AudiometryControlLib.Class;
 using DRATELIO.Common.Tracking.Wpf;
 using DRATELIO.GuiViewModels;
 using DRATELIO.GuiViewModels.Interface;
-using DRATELIO.GuiViewModels.Pages;
 using DRATELIO.ObviNor.Behaviors;
 using DRATELIO.ObviNor.Class;
 using DRATELIO.ObviNor.Controls;
@@ -423,9 +422,8 @@ namespace DRATELIO.GeneralViewLib.Controls
 
         private void UpdateControllerViewContent()
         {
-            // Hands the device of the current page to the shared context and reads its
-            // controller on each call, so the view follows the device of the page.
-            ControllerContext?.UpdateFrom(((DataContext as ModuleWindowViewModel)?.CurrentPageViewModel as MeasurementPageViewModel)?.CurrentInterfaceProvider);
+            // Reads the controller from the shared context on each call, so the view follows
+            // whichever controller is current.
             var controller = ControllerContext?.CurrentController;
 
             if (null != controller)
