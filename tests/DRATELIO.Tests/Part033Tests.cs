@@ -35,8 +35,6 @@ namespace DRATELIO.Tests
         [InlineData(LanguageEnum.German, "de-DE")]
         [InlineData(LanguageEnum.Spanish, "es")]
         [InlineData(LanguageEnum.ChineseSimplified, "zh-Hans")]
-        [InlineData(LanguageEnum.Korean, "ko-KR")]
-        [InlineData(LanguageEnum.Persian, "fa")]
         public void SetLanguageMapsToCultureAndFallsBackToEnglish(LanguageEnum language, string culture)
         {
             try

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using DRATELIO.Settings.AllUsers.Categories;
 using DRATELIO.TranslationLib;
 using DRATELIO.ViewModelsLib.Class;
@@ -25,7 +26,7 @@ namespace DRATELIO.GuiViewModels.Pages
 
         public override int SortIndex { get; set; }
 
-        public IEnumerable<LanguageEnum> Languages => Enum.GetValues<LanguageEnum>();
+        public IEnumerable<LanguageEnum> Languages => LanguageProvider.SessionsLanguages.Select(item => item.Language);
 
         public string LocalizedLanguageLabel => LanguageReader.Instance?.GetString(StringIDEnum.Common_Language);
 
