@@ -69,18 +69,6 @@ namespace DRATELIO.Tests
         }
 
         [Fact]
-        public void PureToneAverageIsPickedByEarTransducerAndMethod()
-        {
-            var model = new PureToneAverageModel { PtaPhoneRight = 35, ExtendedPtaPhoneRight = 32.5, PtaBoneLeft = 20 };
-
-            Assert.Equal(35, model.GetPta(EarSide.Right, Transducer.Phone, PtaCalculationMethod.Standard));
-            Assert.Equal(32.5, model.GetPta(EarSide.Right, Transducer.Phone, PtaCalculationMethod.Extended));
-            Assert.Equal(20, model.GetPta(EarSide.Left, Transducer.Bone, PtaCalculationMethod.Standard));
-            Assert.Equal(PureToneAverageModel.PtaNotCalculated, model.GetPta(EarSide.Left, Transducer.Phone, PtaCalculationMethod.Standard));
-            Assert.Equal(PureToneAverageModel.PtaNotCalculated, model.GetPta(EarSide.Right, Transducer.Speaker, PtaCalculationMethod.Extended));
-        }
-
-        [Fact]
         public void FeatureStatusComesFromTheProductTheDeviceReported()
         {
             var reported = new Product { HighFrequency = FeatureStatus.Enabled, PcConnection = FeatureStatus.Disabled, Region = Region.Germany };

@@ -41,12 +41,11 @@ namespace DRATELIO.Tests
         }
 
         [Fact]
-        public void IntegrationTypeNamesOfOtherParts_GiveTheSameFileExtension()
+        public void IntegrationTypeGivesTheFileExtension()
         {
-            Assert.Equal(".gdt", IntegrationTypeEnum.GdtFile.ToFileExtension());
-            Assert.Equal(".gdt", IntegrationTypeEnum.GDT21.ToFileExtension());
-            Assert.Equal(".xml", IntegrationTypeEnum.XmlFile.ToFileExtension());
-            Assert.Equal(string.Empty, IntegrationTypeEnum.NoIntegration.ToFileExtension());
+            Assert.Equal(".gdt", IntegrationTypeEnum.Gdt.ToFileExtension());
+            Assert.Equal(".xml", IntegrationTypeEnum.Xml.ToFileExtension());
+            Assert.Equal(string.Empty, IntegrationTypeEnum.None.ToFileExtension());
             Assert.Throws<ArgumentOutOfRangeException>(() => IntegrationTypeEnum.Other.ToFileExtension());
         }
     }
