@@ -1,11 +1,16 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
 using System.Text;
 using DBConverter.Class;
 using DBConverter.Conversion;
+using DRATELIO.Database.Adapter.AdiAdapter.Class;
+using DRATELIO.Database.Adapter.OtoAccessAdapter;
+using DRATELIO.DataManagement.Enums;
+using DRATELIO.DataManagement.Interface;
 using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Common.TestData.Interface;
 using DRATELIO.Database.Adapter.VolatileAdapter;
@@ -34,7 +39,9 @@ namespace DRATELIO.Tests
             }
         }
 
-        static Part006Tests()
+        static Part006Tests() => UseDefaultSettings();
+
+        internal static void UseDefaultSettings()
         {
             try
             {
@@ -147,6 +154,36 @@ namespace DRATELIO.Tests
                 patients.Select(p => (p.SocialSecurityNumber, p.PatientNo, p.LastName, p.FirstName, p.BirthDate, p.Gender, p.InsuranceNumber)));
             Assert.Equal(new[] { "A", "C" }, db.GetSessions("V-77").Select(row => row.GetValue(ColumnName.IdMessen)));
             Assert.Throws<GeneralDatabaseException>(() => db.GetRawData(DbfName.Ton, null));
+        }
+
+        [Fact]
+        public void RegistrationService_IsTheAtlasHostsAndChecksTheConvertersRegistrationFile()
+        {
+            // As App builds it: the converter's application id and modules, found by its database type.
+            const string applicationGuid = "E4B215E8-310D-4495-A751-71B36D3390BC";
+            Environment.SetEnvironmentVariable("ProgramData", Path.Combine(Path.GetTempPath(), "DRATELIO.Tests", "ProgramData"));
+            var services = new List<IModuleRegistrationService>
+            {
+                new OtoAccessRegistrationService(applicationGuid,
+                    new[] { "60518E9E-A823-4AB5-91AC-11879AFC140B", "AA2B7A1F-06E1-4CBB-B547-708A920AF16D", "0E72DEFC-986F-46AD-85F3-F6DF2736477F" },
+                    "regAtlas", "unregAtlas")
+            };
+            var service = services.FirstOrDefault(module => module.Type == DatabaseType.Atlas) as OtoAccessRegistrationService;
+            var path = ModuleRegistrationWriter.GetRegistrationFilePath(applicationGuid);
+            ModuleRegistrationWriter.DeleteRegistrationFile(applicationGuid, null);
+
+            Assert.NotNull(service);
+            Assert.False(service.IsModuleRegistered());
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, string.Empty);
+            try
+            {
+                Assert.True(service.IsModuleRegistered());
+            }
+            finally
+            {
+                ModuleRegistrationWriter.DeleteRegistrationFile(applicationGuid, null);
+            }
         }
     }
 }

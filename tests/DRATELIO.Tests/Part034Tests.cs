@@ -5,6 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Xml.Linq;
+using DRATELIO.Common.AutoUpdate.Common.Enums;
+using DRATELIO.Common.AutoUpdateService;
 using DRATELIO.Common.TestData.Audiometry;
 using DRATELIO.Common.TestData.Class;
 using DRATELIO.Common.TestData.Device;
@@ -12,10 +14,15 @@ using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Common.TestData.Impedance.Measurements;
 using DRATELIO.Common.TestData.Interface;
 using DRATELIO.Common.TestData.Oae;
+using DRATELIO.Communication.Class;
 using DRATELIO.Database.Adapter.VolatileAdapter;
 using DRATELIO.DataManagement.Class;
 using DRATELIO.DataManagement.Enums;
 using DRATELIO.DataManagement.Interface;
+using DRATELIO.Hardware.DeviceManagement;
+using DRATELIO.Settings.AllUsers.Categories;
+using DRATELIO.Settings.Class;
+using DRATELIO.SybeNo.Class;
 using DRATELIO.SybeNo.Enums;
 using DRATELIO.SybeNo.Interface;
 using DRATELIO.TranslationLib;
@@ -155,6 +162,28 @@ namespace DRATELIO.Tests
         }
 
         [Fact]
+        public async Task UpdateCheck_FindsOnlyANewerReleaseInTheLocalFeed()
+        {
+            // As AutoUpdateViewModel asks it, for the running product in the production environment.
+            var feed = Directory.CreateDirectory(Path.Combine(m_directory, "Prod")).FullName;
+            var version = Version.Parse(ApplicationInfo.ProductVersion);
+            File.WriteAllText(Path.Combine(feed, $"{ApplicationInfo.ProductName} {version}.msi"), "running");
+            Environment.SetEnvironmentVariable(AutoUpdateService.FeedDirectoryVariable, m_directory);
+            try
+            {
+                var updater = new AutoUpdater();
+                Assert.False(await updater.CheckUpdate(Environments.Prod));
+
+                File.WriteAllText(Path.Combine(feed, $"{ApplicationInfo.ProductName} {new Version(version.Major + 1, 0)}.msi"), "newer");
+                Assert.True(await updater.CheckUpdate(Environments.Prod));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable(AutoUpdateService.FeedDirectoryVariable, null);
+            }
+        }
+
+        [Fact]
         public void NoahExporter_WritesThroughTheHostsWriter_AndRethrowsItsFailure()
         {
             var patient = NewDatabase().CreatePatient("Muster", "Erika", new DateTime(1980, 3, 15), "4711");
@@ -224,6 +253,36 @@ namespace DRATELIO.Tests
                 m_write(target);
                 return true;
             }
+        }
+    }
+
+    // The simulated USB bus and the devices on it are machine-wide, so this runs in the device tests' collection.
+    [Collection(nameof(Part009Tests))]
+    public class Part034DeviceTests
+    {
+        static Part034DeviceTests()
+        {
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DRATELIO_DATA_DIR")))
+                Environment.SetEnvironmentVariable("DRATELIO_DATA_DIR", Path.Combine(Path.GetTempPath(), "DRATELIO.Tests"));
+            Part006Tests.UseDefaultSettings();
+        }
+
+        [Fact]
+        public void SettingsHandlingDecorator_FillsTheStoredSerialNumber_AndMarksTheLinkedDevice()
+        {
+            // As the Sessions program joins them; its settings list every device once (Migrate on load).
+            var settings = SettingsManager.Get<GeneralSettings>();
+            settings.Migrate();
+            settings.DeviceInfoItems.SetSerialNumber(DeviceEnum.PilotTest, "PT-7");
+            using var manager = new SettingsHandlingDecorator(new SingleDeviceManager(new[] { DeviceEnum.AVANT }));
+            var device = manager.GetDevice(DeviceEnum.AVANT);
+            Assert.Equal("PT-7", device.DeviceInformation.SerialNumber);
+
+            device.Activate();
+            UsbBus.Plug(0x0EEA, 0x101B, "P-7");
+            UsbBus.Unplug(0x101B, "P-7");
+
+            Assert.True(settings.DeviceInfoItems.Single(d => d.Type == DeviceEnum.PilotTest).WasLinked);
         }
     }
 }
