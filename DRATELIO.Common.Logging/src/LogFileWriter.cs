@@ -25,7 +25,7 @@ namespace DRATELIO.Common.Logging
 
         public string FilePath { get; }
 
-        public LogLevel Level { get; }
+        public LogLevel Level { get; set; }
 
         public static LogFileWriter Create(string directory, string fileName, LogLevel level)
         {

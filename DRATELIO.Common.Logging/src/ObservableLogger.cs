@@ -1,11 +1,13 @@
 /*
  * Logger that hands every entry to its writers and then raises MessageLogged. Writers are added
- * with AddWriter; ShutdownWritersAsync takes them all off and lets each one close.
+ * with AddWriter; SetLevel changes the level of its log files; ShutdownWritersAsync takes them all
+ * off and lets each one close.
  */
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using DRATELIO.Common.Logging.Enums;
 using DRATELIO.Common.Logging.Interface;
 
 namespace DRATELIO.Common.Logging
@@ -21,6 +23,20 @@ namespace DRATELIO.Common.Logging
             lock (m_writers)
             {
                 m_writers.Add(writer);
+            }
+        }
+
+        /// <summary>
+        /// Lets each log file writer write the entries at or above the level from now on.
+        /// </summary>
+        public void SetLevel(LogLevel level)
+        {
+            lock (m_writers)
+            {
+                foreach (var writer in m_writers.OfType<LogFileWriter>())
+                {
+                    writer.Level = level;
+                }
             }
         }
 

@@ -9,6 +9,7 @@ using Xunit;
 
 namespace DRATELIO.Tests
 {
+    [Collection(nameof(MessageLogger))]
     public class CommonLoggingTests
     {
         [Fact]

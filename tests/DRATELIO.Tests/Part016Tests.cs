@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using DRATELIO.Common.Logging;
+using DRATELIO.Common.Logging.Enums;
 using DRATELIO.Common.TestData.Interface;
 using DRATELIO.Database.Adapter.VolatileAdapter;
 using DRATELIO.DataManagement.Class;
@@ -9,12 +13,15 @@ using DRATELIO.DataManagement.Interface;
 using DRATELIO.GuiViewModels.Class;
 using DRATELIO.GuiViewModels.Interface;
 using DRATELIO.GuiViewModels.Navigation;
+using DRATELIO.GuiViewModels.Pages;
 using DRATELIO.GuiViewModels.PatientManagement;
 using DRATELIO.GuiViewModels.Printing;
 using DRATELIO.Settings.AllUsers.Categories;
 using DRATELIO.Settings.Enums;
 using DRATELIO.SybeNo.Class;
 using DRATELIO.SybeNo.Enums;
+using DRATELIO.SybeNo.Interface;
+using DRATELIO.ViewModelsLib.Class;
 using DRATELIO.ViewModelsLib.Enums;
 using DRATELIO.ViewModelsLib.Interface;
 using SELDAVEX.Common.DatabaseInterface;
@@ -23,8 +30,34 @@ using Xunit;
 namespace DRATELIO.Tests
 {
     // Only the plain parts of the GUI view models run here: sessions, previews and dialogs use WPF types.
+    // The logging page sets the level of the program's log, which CommonLoggingTests writes too.
+    [Collection(nameof(MessageLogger))]
     public class Part016Tests
     {
+        // The settings pages read the process-wide settings manager; the default one loads WPF types.
+        private class InMemorySettings : ISettingsManager
+        {
+            private readonly ConcurrentDictionary<Type, object> m_settings = new ConcurrentDictionary<Type, object>();
+
+            public T Get<T>() where T : class, new() => (T)m_settings.GetOrAdd(typeof(T), _ => new T());
+
+            public void Save<T>() where T : class, new()
+            {
+            }
+        }
+
+        static Part016Tests()
+        {
+            try
+            {
+                SettingsManager.InjectInstance(new InMemorySettings());
+            }
+            catch (InvalidOperationException)
+            {
+                // Injected by another test class already.
+            }
+        }
+
         private static DevicePatient Patient(string lastName, string id, Guid uniqueId) =>
             new DevicePatient { LastName = lastName, FirstName = "Max", Id = id, UniqueId = uniqueId };
 
@@ -95,6 +128,40 @@ namespace DRATELIO.Tests
             Assert.Equal(new[] { "4711", "Main Street 1" }, generalInfo.LeftPatientInfoValues);
             Assert.Equal(new[] { "Springfield, IL 62701", "62701 Springfield" }, generalInfo.RightPatientInfoValues);
             Assert.Equal(2, generalInfo.RightPatientInfoLabels.Length);
+        }
+
+        [Fact]
+        public async Task LoggerSettingsPage_SavedLevelAppliesToTheProgramsLogFromThenOn()
+        {
+            // The log file as the program adds it at start, and the logging page as the settings menu makes it.
+            var dir = Path.Combine(Path.GetTempPath(), "DRATELIO.Tests", Guid.NewGuid().ToString("N"));
+            MessageLogger.Instance.AddWriter(LogFileWriter.Create(dir, "Module.log", LogLevel.Info));
+            var page = new LoggerSettingsPageViewModel(SettingsManager.Get<LoggerSettings>(), null);
+
+            page.ThresholdLevel = ThresholdLevelEnum.Heavy;
+            MessageLogger.Log(LogLevel.Debug, GetType(), "debug entry before saving");
+            page.Save();
+            MessageLogger.Log(LogLevel.Debug, GetType(), "debug entry at heavy");
+            MessageLogger.Log(LogLevel.Trace, GetType(), "trace entry at heavy");
+            page.ThresholdLevel = ThresholdLevelEnum.Medium;
+            page.Save();
+            MessageLogger.Log(LogLevel.Debug, GetType(), "debug entry at medium");
+            MessageLogger.Log(LogLevel.Trace, GetType(), "trace entry at medium");
+            page.ThresholdLevel = ThresholdLevelEnum.Normal;
+            page.Save();
+            MessageLogger.Log(LogLevel.Debug, GetType(), "debug entry at normal");
+            MessageLogger.Log(LogLevel.Info, GetType(), "info entry at normal");
+            await MessageLogger.Instance.ShutdownWritersAsync();
+
+            var text = File.ReadAllText(Path.Combine(dir, "Module.log"));
+            Assert.Equal(ThresholdLevelEnum.Normal, SettingsManager.Get<LoggerSettings>().ThresholdLevel);
+            Assert.Contains("debug entry at heavy", text);
+            Assert.Contains("trace entry at heavy", text);
+            Assert.Contains("debug entry at medium", text);
+            Assert.Contains("info entry at normal", text);
+            Assert.DoesNotContain("before saving", text);
+            Assert.DoesNotContain("trace entry at medium", text);
+            Assert.DoesNotContain("debug entry at normal", text);
         }
 
         private class DatabasePatientViewModel : PatientViewModel

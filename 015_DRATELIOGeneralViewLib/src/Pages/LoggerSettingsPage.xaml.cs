@@ -1,10 +1,13 @@
 /*
  * Code-behind for the logging settings page. The constructor builds the markup, and ViewModelType
- * names LoggerSettingsPageViewModel as the type to use for its DataContext.
+ * names LoggerSettingsPageViewModel as the type to use for its DataContext. The radio buttons show
+ * the threshold level of the view model, and the checked one sets it.
  */
 using System;
 using System.Windows;
+using System.Windows.Controls;
 using DRATELIO.GuiViewModels.Pages;
+using DRATELIO.Settings.Enums;
 using DRATELIO.ViewModelsLib.Enums;
 
 namespace DRATELIO.GeneralViewLib.Pages
@@ -23,8 +26,35 @@ namespace DRATELIO.GeneralViewLib.Pages
             // Loads the XAML, which creates the three threshold radio buttons and assigns their
             // named fields; until this runs, those fields are null.
             InitializeComponent();
+
+            DataContextChanged += (sender, args) =>
+            {
+                if (args.NewValue is LoggerSettingsPageViewModel viewModel)
+                {
+                    viewModel.PropertyChanged += (s, e) => ShowThresholdLevel(viewModel);
+                    ShowThresholdLevel(viewModel);
+                }
+            };
         }
         #endregion
+
+        private LoggerSettingsPageViewModel ViewModel => DataContext as LoggerSettingsPageViewModel;
+
+        private void ShowThresholdLevel(LoggerSettingsPageViewModel viewModel)
+        {
+            foreach (var radioButton in new[] { ThresholdLevelNormal, ThresholdLevelMedium, ThresholdLevelHeavy })
+            {
+                radioButton.IsChecked = viewModel.ThresholdLevel.Equals(radioButton.Content);
+            }
+        }
+
+        private void ThresholdLevel_Checked(object sender, RoutedEventArgs e)
+        {
+            if (ViewModel != null)
+            {
+                ViewModel.ThresholdLevel = (ThresholdLevelEnum)((RadioButton)sender).Content;
+            }
+        }
 
         #region Properties
         /// <summary>

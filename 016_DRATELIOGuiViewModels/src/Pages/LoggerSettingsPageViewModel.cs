@@ -1,4 +1,5 @@
 using System;
+using DRATELIO.Common.Logging.Enums;
 using DRATELIO.Settings.AllUsers.Categories;
 using DRATELIO.Settings.Enums;
 using DRATELIO.SybeNo.Class;
@@ -73,12 +74,17 @@ namespace DRATELIO.GuiViewModels.Pages
         }
 
         /// <summary>
-        /// Updates the settings.
+        /// Updates the settings and applies the level to the program's log.
         /// </summary>
         /// <returns>True if the settings were successfully persisted; false otherwise.</returns>
         protected override bool UpdateSettings()
         {
             this.CopyPropertiesTo(SettingsManager.Get<LoggerSettings>());
+
+            // The program's log takes the level from now on: Normal is the Info it starts with,
+            // Medium adds the debug entries, Heavy all entries.
+            MessageLogger.Instance.SetLevel(ThresholdLevelEnum.Heavy == ThresholdLevel ? LogLevel.Trace
+                : ThresholdLevelEnum.Medium == ThresholdLevel ? LogLevel.Debug : LogLevel.Info);
             return true;
         }
     }
