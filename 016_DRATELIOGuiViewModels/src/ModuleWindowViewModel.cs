@@ -17,6 +17,7 @@ using DRATELIO.GuiViewModels.Interface;
 using DRATELIO.GuiViewModels.Navigation;
 using DRATELIO.GuiViewModels.Pages;
 using DRATELIO.Settings.AllUsers.Categories;
+using DRATELIO.Settings.Enums;
 using DRATELIO.SybeNo.Class;
 using DRATELIO.SybeNo.Enums;
 using DRATELIO.SybeNo.Interface;
@@ -121,18 +122,22 @@ namespace DRATELIO.GuiViewModels
         #region Methods
 
         /// <summary>
-        /// Adds a command that exports the current session into the export directory.
+        /// Adds a command that exports the current session into the export directory; the integration
+        /// export writes the files its settings name and is shown only when an integration type is set.
         /// </summary>
         public void RegisterSessionExporter(CommandEnum command, ISessionExporter<string> exporter)
         {
             var isXml = CommandEnum.ExportXml == command;
+            var isIntegration = CommandEnum.ExportIntegration == command;
 
             CommandViewModels[command] = new CommandViewModel(
                 new SimpleCommand(
                     () => PatientViewModel.SessionCollectionViewModel?.CurrentSessionViewModel?.HasMeasurements == true,
                     () => ExportAsync(command, exporter, isXml ? FileExtensions.Xml : FileExtensions.Pdf).FireAndForgetSafeAsync(MessageLogger.Instance)),
-                stringId: isXml ? StringIDEnum.GENERAL_EXPORT_SETTINGS_EXPORT_TO_XML : StringIDEnum.GENERAL_EXPORT_SETTINGS_EXPORT_TO_PDF,
+                stringId: isXml ? StringIDEnum.GENERAL_EXPORT_SETTINGS_EXPORT_TO_XML
+                        : isIntegration ? StringIDEnum.IntegrationSettingsPageTitle : StringIDEnum.GENERAL_EXPORT_SETTINGS_EXPORT_TO_PDF,
                 visibilityFunc: _ => CommandEnum.ExportPdf == command ? SettingsManager.Get<ExportSettings>().EnablePdfExport
+                                   : isIntegration ? IntegrationTypeEnum.None != SettingsManager.Get<IntegrationSettings>().IntegrationType
                                    : !isXml || SettingsManager.Get<ExportSettings>().EnableXmlExport);
         }
 
@@ -258,14 +263,16 @@ namespace DRATELIO.GuiViewModels
         }
 
         /// <summary>
-        /// A settings page that shows the given view under the given title.
+        /// A settings page that shows the given view under the given title; the export view shows and
+        /// edits the export settings.
         /// </summary>
         protected SettingsPageViewModel CreateSettingsPageViewModel(StringIDEnum titleId, FrameworkElement view)
-            => new ViewSettingsPageViewModel(titleId, view, Enumerable.Empty<SettingsPageViewModel>());
+            => new ViewSettingsPageViewModel(titleId, view, Enumerable.Empty<SettingsPageViewModel>(),
+                StringIDEnum.IDS_SETTINGS_EXPORT == titleId ? new ExportSettingsPageViewModel(SettingsManager.Get<ExportSettings>(), DialogService) : null);
 
         /// <summary>
         /// A settings group under the given title that holds the module's own settings pages of the group:
-        /// the application pages (language, about, feedback) or the general pages (report, export, integration).
+        /// the application pages (language, about, feedback) or the general pages (report, integration).
         /// </summary>
         protected SettingsPageViewModel CreateCompositeSettingsPageViewModel(StringIDEnum titleId)
         {
@@ -282,7 +289,6 @@ namespace DRATELIO.GuiViewModels
                     return new ViewSettingsPageViewModel(titleId, null, new SettingsPageViewModel[]
                     {
                         new ReportSettingsPageViewModel(SettingsManager.Get<ReportSettings>()),
-                        new ExportSettingsPageViewModel(SettingsManager.Get<ExportSettings>(), DialogService),
                         new IntegrationSettingsPageViewModel(SettingsManager.Get<IntegrationSettings>(), DialogService)
                     });
                 default:

@@ -6,6 +6,7 @@ using DRATELIO.GeneralViewLib.Class;
 using DRATELIO.GeneralViewLib.Pages;
 using DRATELIO.GeneralViewLib.ViewModels;
 using DRATELIO.GuiViewModels;
+using DRATELIO.GuiViewModels.Navigation;
 using DRATELIO.ObviNor.Class;
 using DRATELIO.Sessions.Pages;
 using DRATELIO.TranslationLib;
@@ -43,7 +44,7 @@ namespace DRATELIO.Sessions
             var pageViewModels = ViewModel.MeasurementPageViewModels.ToDictionary(p => p.GetType());
             var multiAudiometryPage = new MultiAudiometryPage { ViewModel = pageViewModels[typeof(MultiAudiometryPageViewModel)] };
 
-            var pageRepository = new MeasurementPageRepository(PageRepository, () => MeasurementTypeEnum.None);
+            var pageRepository = new ConditionalMeasurementPageRepository(PageRepository, () => MeasurementTypeEnum.None);
             pageRepository.AddMeasurementPage(new TestDataPage(pageViewModels[typeof(ImpedancePageViewModel)],
                 MeasurementTypeEnum.Tympanometry, MeasurementTypeEnum.TympReflex, MeasurementTypeEnum.Reflex, MeasurementTypeEnum.ReflexDecay,
                 MeasurementTypeEnum.EtfIntact, MeasurementTypeEnum.EtfPerforated));
@@ -53,6 +54,9 @@ namespace DRATELIO.Sessions
                 MeasurementTypeEnum.AblbAudiometry, MeasurementTypeEnum.MlbAudiometry, MeasurementTypeEnum.LangenbeckAudiometry));
             pageRepository.AddMeasurementPage(multiAudiometryPage);
             pageRepository.AddModulePage(multiAudiometryPage);
+            // While sessions are compared, a session and its measurements show the comparison page.
+            pageRepository.AddConditionalMeasurementPage<SessionViewModel>(multiAudiometryPage, _ => ViewModel.PatientViewModel.SessionCollectionViewModel.IsComparingTests);
+            pageRepository.AddConditionalMeasurementPage<MeasurementViewModel>(multiAudiometryPage, _ => ViewModel.PatientViewModel.SessionCollectionViewModel.IsComparingTests);
             pageRepository.AddMeasurementPage(new TestDataPage(pageViewModels[typeof(OaePageViewModel)], MeasurementTypeEnum.OtoacousticEmission));
             pageRepository.AddMeasurementPage(new TestDataPage(pageViewModels[typeof(NoMeasurementPageViewModel)], MeasurementTypeEnum.None));
 

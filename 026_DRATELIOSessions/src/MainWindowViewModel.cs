@@ -72,7 +72,8 @@ namespace DRATELIO.Sessions
                     collection => { collection.IsComparingTests = !collection.IsComparingTests; }),
                 executabilityResolver: (collection) => PatientViewModel.IsPersistent && CurrentTestDataViewModel.SupportsTestComparison,
                 stringId: TranslationLib.StringIDEnum.IDS_COMPARE_SESSIONS_CONTEXT_MENU,
-                keyGestures: new KeyGesture(Key.T, ModifierKeys.Control));
+                keyGestures: new KeyGesture(Key.T, ModifierKeys.Control),
+                paramFunc: () => PatientViewModel.SessionCollectionViewModel);
             m_audiometryPageViewModel.CommandViewModels[CommandEnum.CompareSessions] = m_multiAudiometryPageViewModel.CommandViewModels[CommandEnum.CompareSessions];
 
             SettingsCollectionViewModel = new SettingsCollectionViewModel(SettingsPageViewModels);
@@ -94,6 +95,11 @@ namespace DRATELIO.Sessions
                     throw new ArgumentOutOfRangeException("XmlFormat");
             }
             RegisterSessionExporter(CommandEnum.ExportIntegration, new IntegrationExporter(SettingsManager.Get<DRATELIO.Settings.AllUsers.Categories.IntegrationSettings>(), () => PatientViewModel.SessionCollectionViewModel.CurrentSessionViewModel.MeasurementViewModels.OfType<MeasurementViewModel>().Select(m => m.Model), () => PatientViewModel.ExtraModel, () => ReportPrintingService));
+            CommandViewModels[CommandEnum.Print] = new CommandViewModel(
+                new SimpleCommand(
+                    () => CurrentPageViewModel is MeasurementPageViewModel && PatientViewModel.SessionCollectionViewModel?.CurrentSessionViewModel?.HasMeasurements == true,
+                    () => ((MeasurementPageViewModel)CurrentPageViewModel).CreatePrintPreviewModel().PrintCommand.Execute(null)),
+                TranslationLib.StringIDEnum.Common_Print);
 
             if (database.SupportsSessionTransfer())
             {
@@ -224,6 +230,7 @@ namespace DRATELIO.Sessions
                         {
                             MainWindow.ShowNavigator();
                         }
+                        NavigateToCurrentMeasurement();
                         MainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Loaded, (Action)(() => MainWindow.NavigationMenu.NavigatedItemContainer.BringIntoView()));
                         break;
                 }

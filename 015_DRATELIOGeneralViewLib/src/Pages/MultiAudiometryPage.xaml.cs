@@ -33,7 +33,7 @@ namespace DRATELIO.GeneralViewLib.Pages
         /// </summary>
         public MultiAudiometryPage()
         {
-            // Loads the markup, which declares only an empty Grid.
+            // Loads the markup: the page's commands and the compared measurements.
             InitializeComponent();
         }
         #endregion

@@ -25,8 +25,8 @@ namespace DRATELIO.GuiViewModels.Commands
             KeyGesture = keyGesture;
         }
 
-        public CommandViewModel(ICommand command, Func<object, bool> executabilityResolver, StringIDEnum stringId, KeyGesture keyGestures)
-            : this(command, null, stringId, executabilityResolver, keyGestures)
+        public CommandViewModel(ICommand command, Func<object, bool> executabilityResolver, StringIDEnum stringId, KeyGesture keyGestures, Func<object> paramFunc = null)
+            : this(command, paramFunc, stringId, executabilityResolver, keyGestures)
         {
         }
 

@@ -100,7 +100,7 @@ namespace DRATELIO.GuiViewModels.Navigation
                 Tracker.Instance.TrackEvent("TOGGLE", nameof(IsComparingTests), "Comparing tests was (de)activated.", !IsComparingTests ? ComparedMeasurementItemsCount : new int?(), false);
                 if (IsComparingTests)
                 {
-                    EnableMeasurementFiltering(MeasurementTypeEnum.None);
+                    EnableMeasurementFiltering(previousSessionViewModel.SelectedMeasurementViewModel.MeasurementType);
                     HidesEmptySessions = true;
                 }
                 else

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using DRATELIO.Common.TestData.Interface;
 using DRATELIO.Common.WpfPrinting;
@@ -22,7 +23,8 @@ namespace DRATELIO.GuiViewModels.Pages
     /// <summary>
     /// A page that shows the selected measurement of the current patient. Without a selected
     /// measurement it shows the page's empty test data of the current device. The page is modified
-    /// while the patient's new session holds unsaved measurements; Save stores that session.
+    /// while the patient's new session holds unsaved measurements or the notes of the current stored
+    /// session were changed; Save stores the new session and those notes.
     /// </summary>
     public abstract class MeasurementPageViewModel : BaseViewModel, IPageViewModel
     {
@@ -62,7 +64,7 @@ namespace DRATELIO.GuiViewModels.Pages
 
         public string Title => CurrentTestDataViewModel?.LongName;
 
-        public bool IsModified => CurrentPatientViewModel?.HasUnsavedMeasurement == true;
+        public bool IsModified => CurrentPatientViewModel?.HasUnsavedMeasurement == true || null != ChangedStoredSessionViewModel;
 
         public bool IsSavingAsync
         {
@@ -89,6 +91,12 @@ namespace DRATELIO.GuiViewModels.Pages
 
         private MeasurementViewModel SelectedMeasurementViewModel =>
             CurrentPatientViewModel?.SessionCollectionViewModel.CurrentSessionViewModel?.SelectedMeasurementViewModel;
+
+        /// <summary>
+        /// The current session when it is a stored session whose notes were changed.
+        /// </summary>
+        private SessionViewModel ChangedStoredSessionViewModel =>
+            CurrentPatientViewModel?.SessionCollectionViewModel.CurrentSessionViewModel is SessionViewModel session && !session.IsNew && session.AreNotesModified ? session : null;
 
         public virtual PrintPreviewViewModel CreatePrintPreviewModel(Action closeAction = default)
             => new SessionPreviewViewModel(CurrentPatientViewModel, SettingsManager.Get<ReportSettings>(), m_printTemplateProvider, DisplayOptions.Print)
@@ -124,6 +132,11 @@ namespace DRATELIO.GuiViewModels.Pages
         public void Undo()
         {
             var sessionCollectionViewModel = CurrentPatientViewModel?.SessionCollectionViewModel;
+            if (ChangedStoredSessionViewModel != null)
+            {
+                sessionCollectionViewModel.UndoSession(ChangedStoredSessionViewModel);
+            }
+
             if (sessionCollectionViewModel?.MutableSessionViewModel != null)
             {
                 sessionCollectionViewModel.UndoSession(sessionCollectionViewModel.MutableSessionViewModel);
@@ -131,7 +144,8 @@ namespace DRATELIO.GuiViewModels.Pages
         }
 
         /// <summary>
-        /// Starts saving the new session; IsSavingAsync is true until it is stored.
+        /// Starts saving the new session and the changed notes of the current stored session;
+        /// IsSavingAsync is true until they are stored.
         /// </summary>
         public void Save() => SaveAsync().FireAndForgetSafeAsync(MessageLogger.Instance);
 
@@ -160,8 +174,9 @@ namespace DRATELIO.GuiViewModels.Pages
 
         private async Task SaveAsync()
         {
-            var sessionViewModel = CurrentPatientViewModel?.SessionCollectionViewModel.MutableSessionViewModel;
-            if (sessionViewModel == null || IsSavingAsync)
+            var sessionViewModels = new[] { CurrentPatientViewModel?.SessionCollectionViewModel.MutableSessionViewModel, ChangedStoredSessionViewModel }
+                .Where(s => s != null).ToList();
+            if (!sessionViewModels.Any() || IsSavingAsync)
             {
                 return;
             }
@@ -169,7 +184,10 @@ namespace DRATELIO.GuiViewModels.Pages
             IsSavingAsync = true;
             try
             {
-                await CurrentPatientViewModel.SaveSessionAsync(sessionViewModel, "DRATELIO " + ApplicationInfo.FriendlyName);
+                foreach (var sessionViewModel in sessionViewModels)
+                {
+                    await CurrentPatientViewModel.SaveSessionAsync(sessionViewModel, "DRATELIO " + ApplicationInfo.FriendlyName);
+                }
             }
             finally
             {
