@@ -45,7 +45,7 @@ namespace DRATELIO.MeasurementViewModels
                 m_displayOptions.SkipPureToneAverages,
                 m_displayOptions.SkipHighFrequencies,
                 interfaceProvider);
-            m_showGradesOfHearingLoss = m_displayOptions.HideGradesOfHearingLoss == false;
+            ShowGradesOfHearingLoss = m_displayOptions.HideGradesOfHearingLoss == false;
         }
 
         /// <summary>
@@ -112,6 +112,11 @@ namespace DRATELIO.MeasurementViewModels
             private set
             {
                 m_showGradesOfHearingLoss = value;
+                foreach (var collection in ToneAudiometryCollections)
+                {
+                    collection.DeviceViewModel.ShowHideHearingLossZones(value);
+                }
+
                 OnPropertyChanged();
             }
         }

@@ -56,6 +56,17 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
                     }
                 };
             }
+            else if (baseViewModel is ToneAudiometryCollectionViewModel earViewModel)
+            {
+                ShowHideGradesOfHearingLoss(earViewModel.DeviceViewModel.ShowHearingLossZones);
+                earViewModel.DeviceViewModel.PropertyChanged += (sender, args) =>
+                {
+                    if (nameof(AudiometryDeviceViewModel.ShowHearingLossZones) == args.PropertyName)
+                    {
+                        ShowHideGradesOfHearingLoss(earViewModel.DeviceViewModel.ShowHearingLossZones);
+                    }
+                };
+            }
 
             Resizer = new AudiogramResizer(this);
 
