@@ -3,6 +3,7 @@
 using System.Collections;
 using System.Collections.Specialized;
 using System.Windows;
+using System.Windows.Media;
 
 namespace OxyPlot.Wpf
 {
@@ -38,6 +39,20 @@ namespace OxyPlot.Wpf
 
     public class LineSeries : Series
     {
-        internal override OxyPlot.Series.Series CreateModel() => new OxyPlot.Series.LineSeries { ItemsSource = ItemsSource };
+        // The default stands for OxyPlot's automatic colour (OxyColors.Automatic).
+        public static readonly DependencyProperty ColorProperty = DependencyProperty.Register(nameof(Color),
+            typeof(Color), typeof(LineSeries), new PropertyMetadata(Color.FromArgb(0, 0, 0, 1), (d, e) => ((d as FrameworkElement)?.Parent as Plot)?.Synchronize()));
+
+        public Color Color
+        {
+            get => (Color)GetValue(ColorProperty);
+            set => SetValue(ColorProperty, value);
+        }
+
+        internal override OxyPlot.Series.Series CreateModel() => new OxyPlot.Series.LineSeries
+        {
+            ItemsSource = ItemsSource,
+            Color = OxyColor.FromArgb(Color.A, Color.R, Color.G, Color.B)
+        };
     }
 }

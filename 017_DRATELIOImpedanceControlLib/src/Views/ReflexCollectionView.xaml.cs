@@ -1,5 +1,5 @@
 /*
- * Loads the markup of a content control that adds no children.
+ * Loads the markup that lists the ipsilateral and the contralateral reflexes of an ear, one item view each.
  */
 using System.Windows.Controls;
 

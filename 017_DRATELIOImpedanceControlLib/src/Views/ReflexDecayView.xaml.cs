@@ -1,5 +1,5 @@
 /*
- * Loads the markup of a user control that declares no content.
+ * Loads the markup that shows the chosen reflex decay of an ear in a diagram above all its reflex decays.
  */
 using System.Windows.Controls;
 

@@ -1,5 +1,5 @@
 /*
- * Loads the markup of a user control that declares no content.
+ * Loads the markup that shows the reflexes of an ear through a ReflexCollectionView.
  */
 using System.Windows.Controls;
 
