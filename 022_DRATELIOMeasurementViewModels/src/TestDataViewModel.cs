@@ -45,7 +45,11 @@ namespace DRATELIO.MeasurementViewModels
                 m_displayOptions.SkipPureToneAverages,
                 m_displayOptions.SkipHighFrequencies,
                 interfaceProvider);
-            ShowGradesOfHearingLoss = m_displayOptions.HideGradesOfHearingLoss == false;
+            if (m_displayOptions.HideGradesOfHearingLoss == false)
+            {
+                // The ears' hearing-loss-zones flags start off; only options that show the grades are handed on.
+                ShowGradesOfHearingLoss = true;
+            }
         }
 
         /// <summary>
