@@ -45,7 +45,11 @@ namespace DRATELIO.MeasurementViewModels
                 m_displayOptions.SkipPureToneAverages,
                 m_displayOptions.SkipHighFrequencies,
                 interfaceProvider);
-            m_showGradesOfHearingLoss = m_displayOptions.HideGradesOfHearingLoss == false;
+            if (m_displayOptions.HideGradesOfHearingLoss == false)
+            {
+                // The ears' hearing-loss-zones flags start off; only options that show the grades are handed on.
+                ShowGradesOfHearingLoss = true;
+            }
         }
 
         /// <summary>
@@ -112,6 +116,11 @@ namespace DRATELIO.MeasurementViewModels
             private set
             {
                 m_showGradesOfHearingLoss = value;
+                foreach (var collection in ToneAudiometryCollections)
+                {
+                    collection.DeviceViewModel.ShowHideHearingLossZones(value);
+                }
+
                 OnPropertyChanged();
             }
         }
