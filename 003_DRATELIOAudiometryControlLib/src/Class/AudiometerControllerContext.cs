@@ -24,23 +24,6 @@ namespace DRATELIO.AudiometryControlLib.Class
                 ? null
                 : new AudiometerController(interfaceProvider);
 
-        private IInterfaceProvider m_interfaceProvider;
-
         public ControllerBase CurrentController { get; private set; }
-
-        /// <summary>
-        /// Makes the controller of the device current; a controller of another device is disposed.
-        /// </summary>
-        public void UpdateFrom(IInterfaceProvider interfaceProvider)
-        {
-            if (interfaceProvider == m_interfaceProvider)
-            {
-                return;
-            }
-
-            CurrentController?.Dispose();
-            m_interfaceProvider = interfaceProvider;
-            CurrentController = ControllerCreator(interfaceProvider);
-        }
     }
 }

@@ -13,11 +13,6 @@ namespace DRATELIO.GuiViewModels.Interface
 
 		Func<IInterfaceProvider, ControllerBase> ControllerCreator { get; }
 
-		/// <summary>
-		/// The controller of the device given to UpdateFrom; null when that device has none.
-		/// </summary>
 		ControllerBase CurrentController { get; }
-
-		void UpdateFrom(IInterfaceProvider interfaceProvider);
 	}
 }
