@@ -1,14 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
 using DRATELIO.Common.TestData.Audiometry;
 using DRATELIO.Common.TestData.Class;
 using DRATELIO.Common.TestData.Device;
 using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Common.TestData.Interface;
+using DRATELIO.Database.Xml.Noah.Measurements;
 using DRATELIO.GuiViewModels.UserControls;
+using DRATELIO.NoahSerialization.Converter;
 using DRATELIO.Simulation.TestDataGenerator.Class.Audiometry;
 using DRATELIO.Simulation.TestDataGenerator.Enums;
+using DRATELIO.Simulation.TestDataGenerator.ViewModels;
 using DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider;
 using DRATELIO.SybeNo.Class;
 using Xunit;
@@ -134,6 +138,34 @@ namespace DRATELIO.Tests
             Assert.All(ac.Thresholds, t => Assert.InRange(t.Intensity.Value, -10, 100));
             Assert.Equal(bone, bc.Thresholds.Select(t => t.Frequency));
             Assert.All(bc.Thresholds, t => Assert.InRange(t.Intensity.Value, -10, 80));
+        }
+
+        [Fact]
+        public void DevicesTheWindowNames_ReachItsAudiometryTabs()
+        {
+            // MainWindowViewModel.TabItems yields the audiometry tabs (and for MA_25 the speech tab) on this check;
+            // SupportsEarSidesInterchanged names MA_1, MA_1F and MA_25.
+            Assert.All(new[] { DeviceEnum.MA_25, DeviceEnum.MA_1, DeviceEnum.MA_1F }, device =>
+                Assert.True(new SettingsViewModel(new[] { new DeviceTypeViewModel(device) }, new DeviceTypeViewModel(device)).SupportsData<IAudiometryMeasurements>()));
+        }
+
+        [Fact]
+        public void GeneratedAirConductionCurve_ReadsBackAsThresholdsInTheHostXml()
+        {
+            // The sub-measurement type AudiometryFormViewModel.UpdateModel passes for its air-conduction curve.
+            var formModel = new Tone { EarSide = EarSide.Right, ThresholdMethod = ThresholdMethodEnum.Manual, MeasurementType = SubMeasurementTypesEnum.MeasurementResults };
+            var tone = ToneGenerator.GetNewTone(formModel, formModel.MeasurementType, ConductionTypes.AC, ConditionEnum.Unspecified, TransducerType.DD45, new[] { 500, 1000, 2000 }, new int[0], new int[0], false);
+            var builder = new TestDataBuilder<IAudiometryMeasurements>(_ => "Generated", MessageLogger.Instance);
+            builder.CreateNewTestData(DateTime.Now);
+            builder.AddToneAudiometryItems(new[] { tone });
+            // As MainWindowViewModel.TransferCurrent hands the record over.
+            var transferred = TestDataFactory.GetCopy(builder.GetTestData(), MessageLogger.Instance);
+
+            XNamespace audiogram = "http://www.himsa.com/Measurement/Audiogram";
+            var xml = XDocument.Parse(System.Text.Encoding.UTF8.GetString(new DratelioToNoahConverter<HIMSAAudiometricStandard>()
+                .Convert(transferred.Get<IAudiometryMeasurements>()).ToByteArray()).TrimStart('\uFEFF'));
+
+            Assert.Equal(3, xml.Root.Elements(audiogram + "ToneThresholdAudiogram").Single().Elements(audiogram + "TonePoints").Count());
         }
     }
 }

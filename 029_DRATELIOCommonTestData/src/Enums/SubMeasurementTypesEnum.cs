@@ -64,7 +64,6 @@ namespace DRATELIO.Common.TestData.Enums
         Masking,
         MaskingThreshold,
         Measurement,
-        MeasurementResults,
         NoTravelCurve,
         ReferenceMeasurement,
         Right,
@@ -103,6 +102,7 @@ namespace DRATELIO.Common.TestData.Enums
         Null = Undefined,
         Threshold = HL,
         HearingLoss = HL,
+        MeasurementResults = HL,
         Sprachverstaendlichkeit = WRS
     }
 }

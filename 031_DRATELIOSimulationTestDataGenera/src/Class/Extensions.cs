@@ -149,6 +149,9 @@ namespace DRATELIO.Simulation.TestDataGenerator.Class
                 case DeviceEnum.Auritec:
                 case DeviceEnum.Piccolo:
                 case DeviceEnum.PiccoloMono:
+                case DeviceEnum.MA_1:
+                case DeviceEnum.MA_1F:
+                case DeviceEnum.MA_25:
                     {
                         if (typeof(IAudiometryMeasurements) == typeof(T)) return true;
                         break;
