@@ -32,6 +32,7 @@ namespace DRATELIO.Tests
             "</Tone><Speech /></Transducer>" +
             "<Transducer Output='AirRight' Type='TDH39' Serial='A2'><Tone Filter='Flat'>" +
             "<CalibrationData SignalType='Tone' Frequency='1000'><CalibrationLevel>130</CalibrationLevel></CalibrationData>" +
+            "<CalibrationData SignalType='NarrowBand' Frequency='1000'><CalibrationLevel>130</CalibrationLevel></CalibrationData>" +
             "</Tone><Speech /></Transducer>" +
             "</Outputs></Audiometer></Calibration>";
 
@@ -139,6 +140,50 @@ namespace DRATELIO.Tests
                 channel.Level = 130;
                 Assert.Equal(120, channel.Level);
                 Assert.Equal(0, output.AttenuatorLevel, 3);
+            }
+            finally
+            {
+                audiometer.Stop();
+            }
+        }
+
+        [Fact]
+        public void BothAudiometersPresentNarrowBandMaskingAtTheStandardsLevel()
+        {
+            // Narrow-band noise at 1000 Hz on the TDH39: 7 + 6 dB (ISO 389-4) to SPL, 114 dB HL at most, so the
+            // calibration of 130 dB SPL leaves 3 dB of calibration damping and 40 dB HL is 74 dB below the maximum.
+            var rig = new Rig();
+            var classic = rig.Factory.CreateMeasurement<IAudiometer>();
+            classic.Start();
+            try
+            {
+                var masking = classic.VirtualChannel2;
+                masking.FilterType = FilterType.Natural;
+                masking.LevelMode = LevelMode.HL;
+                masking.HardwareChannel1.Output = OutputTransducer.AirRight;
+                masking.SignalType = SignalType.NarrowBand;
+                masking.Frequency = 1000;
+                masking.Level = 40;
+                masking.Mute = false;
+                masking.ToneSwitch = true;
+                AssertNarrowBandOnAirRight(rig);
+            }
+            finally
+            {
+                classic.Stop();
+            }
+
+            var audiometer = rig.Factory.CreateMeasurement<IAudiometer2>();
+            audiometer.Start();
+            try
+            {
+                var masking = audiometer.Channel2;
+                masking.Output = OutputTransducer.AirRight;
+                audiometer.Frequency = 1000;
+                masking.SignalType = SignalType.NarrowBand;
+                masking.Level = 40;
+                masking.ToneSwitch = true;
+                AssertNarrowBandOnAirRight(rig);
             }
             finally
             {
@@ -315,6 +360,17 @@ namespace DRATELIO.Tests
             channel.Mute = false;
             channel.ToneSwitch = true;
             return channel;
+        }
+
+        private static void AssertNarrowBandOnAirRight(Rig rig)
+        {
+            var index = rig.Hardware.Outputs.IndexOf(HardwareOutput.AirRight);
+            var output = rig.Hardware.Outputs[index];
+            Assert.Equal(HardwareSignal.NarrowBand, output.Signal.SignalType);
+            Assert.Equal(1000, output.Signal.Frequency);
+            Assert.Equal(3, output.CalibrationLevel, 3);
+            Assert.Equal(74, output.AttenuatorLevel, 3);
+            Assert.True(rig.Hardware.Audiometer[index].SoundOn);
         }
 
         private static AudiometerStandard LoadStandard(out CalibrationConditions conditions)
