@@ -2,11 +2,14 @@
 // simulated MA 28. The simulated unit (SimulatedMarsUnit) keeps the device information, settings and
 // stored patients in memory; a test or example attaches it under its USB product id with
 // SimulatedMarsUnit.Attach. A MarsDevice answers every call from the unit attached under its product
-// id and throws DeviceNotFoundException while none is attached.
+// id, and throws DeviceNotFoundException while the simulated USB bus (stubs/DRATELIO.Communication)
+// holds no device with that product id or no unit is attached.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using DRATELIO.Communication.Class;
+using DRATELIO.Communication.Enums;
 using Dratelio.Platform.Mars.Class;
 using Dratelio.Platform.Mars.Enum;
 using Dratelio.Platform.Mars.Interfaces;
@@ -57,7 +60,21 @@ namespace Dratelio.Platform.Mars.Devices
             m_productId = productId;
         }
 
-        private SimulatedMarsUnit Unit => SimulatedMarsUnit.Find(m_productId);
+        /// <summary>The maker's USB vendor id, under which the unit shows on the bus.</summary>
+        private const int VendorId = 0x0EEA;
+
+        private SimulatedMarsUnit Unit => IsPlugged() ? SimulatedMarsUnit.Find(m_productId) : throw new DeviceNotFoundException(m_productId);
+
+        private bool IsPlugged()
+        {
+            var plugged = false;
+            using (var detector = new UsbDetector(new[] { VendorId }))
+            {
+                detector.Plugged += (direction, info) => plugged |= direction == PlugEnum.Plug && info.ProductId == m_productId;
+                detector.Detect(m_productId);
+            }
+            return plugged;
+        }
 
         public Task<DeviceInformations> GetDeviceInformations() => Task.Run(() => Unit.Informations);
 
