@@ -324,13 +324,8 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.MA28
             IEnumerable<IDevicePatient> devicePatients,
             IProgress<double?> progress = null)
         {
-            // A disconnected device gives false; a connected one must hold no patients, or
-            // InvalidOperationException is thrown.
-            if (!IsConnected)
-            {
-                return false;
-            }
-
+            // The device must hold no patients, or InvalidOperationException is thrown; the
+            // connection check happens afterwards, inside AddDevicePatientsAsync.
             IEnumerable<Patient> alreadyStoredPatients = await m_marsDevice.DownloadPatients(DownloadMode.PatientsOnly);
             if (alreadyStoredPatients.Any())
             {
