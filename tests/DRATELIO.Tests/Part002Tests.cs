@@ -33,7 +33,8 @@ namespace DRATELIO.Tests
             "<Transducer Output='AirRight' Type='TDH39' Serial='A2'><Tone Filter='Flat'>" +
             "<CalibrationData SignalType='Tone' Frequency='1000'><CalibrationLevel>130</CalibrationLevel></CalibrationData>" +
             "<CalibrationData SignalType='NarrowBand' Frequency='1000'><CalibrationLevel>130</CalibrationLevel></CalibrationData>" +
-            "</Tone><Speech /></Transducer>" +
+            "</Tone><Speech><CalibrationData SignalType='SpeechNoiseILTASS' Filter='Natural'><CalibrationLevel>120</CalibrationLevel></CalibrationData>" +
+            "</Speech></Transducer>" +
             "</Outputs></Audiometer></Calibration>";
 
         [Fact]
@@ -167,6 +168,15 @@ namespace DRATELIO.Tests
                 masking.Mute = false;
                 masking.ToneSwitch = true;
                 AssertNarrowBandOnAirRight(rig);
+
+                // ILTASS speech noise plays the built-in recording through the device's wave player: 19.5 dB to SPL,
+                // 100 dB HL at most, so the calibration of 120 dB SPL leaves 0.5 dB and 40 dB HL is 60 dB below the maximum.
+                masking.SignalType = SignalType.SpeechNoiseTenSecondsIltass1;
+                var output = rig.Hardware.Outputs[rig.Hardware.Outputs.IndexOf(HardwareOutput.AirRight)];
+                Assert.Equal(HardwareSignal.LoadWave, output.Signal.SignalType);
+                Assert.Equal(0.5, output.CalibrationLevel, 3);
+                Assert.Equal(60, output.AttenuatorLevel, 3);
+                Assert.True(rig.Hardware.WaveFile.Playing);
             }
             finally
             {
