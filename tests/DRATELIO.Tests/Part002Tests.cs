@@ -86,6 +86,23 @@ namespace DRATELIO.Tests
         }
 
         [Fact]
+        public void CustomFreeFieldImportReplacesTheLoadedMaximums()
+        {
+            var custom = new CustomFreeFieldStandard(new MaxLevelsChangeObserver());
+            var document = new XmlDocument();
+            document.LoadXml("<CustomFreeField><Transducer><Tone><CalibrationData SignalType='Tone' Frequency='1000'><MaxLevel>80</MaxLevel>" +
+                             "</CalibrationData></Tone></Transducer></CustomFreeField>");
+            custom.Load(document.DocumentElement);
+            var imported = new XmlDocument();
+            imported.LoadXml("<CustomFreeField Active='true'><Transducer><Tone><CalibrationData SignalType='Tone' Frequency='2000'>" +
+                             "<MaxLevel>90</MaxLevel></CalibrationData></Tone></Transducer></CustomFreeField>");
+
+            custom.Import(imported.DocumentElement, ImportExportOption.Calibration);
+
+            Assert.Equal(new[] { (2000, 90.0) }, custom.GetMaxLevels(TransducerType.FreeField).Select(level => (level.Frequency, level.Level)));
+        }
+
+        [Fact]
         public void ClassicAudiometerPresentsToneAndRefusesLevelAboveMaximum()
         {
             var rig = new Rig();
@@ -158,15 +175,7 @@ namespace DRATELIO.Tests
             classic.Start();
             try
             {
-                var masking = classic.VirtualChannel2;
-                masking.FilterType = FilterType.Natural;
-                masking.LevelMode = LevelMode.HL;
-                masking.HardwareChannel1.Output = OutputTransducer.AirRight;
-                masking.SignalType = SignalType.NarrowBand;
-                masking.Frequency = 1000;
-                masking.Level = 40;
-                masking.Mute = false;
-                masking.ToneSwitch = true;
+                var masking = PresentTone(classic.VirtualChannel2, OutputTransducer.AirRight, SignalType.NarrowBand, 40);
                 AssertNarrowBandOnAirRight(rig);
 
                 // ILTASS speech noise plays the built-in recording through the device's wave player: 19.5 dB to SPL,
@@ -194,6 +203,8 @@ namespace DRATELIO.Tests
                 masking.Level = 40;
                 masking.ToneSwitch = true;
                 AssertNarrowBandOnAirRight(rig);
+                // It has no hardware signal or playback for ILTASS speech noise, so it does not offer it.
+                Assert.DoesNotContain(SignalType.SpeechNoiseIltass, audiometer.GetInterface<IAudiometerSettings>().SupportedSignals);
             }
             finally
             {
@@ -357,16 +368,17 @@ namespace DRATELIO.Tests
         }
 
         /// <summary>
-        /// A 1000 Hz tone at 60 dB HL on the first hardware channel, switched on.
+        /// A 1000 Hz signal (a tone at 60 dB HL unless given) on the first hardware channel, switched on.
         /// </summary>
-        private static IVirtualChannel PresentTone(IVirtualChannel channel, OutputTransducer output)
+        private static IVirtualChannel PresentTone(IVirtualChannel channel, OutputTransducer output,
+            SignalType signal = SignalType.PureTone, double level = 60)
         {
             channel.FilterType = FilterType.Natural;
             channel.LevelMode = LevelMode.HL;
             channel.HardwareChannel1.Output = output;
-            channel.SignalType = SignalType.PureTone;
+            channel.SignalType = signal;
             channel.Frequency = 1000;
-            channel.Level = 60;
+            channel.Level = level;
             channel.Mute = false;
             channel.ToneSwitch = true;
             return channel;

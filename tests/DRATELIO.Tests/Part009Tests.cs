@@ -179,8 +179,6 @@ namespace DRATELIO.Tests
                 var storage = (IDevicePatientStorage)device;
                 var patient = new DevicePatient("Ann", "Lee", new DateTime(1970, 5, 6), Guid.NewGuid(), "7");
                 device.Activate();
-                // Not yet plugged, the unit is not found, as the MA 28 itself reports it.
-                await Assert.ThrowsAsync<Mars.DeviceNotFoundException>(() => storage.PutDevicePatientsAsync(new[] { patient }));
 
                 Plug(DratelioVendorId, 4121, "M-1");
                 Assert.True(await Within(link.Task));

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
-using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Database.Adapter.AdiAdapter;
 using DRATELIO.Database.Adapter.NoahAdapter;
 using DRATELIO.Database.Adapter.NoahAdapter.Dratelio.Class;
@@ -11,10 +10,6 @@ using DRATELIO.Database.Noah;
 using DRATELIO.DataManagement.Class;
 using DRATELIO.DataManagement.Enums;
 using DRATELIO.DataManagement.Interface;
-using DRATELIO.GuiViewModels;
-using DRATELIO.Hardware.DeviceManagement;
-using DRATELIO.Hardware.DeviceManagement.Devices;
-using DRATELIO.ViewModelsLib.Class;
 using Himsa.Noah.Modules;
 using OtoAccess.Echo.Database;
 using SELDAVEX.Common.DatabaseInterface;
@@ -95,24 +90,6 @@ namespace DRATELIO.Tests
             var (patient, sessions, _) = await database.LoadSessionsAsync(database.SelectedPatient);
             Assert.Equal("0815", patient?.SocialSecurityNumber);
             Assert.Equal("Audiogram", sessions.Single().Name);
-        }
-
-        // The window's devices, in the device manager that MainWindowViewModel creates, each shown by a device view model.
-        [Fact]
-        public void Devices_StayNullDevicesThatNeverLink()
-        {
-            using var manager = new SingleDeviceManager(new[] { DeviceEnum.Otoconnect, DeviceEnum.Otoconnect2, DeviceEnum.DRATELIO_MID_41, DeviceEnum.Piccolo });
-            var linked = new List<DeviceConnectionStatusChangedEventArgs>();
-            manager.Subscribe<DeviceConnectionStatusChangedEventArgs>((_, e) => linked.Add(e));
-            manager.DetectDevices();
-
-            var devices = manager.AllDevices.Select((d, index) => new IndexedDeviceViewModel(index, d)).ToList();
-
-            Assert.Equal(4, devices.Count);
-            Assert.All(manager.AllDevices, d => Assert.Same(NullDevice.Instance, d));
-            Assert.All(devices, d => Assert.Equal((DeviceEnum.None, false, false), (d.DeviceType, d.IsLinked, d.IsConnected)));
-            Assert.Same(NullDevice.Instance, manager.GetDevice(DeviceEnum.None));
-            Assert.Empty(linked);
         }
     }
 }

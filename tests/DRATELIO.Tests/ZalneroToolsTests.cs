@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Linq;
 using System.Xml;
 using Xunit;
 using ZALNERO.Common.GeneralHardware.Audiometer;
@@ -65,22 +64,6 @@ namespace DRATELIO.Tests
             {
                 CultureInfo.CurrentCulture = culture;
             }
-        }
-
-        /// <summary>
-        /// Importing a custom free-field standard over a loaded one replaces its content.
-        /// </summary>
-        [Fact]
-        public void CopiedElementsReplaceTheirTargets()
-        {
-            XmlElement loaded = XmlHelper.CreateDocument("CustomFreeField").DocumentElement;
-            loaded.AutoGetElement("Transducer/Tone").AddElement("CalibrationData", "old");
-            XmlElement source = XmlHelper.CreateDocument("CustomFreeField").DocumentElement;
-            source.AutoGetElement("Transducer/Tone").AddElement("CalibrationData", "new");
-
-            XmlHelper.SelectSingleNode(source, "Transducer").Copy(loaded.AutoGetElement("Transducer"));
-
-            Assert.Equal(new[] { "new" }, XmlHelper.SelectNodes(loaded, "Transducer/Tone/CalibrationData").Cast<XmlNode>().Select(node => node.InnerText));
         }
     }
 }

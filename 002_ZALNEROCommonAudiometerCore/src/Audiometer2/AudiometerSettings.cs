@@ -54,13 +54,14 @@ namespace ZALNERO.Common.AudiometerCore.Audiometer2
             get
             {
                 // Converts the hardware signal and input lists into supported signal types, and
-                // leaves out Free and SpeechTalkForward so they are never offered as selectable
-                // signals.
+                // leaves out Free, SpeechTalkForward and ILTASS speech noise (which this audiometer
+                // cannot present) so they are never offered as selectable signals.
                 return
                     EnumConverter.GetSupportedSignalTypes(inputControl.SupportedSignals, inputControl.SupportedInputs)
                         .Where(
                             signalType =>
-                                signalType != SignalType.Free && signalType != SignalType.SpeechTalkForward);
+                                signalType != SignalType.Free && signalType != SignalType.SpeechTalkForward &&
+                                signalType != SignalType.SpeechNoiseIltass);
             }
         }
 
