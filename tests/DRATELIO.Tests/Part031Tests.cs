@@ -167,5 +167,23 @@ namespace DRATELIO.Tests
 
             Assert.Equal(3, xml.Root.Elements(audiogram + "ToneThresholdAudiogram").Single().Elements(audiogram + "TonePoints").Count());
         }
+
+        [Fact]
+        public void GeneratedCurves_SavedAndLoaded_KeepTheThreeStatusesAndAnEmptyCurve()
+        {
+            // A curve with no frequency ticked and one on 40 frequencies, as AudiometryFormViewModel.UpdateModel makes them.
+            var tones = new[] { new int[0], Enumerable.Range(1, 40).ToArray() }.Select(air => ToneGenerator.GetNewTone(null,
+                SubMeasurementTypesEnum.MeasurementResults, ConductionTypes.AC, ConditionEnum.Unspecified, TransducerType.DD45, air, new int[0], new int[0], false));
+            var builder = new TestDataBuilder<IAudiometryMeasurements>(_ => "Generated", MessageLogger.Instance);
+            builder.CreateNewTestData(DateTime.Now);
+            builder.AddToneAudiometryItems(tones.ToArray());
+
+            var loaded = TestDataFactory.GetFromBytes(builder.GetTestData().ToBytes(), MessageLogger.Instance).Get<IAudiometryMeasurements>();
+
+            Assert.True(loaded.HasThresholds);
+            Assert.Empty(loaded.ToneAudiometries.First().Thresholds);
+            Assert.All(loaded.ToneAudiometries.Last().Thresholds, t =>
+                Assert.Contains(t.Status, new[] { ToneAudiometryStatus.Undefined, ToneAudiometryStatus.NotHeard, ToneAudiometryStatus.Heard }));
+        }
     }
 }

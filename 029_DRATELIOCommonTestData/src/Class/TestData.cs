@@ -42,7 +42,7 @@ public class TestData<T> : ITestData where T : IMeasurements
 
     public byte[] ToBytes(ILogger logger = null)
     {
-        string[] toRemove = { "http://www.w3.org/2001/XMLSchema-instance", "http://www.w3.org/2001/XMLSchema" };
+        string[] toRemove = { "http://www.w3.org/2001/XMLSchema-instance", "http://www.w3.org/2001/XMLSchema", "Thresholds" };
         string xmlString = new TestDataSerializer<TestData<T>>(logger, toRemove).TestDataToXmlString(this);
         return string.IsNullOrEmpty(xmlString) ? Array.Empty<byte>() : System.Text.Encoding.UTF8.GetBytes(xmlString);
     }

@@ -65,7 +65,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.Class.Audiometry
                 IntensityMasked = LevelRandomizer.GetNextLevel(ConductionTypes.HighFrequency == conductionType),
                 PresentationType = PulseTypeEnum.Continuous,
                 SignalType = signalType,
-                Status = Randomizer.RndEnum<ToneAudiometryStatus>(),
+                Status = Randomizer.RandomElement(new[] { ToneAudiometryStatus.Undefined, ToneAudiometryStatus.NotHeard, ToneAudiometryStatus.Heard }),
             };
 
             if (result.Status == ToneAudiometryStatus.Unknown)

@@ -65,7 +65,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.Class.Audiometry
                 Intensity = ConductionTypes.Bone == conductionType ? BcLevelRandomizer.GetNextLevel(false) : DefaultLevelRandomizer.GetNextLevel(ConductionTypes.NoResponse == conductionType),
                 PresentationType = PulseTypeEnum.eThreshold,
                 SignalType = InputTypesEnum.Off,
-                Status = Randomizer.RndEnum<ToneAudiometryStatus>()
+                Status = Randomizer.RandomElement(new[] { ToneAudiometryStatus.Undefined, ToneAudiometryStatus.NotHeard, ToneAudiometryStatus.Heard })
             };
 
             if (ToneAudiometryStatus.NoResponse == threshold.Status)
