@@ -96,15 +96,39 @@ namespace DRATELIO.GuiViewModels.Printing
                 case MeasurementFilterTypeEnum.Hearingloss:
                 case MeasurementFilterTypeEnum.Noah:
                 case MeasurementFilterTypeEnum.Tymp:
+                case MeasurementFilterTypeEnum.Tympanometry226Hz:
+                case MeasurementFilterTypeEnum.Tympanometry678Hz:
+                case MeasurementFilterTypeEnum.Tympanometry800Hz:
+                case MeasurementFilterTypeEnum.Tympanometry1000Hz:
+                case MeasurementFilterTypeEnum.ETFIntact:
+                case MeasurementFilterTypeEnum.ETFPerforated:
                 case MeasurementFilterTypeEnum.OAEScreening:
                 case MeasurementFilterTypeEnum.OAEDiagnostics:
                 case MeasurementFilterTypeEnum.TransientOAE:
+                case MeasurementFilterTypeEnum.DP4s:
+                case MeasurementFilterTypeEnum.DP2s:
+                case MeasurementFilterTypeEnum.TE64s:
+                case MeasurementFilterTypeEnum.TE32s:
+                case MeasurementFilterTypeEnum.NHS17s:
+                case MeasurementFilterTypeEnum.NHS17sModified:
+                case MeasurementFilterTypeEnum.NHS35s:
+                case MeasurementFilterTypeEnum.NHS35sModified:
+                case MeasurementFilterTypeEnum.NHS35d:
+                case MeasurementFilterTypeEnum.NHS35dModified:
+                case MeasurementFilterTypeEnum.NHS35u:
+                case MeasurementFilterTypeEnum.NHS35uModified:
+                case MeasurementFilterTypeEnum.HighLevel:
+                case MeasurementFilterTypeEnum.HighLevelModified:
+                case MeasurementFilterTypeEnum.MediumLevel:
+                case MeasurementFilterTypeEnum.MediumLevelModified:
                 {
                     return new TestDataViewModel(measurementViewModel.Model, DisplayOptions);
                 }
                     
                 case MeasurementFilterTypeEnum.DualTymp:
                 case MeasurementFilterTypeEnum.Reflex:
+                case MeasurementFilterTypeEnum.TympReflex226Hz:
+                case MeasurementFilterTypeEnum.TympReflex1000Hz:
                 {
                     var dualTestData = measurementViewModel.Model;
                     if (dualTestData.HasEmptiedReflexes())
@@ -123,6 +147,8 @@ namespace DRATELIO.GuiViewModels.Printing
                 case MeasurementFilterTypeEnum.DualTympReflexDecay:
                 case MeasurementFilterTypeEnum.DualReflexDecay:
                 case MeasurementFilterTypeEnum.ReflexDecay:
+                case MeasurementFilterTypeEnum.ReflexDecayIPSI:
+                case MeasurementFilterTypeEnum.ReflexDecayCONTRA:
                 {
                     return new ReflexDecayStackViewModel(measurementViewModel.Model);
                 }
@@ -133,7 +159,10 @@ namespace DRATELIO.GuiViewModels.Printing
                 case MeasurementFilterTypeEnum.BoneConduction:
                 case MeasurementFilterTypeEnum.ChildAudiogram:
                 case MeasurementFilterTypeEnum.StandardAudiogram:
+                case MeasurementFilterTypeEnum.ToneAudiometryManual:
+                case MeasurementFilterTypeEnum.ToneAudiometryAutomatic:
                 case MeasurementFilterTypeEnum.Speech:
+                case MeasurementFilterTypeEnum.FreiburgerAudiometry:
                 case MeasurementFilterTypeEnum.HighFrequency:
                 {
                     var testDataViewModel = new TestDataViewModel(measurementViewModel.Model, DisplayOptions);
@@ -174,8 +203,11 @@ namespace DRATELIO.GuiViewModels.Printing
                 case MeasurementFilterTypeEnum.Tinnitus:
                 case MeasurementFilterTypeEnum.Stenger:
                 case MeasurementFilterTypeEnum.ABLB:
+                case MeasurementFilterTypeEnum.MlbAudiometry:
+                case MeasurementFilterTypeEnum.ToneDecayAudiometry:
                 case MeasurementFilterTypeEnum.Langenbeck:
                 case MeasurementFilterTypeEnum.SpeechInNoise:
+                case MeasurementFilterTypeEnum.QuickSinAudiometry:
                     return new TestDataViewModel(measurementViewModel.Model, DisplayOptions);
                 
                 case MeasurementFilterTypeEnum.None:
