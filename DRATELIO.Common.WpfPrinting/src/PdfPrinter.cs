@@ -1,6 +1,6 @@
 // Stand-in for the operating system's PDF printer, which this machine does not have: it keeps the
-// file name and page size it is given and writes the printed pages to the file as an XPS document
-// (no PDF conversion).
+// file name and page size it is given and writes the printed pages to the file (making its folder)
+// as an XPS document (no PDF conversion).
 using System.ComponentModel;
 using System.IO;
 using System.Printing;
@@ -42,6 +42,7 @@ namespace DRATELIO.Common.WpfPrinting
 
         public void Print(DocumentPaginator paginator)
         {
+            Directory.CreateDirectory(Path.GetDirectoryName(Filename));
             File.Delete(Filename);
             using (var xpsDocument = new XpsDocument(Filename, FileAccess.ReadWrite))
             {

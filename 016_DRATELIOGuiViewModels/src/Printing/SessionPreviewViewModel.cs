@@ -2,7 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
+using DRATELIO.GuiViewModels.Class;
 using DRATELIO.GuiViewModels.Navigation;
 using DRATELIO.GuiViewModels.PatientManagement;
 using DRATELIO.GuiViewModels.UserControls;
@@ -38,6 +40,9 @@ namespace DRATELIO.GuiViewModels.Printing
             m_reportSettings = reportSettings;
             PrintTemplateProvider = printTemplateProvider;
             DisplayOptions = displayOptions;
+            // The PDF printer, the preview's fallback, writes the file the PDF export would write.
+            var exportSettings = SettingsManager.Get<ExportSettings>();
+            PrintingService.PdfPrinter.Filename = Path.Combine(exportSettings.ExportDirectory, exportSettings.ToFileName(FileExtensions.Pdf, patientViewModel));
 
             AddDocument();
             UpdateContent();
