@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -35,28 +34,7 @@ namespace DRATELIO.Tests
     public class Part016Tests
     {
         // The settings pages read the process-wide settings manager; the default one loads WPF types.
-        private class InMemorySettings : ISettingsManager
-        {
-            private readonly ConcurrentDictionary<Type, object> m_settings = new ConcurrentDictionary<Type, object>();
-
-            public T Get<T>() where T : class, new() => (T)m_settings.GetOrAdd(typeof(T), _ => new T());
-
-            public void Save<T>() where T : class, new()
-            {
-            }
-        }
-
-        static Part016Tests()
-        {
-            try
-            {
-                SettingsManager.InjectInstance(new InMemorySettings());
-            }
-            catch (InvalidOperationException)
-            {
-                // Injected by another test class already.
-            }
-        }
+        static Part016Tests() => Part006Tests.UseDefaultSettings();
 
         private static DevicePatient Patient(string lastName, string id, Guid uniqueId) =>
             new DevicePatient { LastName = lastName, FirstName = "Max", Id = id, UniqueId = uniqueId };
