@@ -42,6 +42,16 @@ namespace DRATELIO.GeneralViewLib.Rendering
 				case MeasurementTypeEnum.TympanometryPlusStapedialReflex:
 				case MeasurementTypeEnum.OaeScreening:
 				case MeasurementTypeEnum.OaeDiagnostic:
+				case MeasurementTypeEnum.OtoacousticEmission:
+				case MeasurementTypeEnum.ToneAudiometry:
+				case MeasurementTypeEnum.SpeechAudiometry:
+				case MeasurementTypeEnum.QuickSinAudiometry:
+				case MeasurementTypeEnum.FreiburgerAudiometry:
+				case MeasurementTypeEnum.SisiAudiometry:
+				case MeasurementTypeEnum.ToneDecayAudiometry:
+				case MeasurementTypeEnum.AblbAudiometry:
+				case MeasurementTypeEnum.MlbAudiometry:
+				case MeasurementTypeEnum.LangenbeckAudiometry:
 					{
 						MainGrid.VerticalAlignment = System.Windows.VerticalAlignment.Top;
 						MeasurementViewLeft.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
@@ -59,6 +69,8 @@ namespace DRATELIO.GeneralViewLib.Rendering
 
 				case MeasurementTypeEnum.StapedialReflex:
 				case MeasurementTypeEnum.AbsoluteReflex:
+				case MeasurementTypeEnum.Reflex:
+				case MeasurementTypeEnum.ReflexDecay:
 					{
 						MainGrid.VerticalAlignment = System.Windows.VerticalAlignment.Top;
 						MeasurementViewLeft.HorizontalAlignment = System.Windows.HorizontalAlignment.Stretch;

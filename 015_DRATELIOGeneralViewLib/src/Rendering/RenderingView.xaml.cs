@@ -18,6 +18,8 @@ namespace DRATELIO.GeneralViewLib.Rendering
                Content = new SingleView(renderingContext);
                break;
             case ViewModeEnum.Dual:
+            case ViewModeEnum.TympanometryReflex:
+            case ViewModeEnum.Full:
                Content = new DualView(renderingContext);
                break;
             case ViewModeEnum.Mono:

@@ -35,11 +35,18 @@ namespace DRATELIO.GeneralViewLib.Rendering
             case MeasurementTypeEnum.SisiMcm:
             case MeasurementTypeEnum.Tonal:
             case MeasurementTypeEnum.TwinMode:
+            case MeasurementTypeEnum.SisiAudiometry:
+            case MeasurementTypeEnum.ToneDecayAudiometry:
+            case MeasurementTypeEnum.AblbAudiometry:
+            case MeasurementTypeEnum.MlbAudiometry:
+            case MeasurementTypeEnum.LangenbeckAudiometry:
                MainGrid.HorizontalAlignment = HorizontalAlignment.Center;
                MainGrid.VerticalAlignment = VerticalAlignment.Top;
                break;
 
             case MeasurementTypeEnum.Logoaudiometry:
+            case MeasurementTypeEnum.QuickSinAudiometry:
+            case MeasurementTypeEnum.FreiburgerAudiometry:
             case MeasurementTypeEnum.ReflexDecay:
             case MeasurementTypeEnum.ReflexThreshold:
                MainGrid.HorizontalAlignment = HorizontalAlignment.Stretch;
