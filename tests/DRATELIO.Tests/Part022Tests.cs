@@ -7,6 +7,8 @@ using DRATELIO.Common.TestData.Device;
 using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Common.TestData.Impedance.Measurements;
 using DRATELIO.Common.TestData.Interface;
+using DRATELIO.MeasurementViewModels;
+using DRATELIO.MeasurementViewModels.Audiometry;
 using DRATELIO.MeasurementViewModels.Class;
 using DRATELIO.ViewModelsLib.Class;
 using Xunit;
@@ -60,6 +62,24 @@ namespace DRATELIO.Tests
 
             Assert.Matches(@"^[^|]*:25\|[^|]*:15$", properties.Single(p => p.Item1 == "RightPtas").Item2);
             Assert.DoesNotContain(properties, p => p.Item1 == "LeftPtas");
+        }
+
+        [Fact]
+        public void ManualToneRecord_MarksTheFrequenciesOfEachConduction()
+        {
+            // Two ears as the devices write them: manual thresholds, air on the right, bone and insert phones on the left.
+            Tone Tone(EarSide earSide, ConductionTypes conduction) => new Tone { EarSide = earSide, ConductionTypes = conduction, ThresholdMethod = ThresholdMethodEnum.Manual, AvailableAirFrequencies = new[] { 1000 }, AvailableBoneFrequencies = new[] { 2000 } };
+            var builder = new TestDataBuilder(_ => "Tone");
+            builder.Initialize<IAudiometryMeasurements>(Created).AddDeviceInformation(new DeviceInformation { Id = DeviceEnum.MA28 });
+            builder.AddToneAudiometryItems(new[] { Tone(EarSide.Right, ConductionTypes.AC), Tone(EarSide.Left, ConductionTypes.BC), Tone(EarSide.Left, ConductionTypes.IP) });
+
+            // The settings view model that each ear's audiogram asks, as DeviceViewModel creates it from the record.
+            var settings = (AudiometryDeviceSettingsViewModel)DeviceSettingsViewModel.CreateFromTestData(builder.GetTestData());
+            bool[] Available(ConductionTypes conduction) => new[] { 1000, 2000, 750 }.Select(f => settings.IsFrequencyAvailable(f, false, conduction, ThresholdMethodEnum.Manual)).ToArray();
+
+            Assert.Equal(new[] { true, false, false }, Available(ConductionTypes.AC));
+            Assert.Equal(new[] { false, true, false }, Available(ConductionTypes.BC));
+            Assert.Equal(new[] { true, true, true }, Available(ConductionTypes.IP));
         }
 
         [Fact]

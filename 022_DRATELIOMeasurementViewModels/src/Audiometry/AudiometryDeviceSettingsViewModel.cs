@@ -59,12 +59,18 @@ namespace DRATELIO.MeasurementViewModels.Audiometry
                     {
                         case ConductionTypes.CptPrimary:
                         case ConductionTypes.CptConfirmation:
+                        case ConductionTypes.AC:
                             return tone?.AvailableAirFrequencies?.Contains(frequency) ?? isHardcodedFrequency;
                         case ConductionTypes.BonePrimary:
+                        case ConductionTypes.BC:
                             return tone?.AvailableBoneFrequencies?.Contains(frequency) ?? isHardcodedFrequency;
                         case ConductionTypes.BoneMasking:
                             return isHardcodedFrequency;
                         case ConductionTypes.MaskingCompleted:
+                        case ConductionTypes.IP:
+                        case ConductionTypes.FF:
+                        case ConductionTypes.None:
+                        case ConductionTypes.TEN:
                             return isHardcodedFrequency;
                     }
                     break;

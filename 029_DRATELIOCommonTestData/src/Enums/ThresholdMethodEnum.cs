@@ -24,12 +24,12 @@ namespace DRATELIO.Common.TestData.Enums
 
         // Names used by other parts.
         GinanClinical,
-        Normal,
         WeberHotBox,
         ManualWithoutResult,
         eThreshold,
 
         // Other names of the members above.
+        Normal = Manual,
         Hughson = HughsonWestlake,
         Automatic = HughsonWestlake
     }
