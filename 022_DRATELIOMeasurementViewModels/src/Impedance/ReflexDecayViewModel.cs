@@ -38,7 +38,7 @@ namespace DRATELIO.MeasurementViewModels.Impedance
         private ReflexDecay Model { get; }
         public override EarSide EarSide => Model.EarSide;
         public override double Frequency => Model.Frequency;
-        public string LocalizedFrequency => !(Model.StimulusType != StimulusType.Sweep && Model.StimulusType != StimulusType.Other)
+        public string LocalizedFrequency => !(Model.StimulusType != StimulusType.Sweep && Model.StimulusType != StimulusType.Other && Model.StimulusType != StimulusType.PureTone)
             ? $"{Model.Frequency} {LocalizedFrequencyUnit}"
             : Model.StimulusType.ToString();
 

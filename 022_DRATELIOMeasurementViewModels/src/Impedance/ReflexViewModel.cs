@@ -37,7 +37,7 @@ namespace DRATELIO.MeasurementViewModels.Impedance
         public override EarSide EarSide => Model.EarSide;
         public double TympanogramFrequency { get; }
         public override double Frequency => Model.Frequency;
-        public string LocalizedFrequency => (Model.StimulusType == StimulusType.Sweep) ? $"{Model.Frequency} {LocalizedFrequencyUnit}" : Model.StimulusType.ToString();
+        public string LocalizedFrequency => (Model.StimulusType == StimulusType.Sweep || Model.StimulusType == StimulusType.PureTone) ? $"{Model.Frequency} {LocalizedFrequencyUnit}" : Model.StimulusType.ToString();
 
         public override StimulusType StimulusType => Model.StimulusType;
 
