@@ -264,11 +264,12 @@ namespace DRATELIO.GuiViewModels
 
         /// <summary>
         /// A settings page that shows the given view under the given title; the export view shows and
-        /// edits the export settings.
+        /// edits the export settings, the display view the display settings.
         /// </summary>
         protected SettingsPageViewModel CreateSettingsPageViewModel(StringIDEnum titleId, FrameworkElement view)
             => new ViewSettingsPageViewModel(titleId, view, Enumerable.Empty<SettingsPageViewModel>(),
-                StringIDEnum.IDS_SETTINGS_EXPORT == titleId ? new ExportSettingsPageViewModel(SettingsManager.Get<ExportSettings>(), DialogService) : null);
+                StringIDEnum.IDS_SETTINGS_EXPORT == titleId ? new ExportSettingsPageViewModel(SettingsManager.Get<ExportSettings>(), DialogService)
+                : StringIDEnum.IDS_SETTINGS_DISPLAY == titleId ? new DisplaySettingsPageViewModel(SettingsManager.Get<GeneralSettings>()) : null);
 
         /// <summary>
         /// A settings group under the given title that holds the module's own settings pages of the group:
