@@ -403,7 +403,7 @@ namespace DRATELIO.GuiViewModels
             try
             {
                 Directory.CreateDirectory(exportSettings.ExportDirectory);
-                var target = Path.Combine(exportSettings.ExportDirectory, exportSettings.ToFileName(fileExtension, PatientViewModel));
+                var target = exportSettings.ToFilePath(fileExtension, PatientViewModel);
                 var session = PatientViewModel.SessionCollectionViewModel.CurrentSessionViewModel.GetModel();
                 await exporter.ExportAsync(target, PatientViewModel.Model, session);
             }

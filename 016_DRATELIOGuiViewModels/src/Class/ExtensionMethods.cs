@@ -40,6 +40,12 @@ namespace DRATELIO.GuiViewModels.Class
                 fileExtension,
                 patientViewModel);
 
+        /// <summary>
+        /// The file in the export folder that the exports and the print preview's PDF printer write.
+        /// </summary>
+        public static string ToFilePath(this ExportSettings exportSettings, string fileExtension, PatientViewModel patientViewModel)
+            => System.IO.Path.Combine(exportSettings.ExportDirectory, exportSettings.ToFileName(fileExtension, patientViewModel));
+
         public static string ToFileName(
             this FileNamePartEnum[] fileNameParts, 
             string delimiter,

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.IO;
 using System.Linq;
 using DRATELIO.GuiViewModels.Class;
 using DRATELIO.GuiViewModels.Navigation;
@@ -41,8 +40,7 @@ namespace DRATELIO.GuiViewModels.Printing
             PrintTemplateProvider = printTemplateProvider;
             DisplayOptions = displayOptions;
             // The PDF printer, the preview's fallback, writes the file the PDF export would write.
-            var exportSettings = SettingsManager.Get<ExportSettings>();
-            PrintingService.PdfPrinter.Filename = Path.Combine(exportSettings.ExportDirectory, exportSettings.ToFileName(FileExtensions.Pdf, patientViewModel));
+            PrintingService.PdfPrinter.Filename = SettingsManager.Get<ExportSettings>().ToFilePath(FileExtensions.Pdf, patientViewModel);
 
             AddDocument();
             UpdateContent();
