@@ -205,6 +205,10 @@ namespace DRATELIO.Tests
                 AssertNarrowBandOnAirRight(rig);
                 // It has no hardware signal or playback for ILTASS speech noise, so it does not offer it.
                 Assert.DoesNotContain(SignalType.SpeechNoiseIltass, audiometer.GetInterface<IAudiometerSettings>().SupportedSignals);
+                // Off, which it offers, silences the channel.
+                Assert.Contains(SignalType.Off, audiometer.GetInterface<IAudiometerSettings>().SupportedSignals);
+                masking.SignalType = SignalType.Off;
+                Assert.Equal(HardwareSignal.NoSignal, rig.Hardware.Outputs[rig.Hardware.Outputs.IndexOf(HardwareOutput.AirRight)].Signal.SignalType);
             }
             finally
             {

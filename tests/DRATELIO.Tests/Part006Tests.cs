@@ -11,11 +11,16 @@ using DRATELIO.Database.Adapter.AdiAdapter.Class;
 using DRATELIO.Database.Adapter.OtoAccessAdapter;
 using DRATELIO.DataManagement.Enums;
 using DRATELIO.DataManagement.Interface;
+using DRATELIO.Common.TestData.Class;
 using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Common.TestData.Interface;
 using DRATELIO.Database.Adapter.VolatileAdapter;
 using DRATELIO.SybeNo.Interface;
+using DRATELIO.MeasurementViewModels.Audiometry;
+using DRATELIO.MeasurementViewModels.Class;
+using DRATELIO.Settings.AllUsers.Categories;
 using DRATELIO.ViewModelsLib.Class;
+using DRATELIO.ViewModelsLib.Enums;
 using DratelioDatabase;
 using DratelioDatabase.Enums;
 using SELDAVEX.Common.DatabaseInterface;
@@ -110,6 +115,29 @@ namespace DRATELIO.Tests
             Assert.All(tones, t => Assert.Equal((ThresholdMethodEnum.Manual, "T1", InputTypesEnum.Undefined), (t.ThresholdMethod, t.DratelioDBIDMessen, t.SignalTypeMasking)));
             Assert.Equal(new[] { (1000, (int?)20) }, tones[0].Thresholds.Select(t => (t.Frequency, t.Intensity)));
             Assert.Equal(new[] { (1000, (int?)30), (2000, (int?)40) }, tones[1].Thresholds.Select(t => (t.Frequency, t.Intensity)));
+        }
+
+        [Fact]
+        public void Ma55Hl2Session_ShowsAsAToneAudiogramWithTheDefaultSymbols()
+        {
+            WriteDbf("patient", "PATNR:C:8 VERSNR:C:8", new[] { "P1", "" });
+            var head = WriteSession("T1", "T", "LL KL", "MA 55");
+            WriteDbf("ton", "IDMESSEN:C:8 FLGRT:L:1 FLGBL:L:1 SIGNALRT:C:4 SIGNALBL:C:4 SWRT:C:1 SWBL:C:1 PEGELRT:N:4 PEGELBL:N:4 ABGERK:C:5 REPORT:C:10",
+                new[] { "T1", "T", "F", "T5", "", "K", "", "100", "0", "", "HL2" });
+
+            // The record as the converter's session view model builds it for its preview and the clinic database.
+            var tones = new TestConverter(DratelioDb()).ConvertSession(head).Cast<IAudiometryMeasurements>().Single().ToneAudiometries.ToArray();
+            var builder = new TestDataBuilder(_ => "Tone");
+            builder.Initialize<IAudiometryMeasurements>(DateTimeOffset.Now).AddDeviceInformation(DratelioDb().GetDeviceInformationFromDratelioDb(head));
+            builder.AddToneAudiometryItems(tones);
+            var testData = builder.GetTestData();
+
+            Assert.Equal((ThresholdMethodEnum.SecondaryManual, ConditionEnum.Unaided), (tones.Single().ThresholdMethod, tones.Single().Condition));
+            Assert.Equal((MeasurementTypeEnum.ToneAudiometry, MeasurementFilterTypeEnum.ToneAudiometryManual), (testData.GetMeasurementType(), testData.GetMeasurementFilterType()));
+            var settings = (AudiometryDeviceSettingsViewModel)MeasurementViewModels.DeviceSettingsViewModel.CreateFromTestData(testData);
+            Assert.True(settings.IsFrequencyAvailable(1000, false, ConductionTypes.AC, ThresholdMethodEnum.SecondaryManual));
+            // Records without a symbol set of their own are drawn with the settings' default (International): the standard markers.
+            Assert.Equal(AudiogramSymbolSetEnum.International, MarkerProviderFactory.GetAudiometryMarkerProvider(SettingsManager.Get<GeneralSettings>().AudiogramSymbolSet).AudiogramSymbolSet);
         }
 
         [Fact]

@@ -284,7 +284,7 @@ namespace ZALNERO.Common.AudiometerCore.Audiometer2
             FilterType = signalState.FilterPriority.FirstOrDefault(
                 type => TransducerTypeExtensions.GetSupportsFilter(TransducerType, signalType, Converter.ConvertFilter(type)));
 
-            if ((OutputTransducer == OutputTransducer.Off) || (signalType == SignalType.None))
+            if ((OutputTransducer == OutputTransducer.Off) || (signalType == SignalType.None) || (signalType == SignalType.Off))
             {
                 // Fixed limits (HL -20 to 140, SPL 0 to 140, conversion 0) keep MaxLevel and
                 // MinLevel usable while the output is off or silent. A damping of 120 is neither

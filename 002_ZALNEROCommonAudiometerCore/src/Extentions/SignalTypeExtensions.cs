@@ -164,6 +164,7 @@ namespace ZALNERO.Common.AudiometerCore.Extentions
          switch(signalType)
          {
             case SignalType.None: return SignalType.None;
+            case SignalType.Off: return SignalType.Off;
             case SignalType.SinusTone:
             case SignalType.Warble:
             case SignalType.GroupModulatedTone:

@@ -55,6 +55,7 @@ namespace DRATELIO.MeasurementViewModels.Audiometry
             switch (thresholdMethod)
             {
                 case ThresholdMethodEnum.Normal:
+                case ThresholdMethodEnum.SecondaryManual:
                     switch (conductionType)
                     {
                         case ConductionTypes.CptPrimary:

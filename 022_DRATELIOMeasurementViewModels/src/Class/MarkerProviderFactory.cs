@@ -26,6 +26,7 @@ namespace DRATELIO.MeasurementViewModels.Class
         {
             switch (symbolSet)
             {
+                case AudiogramSymbolSetEnum.International:
                 case AudiogramSymbolSetEnum.Standard:
                     return StandardMarkerProvider;
                 case AudiogramSymbolSetEnum.UK:

@@ -23,13 +23,11 @@ namespace DRATELIO.Common.TestData.Enums
         /// </summary>
         Aided,
 
-        // Names used by other parts.
-        Discomfort,
-
         // Other names of the members above.
         Unspecified = Undefined,
         UnAided = Unaided,
         Normal = Unaided,
+        Discomfort = Unaided,
         RIC = Aided,
         AttenuationActive = Aided,
         Unmasked = Aided

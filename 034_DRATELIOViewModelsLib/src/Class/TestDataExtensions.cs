@@ -58,7 +58,7 @@ namespace DRATELIO.ViewModelsLib.Class {
 
             var audiometryMeasurements = testData?.Get<IAudiometryMeasurements>();
             if (audiometryMeasurements != null) {
-                if (audiometryMeasurements.HasManualToneAudiometry || audiometryMeasurements.HasAutomaticToneAudiometry) {
+                if (audiometryMeasurements.HasManualToneAudiometry || audiometryMeasurements.HasSecondaryManualToneAudiometry || audiometryMeasurements.HasAutomaticToneAudiometry) {
                     return MeasurementTypeEnum.ToneAudiometry;
                 }
 
@@ -168,7 +168,7 @@ namespace DRATELIO.ViewModelsLib.Class {
 
             var audiometryMeasurements = testData?.Get<IAudiometryMeasurements>();
             if (audiometryMeasurements != null) {
-                var hasManualToneAudiometry = audiometryMeasurements.HasManualToneAudiometry;
+                var hasManualToneAudiometry = audiometryMeasurements.HasManualToneAudiometry || audiometryMeasurements.HasSecondaryManualToneAudiometry;
                 var hasAutomaticToneAudiometry = audiometryMeasurements.HasAutomaticToneAudiometry;
                 var hasSpeechAudiometry = audiometryMeasurements.HasSpeechAudiometry;
                 var hasQuickSinAudiometry = audiometryMeasurements.HasQuickSinAudiometry;
