@@ -316,6 +316,8 @@ namespace DRATELIO.ViewModelsLib.Class
                 case DeviceEnum.Eros:
                 case DeviceEnum.TestDeviceRemote:
                 case DeviceEnum.Tesla:
+                case DeviceEnum.TympStar:
+                case DeviceEnum.Zodiac:
                     return false;
                 case DeviceEnum.TouchTymp:
                     return true;
