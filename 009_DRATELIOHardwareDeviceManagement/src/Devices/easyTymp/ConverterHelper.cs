@@ -312,7 +312,7 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.easyTymp
             // ShortsTone, LongPureTone and ChirpTone are accepted, matched exactly; ChirpTone is
             // then stored as LongPureTone. Any other text keeps NonlinearTone, and when several
             // Stimulus children are present, the last accepted one wins.
-            if (null != xmlGrowthReflex) { for (var i = 0; i < xmlGrowthReflex.ChildNodes.Count; i++) { switch (xmlGrowthReflex.ChildNodes[i].Name) { case "Stimulus": var stimuli = xmlGrowthReflex.ChildNodes[i].InnerText; if (StimulusType.PureTone.ToString() == stimuli || StimulusType.ShortsTone.ToString() == stimuli || StimulusType.LongPureTone.ToString() == stimuli || StimulusType.ChirpTone.ToString() == stimuli) { stimulusType = (StimulusType)Enum.Parse(typeof(StimulusType), stimuli); if (StimulusType.ChirpTone == stimulusType) { stimulusType = StimulusType.LongPureTone; } } break; } } }
+            if (null != xmlGrowthReflex) { for (var i = 0; i < xmlGrowthReflex.ChildNodes.Count; i++) { switch (xmlGrowthReflex.ChildNodes[i].Name) { case "Stimulus": var stimuli = xmlGrowthReflex.ChildNodes[i].InnerText; if (nameof(StimulusType.PureTone) == stimuli || StimulusType.ShortsTone.ToString() == stimuli || StimulusType.LongPureTone.ToString() == stimuli || StimulusType.ChirpTone.ToString() == stimuli) { stimulusType = (StimulusType)Enum.Parse(typeof(StimulusType), stimuli); if (StimulusType.ChirpTone == stimulusType) { stimulusType = StimulusType.LongPureTone; } } break; } } }
 
 
             foreach (var subReflex in reflexMeasurement.SubReflexList)
