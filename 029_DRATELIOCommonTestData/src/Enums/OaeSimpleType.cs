@@ -21,12 +21,6 @@ namespace DRATELIO.Common.TestData.Enums
         /// <summary>
         ///  Transient evoked oae measurement.
         /// </summary>
-        TE,
-
-        // Other names of the members above.
-        Dp = DP,
-        Distorsion = DP,
-        Transient = TE,
-        Top = TE
+        TE
     }
 }

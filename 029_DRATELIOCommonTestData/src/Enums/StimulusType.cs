@@ -57,12 +57,9 @@ namespace DRATELIO.Common.TestData.Enums
         TonePure = PureTone,
         Frequency = PureTone,
         Broadband = BB,
-        HighPassNoise = HP,
-        LowPassNoise = LP,
         WideBandNoise = BB,
         WBN = BB,
         NarrowBandNoise = WB,
-        NarrowbandNoise = WB,
         NBN = WB,
         Ipsi = Ipsilateral
     }

@@ -102,7 +102,6 @@ namespace DRATELIO.Common.TestData.Enums
         Null = Undefined,
         Threshold = HL,
         HearingLoss = HL,
-        MeasurementResults = HL,
-        Sprachverstaendlichkeit = WRS
+        MeasurementResults = HL
     }
 }

@@ -236,10 +236,6 @@ namespace DRATELIO.Common.TestData.Enums
         UnIntialized,
         IowProbe,
         CIR55,
-        IowaProbe,
-
-        // Other names of the members above.
-        EarTone3A = EAR3A,
-        aTDH39 = TDH39
+        IowaProbe
     }
 }

@@ -191,9 +191,9 @@ namespace DRATELIO.ViewModelsLib.Class
         {
             switch (oaeSimpleType)
             {
-                case OaeSimpleType.Top:
+                case OaeSimpleType.TE:
                     return LanguageReader.Instance?.GetString(StringIDEnum.TEOAEs_measurement, false);
-                case OaeSimpleType.Dp:
+                case OaeSimpleType.DP:
                     return LanguageReader.Instance?.GetString(StringIDEnum.Measure_DPOAE, false);
             }
             return string.Empty;

@@ -51,8 +51,8 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
         #region ITabItem
 
         public string Header => LanguageReader.Instance.GetString(StringIDEnum.IDS_OtoacousticEmission ,false);
-        public string? SubHeader1 => OaeSimpleType.Distorsion.ToString() + " " + Header;
-        public string? SubHeader2 => OaeSimpleType.Transient.ToString() + " " + Header;
+        public string? SubHeader1 => "Distorsion " + Header;
+        public string? SubHeader2 => "Transient " + Header;
 
         #endregion
 
