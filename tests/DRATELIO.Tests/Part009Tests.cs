@@ -418,8 +418,8 @@ namespace DRATELIO.Tests
                 var tympanogram = Assert.Single(impedance.Tympanograms);
                 Assert.Equal((50, (MeasurementStatus?)MeasurementStatus.Pass, -100.0), (tympanogram.PumpSpeed, tympanogram.Status, tympanogram.NormativeBox.MinPressure));
                 Assert.Equal(new[] { 0.5, 0.6 }, tympanogram.YAxisData);
-                Assert.Equal(new[] { (85.0, 85.0, 105.0, (MeasurementStatus?)MeasurementStatus.Refer), (105, 85, 105, MeasurementStatus.Pass) },
-                    impedance.Reflexes.Select(r => (r.Level, r.StartLevel, r.EndLevel, r.Status)));
+                Assert.Equal(new[] { (85.0, 85.0, 105.0, (MeasurementStatus?)MeasurementStatus.Refer, StimulusType.PureTone), (105, 85, 105, MeasurementStatus.Pass, StimulusType.PureTone) },
+                    impedance.Reflexes.Select(r => (r.Level, r.StartLevel, r.EndLevel, r.Status, r.StimulusType)));
                 Assert.False(patient.TestDataList[1].HasData<IImpedanceMeasurements>());
             }
             finally
