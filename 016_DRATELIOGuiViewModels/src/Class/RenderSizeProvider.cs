@@ -56,6 +56,11 @@ namespace DRATELIO.GuiViewModels.Class
 						case MeasurementTypeEnum.SpeechFollowup:
 						case MeasurementTypeEnum.Srt:
 						case MeasurementTypeEnum.QuickSin:
+						case MeasurementTypeEnum.Sisi:
+						case MeasurementTypeEnum.Tympanometry:
+						case MeasurementTypeEnum.EtfIntact:
+						case MeasurementTypeEnum.EtfPerforated:
+						case MeasurementTypeEnum.Langenbeck:
 							return PrintoutSize;
 						case MeasurementTypeEnum.PureTone:
 							switch (testData.DeviceViewModel.SettingsViewModel.ViewMode)
@@ -78,6 +83,8 @@ namespace DRATELIO.GuiViewModels.Class
 										? SingleAudiogramWithTablePrintoutSize
 										: SingleAudiogramPrintoutSize;
 								case ViewModeEnum.SideBySide:
+								case ViewModeEnum.Stacked:
+								case ViewModeEnum.Mono:
 									return testData.ShowMask
 										? DualAudiogramWithTablePrintoutSize
 										: DualAudiogramPrintoutSize;
@@ -108,6 +115,10 @@ namespace DRATELIO.GuiViewModels.Class
 										+ testData.SpeechAudiometryTableRowCount * TableRowPrintoutSize.Height
 									};
 								case Common.TestData.Enums.DisplayTypeEnum.InLine:
+								case Common.TestData.Enums.DisplayTypeEnum.Graph:
+								case Common.TestData.Enums.DisplayTypeEnum.Complete:
+								case Common.TestData.Enums.DisplayTypeEnum.OldDinNotation:
+								case Common.TestData.Enums.DisplayTypeEnum.SpeechMiddle:
 									return SingleSpeechAudiogramPrintoutSize;
 								case Common.TestData.Enums.DisplayTypeEnum.Unknown:
 								case Common.TestData.Enums.DisplayTypeEnum.SideBySide:
@@ -122,6 +133,8 @@ namespace DRATELIO.GuiViewModels.Class
 							{
 								case Common.TestData.Enums.DisplayTypeEnum.Table:
 								case Common.TestData.Enums.DisplayTypeEnum.InLine:
+								case Common.TestData.Enums.DisplayTypeEnum.Audiogram:
+								case Common.TestData.Enums.DisplayTypeEnum.Graph:
 									var numberOfTableRows = testData.FreiburgerAudiometryTableRowCount;
 									return numberOfTableRows > 0
 										? new Size
@@ -142,6 +155,7 @@ namespace DRATELIO.GuiViewModels.Class
 							switch (testData.DeviceViewModel.SettingsViewModel.DisplayType)
 							{
 								case Common.TestData.Enums.DisplayTypeEnum.Table:
+								case Common.TestData.Enums.DisplayTypeEnum.eDiagnostics:
 									return new()
 									{
 										Height = QuickSinTableBasePrintoutSize.Height
