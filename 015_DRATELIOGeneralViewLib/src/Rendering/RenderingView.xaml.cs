@@ -20,6 +20,7 @@ namespace DRATELIO.GeneralViewLib.Rendering
             case ViewModeEnum.Dual:
             case ViewModeEnum.TympanometryReflex:
             case ViewModeEnum.Full:
+            case ViewModeEnum.Tympanometry:
                Content = new DualView(renderingContext);
                break;
             case ViewModeEnum.Mono:
