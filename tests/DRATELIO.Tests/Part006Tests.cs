@@ -126,9 +126,10 @@ namespace DRATELIO.Tests
                 new[] { "T1", "T", "F", "T5", "", "K", "", "100", "0", "", "HL2" });
 
             // The record as the converter's session view model builds it for its preview and the clinic database.
-            var tones = new TestConverter(DratelioDb()).ConvertSession(head).Cast<IAudiometryMeasurements>().Single().ToneAudiometries.ToArray();
+            var dratelioDb = DratelioDb();
+            var tones = new TestConverter(dratelioDb).ConvertSession(head).Cast<IAudiometryMeasurements>().Single().ToneAudiometries.ToArray();
             var builder = new TestDataBuilder(_ => "Tone");
-            builder.Initialize<IAudiometryMeasurements>(DateTimeOffset.Now).AddDeviceInformation(DratelioDb().GetDeviceInformationFromDratelioDb(head));
+            builder.Initialize<IAudiometryMeasurements>(DateTimeOffset.Now).AddDeviceInformation(dratelioDb.GetDeviceInformationFromDratelioDb(head));
             builder.AddToneAudiometryItems(tones);
             var testData = builder.GetTestData();
 
