@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using DRATELIO.AudiometryControlLib.Class;
 using DRATELIO.AudiometryControlLib.PlotElements;
 using DRATELIO.Common.TestData.Enums;
+using DRATELIO.TranslationLib;
 using DRATELIO.ViewModelsLib.Interface;
 using Xunit;
 
@@ -63,6 +65,15 @@ namespace DRATELIO.Tests
 
             Assert.Equal((1000, 40.0), strategy.GetClosestTone((1100, 42), 500, 0));
             Assert.Equal((500, 0.0), strategy.GetClosestTone((12000, 42), 500, 0));
+        }
+
+        [Fact]
+        public void SpeechDiagram_LevelAxisCarriesTheUnitOfTheTest()
+        {
+            string LevelAxisTitle(LevelUnit levelUnit) => AxisFactory.CreateSpeechDiagramAxes(levelUnit).First().Title;
+
+            Assert.EndsWith($"[{LanguageReader.Instance.GetString(StringIDEnum.IDS_UNIT_DBHL, false)}]", LevelAxisTitle(LevelUnit.HL));
+            Assert.EndsWith($"[{LanguageReader.Instance.GetString(StringIDEnum.IDS_UNIT_DBSPL, false)}]", LevelAxisTitle(LevelUnit.SPL));
         }
     }
 }

@@ -191,9 +191,9 @@ namespace DRATELIO.ViewModelsLib.Class
         {
             switch (oaeSimpleType)
             {
-                case OaeSimpleType.TE:
+                case OaeSimpleType.Top:
                     return LanguageReader.Instance?.GetString(StringIDEnum.TEOAEs_measurement, false);
-                case OaeSimpleType.DP:
+                case OaeSimpleType.Dp:
                     return LanguageReader.Instance?.GetString(StringIDEnum.Measure_DPOAE, false);
             }
             return string.Empty;
@@ -1002,6 +1002,10 @@ namespace DRATELIO.ViewModelsLib.Class
         {
             switch (levelUnit)
             {
+                case LevelUnit.HL:
+                    return LanguageReader.Instance.GetString(StringIDEnum.IDS_UNIT_DBHL, false);
+                case LevelUnit.SPL:
+                    return LanguageReader.Instance.GetString(StringIDEnum.IDS_UNIT_DBSPL, false);
                 case LevelUnit.Unitless:
                     return string.Empty;
                 case LevelUnit.Daca:
