@@ -11,6 +11,7 @@ using DRATELIO.Database.Adapter.AdiAdapter.Class;
 using DRATELIO.Database.Adapter.OtoAccessAdapter;
 using DRATELIO.DataManagement.Enums;
 using DRATELIO.DataManagement.Interface;
+using DRATELIO.Integration.Gdt;
 using DRATELIO.Common.TestData.Class;
 using DRATELIO.Common.TestData.Enums;
 using DRATELIO.Common.TestData.Interface;
@@ -106,15 +107,27 @@ namespace DRATELIO.Tests
                 new[] { "T2", "T", "F", "T5", "", "K", "", "60", "0", "", "" },
                 new[] { "T1", "T", "F", "T7", "", "K", "", "120", "0", "", "" },
                 new[] { "T1", "T", "F", "T5", "", "K", "", "100", "0", "", "" },
-                new[] { "T1", "F", "T", "", "T5", "", "B", "0", "80", "", "" });
+                new[] { "T1", "F", "T", "", "T5", "", "B", "0", "80", "", "" },
+                new[] { "T1", "T", "F", "T5", "", "M", "", "180", "0", "", "" });
 
             var converter = new TestConverter(DratelioDb());
             var tones = converter.ConvertSession(head).Cast<IAudiometryMeasurements>().Single().ToneAudiometries.ToArray();
 
-            Assert.Equal(new[] { (EarSide.Left, ConductionTypes.BC), (EarSide.Right, ConductionTypes.AC) }, tones.Select(t => (t.EarSide, t.ConductionTypes)));
+            Assert.Equal(new[] { (EarSide.Left, ConductionTypes.BC), (EarSide.Right, ConductionTypes.AC), (EarSide.Right, ConductionTypes.None) }, tones.Select(t => (t.EarSide, t.ConductionTypes)));
             Assert.All(tones, t => Assert.Equal((ThresholdMethodEnum.Manual, "T1", InputTypesEnum.Undefined), (t.ThresholdMethod, t.DratelioDBIDMessen, t.SignalTypeMasking)));
             Assert.Equal(new[] { (1000, (int?)20) }, tones[0].Thresholds.Select(t => (t.Frequency, t.Intensity)));
             Assert.Equal(new[] { (1000, (int?)30), (2000, (int?)40) }, tones[1].Thresholds.Select(t => (t.Frequency, t.Intensity)));
+
+            // The GDT export groups the session's tones as GdtExporter.Export does.
+            var gdtFile = new GdtFile(XGdt.Version21, ((int)GdtFileFormatEnum.CP437).ToString());
+            foreach (var group in tones.GroupBy(t => (t.ConductionTypes, t.Condition.GetValueOrDefault(), t.MeasurementType)))
+            {
+                gdtFile.AddAudiometrieMeasurements(group.ToArray());
+            }
+            Assert.True(gdtFile.Save(Path.Combine(m_dir, "Result.gdt")));
+            var lines = File.ReadAllLines(Path.Combine(m_dir, "Result.gdt")).Select(l => l.Substring(3)).ToArray();
+            Assert.Contains("8411Audiometrie LL-MCL", lines);
+            Assert.Contains("8438(RE,LL,N,1000,70,-20)", lines);
         }
 
         [Fact]

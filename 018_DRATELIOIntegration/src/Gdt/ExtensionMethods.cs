@@ -90,6 +90,8 @@ namespace DRATELIO.Integration.Gdt
       switch (tone.ConductionTypes)
       {
         case ConductionTypes.AC:
+        case ConductionTypes.IP:
+        case ConductionTypes.None:
         case ConductionTypes.HR_Spkr:
           return GdtConductionType.LL;
         case ConductionTypes.BC:
@@ -109,6 +111,7 @@ namespace DRATELIO.Integration.Gdt
     {
       switch (tone.MeasurementType)
       {
+        case SubMeasurementTypesEnum.Undefined:
         case SubMeasurementTypesEnum.Threshold:
         case SubMeasurementTypesEnum.Discomfort:
           return hasAutomaticToneAudiometry ? " HW" : string.Empty;

@@ -86,6 +86,7 @@ namespace DRATELIO.Common.TestData.Enums
         eOther,
         eSpeech,
         eSpeechInNoise,
+        Unknown,
 
         // Other names of the members above.
         Mcl = MCL,
@@ -98,7 +99,6 @@ namespace DRATELIO.Common.TestData.Enums
         Uncomfortable = UCL,
         Unspecified = Undefined,
         None = Undefined,
-        Unknown = Undefined,
         Null = Undefined,
         Threshold = HL,
         HearingLoss = HL,
