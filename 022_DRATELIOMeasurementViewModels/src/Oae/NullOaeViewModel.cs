@@ -27,7 +27,7 @@ namespace DRATELIO.MeasurementViewModels.Oae
 
         public static NullOaeViewModel Create(EarSide earSide, InstrumentGraphType instrumentGraphType)
         {
-            return new NullOaeViewModel(earSide, OaeSimpleType.DP, instrumentGraphType, OaeProtocolType.Automatic, false,
+            return new NullOaeViewModel(earSide, OaeSimpleType.Dp, instrumentGraphType, OaeProtocolType.Automatic, false,
                 Enumerable.Empty<double>());
         }
     }

@@ -21,6 +21,12 @@ namespace DRATELIO.Common.TestData.Enums
         /// <summary>
         ///  Transient evoked oae measurement.
         /// </summary>
-        TE
+        TE,
+
+        // Other names of the members above.
+        Dp = DP,
+        Distorsion = DP,
+        Transient = TE,
+        Top = TE
     }
 }

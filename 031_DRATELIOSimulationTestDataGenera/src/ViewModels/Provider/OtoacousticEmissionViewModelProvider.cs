@@ -51,8 +51,8 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
         #region ITabItem
 
         public string Header => LanguageReader.Instance.GetString(StringIDEnum.IDS_OtoacousticEmission ,false);
-        public string? SubHeader1 => "Distorsion " + Header;
-        public string? SubHeader2 => "Transient " + Header;
+        public string? SubHeader1 => nameof(OaeSimpleType.Distorsion) + " " + Header;
+        public string? SubHeader2 => nameof(OaeSimpleType.Transient) + " " + Header;
 
         #endregion
 
