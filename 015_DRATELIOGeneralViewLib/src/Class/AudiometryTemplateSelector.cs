@@ -144,6 +144,7 @@ namespace DRATELIO.GeneralViewLib.Class
                                 default:
                                     throw new InvalidEnumArgumentException(nameof(MeasurementView.VisualizationType));
                             }
+                        case MeasurementTypeEnum.LangenbeckAudiometry:
                         case MeasurementTypeEnum.AudiometryHighFrequency:
                             switch (visualizationType)
                             {
