@@ -6,6 +6,7 @@ using DRATELIO.Common.TestData.Audiometry;
 using DRATELIO.Common.TestData.Class;
 using DRATELIO.Common.TestData.Device;
 using DRATELIO.Common.TestData.Enums;
+using DRATELIO.Common.TestData.Impedance.Measurements;
 using DRATELIO.Common.TestData.Interface;
 using DRATELIO.Database.Xml.Noah.Measurements;
 using DRATELIO.GuiViewModels.UserControls;
@@ -84,8 +85,12 @@ namespace DRATELIO.Tests
             var toneDecay = new ToneDecayViewModelProvider();
             var sisi = new SisiViewModelProvider(Device);
             new TestViewModelProvider[] { mlb, toneDecay }.ToList().ForEach(p => p.Reset(Device));
+            // A Zodiac's (one colour) ETF intact record with Valsalva first; made here, as the form's curves are WPF points.
+            var etf = new TestDataBuilder<IImpedanceMeasurements>(_ => "EtfIntact", MessageLogger.Instance).CreateNewTestData(DateTime.Now);
+            etf.AddDeviceInformation(new DeviceInformation { Id = DeviceEnum.Zodiac });
+            etf.AddETF1Items(new[] { new ETF1 { EarSide = EarSide.Right, ValsalvaFirst = true } });
             var impedance = new TestDataBuilder<IImpedanceMeasurements>(_ => "Impedance", MessageLogger.Instance).CreateNewTestData(DateTime.Now).GetTestData();
-            var saved = new[] { impedance, Build<IAudiometryMeasurements>(mlb), Build<IAudiometryMeasurements>(toneDecay), Build<IAudiometryMeasurements>(sisi) };
+            var saved = new[] { impedance, Build<IAudiometryMeasurements>(mlb), Build<IAudiometryMeasurements>(toneDecay), Build<IAudiometryMeasurements>(sisi), etf.GetTestData() };
 
             // As MainWindowViewModel.GetAllTestDataBytes and LoadTestData.
             var buffer = new SerialBuffer<byte>(saved.ToBytes(12));
@@ -97,13 +102,15 @@ namespace DRATELIO.Tests
             var loadedMlb = new MlbViewModelProvider();
             var loadedToneDecay = new ToneDecayViewModelProvider();
             var loadedSisi = new SisiViewModelProvider(Device);
-            new TestViewModelProvider[] { loadedMlb, loadedToneDecay, loadedSisi }.ToList().ForEach(p => p.Load(loaded));
+            var loadedEtf = new EtfIntactViewModelProvider(Device);
+            new TestViewModelProvider[] { loadedMlb, loadedToneDecay, loadedSisi, loadedEtf }.ToList().ForEach(p => p.Load(loaded));
 
             Assert.Equal(Intensities(saved[1]), Intensities(Build<IAudiometryMeasurements>(loadedMlb)));
             Assert.Equal(Durations(saved[2]), Durations(Build<IAudiometryMeasurements>(loadedToneDecay)));
             var results = Build<IAudiometryMeasurements>(loadedSisi).Get<IAudiometryMeasurements>().SisiAudiometries.SelectMany(s => s.Results).ToArray();
             Assert.Equal(saved[3].Get<IAudiometryMeasurements>().SisiAudiometries.SelectMany(s => s.Results).Select(r => r.Intensity), results.Select(r => r.Intensity));
             Assert.All(results, r => Assert.Equal(r.RecognizedCount * 100 / r.GivenCount, r.Percentage));
+            Assert.Equal(CurvesColorEnum.Valsalva, loadedEtf.ETFIntactFormViewModelRight.CurvesColorMode);
         }
 
         private static IEnumerable<int> Intensities(ITestData testData) =>

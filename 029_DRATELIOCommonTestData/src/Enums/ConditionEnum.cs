@@ -24,7 +24,7 @@ namespace DRATELIO.Common.TestData.Enums
         Aided,
 
         // Other names of the members above.
-        Unspecified = Undefined,
+        Unspecified = Unaided,
         UnAided = Unaided,
         Normal = Unaided,
         Discomfort = Unaided,

@@ -101,7 +101,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
             }
 
             Model = model;
-            m_curvesColorMode = supportsMultipleColors && model.ValsalvaFirst ? CurvesColorEnum.Valsalva : CurvesColorEnum.Swallow;
+            m_curvesColorMode = model.ValsalvaFirst ? CurvesColorEnum.Valsalva : CurvesColorEnum.Swallow;
             OnPropertyChanged(nameof(CurvesColorMode));
             OnPropertyChanged(nameof(PumpSpeed));
             FormIsEnabled = true;
