@@ -108,12 +108,13 @@ namespace DRATELIO.Tests
                 new[] { "T1", "T", "F", "T7", "", "K", "", "120", "0", "", "" },
                 new[] { "T1", "T", "F", "T5", "", "K", "", "100", "0", "", "" },
                 new[] { "T1", "F", "T", "", "T5", "", "B", "0", "80", "", "" },
-                new[] { "T1", "T", "F", "T5", "", "M", "", "180", "0", "", "" });
+                new[] { "T1", "T", "F", "T5", "", "M", "", "180", "0", "", "" },
+                new[] { "T1", "T", "T", "T5", "T5", "F", "F", "120", "120", "", "B" });
 
             var converter = new TestConverter(DratelioDb());
             var tones = converter.ConvertSession(head).Cast<IAudiometryMeasurements>().Single().ToneAudiometries.ToArray();
 
-            Assert.Equal(new[] { (EarSide.Left, ConductionTypes.BC), (EarSide.Right, ConductionTypes.AC), (EarSide.Right, ConductionTypes.None) }, tones.Select(t => (t.EarSide, t.ConductionTypes)));
+            Assert.Equal(new[] { (EarSide.Left, ConductionTypes.BC), (EarSide.Right, ConductionTypes.AC), (EarSide.Right, ConductionTypes.None), (EarSide.Binaural, ConductionTypes.FF) }, tones.Select(t => (t.EarSide, t.ConductionTypes)));
             Assert.All(tones, t => Assert.Equal((ThresholdMethodEnum.Manual, "T1", InputTypesEnum.Undefined), (t.ThresholdMethod, t.DratelioDBIDMessen, t.SignalTypeMasking)));
             Assert.Equal(new[] { (1000, (int?)20) }, tones[0].Thresholds.Select(t => (t.Frequency, t.Intensity)));
             Assert.Equal(new[] { (1000, (int?)30), (2000, (int?)40) }, tones[1].Thresholds.Select(t => (t.Frequency, t.Intensity)));
@@ -128,6 +129,7 @@ namespace DRATELIO.Tests
             var lines = File.ReadAllLines(Path.Combine(m_dir, "Result.gdt")).Select(l => l.Substring(3)).ToArray();
             Assert.Contains("8411Audiometrie LL-MCL", lines);
             Assert.Contains("8438(RE,LL,N,1000,70,-20)", lines);
+            Assert.Contains("8438(RL,FF,N,1000,40,-20)", lines);
         }
 
         [Fact]

@@ -78,6 +78,7 @@ namespace DRATELIO.Integration.Gdt
           return "LI";
         case EarSide.Right:
           return "RE";
+        case EarSide.Binaural:
         case EarSide.Soundfield:
           return "RL";
         default:
