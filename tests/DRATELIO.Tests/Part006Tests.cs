@@ -102,7 +102,7 @@ namespace DRATELIO.Tests
         {
             WriteDbf("patient", "PATNR:C:8 VERSNR:C:8", new[] { "P1", "" });
             var head = WriteSession("T1", "T", "LL KL", "MA 42");
-            // Level columns hold (dB HL + 20) * 2; SW codes K = air, B = bone conduction.
+            // Level columns hold (dB HL + 20) * 2; SW codes K = air, B = bone conduction, M = MCL, F = free field; REPORT B marks a binaural row.
             WriteDbf("ton", "IDMESSEN:C:8 FLGRT:L:1 FLGBL:L:1 SIGNALRT:C:4 SIGNALBL:C:4 SWRT:C:1 SWBL:C:1 PEGELRT:N:4 PEGELBL:N:4 ABGERK:C:5 REPORT:C:10",
                 new[] { "T2", "T", "F", "T5", "", "K", "", "60", "0", "", "" },
                 new[] { "T1", "T", "F", "T7", "", "K", "", "120", "0", "", "" },

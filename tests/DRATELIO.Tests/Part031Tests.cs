@@ -20,7 +20,7 @@ using Xunit;
 
 namespace DRATELIO.Tests
 {
-    // The generator's tabs whose view models load without WPF: OAE, QuickSIN, SISI, MLB and tone decay; the others
+    // The generator's tabs whose view models load without WPF: OAE, QuickSIN, SISI, MLB, tone decay and ETF intact; the others
     // build their displays from WPF types, so their rules are tested through the generators they call.
     public class Part031Tests
     {

@@ -88,7 +88,8 @@ namespace DRATELIO.AudiometryControlLib.Class
         {
             var speechAudiometryViewModel =
                 lhsViewModel.AnySpeechAudiometryViewModel ?? rhsViewModel.AnySpeechAudiometryViewModel;
-            var speechAudiogramViewModel = CreateSpeechAudiogramViewModel(speechAudiometryViewModel.LevelUnit);
+            var speechAudiogramViewModel = CreateSpeechAudiogramViewModel(
+                speechAudiometryViewModel?.LevelUnit ?? Common.TestData.Enums.LevelUnit.HL);
             speechAudiogramViewModel.SetupSingleView(lhsViewModel, rhsViewModel);
 
             return speechAudiogramViewModel;

@@ -347,7 +347,8 @@ namespace DRATELIO.AudiometryControlLib.Class
 				SubMeasurementTypesEnum.FreiburgerItem == item1.SubMeasurementType)
 				return true;
 
-			throw new InvalidEnumArgumentException(nameof(item2.SubMeasurementType));
+			// do connect the items of a speech curve (numbers, words, SRT, WRS, MCL, UCL)
+			return true;
 		}
 	}
 

@@ -151,6 +151,8 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
 					case SubMeasurementTypesEnum.Warble:
 					case SubMeasurementTypesEnum.Tinnitus:
 					case SubMeasurementTypesEnum.Stsb:
+					case SubMeasurementTypesEnum.Words:
+					case SubMeasurementTypesEnum.Numbers:
 						return false;
 					case SubMeasurementTypesEnum.SpeechAudiometrySrt:
 					case SubMeasurementTypesEnum.SpeechAudiometriePressfree:

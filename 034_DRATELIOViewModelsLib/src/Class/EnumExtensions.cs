@@ -1003,6 +1003,7 @@ namespace DRATELIO.ViewModelsLib.Class
             switch (levelUnit)
             {
                 case LevelUnit.HL:
+                case LevelUnit.SNHLdB:
                     return LanguageReader.Instance.GetString(StringIDEnum.IDS_UNIT_DBHL, false);
                 case LevelUnit.SPL:
                     return LanguageReader.Instance.GetString(StringIDEnum.IDS_UNIT_DBSPL, false);
