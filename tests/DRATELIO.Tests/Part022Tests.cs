@@ -94,6 +94,9 @@ namespace DRATELIO.Tests
                 // A plain circle for the threshold, a circle with the no-response arrow otherwise.
                 Assert.Equal((OxyPlot.MarkerType.Circle, 0), (heard.Shape, heard.ScreenPoints.Length));
                 Assert.NotEmpty(notHeard.ScreenPoints);
+                // An insert-phone point takes the air-conduction symbol.
+                var insert = provider.GetMarkerItem(EarSide.Right, ConductionTypes.IP, ConditionEnum.Unaided, SubMeasurementTypesEnum.HL, ToneAudiometryStatus.Heard, false);
+                Assert.Equal((heard.Shape, heard.ScreenPoints.Length), (insert.Shape, insert.ScreenPoints.Length));
             }
 
             var none = MarkerProviderFactory.GetAudiometryMarkerProvider(AudiogramSymbolSetEnum.None);

@@ -73,9 +73,10 @@ namespace DRATELIO.Tests
         {
             var provider = new QuickSinViewModelProvider(Device, new TestDataBuilder<IAudiometryMeasurements>(_ => "QuickSin", MessageLogger.Instance));
 
-            var earSides = Build<IAudiometryMeasurements>(provider).Get<IAudiometryMeasurements>().QuickSinAudiometries.Select(q => q.EarSide).Distinct();
+            var tests = Build<IAudiometryMeasurements>(provider).Get<IAudiometryMeasurements>().QuickSinAudiometries;
 
-            Assert.Equal(new[] { EarSide.Left, EarSide.Right }, earSides.OrderBy(e => e));
+            Assert.Equal(new[] { EarSide.Left, EarSide.Right }, tests.Select(q => q.EarSide).Distinct().OrderBy(e => e));
+            Assert.All(tests, q => Assert.Equal(ConductionTypes.AC, q.ConductionTypes));
         }
 
         [Fact]

@@ -447,6 +447,7 @@ namespace DRATELIO.MeasurementViewModels.Class {
 			switch ( conductionType ) {
 				case ConductionTypes.Air:
 				case ConductionTypes.MaskedAir:
+				case ConductionTypes.IP:
 					return GetAcMarkerItem(earSide, status, hasMask);
 				case ConductionTypes.Bone:
 					return GetBcMarkerItem(earSide, status, hasMask);

@@ -60,6 +60,8 @@ namespace DRATELIO.Simulation.TestDataGenerator.Class
                 case TransducerType.AirConductionRightTrbNfSd:
                 case TransducerType.AirConductionLeftTrbPd:
                 case TransducerType.AirConductionRightTrbPd:
+                case TransducerType.DD45:
+                case TransducerType.HeadPhone:
                     return ConductionTypes.AirConduction;
 
                 case TransducerType.BcLeft:
