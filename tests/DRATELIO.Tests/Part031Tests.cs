@@ -10,6 +10,7 @@ using DRATELIO.Common.TestData.Impedance.Measurements;
 using DRATELIO.Common.TestData.Interface;
 using DRATELIO.Database.Xml.Noah.Measurements;
 using DRATELIO.GuiViewModels.UserControls;
+using DRATELIO.MeasurementViewModels.Audiometry;
 using DRATELIO.NoahSerialization.Converter;
 using DRATELIO.Simulation.TestDataGenerator.Class.Audiometry;
 using DRATELIO.Simulation.TestDataGenerator.Enums;
@@ -77,6 +78,20 @@ namespace DRATELIO.Tests
 
             Assert.Equal(new[] { EarSide.Left, EarSide.Right }, tests.Select(q => q.EarSide).Distinct().OrderBy(e => e));
             Assert.All(tests, q => Assert.Equal(ConductionTypes.AC, q.ConductionTypes));
+        }
+
+        [Fact]
+        public void QuickSinTab_Both_ShowsAnEarTextOnEveryRow()
+        {
+            var provider = new QuickSinViewModelProvider(Device, new TestDataBuilder<IAudiometryMeasurements>(_ => "QuickSin", MessageLogger.Instance));
+            provider.SettingsFormViewModel.LocalizedEarSide = provider.SettingsFormViewModel.EarSides.First(e => EarSide.Both == e.Value);
+
+            var tests = Build<IAudiometryMeasurements>(provider).Get<IAudiometryMeasurements>().QuickSinAudiometries;
+
+            Assert.Contains(tests, q => EarSide.Both == q.EarSide);
+            var binaural = new QuickSinViewModel(new QuickSin { EarSide = EarSide.Binaural }).ShortLocalizedEarSide;
+            Assert.All(tests.Where(q => EarSide.Both == q.EarSide), q => Assert.Equal(binaural, new QuickSinViewModel(q).ShortLocalizedEarSide));
+            Assert.All(tests, q => Assert.False(string.IsNullOrEmpty(new QuickSinViewModel(q).ShortLocalizedEarSide)));
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace DRATELIO.MeasurementViewModels.Audiometry
         public override MeasurementTypeEnum MeasurementType => MeasurementTypeEnum.Test_QuickSIN;
         public override EarSide EarSide => Model.EarSide;
         /// <summary>
-        /// OD, OS and BINAURAL each map to their own string. None and LeftToRight throw
+        /// OD, OS and BINAURAL each map to their own string; Both reads as BINAURAL. None and LeftToRight throw
         /// InvalidEnumArgumentException, and undefined values throw ArgumentOutOfRangeException.
         /// </summary>
         public string ShortLocalizedEarSide
@@ -39,6 +39,7 @@ namespace DRATELIO.MeasurementViewModels.Audiometry
                     case EarSide.OS:
                         return LanguageReader.Instance.GetString(StringIDEnum.InfoPanelItem59);
                     case EarSide.BINAURAL:
+                    case EarSide.Both:
                         return LanguageReader.Instance.GetString(StringIDEnum.InfoPanelItem60);
                     case EarSide.None:
                     case EarSide.LeftToRight:
