@@ -286,7 +286,7 @@ namespace ZALNERO.Common.AudiometerCore
                     onPatientResponse += value;
                 }
 
-                switch (value.Target.GetType().Namespace)
+                switch (value.Target?.GetType().Namespace)
                 {
                     case "ZALNERO.Common.UI.CalibrationUi.Test":
                     case "Seldavex.Common.CalibrationUiWpf.Test":
@@ -654,9 +654,8 @@ namespace ZALNERO.Common.AudiometerCore
         public Type GetInterfaceType => typeof(IAudiometer);
 
         /// <summary>
-        /// Lazily expands each data set into one entry per calibrated frequency. A
-        /// NotCalibratedException ends the whole enumeration, so data sets after the failing one
-        /// yield nothing.
+        /// Lazily expands each data set into one entry per calibrated frequency. A data set that
+        /// throws NotCalibratedException yields nothing, and enumeration goes on with the next one.
         /// </summary>
         public IEnumerable<CalibrationDataSet> GetCalibrationDataSets(IEnumerable<CalibrationDataSet> calibrationDataSets)
         {
@@ -672,7 +671,7 @@ namespace ZALNERO.Common.AudiometerCore
                 }
                 catch (NotCalibratedException)
                 {
-                    break;
+                    continue;
                 }
 
                 foreach (int frequency in frequencies)

@@ -371,6 +371,23 @@ namespace DRATELIO.Tests
             }
         }
 
+        [Fact]
+        public void CalibrationDataSetsGoOnAfterAnUncalibratedSet()
+        {
+            var rig = new Rig();
+            var audiometer = rig.Factory.CreateMeasurement<IAudiometer>();
+
+            // The TDH39 is not linearized, so the first set is not calibrated.
+            var sets = audiometer.GetCalibrationDataSets(new[]
+            {
+                new CalibrationDataSet(OutputTransducer.AirLeft, SignalType.Tone, FilterType.NaturalLinear),
+                new CalibrationDataSet(OutputTransducer.AirLeft, SignalType.Tone, FilterType.Natural)
+            }).ToArray();
+
+            Assert.Equal(new[] { 1000, 2000 }, sets.Select(set => set.Frequency));
+            Assert.All(sets, set => Assert.Equal(FilterType.Natural, set.FilterType));
+        }
+
         /// <summary>
         /// A 1000 Hz signal (a tone at 60 dB HL unless given) on the first hardware channel, switched on.
         /// </summary>
