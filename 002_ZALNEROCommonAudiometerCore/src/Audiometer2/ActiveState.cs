@@ -67,8 +67,8 @@ namespace ZALNERO.Common.AudiometerCore.Audiometer2
 
       private void NotifyChanged()
       {
-         // The argument is the stored flag alone, not combined with the running state.
-         Changed(isActive);
+         // The argument is the stored flag combined with the running state.
+         Changed(IsActive);
       }
 
       #endregion
