@@ -206,11 +206,11 @@ namespace ZALNERO.Common.AudiometerCore.Audiometer2
             get { return secondaryOutputs; }
             set
             {
-                secondaryOutputs = value;
-                if (secondaryOutputs.Length > 3)
+                if (value.Length > 3)
                 {
                     throw new ArgumentException("No more than 3 secondary outputs are supported.");
                 }
+                secondaryOutputs = value;
                 Update(UpdateType.Output);
             }
         }
