@@ -3,7 +3,8 @@
  * saves both hardware channels' signal types and outputs, silences them, stops any playing wave
  * players and mutes both monitors. It then sets this channel's outputs, signal and level and
  * resumes. Turning sound off restores the saved channel settings, clears this channel, and after a
- * short delay restores the monitors and restarts the stopped players. The level is clamped to a
+ * short delay restores the monitors and restarts the stopped players. Both act only while the
+ * audiometer runs; its start and stop apply them otherwise. The level is clamped to a
  * maximum combined from both hardware channels by a strategy taken from the hardware feature
  * table, and extended range can switch automatically near that maximum.
  */
@@ -277,6 +278,12 @@ namespace ZALNERO.Common.AudiometerCore.Audiometer2.TalkForwardBack
 
         private void TurnOn()
         {
+            // Like TurnOff, acts only while the audiometer is running; sound turned on while it
+            // is stopped comes on at its start, so the settings are saved only once.
+            if (!audiometer.Running)
+            {
+                return;
+            }
             audiometer.Pause();
             // Subscribed here and removed in TurnOff, so VU data flows only while talk-forward
             // sound is on.
@@ -318,8 +325,8 @@ namespace ZALNERO.Common.AudiometerCore.Audiometer2.TalkForwardBack
             }
 
             // Saved before muting, so TurnOff can restore whatever monitor states were active.
-            monitor1State = audiometer.Monitor1.On;
-            monitor2State = audiometer.Monitor2.On;
+            monitor1State = audiometer.Monitor1 != null && audiometer.Monitor1.On;
+            monitor2State = audiometer.Monitor2 != null && audiometer.Monitor2.On;
             // Switch off monitors to avoid feedback between output and input
             SetMonitorStatus(false, false);
 
