@@ -87,15 +87,18 @@ namespace ZALNERO.Common.AudiometerCore.Audiometer2.Wave
 
         public void Read(byte[] buffer)
         {
-            // A new caller buffer length restarts the chunk sequence at offset 0 of the current
-            // actualBuffer.
-            if (!bufferEnumerator.IsCreated || (bufferLength != buffer.Length))
+            lock (this)
             {
-                bufferLength = buffer.Length;
-                bufferEnumerator.Create();
-            }
+                // A new caller buffer length restarts the chunk sequence at offset 0 of the current
+                // actualBuffer.
+                if (!bufferEnumerator.IsCreated || (bufferLength != buffer.Length))
+                {
+                    bufferLength = buffer.Length;
+                    bufferEnumerator.Create();
+                }
 
-            bufferEnumerator.Read(buffer);
+                bufferEnumerator.Read(buffer);
+            }
         }
 
         /// <summary>
