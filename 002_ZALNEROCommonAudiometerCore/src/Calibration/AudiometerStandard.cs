@@ -586,7 +586,6 @@ namespace ZALNERO.Common.AudiometerCore.Calibration {
             case SignalType.NarrowBand:
             case SignalType.TenNoise:
             case SignalType.WhiteNoise:
-            case SignalType.WhiteNoiseSpeech:
             case SignalType.Calibration:
                 return false;
             default:
