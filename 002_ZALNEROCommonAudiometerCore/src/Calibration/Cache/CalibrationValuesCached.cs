@@ -141,7 +141,7 @@ namespace ZALNERO.Common.AudiometerCore.Calibration.Cache
                     // table; a frequency is reported only where its slot is non-null.
                     foreach (var frequencyIndex in FrequenciesHelper.Indexes)
                     {
-                        if (calibrationData[output].ToneCalibrationLevel.Tone[frequencyIndex] != null)
+                        if (calibrationData[output].ToneCalibrationLevel != null && calibrationData[output].ToneCalibrationLevel.Tone[frequencyIndex] != null)
                         {
                             yield return FrequenciesHelper.IndexToFrequency(frequencyIndex);
                         }
@@ -150,7 +150,7 @@ namespace ZALNERO.Common.AudiometerCore.Calibration.Cache
                 case SignalType.NarrowBand:
                     foreach (var frequencyIndex in FrequenciesHelper.Indexes)
                     {
-                        if (calibrationData[output].ToneCalibrationLevel.NarrowBand[frequencyIndex] != null)
+                        if (calibrationData[output].ToneCalibrationLevel != null && calibrationData[output].ToneCalibrationLevel.NarrowBand[frequencyIndex] != null)
                         {
                             yield return FrequenciesHelper.IndexToFrequency(frequencyIndex);
                         }
@@ -158,14 +158,14 @@ namespace ZALNERO.Common.AudiometerCore.Calibration.Cache
                     break;
                 case SignalType.WhiteNoise:
                 case SignalType.HighPassWhiteNoise:
-                    if (calibrationData[output].ToneCalibrationLevel.WhiteNoise != null)
+                    if (calibrationData[output].ToneCalibrationLevel != null && calibrationData[output].ToneCalibrationLevel.WhiteNoise != null)
                     {
                         // A single 0 marks a signal that is calibrated without test frequencies.
                         yield return 0;
                     }
                     break;
                 case SignalType.TenNoise:
-                    if (calibrationData[output].ToneCalibrationLevel.TenNoise != null)
+                    if (calibrationData[output].ToneCalibrationLevel != null && calibrationData[output].ToneCalibrationLevel.TenNoise != null)
                     {
                         yield return 0;
                     }
@@ -173,13 +173,13 @@ namespace ZALNERO.Common.AudiometerCore.Calibration.Cache
                 case SignalType.SpeechNoise:
                     // Only the array's presence is tested, and CreateCache creates it on the first
                     // entry of any filter.
-                    if (calibrationData[output].SpeechCalibrationLevel.SpeechNoise != null)
+                    if (calibrationData[output].SpeechCalibrationLevel != null && calibrationData[output].SpeechCalibrationLevel.SpeechNoise != null)
                     {
                         yield return 0;
                     }
                     break;
                 case SignalType.SpeechNoiseIltass:
-                    if (calibrationData[output].SpeechCalibrationLevel.SpeechNoiseIltass != null)
+                    if (calibrationData[output].SpeechCalibrationLevel != null && calibrationData[output].SpeechCalibrationLevel.SpeechNoiseIltass != null)
                     {
                         yield return 0;
                     }
@@ -187,7 +187,7 @@ namespace ZALNERO.Common.AudiometerCore.Calibration.Cache
                 default:
                     // Remaining types report 0 only if AudiometerStandard counts them as speech
                     // and a Speech array was read.
-                    if (AudiometerStandard.IsSpeechSignal(signalType) && calibrationData[output].SpeechCalibrationLevel.Speech != null)
+                    if (AudiometerStandard.IsSpeechSignal(signalType) && calibrationData[output].SpeechCalibrationLevel != null && calibrationData[output].SpeechCalibrationLevel.Speech != null)
                     {
                         yield return 0;
                     }
