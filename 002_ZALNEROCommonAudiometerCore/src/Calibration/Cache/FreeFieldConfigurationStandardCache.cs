@@ -42,6 +42,14 @@ namespace ZALNERO.Common.AudiometerCore.Calibration.Cache
 		private readonly TransducerType[] allFreeFieldTransducers =
 			EnumImplementation.GetValues<TransducerType>().Where(type => type.IsFreeField()).ToArray();
 
+		/// Signals served from the per-filter SpeechData.
+		private static readonly SignalType[] speechSignals =
+			{
+				SignalType.PbClosedSet, SignalType.PbOpenSet, SignalType.QuickSinPb, SignalType.QuickSinDigit,
+				SignalType.QuickSinSpondee, SignalType.QuickSinTest, SignalType.RevWtWnPb, SignalType.SpindryTest,
+				SignalType.FireAlarm, SignalType.FireAlarmILTASS, SignalType.WhiteNoiseSpeech
+			};
+
 		#endregion
 
 		#region constructors -----------------------------------------------------------------------
@@ -142,9 +150,10 @@ namespace ZALNERO.Common.AudiometerCore.Calibration.Cache
 			var transducer = conditionals.GetToneData(transducerType, freeFieldAngle);
 			var speechTransducer = conditionals.GetSpeechData(transducerType, freeFieldAngle);
 
-			// Only filter A is served for free-field transducers; any other filter yields null,
-			// which GetAudiometerStandardValue turns into an all-zero CalibrationInfo.
-			if (filterType != FilterType.A) return null;
+			// Only filter A is served for free-field tone and noise signals; any other filter for
+			// them yields null, which GetAudiometerStandardValue turns into an all-zero
+			// CalibrationInfo. Speech signals are served for every filter.
+			if (filterType != FilterType.A && !speechSignals.Contains(signalType)) return null;
 			var filterIndex = AudiometerStandardCache.FilterTypeToFilterIndex(filterType);
 			// Tone signals need master tone data and a listed frequency: FrequencyToIndex is a
 			// binary search, so 1000 gives index 10, while 1100 gives a negative value and the
