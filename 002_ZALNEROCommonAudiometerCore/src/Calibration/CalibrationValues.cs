@@ -124,8 +124,11 @@ namespace ZALNERO.Common.AudiometerCore.Calibration
           transducerSetup = freeFieldSetup;
           break;
 
-        case OutputTransducer.Bone:
         case OutputTransducer.BoneForehead:
+          GetTransducerSetup(OutputTransducer.Bone);
+          return transducerSetups[OutputTransducer.BoneForehead];
+
+        case OutputTransducer.Bone:
           // Resolving Bone also caches BoneForehead with the same serial and the forehead variant
           // of the bone type. For example, B71 gives B71Back, and any unmapped type gives None.
           transducerSetups.Add(OutputTransducer.BoneForehead, new TransducerSetup(calibrationFeatures, serialNumber, GetBoneForeheadTranducerType(transducerType)));
@@ -152,8 +155,8 @@ namespace ZALNERO.Common.AudiometerCore.Calibration
     /// <param name="signalType">Type of the signal.</param>
     public IEnumerable<int> GetFrequencies(OutputTransducer output, SignalType signalType, FilterType filterType)
     {
-      // AutoLinear is rejected here; only GetCalibrationDataXpath resolves it, based on the
-      // transducer's linearization.
+      // AutoLinear is rejected here; only GetCalibrationDataXpath and GetCalibrationElement
+      // resolve it, based on the transducer's linearization.
       if (filterType == FilterType.AutoLinear)
         throw new ArgumentOutOfRangeException("filterType", "FilterType cannot be AutoLinear");
 
@@ -327,6 +330,8 @@ namespace ZALNERO.Common.AudiometerCore.Calibration
       // Retrieve the existing calibration element, or create a new.
       // Note that Speech and Tone does not have the same XPath.
       string calibrationXpath = GetCalibrationDataXpath(signalType, frequency, filterType, IsTransducerLinearized(outputTransducer));
+      if (filterType == FilterType.AutoLinear)
+        filterType = IsTransducerLinearized(outputTransducer) ? FilterType.Linear : FilterType.Flat;
 
 
       // Entries matching the same path are collapsed: the first is kept and returned, and the rest
