@@ -388,6 +388,24 @@ namespace DRATELIO.Tests
             Assert.All(sets, set => Assert.Equal(FilterType.Natural, set.FilterType));
         }
 
+        [Fact]
+        public void CustomFreeFieldMaximumsSetAfterAnInactiveSaveAreSaved()
+        {
+            var document = new XmlDocument();
+            document.LoadXml("<CustomFreeField><Transducer><Tone /></Transducer></CustomFreeField>");
+            var custom = new CustomFreeFieldStandard(new MaxLevelsChangeObserver());
+            custom.Load(document.DocumentElement);
+            custom.Save(document.DocumentElement);
+
+            custom.Active = true;
+            custom.SetMaximumLevels(TransducerType.FreeField, new[] { new LevelInfo(SignalType.PureTone, 1000, 80) });
+            custom.Save(document.DocumentElement);
+
+            var reloaded = new CustomFreeFieldStandard(new MaxLevelsChangeObserver());
+            reloaded.Load(document.DocumentElement);
+            Assert.Equal(new[] { 80.0 }, reloaded.GetMaxLevels(TransducerType.FreeField).Select(level => level.Level));
+        }
+
         /// <summary>
         /// A 1000 Hz signal (a tone at 60 dB HL unless given) on the first hardware channel, switched on.
         /// </summary>

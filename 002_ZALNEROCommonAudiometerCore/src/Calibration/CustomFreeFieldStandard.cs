@@ -133,14 +133,19 @@ namespace ZALNERO.Common.AudiometerCore.Calibration
 			root.WriteValue("ReservedVUdB", speechReservedRange);
 
 			// An active standard copies its maximums into a foreign root; saving into documentRoot
-			// needs no copy because the data is already there. An inactive standard removes any
-			// Transducer child, so no old maximums stay in the output.
+			// needs no copy, only re-attaching the Transducer element if an inactive save removed
+			// it. An inactive standard removes any Transducer child, so no old maximums stay in
+			// the output.
 			if (Active)
 			{
 				if (root != documentRoot && transducerRoot != null)
 				{
 					var transducerNode = root.AutoGetElement("Transducer");
 					transducerRoot.Copy(transducerNode);
+				}
+				else if (root == documentRoot && transducerRoot != null && transducerRoot.ParentNode == null)
+				{
+					root.AppendChild(transducerRoot);
 				}
 			}
 			else
