@@ -36,8 +36,8 @@ namespace ZALNERO.Common.AudiometerCore.Calibration.FreeFieldAdjustment
         {
             OutputTransducer.FreeField1,
             OutputTransducer.FreeField2,
-            OutputTransducer.FreeField7,
-            OutputTransducer.FreeField8,
+            OutputTransducer.FreeField3,
+            OutputTransducer.FreeField4,
         };
 
         #endregion
@@ -347,8 +347,12 @@ namespace ZALNERO.Common.AudiometerCore.Calibration.FreeFieldAdjustment
         {
             MeasurementEnded(errorCode);
             CanStart = true;
-            CanStore = errorCode == 0 && errors.IsNullOrEmpty();
-            Progress = CanStore ? 1 : 0;
+            // Queued behind any pending error entries, so the error list is complete when checked.
+            invokeHandler.BeginInvoke(() =>
+            {
+                CanStore = errorCode == 0 && errors.IsNullOrEmpty();
+                Progress = CanStore ? 1 : 0;
+            });
         }
         #endregion
 
