@@ -62,9 +62,9 @@ namespace ZALNERO.Common.AudiometerCore
             {
                 throw new MeasurementRunningException(measurementLogic.ActiveMeasurement, this);
             }
-            // If any step fails, Running is cleared before Stop, so Stop skips the hardware
-            // teardown and only releases the measurement with the logic; the original exception is
-            // then rethrown.
+            // If any step fails, Running is set before Stop, so Stop undoes the hardware settings
+            // and releases the measurement with the logic; the original exception is then
+            // rethrown.
             try
             {
                 output1.Start();
@@ -76,7 +76,7 @@ namespace ZALNERO.Common.AudiometerCore
             }
             catch (Exception)
             {
-                Running = false;
+                Running = true;
                 Stop();
                 throw;
             }
@@ -84,7 +84,7 @@ namespace ZALNERO.Common.AudiometerCore
 
         public void Stop()
         {
-            // Hardware is touched only when a start completed and the device is still connected;
+            // Hardware is touched only when a start was made and the device is still connected;
             // after a disconnect the calls are skipped, but the measurement is still released
             // below.
             if (Running && hardwareControl.Connected)
