@@ -682,8 +682,8 @@ namespace ZALNERO.Common.AudiometerCore
         }
 
         /// <summary>
-        /// Like GetMinLevel; both go through GetCurrentCalibrationInfo, which also overwrites the
-        /// shared interpolation factor and neighbour fields.
+        /// Like GetMinLevel; both go through GetCurrentCalibrationInfo, which leaves the shared
+        /// interpolation factor and neighbour fields as they were.
         /// </summary>
         public double GetMaxLevel(int frequency)
         {
@@ -751,14 +751,14 @@ namespace ZALNERO.Common.AudiometerCore
             get { return toneSwitchMode; }
             set
             {
+                if (value == ToneSwitchMode.Simultaneous || value == ToneSwitchMode.Alternating)
+                {
+                    throw new ArgumentException("The hardware channel cannot be set up to alternating or simultaneous");
+                }
                 var oldToneSwitchMode = actualToneSwitchMode;
                 toneSwitchMode = value;
                 toneSwitchModeChanged = true;
                 actualToneSwitchMode = toneSwitchMode;
-                if (toneSwitchMode == ToneSwitchMode.Simultaneous || toneSwitchMode == ToneSwitchMode.Alternating)
-                {
-                    throw new ArgumentException("The hardware channel cannot be set up to alternating or simultaneous");
-                }
                 if (oldToneSwitchMode != actualToneSwitchMode)
                 {
                     UpdateIfNecessary();
@@ -1569,7 +1569,7 @@ namespace ZALNERO.Common.AudiometerCore
                     var cal = CalibratedFrequencies;
                 }
                 // We want to use multi frequency and the frequency is not calibrated and is within the multiFrequency interval
-                if (audiometer.UseMultiFrequency && !calibratedFrequencies.Contains(frequency) && calibratedFrequencies.Count > 2)
+                if (audiometer.UseMultiFrequency && !calibratedFrequencies.Contains(frequency) && calibratedFrequencies.Count > 1)
                 {
                     calibrationInfo = MakeMultiFrequencyCalculation(channel.signalType, channel.frequency);
                 }
@@ -1588,12 +1588,14 @@ namespace ZALNERO.Common.AudiometerCore
                 }
                 else
                 {
+                    calibrationUpdated = false;
                     virtualChannel.Mute = true;
                     throw new NotCalibratedException(e.Message);
                 }
             }
             catch (Exception e)
             {
+                calibrationUpdated = false;
                 virtualChannel.Mute = true;
                 throw new ArgumentException("Unable to update calibration info. " + e.GetType() + ". " + e.Message, e);
             }
@@ -1730,6 +1732,9 @@ namespace ZALNERO.Common.AudiometerCore
                 channel = this;
             }
             var filter = GetCalibrationFilter();
+            var savedInterpolationFactor = multiFrequencyInterpolationFactor;
+            var savedMultiFrequencyLow = multiFrequencyLow;
+            var savedMultiFrequencyHigh = multiFrequencyHigh;
             try
             {
                 if (transducerType == TransducerType.Off)
@@ -1760,6 +1765,12 @@ namespace ZALNERO.Common.AudiometerCore
             {
                 virtualChannel.Mute = true;
                 throw new ArgumentOutOfRangeException("Unable to update calibration info. " + e.GetType() + ". " + e.Message);
+            }
+            finally
+            {
+                multiFrequencyInterpolationFactor = savedInterpolationFactor;
+                multiFrequencyLow = savedMultiFrequencyLow;
+                multiFrequencyHigh = savedMultiFrequencyHigh;
             }
         }
 
