@@ -86,8 +86,10 @@ namespace ZALNERO.Common.AudiometerCore {
 
             var pulseCount = pulseSettings.PulseCount;
             // A non-multi-pulse mode or a count of int.MaxValue leaves the counter unarmed.
-            if (!IsMultiPulse || pulseCount == int.MaxValue)
+            if (!IsMultiPulse || pulseCount == int.MaxValue) {
+                pulsesLeft = int.MaxValue;
                 return;
+            }
 
             pulsesLeft = pulseCount;
             pulse.ToneSwitchPulseChange += OnSoundChange;
