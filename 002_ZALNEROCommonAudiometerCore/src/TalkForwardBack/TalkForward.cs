@@ -178,19 +178,22 @@ namespace ZALNERO.Common.AudiometerCore.TalkForwardBack
                 soundOn = value;
                 if (value)
                 {
+                    if (!hasOldStatus)
+                    {
+                        // Saved before the mutes below, so turn-off can put the operator's states
+                        // back.
+                        virtualCh1OldMuteStatus = audiometer.VirtualChannel1.Mute;
+                        virtualCh2OldMuteStatus = audiometer.VirtualChannel2.Mute;
+                        if (audiometer.Monitor1 != null)
+                        {
+                            oldMonitor1Status = audiometer.Monitor1.On;
+                        }
+                        if (audiometer.Monitor2 != null)
+                        {
+                            oldMonitor2Status = audiometer.Monitor2.On;
+                        }
+                    }
                     hasOldStatus = true;
-                    // Saved before the mutes below, so turn-off can put the operator's states
-                    // back.
-                    virtualCh1OldMuteStatus = audiometer.VirtualChannel1.Mute;
-                    virtualCh2OldMuteStatus = audiometer.VirtualChannel2.Mute;
-                    if (audiometer.Monitor1 != null)
-                    {
-                        oldMonitor1Status = audiometer.Monitor1.On;
-                    }
-                    if (audiometer.Monitor2 != null)
-                    {
-                        oldMonitor2Status = audiometer.Monitor2.On;
-                    }
                     // The device's own virtual channels are muted while talking forward.
                     audiometer.VirtualChannel1.Mute = true;
                     audiometer.VirtualChannel2.Mute = true;
@@ -206,6 +209,7 @@ namespace ZALNERO.Common.AudiometerCore.TalkForwardBack
                         hardwareChannel2.Mute = false;
                     }
                     // VU data is taken from channel 1 only.
+                    hardwareChannel1.VuMeterData -= VuMeterEvent;
                     hardwareChannel1.VuMeterData += VuMeterEvent;
                     SetMonitorStatus(false, false);
                     hardwareChannel1.ToneSwitch = true;
