@@ -152,7 +152,10 @@ namespace ZALNERO.Common.AudiometerCore.TalkForwardBack
             InputControl[hardwareInputIndex].Input = EnumConverter.GetInput(SignalType);
             audiometer.SetInputCalibration(SignalType, audiometer.GetInputCalibration(SignalType));
             // The mask selects just this one input.
-            audiometerControl.AssistantMonitorOutput.ExternalInputMask = BitHelper.GetBitmask(hardwareInputIndex);
+            if (audiometerControl.AssistantMonitorOutput != null)
+            {
+                audiometerControl.AssistantMonitorOutput.ExternalInputMask = BitHelper.GetBitmask(hardwareInputIndex);
+            }
             vuMeter.SetAnalogInput(InputControl[hardwareInputIndex]);
         }
 
@@ -169,7 +172,10 @@ namespace ZALNERO.Common.AudiometerCore.TalkForwardBack
             }
             else
             {
-                audiometerControl.AssistantMonitorOutput.ExternalInputMask = 0;
+                if (audiometerControl.AssistantMonitorOutput != null)
+                {
+                    audiometerControl.AssistantMonitorOutput.ExternalInputMask = 0;
+                }
                 hardwareInputIndex = -1;
             }
             // The VU meter follows the requested state even when setup found no input.
