@@ -127,7 +127,12 @@ namespace ZALNERO.Common.AudiometerCore {
             WaveFileReader reader;
             if (fileName != null) {
                 reader = new WaveFileReader(fileName);
-                reader.Read();
+                try {
+                    reader.Read();
+                } catch {
+                    reader.Dispose();
+                    throw;
+                }
                 LoadWaveStream(reader.DataStream, repeated, reader.Format.Channels);
             } else {
                 reader = null;
@@ -176,13 +181,14 @@ namespace ZALNERO.Common.AudiometerCore {
                 actualWaveStream.Position = 0;
                 waveFileAtTheEnd = false;
                 endingWaveStream = false;
-                buffer1Empty = false;
-                buffer2Empty = false;
+                buffer1Empty = true;
+                buffer2Empty = true;
                 actualStreamBuffer = streamBuffer1;
                 exitThread = false;
                 actualStreamLocation = 0;
                 actualBufferLocation = 0;
                 bytesSend = 0;
+                ActivateWaveBufferThread();
             }
         }
 
@@ -419,14 +425,17 @@ namespace ZALNERO.Common.AudiometerCore {
                     requestSize = Convert.ToInt32(streamLength);
                 }
 
-                int bytesRead;
+                int bytesRead = 0;
                 try {
-                    actualWaveStream.Read(buffer, 0, requestSize);
+                    int count;
+                    while (bytesRead < requestSize && (count = actualWaveStream.Read(buffer, bytesRead, requestSize - bytesRead)) > 0) {
+                        bytesRead += count;
+                    }
                 } catch (Exception e) {
                     throw new Exception("Error in ReadSingleBuffer " + e.Message, e);
                 }
 
-                actualStreamLocation += requestSize;
+                actualStreamLocation += bytesRead;
 
                 if (!waveFileAtTheEnd) {
                     return;
@@ -500,13 +509,16 @@ namespace ZALNERO.Common.AudiometerCore {
         #region IDisposable Members
 
         /// <summary>
-        /// Disposes the current stream, then stops the threads.
+        /// Stops the threads, then disposes the current stream and wave file reader.
         /// </summary>
         public void Dispose() {
+            StopThreads();
             if (actualWaveStream != null) {
                 actualWaveStream.Dispose();
             }
-            StopThreads();
+            if (waveReader != null) {
+                waveReader.Dispose();
+            }
         }
 
         #endregion
