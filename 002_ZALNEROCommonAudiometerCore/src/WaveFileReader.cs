@@ -117,29 +117,33 @@ namespace ZALNERO.Common.AudiometerCore {
             }
 
             /// <summary>
-            /// Reads only the chunk id and size, leaving the file at the first sample byte. It
-            /// expects the data chunk to follow the fmt chunk directly, since no other chunk is
-            /// skipped here.
+            /// Reads only the chunk id and size, leaving the file at the first sample byte. Any
+            /// other chunk met before the data chunk is skipped.
             /// </summary>
             public void ReadDataHeader(FileStream inFS) {
                 inFS.Read(m_DataID, 0, 4);
                 var reader = new BinaryReader(inFS);
                 m_DataSize = reader.ReadUInt32();
+                while (Encoding.ASCII.GetString(m_DataID, 0, 4) != "data") {
+                    inFS.Seek(m_DataSize + (m_DataSize & 1), SeekOrigin.Current);
+                    inFS.Read(m_DataID, 0, 4);
+                    m_DataSize = reader.ReadUInt32();
+                }
             }
 
             /// <summary>
             /// Read() does not call this, so after Read() NumSamples stays 0 and the indexer has no
-            /// array. It loads DataSize / 2 16-bit samples starting at absolute offset 40.
+            /// array. It loads DataSize / 2 16-bit samples starting right after the data chunk header.
             /// </summary>
             public void ReadData(FileStream inFS) {
-                inFS.Read(m_DataID, 0, 4);
+                ReadDataHeader(inFS);
 
                 var reader = new BinaryReader(inFS);
-                m_DataSize = reader.ReadUInt32();
+                long samplesOffset = inFS.Position;
 
                 m_Data = new short[m_DataSize];
 
-                inFS.Seek(40, SeekOrigin.Begin);
+                inFS.Seek(samplesOffset, SeekOrigin.Begin);
                 m_NumSamples = (int)(m_DataSize / 2);
                 for (int i = 0; i < m_NumSamples; i++) {
                     m_Data[i] = reader.ReadInt16();

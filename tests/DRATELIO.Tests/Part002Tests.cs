@@ -372,6 +372,50 @@ namespace DRATELIO.Tests
         }
 
         [Fact]
+        public void WaveFileReaderSkipsAChunkBeforeTheData()
+        {
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".wav");
+            var samples = new byte[] { 1, 0, 2, 0, 3, 0, 4, 0 };
+            using (var writer = new BinaryWriter(File.Create(file)))
+            {
+                writer.Write(Encoding.ASCII.GetBytes("RIFF"));
+                writer.Write(4 + 24 + 14 + 8 + samples.Length);
+                writer.Write(Encoding.ASCII.GetBytes("WAVE"));
+                writer.Write(Encoding.ASCII.GetBytes("fmt "));
+                writer.Write(16);
+                writer.Write((short)1);
+                writer.Write((short)2);
+                writer.Write(22050);
+                writer.Write(22050 * 4);
+                writer.Write((short)4);
+                writer.Write((short)16);
+                // A LIST chunk of odd length, padded to an even size, between fmt and data.
+                writer.Write(Encoding.ASCII.GetBytes("LIST"));
+                writer.Write(5);
+                writer.Write(Encoding.ASCII.GetBytes("INFOx"));
+                writer.Write((byte)0);
+                writer.Write(Encoding.ASCII.GetBytes("data"));
+                writer.Write(samples.Length);
+                writer.Write(samples);
+            }
+            try
+            {
+                using (var reader = new WaveFileReader(file))
+                {
+                    reader.Read();
+                    Assert.Equal(samples.Length, reader.DataStream.Length);
+                    var read = new byte[32];
+                    Assert.Equal(samples.Length, reader.DataStream.Read(read, 0, read.Length));
+                    Assert.Equal(samples, read.Take(samples.Length));
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void CalibrationDataSetsGoOnAfterAnUncalibratedSet()
         {
             var rig = new Rig();
