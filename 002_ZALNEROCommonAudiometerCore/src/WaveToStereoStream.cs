@@ -37,7 +37,7 @@ namespace ZALNERO.Common.AudiometerCore {
         }
 
         public override bool CanWrite {
-            get { return baseStream.CanWrite; }
+            get { return false; }
         }
 
         public override void Flush() {
@@ -73,10 +73,11 @@ namespace ZALNERO.Common.AudiometerCore {
             }
 
             // Each pass asks the source for half the requested count: 8192 requested gives 4096
-            // mono bytes, which is 2048 samples, expanded back to 8192. An odd count drops its
-            // last byte.
-            var requestedSize = count / 2;
+            // mono bytes, which is 2048 samples, expanded back to 8192. The request is rounded
+            // down to whole samples, so only whole stereo samples (4 bytes) are returned.
+            var requestedSize = (count / 2) & ~1;
             int bytedRead = baseStream.Read(internalBuffer, 0, requestedSize);
+            bytedRead &= ~1;
             int index = offset;
             // The two bytes of each sample are copied once for each channel.
             for (int i = 0; i < bytedRead; i = i + 2) {
