@@ -171,7 +171,7 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
                              (!presentation.tone && presentation.warble);
             if (await m_audiometerController.PresentTone(true, presenting)) m_presentation = presentation;
 
-            PresentationChanged?.Invoke(this, presentation);
+            PresentationChanged?.Invoke(this, m_presentation);
         }
 
         private async Task SwitchEarSideAsync()
