@@ -187,7 +187,8 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
 							? toneAudiometryCollectionViewModelLeft.ToneAudiometryItems
 								.Merge(toneAudiometryCollectionViewModelRight?.ToneAudiometryItems)
 								.OrderBy(m => m.ViewModel.ConductionType, new ConductionTypeComparer()).ToList()
-							: null;
+							: toneAudiometryCollectionViewModelRight.ToneAudiometryItems
+								.OrderBy(m => m.ViewModel.ConductionType, new ConductionTypeComparer()).ToList();
 
 						return new AudiometryTableViewModel
 						{
@@ -245,7 +246,8 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
 							LocalizedFrequencies = (toneAudiometryCollectionViewModelLeft ?? toneAudiometryCollectionViewModelRight)?.LocalizedFrequencies,
 
 							LocalizedConductionTypes = toneAudiometryCollectionViewModelLeft?.ToneAudiometryMaskItems?.Zip(
-								toneAudiometryCollectionViewModelRight?.ToneAudiometryMaskItems,
+								toneAudiometryCollectionViewModelRight?.ToneAudiometryMaskItems
+									?? toneAudiometryCollectionViewModelLeft.ToneAudiometryMaskItems.Select(x => default(ToneAudiometryItem)),
 								(lhsItem, rhsItem) => new[] { lhsItem, rhsItem }).Select(itemPair =>
 							{
 								var toneAudiometryItem = itemPair[0] ?? itemPair[1];
@@ -253,7 +255,8 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
 							}),
 
 							ToneAudiometryItems = toneAudiometryCollectionViewModelLeft?.ToneAudiometryMaskItems?.Zip(
-								toneAudiometryCollectionViewModelRight?.ToneAudiometryMaskItems,
+								toneAudiometryCollectionViewModelRight?.ToneAudiometryMaskItems
+									?? toneAudiometryCollectionViewModelLeft.ToneAudiometryMaskItems.Select(x => default(ToneAudiometryItem)),
 								(lhsItem, rhsItem) => new[] { lhsItem, rhsItem })?.SelectMany(itemPair => itemPair),
 
 							LocalizedUnitHzLabel = string.Empty,
