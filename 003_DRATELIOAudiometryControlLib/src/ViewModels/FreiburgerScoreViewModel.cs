@@ -115,6 +115,10 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
 							: GetCombinedTestDescription(" / ");
 					case SubMeasurementTypesEnum.SpeechAudiometrySrt when Status == ToneAudiometryStatus.Aborted:
 					case SubMeasurementTypesEnum.SpeechAudiometriePressfree when Status == ToneAudiometryStatus.Aborted:
+					case SubMeasurementTypesEnum.SpeechAudiometrySrt when Status == ToneAudiometryStatus.NoResponse:
+					case SubMeasurementTypesEnum.SpeechAudiometriePressfree when Status == ToneAudiometryStatus.NoResponse:
+					case SubMeasurementTypesEnum.SpeechAudiometrySrt when Status == ToneAudiometryStatus.NoMasking:
+					case SubMeasurementTypesEnum.SpeechAudiometriePressfree when Status == ToneAudiometryStatus.NoMasking:
 						return TestDescriptor.Item2;
 					case SubMeasurementTypesEnum.FreiburgerMcl:
 						return TestDescriptor.Item2;
@@ -133,7 +137,7 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
 		{
 			get
 			{
-				if (FreiburgerSrtModel?.IsSinglePoint != true) return TestDescription;
+				if (FreiburgerSrtModel?.IsSinglePoint != false) return TestDescription;
 				return string.IsNullOrEmpty(FreiburgerSrtModel.TestGroupName)
 				       && string.IsNullOrEmpty(FreiburgerSrtModel.OtherTestGroupName)
 					? string.Empty
