@@ -87,7 +87,7 @@ namespace DRATELIO.AudiometryControlLib.Class
             SpeechAudiometryCollectionViewModel lhsViewModel, SpeechAudiometryCollectionViewModel rhsViewModel)
         {
             var speechAudiometryViewModel =
-                lhsViewModel.AnySpeechAudiometryViewModel ?? rhsViewModel.AnySpeechAudiometryViewModel;
+                lhsViewModel?.AnySpeechAudiometryViewModel ?? rhsViewModel.AnySpeechAudiometryViewModel;
             var speechAudiogramViewModel = CreateSpeechAudiogramViewModel(
                 speechAudiometryViewModel?.LevelUnit ?? Common.TestData.Enums.LevelUnit.HL);
             speechAudiogramViewModel.SetupSingleView(lhsViewModel, rhsViewModel);

@@ -52,8 +52,10 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
 			var speechAudiometryCollectionViewModel = testDataViewModel
 				.RhsViewModel as SpeechAudiometryCollectionViewModel;
 
-			var scoreViewModels = lhsSpeechAudiometryCollectionViewModel
-				.SpeechAudiometryViewModels.Merge(speechAudiometryCollectionViewModel.SpeechAudiometryViewModels)
+			var scoreViewModels = (lhsSpeechAudiometryCollectionViewModel == null
+					? speechAudiometryCollectionViewModel.SpeechAudiometryViewModels
+					: lhsSpeechAudiometryCollectionViewModel
+						.SpeechAudiometryViewModels.Merge(speechAudiometryCollectionViewModel.SpeechAudiometryViewModels))
 				.OfType<FreiburgerAudiometryViewModel>()
 				.SelectMany(
 					a => a.Scores,

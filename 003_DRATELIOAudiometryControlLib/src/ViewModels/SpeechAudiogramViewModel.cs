@@ -37,7 +37,9 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
         {
             // The foreground ear side is Left normally and Right when ShowEarSidesInterchanged is
             // set, and both collections' items are passed as one sequence.
-            AddSeries(DeviceViewModel.SettingsViewModel.ShowEarSidesInterchanged ? EarSide.Right : EarSide.Left, lhsViewModel.SpeechAudiometryViewModels.Merge(rhsViewModel.SpeechAudiometryViewModels).ToAudiogramItems());
+            AddSeries(DeviceViewModel.SettingsViewModel.ShowEarSidesInterchanged ? EarSide.Right : EarSide.Left, lhsViewModel == null
+                ? rhsViewModel.SpeechAudiometryViewModels.ToAudiogramItems()
+                : lhsViewModel.SpeechAudiometryViewModels.Merge(rhsViewModel.SpeechAudiometryViewModels).ToAudiogramItems());
         }
 
         private void AddSeries(EarSide foregroundEarSide, IEnumerable<IAudiogramItem> audiogramItems)
