@@ -20,23 +20,25 @@ namespace DRATELIO.Common.CrashReporting.Wpf.Classes
                 bitness = "32/64 bit (indeterminate)";
             }
 
-            var windowsInformation = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem")
-                .Get()
-                .Cast<ManagementObject>()
-                .FirstOrDefault();
-
             var windowsInformationVersion = new Version();
 
-            try
+            using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem"))
+            using (var results = searcher.Get())
+            using (var windowsInformation = results
+                .Cast<ManagementObject>()
+                .FirstOrDefault())
             {
-                if (windowsInformation != null)
+                try
                 {
-                    windowsInformationVersion = Version.Parse(windowsInformation.Properties["Version"].Value.ToString());
+                    if (windowsInformation != null)
+                    {
+                        windowsInformationVersion = Version.Parse(windowsInformation.Properties["Version"].Value.ToString());
+                    }
                 }
-            }
-            catch
-            {
-                //Do nothing. Do not re-throw. We only want to return the OS name and version if we can
+                catch
+                {
+                    //Do nothing. Do not re-throw. We only want to return the OS name and version if we can
+                }
             }
             switch (windowsInformationVersion.Major)
             {
