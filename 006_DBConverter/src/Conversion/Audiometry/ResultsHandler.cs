@@ -40,8 +40,7 @@ namespace DBConverter.Conversion.Audiometry
         /// <param name="earSide">The ear side.</param>
         public ResultsHandler(IEnumerable<DataRow> dataMeasurements, EarSide earSide)
         {
-            // Undefined is rejected because GetSignalTypeName returns an empty string for it, and
-            // CalculateResults indexes the first character of that string.
+            // Undefined is rejected because GetSignalTypeName returns an empty string for it.
             if (dataMeasurements == null || EarSide.Undefined == earSide)
             {
                 MessageLogger.Log(DRATELIO.Common.Logging.Enums.LogLevel.Error, this, DBResources.ResourceManager.GetString(ErrorCodeEnum.DB10.ToString()));
@@ -71,9 +70,9 @@ namespace DBConverter.Conversion.Audiometry
             IList<Result> results = new List<Result>();
             foreach (var measurement in dataMeasurements)
             {
-                // Only the first character is compared, case-sensitively, so the signal text must
-                // not be empty.
-                if ('I' != GetSignalTypeName(measurement)[0])
+                // Only the first character is compared, case-sensitively; an empty signal text is
+                // skipped.
+                if (!GetSignalTypeName(measurement).StartsWith("I", StringComparison.Ordinal))
                 {
                     continue;
                 }
