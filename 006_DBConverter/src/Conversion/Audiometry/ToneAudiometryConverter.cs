@@ -430,8 +430,7 @@ namespace DBConverter.Conversion.Audiometry
 
       if( thresholdsHandler.Thresholds.Any() )
       {
-        // Condition is Normal only for the undefined sub-type attempt and Discomfort for every
-        // other attempt.
+        // Condition is Discomfort only for the UCL attempt and Normal for every other attempt.
         return new Tone
         {
           AvailableAirFrequencies = displayedFrequencies.ToArray(),
@@ -439,7 +438,7 @@ namespace DBConverter.Conversion.Audiometry
           AvailableHwFrequencies = SupportsHughsonWestlake() ? displayedFrequencies.ToArray() : null,
 
           DratelioDBIDMessen = HeadInfoOfMeasurement.GetValue( DratelioDatabase.Enums.ColumnName.IdMessen ).ToString().Trim(),
-          Condition = subMeasurementType == SubMeasurementTypesEnum.Undefined ? ConditionEnum.Normal : ConditionEnum.Discomfort,
+          Condition = subMeasurementType == SubMeasurementTypesEnum.UCL ? ConditionEnum.Discomfort : ConditionEnum.Normal,
           ConductionTypes = conductionType,
           EarSide = earSide,
           MeasurementType = subMeasurementType,
