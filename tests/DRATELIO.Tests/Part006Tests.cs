@@ -182,6 +182,22 @@ namespace DRATELIO.Tests
         }
 
         [Fact]
+        public void ToneDecaySession_SkipsARowWithoutSignalAndConvertsTheOthers()
+        {
+            WriteDbf("patient", "PATNR:C:8 VERSNR:C:8", new[] { "P1", "" });
+            var head = WriteSession("D1", "T", "DEC", "MA 42");
+            // Left rows (FLGBL): one without a signal code, then C5 (1000 Hz) starting at 30 dB and ending at 45 dB; REPORT "#%A" gives durations 2 and 4.
+            WriteDbf("ton", "IDMESSEN:C:8 FLGRT:L:1 FLGBL:L:1 SIGNALRT:C:4 SIGNALBL:C:4 SWRT:C:1 SWBL:C:1 PEGELRT:N:4 PEGELBL:N:4 ABGERK:C:5 REPORT:C:10",
+                new[] { "D1", "F", "T", "", "", "", "", "0", "0", "", "" },
+                new[] { "D1", "F", "T", "", "C5", "", "", "100", "130", "", "#%A!!" });
+
+            var decay = new TestConverter(DratelioDb()).ConvertSession(head).Cast<IAudiometryMeasurements>().Single().ToneDecayAudiometries.Single();
+
+            Assert.Equal((EarSide.Left, 1000, 30, 15), (decay.EarSide, decay.Frequency, decay.BaseLevel, decay.Increment));
+            Assert.Equal(new[] { 2, 4 }, decay.Durations);
+        }
+
+        [Fact]
         public void DratelioDb_ReadsPatientsWithTheChosenIdAndTheirSessions()
         {
             WriteDbf("patient", "PATNR:C:8 NAME:C:12 VORNAME:C:12 GEBDAT:D:8 GESCHL:C:1 VERSNR:C:10",

@@ -112,7 +112,7 @@ namespace DBConverter.Conversion.Audiometry {
                 var signalType = GetSignalTypeName(earSide, measurementDataRow);
                 // Only rows whose signal name begins with an upper-case 'C' become records; all
                 // other rows are skipped without a log entry.
-                if ('C' != signalType[0]) {
+                if (string.IsNullOrEmpty(signalType) || 'C' != signalType[0]) {
                     continue;
                 }
 
