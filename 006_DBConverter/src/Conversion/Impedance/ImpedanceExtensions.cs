@@ -43,7 +43,7 @@ namespace DBConverter.Conversion.Impedance
         }
       }
 
-      var valueDouble = Convert.ToDouble(cuttedNumber, CultureInfo.InvariantCulture);
+      var valueDouble = 0 == cuttedNumber.Length ? 0d : Convert.ToDouble(cuttedNumber, CultureInfo.InvariantCulture);
 
       if (cutNumber)
       {
