@@ -119,7 +119,7 @@ namespace DBConverter.Conversion.Impedance
             var amountReflexes = GetAmountReflexes(m_headInfoOfMeasurement.GetValue(ColumnName.IdMessen).ToString());
 
             // counterLoops counts right reflexes and counterOfLeftReflexes counts left ones; the
-            // tuple field rCount holds the first hex digit of the RZahl field and lCount the
+            // tuple field lCount holds the first hex digit of the RZahl field and rCount the
             // second, as GetAmountReflexes returns them.
             int counterLoops = 0;
             int counterOfLeftReflexes = 0;
@@ -456,10 +456,10 @@ namespace DBConverter.Conversion.Impedance
                 amountOfReflexesRight = int.Parse(numbers[1].ToString(), NumberStyles.AllowHexSpecifier);
             }
 
-            // The tuple is returned right-first into fields named (lCount, rCount), so rCount
-            // holds the count parsed from the first character and lCount the count from the
+            // The tuple is returned left-first into fields named (lCount, rCount), so lCount
+            // holds the count parsed from the first character and rCount the count from the
             // second.
-            return (amountOfReflexesRight, amountOfReflexesLeft);
+            return (amountOfReflexesLeft, amountOfReflexesRight);
         }
         #endregion methods
     }
