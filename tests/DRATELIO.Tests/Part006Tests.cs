@@ -198,6 +198,24 @@ namespace DRATELIO.Tests
         }
 
         [Fact]
+        public void TympanogramSessionOfBothEars_KeepsASingleStoredCurve()
+        {
+            WriteDbf("patient", "PATNR:C:8 VERSNR:C:8", new[] { "P1", "" });
+            var head = WriteSession("I1", "I", "TYM-RL", "touchTymp");
+            WriteDbf("impleist", "IDMESSEN:C:8 TVOL:C:6 TDRUCK:C:8 TCOMP:C:6 TGRAD:C:6 RFREQ:C:20",
+                new[] { "I1", "150120", "-100  50", "0A5096", "100 80", "-150 0.3 50 1.5" });
+            // Only one curve is stored; it is the first (right) curve of the record.
+            WriteDbf("impkurv", "IDMESSEN:C:8 TYP:C:4 FENR:N:3 FELD:C:40",
+                new[] { "I1", "TVAL", "1", "  30-200 30   0165 200 40#0000 226" });
+
+            var tympanograms = new TestConverter(DratelioDb()).ConvertSession(head).Cast<IImpedanceMeasurements>().Single().Tympanograms.ToArray();
+
+            var right = tympanograms.Single(t => t.EarSide == EarSide.Right);
+            Assert.Equal((3, 226), (right.NumberOfPoints, right.Frequency));
+            Assert.Equal(new[] { -200.0, 0, 200 }, right.XAxisData);
+        }
+
+        [Fact]
         public void DratelioDb_ReadsPatientsWithTheChosenIdAndTheirSessions()
         {
             WriteDbf("patient", "PATNR:C:8 NAME:C:12 VORNAME:C:12 GEBDAT:D:8 GESCHL:C:1 VERSNR:C:10",

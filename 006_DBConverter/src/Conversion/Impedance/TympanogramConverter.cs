@@ -387,7 +387,7 @@ namespace DBConverter.Conversion.Impedance
                 // other ear's tympanogram is set to null. Any other outcome, including no points
                 // at all, takes the else branch and fills both ears, possibly with empty arrays
                 // and zero points.
-                if (0 < xValuesSide1.Count && 0 == xValuesSide2.Count)
+                if (0 < xValuesSide1.Count && 0 == xValuesSide2.Count && EarSide.Both != earSide)
                 {
                     switch (earSide)
                     {
