@@ -94,6 +94,7 @@ namespace DBConverter.Conversion
 			var whereClause = DbaseDbHandler.SqlStringFactory.Equal(ColumnName.IdMessen.ToString(), idMeasure, true);
 			var rawDataToneMeasurement = m_dratelioDb.GetRawData(DbfName.Ton, whereClause);
 
+			IsNotSupportedSession = true;
 			foreach (var converter in GetAudiometryConverters(headInfoOfMeasurement, rawDataToneMeasurement))
 			{
 				IsNotSupportedSession &= !converter.HasSupportedMeasurement;

@@ -347,7 +347,7 @@ namespace DBConverter.ViewModels
             // A fresh converter is created for every call, so its IsNotSupportedSession flag
             // reflects only this session.
             var testConverter = new TestConverter(m_dratelioDb);
-            var measurements = testConverter.ConvertSession(headInfoOfSession);
+            var measurements = testConverter.ConvertSession(headInfoOfSession).ToList();
 
             // Once the converter flags the session, no test data at all is produced, and this
             // instance keeps the flag for callers to read.
