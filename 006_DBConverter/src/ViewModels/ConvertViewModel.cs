@@ -173,23 +173,33 @@ namespace DBConverter.ViewModels
             m_cancelTokenSource = new CancellationTokenSource();
             var ct = m_cancelTokenSource.Token;
 
-            await Task.Run(async () =>
+            try
             {
-                foreach (DRATELIOPatientViewModel patient in patientViewModels)
+                await Task.Run(async () =>
                 {
-                    if (ct.IsCancellationRequested) break;
-                    // The snapshot lets the line after the save set the total to exactly snapshot
-                    // + share. For example, 25 + 25 = 50 whether the patient's own steps added up
-                    // to the full 25, stopped early on cancel, or added nothing because the
-                    // patient was not selected.
-                    var overall = OverallPercentage;
-                    await patient.SavePatientAsync(IncrementProgressCircle, singlePercentage, ct);
-                    // Each patient is released right after its save, before the next one starts.
-                    patient.Release();
-                    OverallPercentage = singlePercentage + overall;
+                    foreach (DRATELIOPatientViewModel patient in patientViewModels)
+                    {
+                        if (ct.IsCancellationRequested) break;
+                        // The snapshot lets the line after the save set the total to exactly snapshot
+                        // + share. For example, 25 + 25 = 50 whether the patient's own steps added up
+                        // to the full 25, stopped early on cancel, or added nothing because the
+                        // patient was not selected.
+                        var overall = OverallPercentage;
+                        await patient.SavePatientAsync(IncrementProgressCircle, singlePercentage, ct);
+                        // Each patient is released right after its save, before the next one starts.
+                        patient.Release();
+                        OverallPercentage = singlePercentage + overall;
 
-                }
-            }, ct);
+                    }
+                }, ct);
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            catch (Exception e)
+            {
+                MessageLogger.Log(LogLevel.Info, GetType(), "Conversion stopped:\n" + e);
+            }
 
             // After a cancel the bar keeps its partial value.
             if (!ct.IsCancellationRequested)
