@@ -224,10 +224,18 @@ namespace DBConverter.ViewModels
             // When patients were found, the invert ticks them all. For example, all unchecked
             // gives false, which becomes true; a mixed list gives null, which is treated as false
             // and also becomes true.
-            if (await CreatePatientViewModelsAsync(dbDirPath))
+            try
             {
-                //sets all checkboxes to checked due to no useful information was earlier saved
-                InvertCheckState();
+                if (await CreatePatientViewModelsAsync(dbDirPath))
+                {
+                    //sets all checkboxes to checked due to no useful information was earlier saved
+                    InvertCheckState();
+                }
+            }
+            catch (Exception ex)
+            {
+                m_dialogService.HideProcessingIndicator(ActuatorDBAccess);
+                m_dialogService.ShowMessage(ex.Message, "Database Error", PromptButtons.Ok, PromptImage.Error, PromptResponse.None);
             }
                 
             m_dialogService.HideProcessingIndicator(ActuatorDBAccess);
