@@ -167,6 +167,10 @@ namespace DBConverter.ViewModels
         public void StoreSession()
         {
             Model?.SaveSync(false);
+            if (Model == null)
+            {
+                return;
+            }
             MessageLogger.Log(LogLevel.Info, GetType(), $"Save session with ID {Model.Id} created on {Model.CreateDate}.");
         }
 
