@@ -217,6 +217,15 @@ namespace DRATELIO.Tests
             }
         }
 
+        [Fact]
+        public async Task Ma28_PuttingPatientsWithoutAConnection_GivesFalse()
+        {
+            using var manager = new SingleDeviceManager(new[] { DeviceEnum.ASP });
+            var storage = (IDevicePatientStorage)manager.GetDevice(DeviceEnum.ASP);
+
+            Assert.False(await storage.PutDevicePatientsAsync(new[] { new DevicePatient("Ann", "Lee", new DateTime(1970, 5, 6), Guid.NewGuid(), "7") }));
+        }
+
         private static Dratelio.Paris.InterfaceTypes.Session ParisSession(params ToneAudiometryMeasurementPoint[] points) =>
             new Dratelio.Paris.InterfaceTypes.Session(points.ToList()) { StartDate = new DateTime(2024, 4, 2) };
 

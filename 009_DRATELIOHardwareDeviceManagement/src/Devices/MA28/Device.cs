@@ -324,8 +324,12 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.MA28
             IEnumerable<IDevicePatient> devicePatients,
             IProgress<double?> progress = null)
         {
-            // The device must hold no patients, or InvalidOperationException is thrown; the
-            // connection check happens afterwards, inside AddDevicePatientsAsync.
+            // The device must hold no patients, or InvalidOperationException is thrown; without a
+            // connection, false is returned before the device is asked.
+            if (!IsConnected)
+            {
+                return false;
+            }
             IEnumerable<Patient> alreadyStoredPatients = await m_marsDevice.DownloadPatients(DownloadMode.PatientsOnly);
             if (alreadyStoredPatients.Any())
             {
@@ -352,7 +356,7 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.MA28
 
             // Settings are refreshed before the download so the conversions below use the device's
             // current settings; this can raise DeviceSettingsChanged.
-            Settings = await m_marsDevice.GetDeviceSettings();
+            Settings = await m_marsDevice.GetDeviceSettings() ?? new Ma28Settings();
 
             foreach (Patient patient in await m_marsDevice.DownloadPatients(downloadMode, progress))
             {
