@@ -96,7 +96,7 @@ namespace DRATELIO.Tests
             Measurements = new PilotCommon.Measurements { Measurement = measurements },
         };
 
-        private static PilotCommon.Measurement PilotMeasurement(MeasurementTypesEnum type, EarSideEnum ear) => new PilotCommon.Measurement
+        private static PilotCommon.Measurement PilotMeasurement(MeasurementTypesEnum type, EarSideEnum ear, string transducer = "TDH39") => new PilotCommon.Measurement
         {
             MeasurementType = type,
             Earside = ear,
@@ -105,8 +105,8 @@ namespace DRATELIO.Tests
             {
                 Threshold = new[]
                 {
-                    new ThresholdValue { Frequency = 500, Intensity = 30, Status = StatusEnum.NotHeard, Transducer = "TDH39" },
-                    new ThresholdValue { Frequency = 1000, Intensity = 20, Status = StatusEnum.Heard, Transducer = "TDH39" },
+                    new ThresholdValue { Frequency = 500, Intensity = 30, Status = StatusEnum.NotHeard, Transducer = transducer },
+                    new ThresholdValue { Frequency = 1000, Intensity = 20, Status = StatusEnum.Heard, Transducer = transducer },
                 }
             },
         };
@@ -142,6 +142,23 @@ namespace DRATELIO.Tests
             SimulatedPilot.Store(PilotRecord(PilotMeasurement(MeasurementTypesEnum.HL, EarSideEnum.Left)));
             device.RequestMeasurements();
             Assert.Single(received);
+        }
+
+        [Fact]
+        public void PilotTest_EachToneKeepsTheTransducerOfItsOwnThresholds()
+        {
+            using var manager = new SingleDeviceManager(new[] { DeviceEnum.AVANT });
+            var received = new List<ITestData>();
+            manager.Subscribe<DeviceTestDataReceivedEventArgs>((sender, e) => received.Add(e.TestData));
+            var device = manager.GetDevice(DeviceEnum.AVANT);
+            device.Activate();
+            Plug(DratelioVendorId, 0x101B, "P-2");
+
+            SimulatedPilot.Store(PilotRecord(PilotMeasurement(MeasurementTypesEnum.HL, EarSideEnum.Right), PilotMeasurement(MeasurementTypesEnum.HL, EarSideEnum.Left, "HDA200")));
+            device.RequestMeasurements();
+
+            var tones = Assert.Single(received).Get<IAudiometryMeasurements>().ToneAudiometries;
+            Assert.Equal(new[] { (EarSide.Right, TransducerType.TDH39), (EarSide.Left, TransducerType.HDA200) }, tones.Select(t => (t.EarSide, t.Transducer)));
         }
 
         [Fact]

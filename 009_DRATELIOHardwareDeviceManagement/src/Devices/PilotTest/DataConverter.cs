@@ -64,7 +64,7 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.PilotTest
                     AvailableAirFrequencies = CreateAvailableAirFrequencies(pilot.DeviceInfo.Settings.Tone.Frequencies).ToArray(),
                     DisplayType = pilot.DeviceInfo.Settings.Tone.AudDisplayMode.ToTestDataDisplayType(),
                     SymbolSet = AudiogramSymbolSetEnum.Semi,
-                    Transducer = pilot?.Measurements?.Measurement?.FirstOrDefault()?.Thresholds?.Threshold?.FirstOrDefault()?.Transducer.ToTestDataTransducerType() ?? default,
+                    Transducer = measurement?.Thresholds?.Threshold?.FirstOrDefault()?.Transducer.ToTestDataTransducerType() ?? default,
                     Thresholds = CreateThresholds(measurement.Thresholds, measurement.Presentation).ToArray(),
                     ShowEarSidesInterchanged = true,
                 };
