@@ -96,7 +96,11 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.PilotTest
         {
             // Unsubscribing happens before any early return, so the handler is removed even when
             // the reply is empty.
-            m_connector.NewMeasurementsReceived -= OnNewMeasurementsReceived;
+            var connector = m_connector;
+            if (connector != null)
+            {
+                connector.NewMeasurementsReceived -= OnNewMeasurementsReceived;
+            }
 
             if (measurements is null || !measurements.Any())
             {
@@ -149,6 +153,10 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.PilotTest
 
         public void Deactivate()
         {
+            if (m_connector != null)
+            {
+                m_connector.NewMeasurementsReceived -= OnNewMeasurementsReceived;
+            }
             m_connector = null;
             // Resetting this makes CheckForResponse report false until the next connect.
             IsConnected = false;
