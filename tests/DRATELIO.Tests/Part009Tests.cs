@@ -411,6 +411,51 @@ namespace DRATELIO.Tests
         };
 
         [Fact]
+        public async Task EasyTymp_Etf1At1000HzWithoutPeak_StartsItsCurveAtZero()
+        {
+            var unit = new SimulatedEasyTymp("E-4");
+            unit.Patients.Add(new ETConnector.RootObjects.Patient
+            {
+                Id = "13", LastName = "Poe", UniqueId = Guid.NewGuid(),
+                CombinedSessions =
+                {
+                    new CombinedSession
+                    {
+                        CreateDate = new DateTime(2024, 7, 3),
+                        Sessions =
+                        {
+                            new ETConnector.RootObjects.Session
+                            {
+                                Side = ETConnector.Data.EarSide.Left,
+                                Setup = EasyTympSetup("ETF"),
+                                Tests =
+                                {
+                                    new Test { Measurements = { new ETConnector.Measurements.Tympanogram { TympanometryType = ETConnector.Measurements.Tympanogram.TympType.EtfNonPerforated, ProbeFrequency = 1000, EarVolume = 1.1, PeakCompliance = double.MaxValue, ImpedanceList = { 0.4, 1.9 }, PressureList = { -100, 0 } } } },
+                                }
+                            }
+                        }
+                    }
+                }
+            });
+            SimulatedEasyTymp.Register(unit);
+            try
+            {
+                using var manager = new SingleDeviceManager(new[] { DeviceEnum.EasyTymp });
+                var device = manager.GetDevice(DeviceEnum.EasyTymp);
+                device.Activate();
+                Plug(DratelioVendorId, device.ProductId, "E-4");
+
+                var patient = Assert.Single(await ((IDevicePatientSource)device).GetDevicePatientsAsync(true));
+                var etf1 = Assert.Single(patient.TestDataList.Single().Get<IImpedanceMeasurements>().Etf1s);
+                Assert.Equal(new[] { 0.0, 1.5 }, etf1.Curves.Single().YAxisData);
+            }
+            finally
+            {
+                SimulatedEasyTymp.Remove("E-4");
+            }
+        }
+
+        [Fact]
         public async Task EasyTymp_PatientDownload_GivesOneImpedanceRecordPerCombinedSession()
         {
             var session = new ETConnector.RootObjects.Session
