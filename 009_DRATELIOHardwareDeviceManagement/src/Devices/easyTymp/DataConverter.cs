@@ -257,9 +257,13 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.easyTymp
                     foreach (Test test in session.Tests)
                     {
                         // If no settings node can be prepared, the whole test and its measurements
-                        // are skipped. nodeCount is then not advanced, so the next test is paired
-                        // with the same node index.
-                        if (!ConverterHelper.PrepareSettingsNode(nodelist, nodeCount, out XmlElement settingsElement)) continue;
+                        // are skipped. nodeCount is still advanced, so the next test is paired
+                        // with its own node index.
+                        if (!ConverterHelper.PrepareSettingsNode(nodelist, nodeCount, out XmlElement settingsElement))
+                        {
+                            nodeCount++;
+                            continue;
+                        }
 
                         foreach (IEasyTympMeasurement measurement in test.Measurements)
                         {
