@@ -108,7 +108,7 @@ namespace DRATELIO.GeneralViewLib.Class
           Tracker.Instance.TrackScreenView( "PatientInformation" );
           break;
         default:
-          Tracker.Instance.TrackScreenView( ViewModel.CurrentPageViewModel.GetType().Name );
+          Tracker.Instance.TrackScreenView( viewModel.GetType().Name );
           break;
       }
     }
