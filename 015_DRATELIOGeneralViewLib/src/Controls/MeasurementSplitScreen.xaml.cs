@@ -62,7 +62,13 @@ namespace DRATELIO.GeneralViewLib.Controls
             {
                 ControllerContext = AudiometerControllerContext.Instance;
                 UpdateControllerViewContent();
+                SessionNotesSplitterDragCompleted -= OnSessionNotesSplitterDragCompleted;
+                SessionNotesSplitterDragCompleted += OnSessionNotesSplitterDragCompleted;
             };//static measurement controller, it should not be set from the ui.
+            this.Unloaded += (sender, args) =>
+            {
+                SessionNotesSplitterDragCompleted -= OnSessionNotesSplitterDragCompleted;
+            };
         }
         #endregion
 
@@ -271,15 +277,11 @@ namespace DRATELIO.GeneralViewLib.Controls
                 }
             };
 
-            // Every instance subscribes to this static event each time its template is applied, so
-            // a drag in any screen resizes the bottom row of all of them to the shared height and
-            // limit.
-            SessionNotesSplitterDragCompleted += (sender, eventArgs) =>
-            {
-                MainGrid.RowDefinitions[1].MaxHeight = m_bottomRowMaxHeight;
-                MainGrid.RowDefinitions[1].Height = new GridLength(m_bottomRowHeight);
-                InvalidateMeasure();
-            };
+            // Every instance subscribes once to this static event while loaded, so a drag in any
+            // screen applies the shared limit to all of them and the shared height to those
+            // showing the notes.
+            SessionNotesSplitterDragCompleted -= OnSessionNotesSplitterDragCompleted;
+            SessionNotesSplitterDragCompleted += OnSessionNotesSplitterDragCompleted;
 
             // Stores the dragged height in the shared field before raising the event, so
             // subscribers read the new value. For example, dragging the row to 250 sets
@@ -324,6 +326,16 @@ namespace DRATELIO.GeneralViewLib.Controls
         /// Static, so one splitter drag reaches every subscribed instance.
         /// </summary>
         public static event DragCompletedEventHandler SessionNotesSplitterDragCompleted;
+
+        private void OnSessionNotesSplitterDragCompleted(object sender, DragCompletedEventArgs eventArgs)
+        {
+            MainGrid.RowDefinitions[1].MaxHeight = m_bottomRowMaxHeight;
+            if (AreSessionNotesActive)
+            {
+                MainGrid.RowDefinitions[1].Height = new GridLength(m_bottomRowHeight);
+            }
+            InvalidateMeasure();
+        }
 
         /// <summary>
         /// Keeps the top row at least at its MinHeight. For example, an ActualHeight of 700 and a
@@ -426,10 +438,16 @@ namespace DRATELIO.GeneralViewLib.Controls
             // whichever controller is current.
             var controller = ControllerContext?.CurrentController;
 
+            if (null != m_focusController)
+            {
+                m_focusController.FocusRequested -= OnFocusRequested;
+            }
+
             if (null != controller)
             {
                 ControllerView.Content = controller;
                 UpdateBehaviorReceiver(controller);
+                m_focusController = controller;
                 // Unsubscribing first keeps a single handler even though Loaded and page changes
                 // call this repeatedly.
                 controller.FocusRequested -= OnFocusRequested;
@@ -477,6 +495,7 @@ namespace DRATELIO.GeneralViewLib.Controls
         /// </summary>
         private bool m_sessionNotesWereShown;
         private bool m_cockpitWasShown;
+        private ControllerBase m_focusController;
         private readonly Action m_focusAction;
     }
 }
