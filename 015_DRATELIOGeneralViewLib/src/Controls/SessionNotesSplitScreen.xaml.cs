@@ -3,7 +3,8 @@
  * and its maximum are static, so every instance shares them. OnApplyTemplate checks the grid and
  * splitter, seeds the shared height from the template, wires the focus, drag and resize handlers,
  * and starts with the notes hidden. A splitter drag on any instance stores the new height and
- * raises a static event, and every wired instance then applies the shared height and maximum.
+ * raises a static event, and every wired instance then applies the shared maximum, and the shared
+ * height unless its notes are hidden.
  * Turning support off remembers whether the notes were visible, and turning it back on restores
  * them only in that case.
  */
@@ -39,6 +40,10 @@ namespace DRATELIO.GeneralViewLib.Controls
         /// the top row always keeps its minimum.
         /// </summary>
         private static double m_bottomRowMaxHeight = 0;
+        /// <summary>
+        /// This instance's handler on the static drag event.
+        /// </summary>
+        private DragCompletedEventHandler m_dragCompletedHandler;
 
         /// <summary>
         /// SessionNotesSplitterDragCompleted-Event
@@ -59,6 +64,13 @@ namespace DRATELIO.GeneralViewLib.Controls
         public SessionNotesSplitScreen()
         {
             InitializeComponent();
+
+            Loaded += (sender, eventArgs) =>
+            {
+                SessionNotesSplitterDragCompleted -= m_dragCompletedHandler;
+                SessionNotesSplitterDragCompleted += m_dragCompletedHandler;
+            };
+            Unloaded += (sender, eventArgs) => SessionNotesSplitterDragCompleted -= m_dragCompletedHandler;
         }
 
         /// <summary>
@@ -135,14 +147,19 @@ namespace DRATELIO.GeneralViewLib.Controls
             });
 
             // Handler on the static event: after a drag in any instance, this instance applies the
-            // shared maximum and height.
-            SessionNotesSplitterDragCompleted += new DragCompletedEventHandler((sender, eventArgs) =>
+            // shared maximum and, unless its notes are hidden, the shared height.
+            SessionNotesSplitterDragCompleted -= m_dragCompletedHandler;
+            m_dragCompletedHandler = new DragCompletedEventHandler((sender, eventArgs) =>
             {
                 MainGrid.RowDefinitions[1].MaxHeight = m_bottomRowMaxHeight;
-                MainGrid.RowDefinitions[1].Height = new GridLength(m_bottomRowHeight);
+                if (new GridLength(0) != MainGrid.RowDefinitions[1].Height)
+                {
+                    MainGrid.RowDefinitions[1].Height = new GridLength(m_bottomRowHeight);
+                }
 
                 InvalidateMeasure();
             });
+            SessionNotesSplitterDragCompleted += m_dragCompletedHandler;
 
             GridSplitter.DragCompleted += new DragCompletedEventHandler((sender, eventArgs) =>
             {
