@@ -69,7 +69,7 @@ namespace DRATELIO.GeneralViewLib
 
         public string ModuleName => ApplicationInfo.FriendlyName;
         public static string ProcessName => Process.GetCurrentProcess().MainModule.ModuleName.Replace(".exe", string.Empty);
-        public static Process ExistingModuleProcess => Process.GetProcessesByName(ProcessName).FirstOrDefault();
+        public static Process ExistingModuleProcess => Process.GetProcessesByName(ProcessName).FirstOrDefault(p => p.Id != Process.GetCurrentProcess().Id);
         public static bool IsModuleStillRunning => 1 < Process.GetProcessesByName(ProcessName).Length;
         public static bool IsModuleResponding => ExistingModuleProcess?.Responding ?? false;
 
