@@ -208,6 +208,11 @@ namespace DRATELIO.GeneralViewLib
                             return;
                         case MessageBoxResult.Yes:
                             e.Cancel = dialogViewModel.IsClosingAsync;
+                            if (!e.Cancel)
+                            {
+                                SaveSettings();
+                                CleanUp();
+                            }
                             return;
                     }
                 }
