@@ -18,13 +18,33 @@ namespace DRATELIO.GeneralViewLib.PatientManagement
       {
          InitializeComponent();
 
-         var mainWindow = Application.Current.MainWindow;
-         if (mainWindow != null)
+         Loaded += (s, e) =>
          {
-            mainWindow.LocationChanged += (sender, args) => CancelPatientSearch();
-            mainWindow.SizeChanged += (sender, args) => CancelPatientSearch();
-            mainWindow.Deactivated += (sender, args) => CancelPatientSearch();
-         }
+            DetachMainWindow();
+            var mainWindow = Application.Current.MainWindow;
+            if (mainWindow != null)
+            {
+               mainWindow.LocationChanged += MainWindow_Changed;
+               mainWindow.SizeChanged += MainWindow_Changed;
+               mainWindow.Deactivated += MainWindow_Changed;
+               _mainWindow = mainWindow;
+            }
+         };
+         Unloaded += (s, e) => DetachMainWindow();
+      }
+
+      private Window _mainWindow;
+
+      private void MainWindow_Changed(object sender, EventArgs args) => CancelPatientSearch();
+
+      private void DetachMainWindow()
+      {
+         if (_mainWindow == null)
+            return;
+         _mainWindow.LocationChanged -= MainWindow_Changed;
+         _mainWindow.SizeChanged -= MainWindow_Changed;
+         _mainWindow.Deactivated -= MainWindow_Changed;
+         _mainWindow = null;
       }
 
       private void CancelPatientSearch()
