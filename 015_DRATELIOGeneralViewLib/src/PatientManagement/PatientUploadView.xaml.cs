@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Specialized;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using DRATELIO.GeneralViewLib.PatientManagement.ViewModels;
@@ -14,16 +15,23 @@ namespace DRATELIO.GeneralViewLib.PatientManagement
 
          DataContextChanged += (sender, args) =>
          {
+            if (args.OldValue is DbPatientUploadViewModel oldViewModel)
+            {
+               oldViewModel.PropertyChanged -= ViewModel_PropertyChanged;
+               oldViewModel.SelectedDevicePatients.CollectionChanged -= SelectedDevicePatients_CollectionChanged;
+            }
             if (DataContext is DbPatientUploadViewModel viewModel)
             {
-               viewModel.PropertyChanged += (s, e) =>
-               {
-                  if (nameof(DbPatientUploadViewModel.SortsByName) == e.PropertyName)
-                     FilteredPatients.ScrollToTop();
-               };
+               viewModel.PropertyChanged += ViewModel_PropertyChanged;
                viewModel.SelectedDevicePatients.CollectionChanged += SelectedDevicePatients_CollectionChanged;
             }
          };
+      }
+
+      private void ViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
+      {
+         if (nameof(DbPatientUploadViewModel.SortsByName) == e.PropertyName)
+            FilteredPatients.ScrollToTop();
       }
 
       private void FilteredPatients_ScrollChanged(object sender, ScrollChangedEventArgs e)
