@@ -4,9 +4,11 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using SELDAVEX.Common.DatabaseInterface;
+using DRATELIO.Common.Logging.Enums;
 using DRATELIO.DataManagement.Class;
 using DRATELIO.DataManagement.Interface;
 using DRATELIO.GuiViewModels.Navigation;
+using DRATELIO.SybeNo.Class;
 using DRATELIO.TranslationLib;
 using DRATELIO.ViewModelsLib.Commands;
 
@@ -27,7 +29,14 @@ namespace DRATELIO.GeneralViewLib.PatientManagement.ViewModels
             {
                 Task.Run(delegate
                 {
-                    this.PatientFound?.Invoke(m_database.SearchPatient(uniqueId) != null);
+                    try
+                    {
+                        this.PatientFound?.Invoke(m_database.SearchPatient(uniqueId) != null);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageLogger.Log(LogLevel.Error, this, ex);
+                    }
                 });
             }, LanguageReader.Instance.GetString(StringIDEnum.LocIDGeneralSearchPatientCommand, false));
             SelectPatientCommand = new ParameterCommand<PatientViewModel>(delegate(PatientViewModel p)
