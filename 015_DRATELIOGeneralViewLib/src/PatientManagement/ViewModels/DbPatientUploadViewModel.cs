@@ -62,6 +62,9 @@ namespace DRATELIO.GeneralViewLib.PatientManagement.ViewModels
         /// </summary>
         private System.Threading.CancellationTokenSource m_cancellationTokenSource;
 
+        // Guards access to `FilteredPatients` from the UI thread and the background loading.
+        private readonly object m_filteredPatientsLock = new object();
+
         /// <summary>
         /// Patients that are available to add to device.
         /// </summary>
@@ -90,7 +93,11 @@ namespace DRATELIO.GeneralViewLib.PatientManagement.ViewModels
                {
                    SelectedDevicePatients.Remove(p);
 
-                   MatchedPatientViewModel item = FilteredPatients.FirstOrDefault(i => i.UniqueId == p.UniqueId);
+                   MatchedPatientViewModel item;
+                   lock (m_filteredPatientsLock)
+                   {
+                       item = FilteredPatients.FirstOrDefault(i => i.UniqueId == p.UniqueId);
+                   }
                    if (item != null)
                    {
                        item.IsEnabled = true;
@@ -135,7 +142,7 @@ namespace DRATELIO.GeneralViewLib.PatientManagement.ViewModels
                 }
             }, TranslationLib.LanguageReader.Instance.GetString(StringIDEnum.str_ID_FILTERBYNAME));
 
-            BindingOperations.EnableCollectionSynchronization(FilteredPatients, new object());
+            BindingOperations.EnableCollectionSynchronization(FilteredPatients, m_filteredPatientsLock);
         }
 
         /// <summary>Gets a value indicating whether this instance supports filtering.</summary>
@@ -326,7 +333,10 @@ namespace DRATELIO.GeneralViewLib.PatientManagement.ViewModels
                 m_cancellationTokenSource?.Dispose();
                 m_cancellationTokenSource = new System.Threading.CancellationTokenSource();
 
-                FilteredPatients.Clear();
+                lock (m_filteredPatientsLock)
+                {
+                    FilteredPatients.Clear();
+                }
             }
 
             var cancellationToken = m_cancellationTokenSource.Token;
@@ -335,11 +345,12 @@ namespace DRATELIO.GeneralViewLib.PatientManagement.ViewModels
 
             // We use a local var here to avoid race conditions.
             var searchTerm = m_searchTerm;
+            var skipCount = m_skipCount;
 
             Task.Run(() =>
                 {
                     int totalCount;
-                    var foundPatients = m_database.Find<IPatient>(searchTerm, m_skipCount, m_chunkSize,
+                    var foundPatients = m_database.Find<IPatient>(searchTerm, skipCount, m_chunkSize,
                         out totalCount, SortsByName
                             ? SortByNameExpression
                             : SortByDateExpression, SortsByName, false);
@@ -350,12 +361,15 @@ namespace DRATELIO.GeneralViewLib.PatientManagement.ViewModels
                     {
                         foreach(var patient in t.Result.Item1.Where(p => p.MatchesSearchTerm(searchTerm)))
                         {
-                            if (cancellationToken.IsCancellationRequested) return t.Result.Item2;
-
-                            FilteredPatients.Add(new MatchedPatientViewModel(patient, m_database, m_addPatientCommand, searchTerm)
+                            lock (m_filteredPatientsLock)
                             {
-                                IsEnabled = SelectedDevicePatients.All(devicePatient => devicePatient.UniqueId != patient.UniqueId),
-                            });
+                                if (cancellationToken.IsCancellationRequested) return t.Result.Item2;
+
+                                FilteredPatients.Add(new MatchedPatientViewModel(patient, m_database, m_addPatientCommand, searchTerm)
+                                {
+                                    IsEnabled = SelectedDevicePatients.All(devicePatient => devicePatient.UniqueId != patient.UniqueId),
+                                });
+                            }
                         }
 
                         // In case of a loaded batch doesn't contain any patients i.e. all have been deleted meanwhile.
@@ -366,6 +380,8 @@ namespace DRATELIO.GeneralViewLib.PatientManagement.ViewModels
                     TaskContinuationOptions.OnlyOnRanToCompletion)
                 .ContinueWith(t2 =>
                     {
+                        if (cancellationToken.IsCancellationRequested) return;
+
                         if (filtering)
                         {
                             FilteredPatientCount = t2.Result;
