@@ -16,7 +16,11 @@ namespace DRATELIO.GeneralViewLib.Rendering
       {
          InitializeComponent();
 
-         DataContextChanged += (sender, eventArgs) => ColumnCount = ViewModel.TestDataViewModel.SupportsFiltering ? 4 : 2;
+         DataContextChanged += (sender, eventArgs) =>
+         {
+            if (ViewModel != null)
+               ColumnCount = ViewModel.TestDataViewModel.SupportsFiltering ? 4 : 2;
+         };
 
          DiagramBackground = FindResource("ContainerBackground") as SolidColorBrush;
       }
