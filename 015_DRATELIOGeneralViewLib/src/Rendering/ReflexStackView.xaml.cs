@@ -17,7 +17,7 @@ namespace DRATELIO.GeneralViewLib.Rendering
       {
          InitializeComponent();
 
-         DataContextChanged += (sender, eventArgs) => ColumnCount = ViewModel.TestDataViewModel.SupportsFiltering ? 7 : 4;
+         DataContextChanged += (sender, eventArgs) => ColumnCount = ViewModel?.TestDataViewModel.SupportsFiltering == true ? 7 : 4;
 
          DiagramBackground = FindResource("ContainerBackground") as SolidColorBrush;
       }
