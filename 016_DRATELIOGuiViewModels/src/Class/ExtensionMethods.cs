@@ -57,7 +57,7 @@ namespace DRATELIO.GuiViewModels.Class
                 return "Export" + fileExtension;
             }
 
-            var fileName = new StringBuilder(patientViewModel.GetLocalizedValue(fileNameParts.First()));
+            var fileName = new StringBuilder((FileNamePartEnum.SessionDate == fileNameParts.First()) ? patientViewModel.SessionCollectionViewModel.CurrentSessionViewModel?.CreateDate.ToString("yyyyMMdd") : patientViewModel.GetLocalizedValue(fileNameParts.First()));
             foreach (var fileNamePart in fileNameParts.Skip(1))
             {
                 fileName.Append(delimiter);
@@ -547,7 +547,7 @@ namespace DRATELIO.GuiViewModels.Class
             var scaleFactor = 1.0;
             if (source.PixelWidth > maxPixelDimension)
             {
-                scaleFactor = maxPixelDimension / source.PixelWidth;
+                scaleFactor = maxPixelDimension / Math.Max(source.PixelWidth, source.PixelHeight);
             }
             else if (source.PixelHeight > maxPixelDimension)
             {
