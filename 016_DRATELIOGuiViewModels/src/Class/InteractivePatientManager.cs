@@ -33,6 +33,10 @@ namespace DRATELIO.GuiViewModels.Class
             if (TaskStatus.Faulted == t.Status)
             {
                 DialogHandler.PromptUserAndLogError(this, SybeNoEnums.ErrorEnum.Failure, t.Exception, t.Exception?.Message, SybeNoEnums.PromptButtons.Ok);
+                if (Uploader.IsClosingAsync)
+                {
+                    Uploader.ClosingAsyncCompletedAction?.Invoke();
+                }
                 return TransferStatus.Failed;
             }
 
@@ -59,6 +63,10 @@ namespace DRATELIO.GuiViewModels.Class
             if (TaskStatus.Faulted == t.Status)
             {
                 DialogHandler.PromptUserAndLogError(this, SybeNoEnums.ErrorEnum.Failure, t.Exception, t.Exception?.Message, SybeNoEnums.PromptButtons.Ok);
+                if (Downloader.IsClosingAsync)
+                {
+                    Downloader.ClosingAsyncCompletedAction?.Invoke();
+                }
                 return TransferStatus.Failed;
             }
 
