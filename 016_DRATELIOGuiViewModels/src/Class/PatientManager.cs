@@ -204,7 +204,7 @@ namespace DRATELIO.GuiViewModels.Class
                         }
                         while (showDialog && await DialogService.ShowMessageAsync(caption, question) == PromptResponse.Yes);
 
-                        bool success = await UpdateSource(source, oldDevicePatients, patientViewModels);
+                        bool success = !showDialog && await UpdateSource(source, oldDevicePatients, patientViewModels);
                         if (!success)
                         {
                             MessageLogger.Instance.LogError(GetType(), $"Failed to delete measurements from {source.Name}!");
