@@ -147,6 +147,7 @@ namespace DRATELIO.GuiViewModels
         public void Dispose()
         {
             m_deviceViewModels.ForEach(d => d.Dispose());
+            (NullDeviceViewModel as IDisposable)?.Dispose();
             DeviceManager.Unsubscribe<DeviceConnectionStatusChangedEventArgs>(OnDeviceConnectionStatusChanged);
         }
 
