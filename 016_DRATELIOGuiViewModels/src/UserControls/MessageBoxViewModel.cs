@@ -108,7 +108,7 @@ namespace DRATELIO.GuiViewModels.UserControls
         {
             try
             {
-                m_semaphoreSlim.Wait();
+                WaitForSemaphore();
 
                 IsDialogVisible = true;
                 WaitForInput();
@@ -120,6 +120,18 @@ namespace DRATELIO.GuiViewModels.UserControls
             finally
             {
                 m_semaphoreSlim.Release();
+            }
+        }
+
+        private void WaitForSemaphore()
+        {
+            Task wait = m_semaphoreSlim.WaitAsync();
+            if (!wait.IsCompleted)
+            {
+                DispatcherFrame frame = new DispatcherFrame();
+                Dispatcher dispatcher = Dispatcher.CurrentDispatcher;
+                wait.ContinueWith(t => dispatcher.BeginInvoke(new Action(() => frame.Continue = false)));
+                Dispatcher.PushFrame(frame);
             }
         }
 
