@@ -57,7 +57,7 @@ namespace DRATELIO.Integration.Gdt
       }
 
       IEnumerable<IAudiometryMeasurements> audiometryMeasurementsEnumerable =
-        this.m_testDataProvider.Invoke()
+        (this.m_testDataProvider?.Invoke() ?? Enumerable.Empty<ITestData>())
           .Select(t => t.Get<IAudiometryMeasurements>())
           .Where(a => a?.HasThresholds == true);
 
