@@ -47,6 +47,15 @@ namespace DRATELIO.Tests
         }
 
         [Fact]
+        public void GdtRequest_WithAnUnknownBirthDate_KeepsTheOtherPatientFields()
+        {
+            var xGdt = GdtParser.GetXGdtDataFromGdtFile(new[] { "01380006302", "014921802.10", "0133000P-17", "0153101Muster", "017310300000000" });
+
+            Assert.Equal((6302, "P-17", "Muster"), (xGdt.RecordType, xGdt.PatientNumber, xGdt.LastName));
+            Assert.Null(xGdt.DateOfBirth);
+        }
+
+        [Fact]
         public void XmlExport_IsImportedOntoTheSelectedPatientOfAnotherDatabase()
         {
             var source = NewDatabase().CreatePatient("Muster", "Erika", new DateTime(1980, 3, 15), "4711");

@@ -218,7 +218,9 @@ namespace DRATELIO.Integration.Gdt
             if (birthDate?.Length == 8)
             {
                 string datetimeformat = xGdt.Version.Major < 3 ? "ddMMyyyy" : "yyyyMMdd";
-                xGdt.DateOfBirth = DateTime.ParseExact(birthDate, datetimeformat, CultureInfo.InvariantCulture);
+                DateTime parsedBirthDate;
+                if (DateTime.TryParseExact(birthDate, datetimeformat, CultureInfo.InvariantCulture, DateTimeStyles.None, out parsedBirthDate))
+                    xGdt.DateOfBirth = parsedBirthDate;
             }
 
             return xGdt;
