@@ -52,9 +52,39 @@ namespace DRATELIO.Integration
 
     #region Methods
 
-    public Task<IModuleDatabase> CreateDatabaseAsync(T arg)
+    public async Task<IModuleDatabase> CreateDatabaseAsync(T arg)
     {
-      return this.DatabaseService.CreateDatabaseAsync(arg);
+      IModuleDatabase database = await this.DatabaseService.CreateDatabaseAsync(arg);
+      if (database == null)
+        return null;
+
+      try
+      {
+        if (this.IntegrationSettings.IntegrationType != IntegrationTypeEnum.None)
+          this.HandleIntegration(database);
+      }
+      catch (FileAccessException exception)
+      {
+        this.Logger?.LogWarning(
+          this.GetType(),
+          string.Format(LanguageReader.Instance.GetString(StringIDEnum.StringID239), exception.FileName),
+          exception);
+      }
+      catch (ArgumentOutOfRangeException exception) when (exception.ParamName.ToLower().Contains("integrationtype"))
+      {
+        throw;
+      }
+      catch (Exception exception)
+      {
+        string fileName = this.IntegrationSettings.ImportFileName + this.IntegrationSettings.IntegrationType.ToFileExtension();
+
+        this.Logger?.LogWarning(
+          this.GetType(),
+          string.Format(LanguageReader.Instance.GetString(StringIDEnum.StringID239), fileName),
+          exception);
+      }
+
+      return database;
     }
 
     public IModuleDatabase CreateDatabase(T arg)
