@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -76,6 +77,28 @@ namespace DRATELIO.Tests
             Assert.Equal(("Muster", "Erika", "4711", new DateTime(1980, 3, 15)), (patient.LastName, patient.FirstName, patient.SocialSecurityNumber, patient.BirthDate));
             Assert.Equal(target, database.ExtraData.Location);
             Assert.Equal("Dr. Weber", ((XmlDocument)database.ExtraData).Root.Element("Session").Attribute("ScreenerName").Value);
+        }
+
+        [Fact]
+        public void XmlExport_BirthDateIsImportedUnchangedWhenTheCultureHasAnotherCalendar()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+            try
+            {
+                var source = NewDatabase().CreatePatient("Muster", "Erika", new DateTime(1980, 3, 15), "4711");
+                var target = Path.Combine(m_directory, "Patient.xml");
+
+                Assert.True(new XmlExporter().Export(target, source, null));
+
+                var patient = NewDatabase().SelectedPatient;
+                patient.UpdateFromXElement(XmlDocument.Load(target).Root);
+                Assert.Equal(new DateTime(1980, 3, 15), patient.BirthDate);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -5,6 +5,7 @@ namespace DRATELIO.Integration.Gdt
     using DRATELIO.Common.TestData.Audiometry;
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Text;
@@ -87,7 +88,7 @@ namespace DRATELIO.Integration.Gdt
         public void AddOrSetData(string propertyName, DateTime data)
         {
             string dateTimeFormat = GetDateTimeFormat(propertyName);
-            string dataValue = data.ToString(dateTimeFormat);
+            string dataValue = data.ToString(dateTimeFormat, CultureInfo.InvariantCulture);
 
             AddOrSetData(propertyName, dataValue, false);
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using DRATELIO.Common.TestData.Class;
@@ -39,7 +40,7 @@ namespace DRATELIO.Integration.Xml
       if (!string.IsNullOrEmpty(patient.FirstName))
         xDocument.Root?.Add(new XElement("FirstName", patient.FirstName));
       if (default != patient.BirthDate)
-        xDocument.Root?.Add(new XElement("DateOfBirth", patient.BirthDate.ToString("yyyy-MM-dd")));
+        xDocument.Root?.Add(new XElement("DateOfBirth", patient.BirthDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)));
       if (!string.IsNullOrEmpty(patient.SocialSecurityNumber))
         xDocument.Root?.Add(new XElement("PatientId", patient.SocialSecurityNumber));
       else if (!string.IsNullOrEmpty(patient.PatientNo))
