@@ -53,6 +53,11 @@ namespace DRATELIO.LoggingLib
         /// </summary>
         private static readonly CancellationTokenSource CancellationTokenSource;
 
+        /// <summary>
+        /// Set by the background loop when it exits, so Shutdown can wait for queued entries.
+        /// </summary>
+        private static readonly ManualResetEventSlim LoggingStopped = new ManualResetEventSlim(false);
+
         /******************************************************************************
          * member fields for the ILog dictionary
          ******************************************************************************
@@ -408,13 +413,14 @@ namespace DRATELIO.LoggingLib
                 {
                     try
                     {
-                        await Task.Delay(10, cancellationToken);
+                        await Task.Delay(10, cancellationToken).ConfigureAwait(false);
                         continue;
                     }
                     catch (TaskCanceledException)
                     {
                         // Task.Delay throws TaskCanceledException once the token is cancelled, and
                         // this is the loop's only exit.
+                        LoggingStopped.Set();
                         break;
                     }
                 }
@@ -458,9 +464,10 @@ namespace DRATELIO.LoggingLib
         /// </summary>
         public static void Shutdown()
         {
-            // Cancelling ends the loop at its next idle wait; closing the appender then flushes
-            // and releases the file.
+            // Cancelling ends the loop at its next idle wait, once the queue is empty; after the
+            // loop has exited, closing the appender flushes and releases the file.
             CancellationTokenSource.Cancel();
+            LoggingStopped.Wait();
             m_appender?.Close();
         }
 
