@@ -151,8 +151,14 @@ namespace DRATELIO.LoggingLib
                 // The flag is held only around the handler call; once the handlers return, logging
                 // resumes.
                 m_loggingFatalError = true;
-                FatalErrorLogged?.Invoke(sender, args);
-                m_loggingFatalError = false;
+                try
+                {
+                    FatalErrorLogged?.Invoke(sender, args);
+                }
+                finally
+                {
+                    m_loggingFatalError = false;
+                }
             }
         }
         #endregion Private Methods
