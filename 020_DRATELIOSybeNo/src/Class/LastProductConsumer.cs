@@ -40,11 +40,15 @@ namespace DRATELIO.SybeNo.Class
     public void Add(T product) => m_productQueue.Enqueue(product);
 
     private void Start(CancellationToken cancellationToken)
-      => Task.Run(async () =>
+    {
+      // The loop uses local copies so that it does not keep this instance reachable.
+      ConcurrentQueue<T> productQueue = m_productQueue;
+      Action<T> consumeProductAction = m_consumeProductAction;
+      Task.Run(async () =>
       {
         while (true)
         {
-          if (m_productQueue.IsEmpty)
+          if (productQueue.IsEmpty)
           {
             try
             {
@@ -62,14 +66,15 @@ namespace DRATELIO.SybeNo.Class
             T lastProduct = default;
             // Draining until the queue is empty leaves lastProduct holding the newest item. If 1,
             // 2 and 3 were queued, the action is called once with 3.
-            while (m_productQueue.Count > 0)
-              m_productQueue.TryDequeue(out lastProduct);
-            m_consumeProductAction?.Invoke(lastProduct);
+            while (productQueue.Count > 0)
+              productQueue.TryDequeue(out lastProduct);
+            consumeProductAction?.Invoke(lastProduct);
             // Clears the reference so the loop does not hold the consumed product while it waits.
             lastProduct = default;
           }
         }
       });
+    }
 
     public void Stop()
     {
