@@ -25,6 +25,11 @@ namespace DRATELIO.LoggingLib
         private static MessageLogger m_instance;
 
         /// <summary>
+        /// Guards the creation of the instance.
+        /// </summary>
+        private static readonly object m_instanceLock = new object();
+
+        /// <summary>
         /// Backs the flag indicating whether a fatal error has occurred.
         /// </summary>
         private static bool m_loggingFatalError;
@@ -50,7 +55,7 @@ namespace DRATELIO.LoggingLib
         /// <summary>
         /// Gets the single instance of MessageLogger. 
         /// </summary>
-        public static MessageLogger Instance => m_instance ?? (m_instance = new MessageLogger());
+        public static MessageLogger Instance { get { lock (m_instanceLock) return m_instance ?? (m_instance = new MessageLogger()); } }
 
         #endregion Public Properties
 

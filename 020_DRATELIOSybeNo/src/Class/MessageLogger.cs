@@ -18,12 +18,13 @@ namespace DRATELIO.SybeNo.Class
   public sealed class MessageLogger : ObservableLogger
   {
     private static MessageLogger m_instance;
+    private static readonly object m_instanceLock = new object();
     private MessageLogger() { }
 
     /// <summary>
     /// Created on first access and reused for every later call.
     /// </summary>
-    public static MessageLogger Instance => m_instance ?? (m_instance = new MessageLogger());
+    public static MessageLogger Instance { get { lock (m_instanceLock) return m_instance ?? (m_instance = new MessageLogger()); } }
 
     public static IErrorTranslator<ErrorEnum> ErrorTranslator { get; set; }
 
