@@ -60,7 +60,8 @@ namespace DRATELIO.SybeNo.Class
         // out.
         return type.GetProperties()
           .Where(pi => pi.PropertyType == typeof(T))
-          .Select(pi => (T)pi.GetValue(obj, null));
+          .Select(pi => (T)pi.GetValue(obj, null))
+          .ToList();
       }
       catch (Exception)
       {
