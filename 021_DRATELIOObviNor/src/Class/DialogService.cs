@@ -133,7 +133,8 @@ namespace DRATELIO.ObviNor.Class
 
         /// <summary>
         /// As async void, the caller cannot await it. The actuator is removed before the delay, and
-        /// the bar is collapsed after the delay only if no actuator remained at removal time.
+        /// the bar is collapsed after the delay only if no actuator remained at removal time and
+        /// none is registered once the delay has passed.
         /// </summary>
         public async void HideProgress(object actuator, int delay = 0)
         {
@@ -143,7 +144,10 @@ namespace DRATELIO.ObviNor.Class
                 if (m_progressActuators.IsEmpty)
                 {
                     await Task.Delay(delay);
-                    HideProgressAction.SafeInvoke(actuator);
+                    if (m_progressActuators.IsEmpty)
+                    {
+                        HideProgressAction.SafeInvoke(actuator);
+                    }
                 }
             }
             else if (ProcessingIndicator != null)
