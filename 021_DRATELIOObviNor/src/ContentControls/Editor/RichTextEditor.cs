@@ -214,9 +214,11 @@
                  {
                      case TextMarkerStyle.Disc:
                          _btnBullets.IsChecked = true;
+                         _btnNumbers.IsChecked = false;
                          break;
                      case TextMarkerStyle.Decimal:
                          _btnNumbers.IsChecked = true;
+                         _btnBullets.IsChecked = false;
                          break;
                  }
              } else
