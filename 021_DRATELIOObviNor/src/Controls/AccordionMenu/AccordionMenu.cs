@@ -92,7 +92,7 @@ namespace DRATELIO.ObviNor.Controls.AccordionMenu
         /// <summary>
         /// Gives the single expanded, visible container whatever height the other containers leave.
         /// Example: an arranged height of 600 and two other containers of ActualHeight 40 give
-        /// MaxHeight 520. Only entries of Items that are AccordionMenuItem instances are examined.
+        /// MaxHeight 520. Only containers of Items that are AccordionMenuItem instances are examined.
         /// A height is subtracted only while the remainder is still larger than it. If several
         /// containers are expanded, the last one in order gets the cap.
         /// </summary>
@@ -102,7 +102,7 @@ namespace DRATELIO.ObviNor.Controls.AccordionMenu
             Size arrangeSize = base.ArrangeOverride(arrangeBounds);
             double sumChildrenHeight = arrangeSize.Height;
 
-            foreach (AccordionMenuItem itemContainer in Items.SourceCollection.OfType<AccordionMenuItem>())
+            foreach (AccordionMenuItem itemContainer in Items.Cast<object>().Select(i => ItemContainerGenerator.ContainerFromItem(i)).OfType<AccordionMenuItem>())
             {
                 if (itemContainer.IsExpanded && itemContainer.IsVisible)
                 {
@@ -256,7 +256,7 @@ namespace DRATELIO.ObviNor.Controls.AccordionMenu
                 {
                     // With SelectChildOnExpansion, the first MenuItemViewModel child is selected
                     // unless one already is; children of other types are not considered.
-                    if (targetItemContainer.HasItems && !targetItemContainer.Items.OfType<MenuItemViewModel>().Any(a => a.IsSelected))
+                    if (targetItemContainer.HasItems && targetItemContainer.Items.OfType<MenuItemViewModel>().Any() && !targetItemContainer.Items.OfType<MenuItemViewModel>().Any(a => a.IsSelected))
                     {
                         targetItemContainer.Items.OfType<MenuItemViewModel>().First().IsSelected = true;
                     }
