@@ -1,7 +1,7 @@
 /*
  * A TextBox that accepts typed digits only, up to an optional MaxDigits length. Three preview
  * hooks, attached in the constructor, run before the base TextBox edits its text: Space is
- * swallowed, typed text is checked for a digit and for length, and Paste is cancelled so clipboard
+ * swallowed, typed text is checked for digits only and for length, and Paste is cancelled so clipboard
  * text never skips that check.
  */
 using System.Text.RegularExpressions;
@@ -28,7 +28,7 @@ namespace DRATELIO.ObviNor.Controls
 
         private void OnPreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            Regex regex = new Regex("[0-9]");
+            Regex regex = new Regex("^[0-9]+$");
             // The length after the edit is the current length plus the new text minus the
             // selection it replaces. For example, with Text "123", one character selected and
             // MaxDigits 3, typing "4" gives 3 + 1 - 1 = 3, which is not over 3, so it is allowed.
