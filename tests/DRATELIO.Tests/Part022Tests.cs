@@ -65,6 +65,26 @@ namespace DRATELIO.Tests
         }
 
         [Fact]
+        public void AudiometryTest_WithoutDeviceInformation_IsTracked()
+        {
+            // A tone record that carries no device information.
+            var builder = new TestDataBuilder(_ => "Tone");
+            builder.Initialize<IAudiometryMeasurements>(Created);
+            builder.AddToneAudiometryItems(new[]
+            {
+                new Tone
+                {
+                    EarSide = EarSide.Left, ConductionTypes = ConductionTypes.AC, ThresholdMethod = ThresholdMethodEnum.Manual, ShowEarSidesInterchanged = false, DisplayType = DisplayTypeEnum.Screen, SymbolSet = AudiogramSymbolSetEnum.UK,
+                    Thresholds = new[] { new Threshold { Frequency = 1000, Intensity = 40, Status = ToneAudiometryStatus.Heard } }
+                }
+            });
+
+            var properties = builder.GetTestData().GetTrackedProperties().ToList();
+
+            Assert.Equal("False", properties.Single(p => p.Item1 == "IsHighFrequencySupported").Item2);
+        }
+
+        [Fact]
         public void ManualToneRecord_MarksTheFrequenciesOfEachConduction()
         {
             // Two ears as the devices write them: manual thresholds, air on the right, bone and insert phones on the left.

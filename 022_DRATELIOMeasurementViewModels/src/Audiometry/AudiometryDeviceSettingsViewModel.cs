@@ -34,7 +34,7 @@ namespace DRATELIO.MeasurementViewModels.Audiometry
                 yield return new Tuple<string, string>("ShowEarSidesInterchanged", ShowEarSidesInterchanged.ToString());
                 yield return new Tuple<string, string>("ViewMode", ViewMode.ToString());
                 yield return new Tuple<string, string>("SymbolSet", SymbolSet.ToString());
-                yield return new Tuple<string, string>("IsHighFrequencySupported", MeasurementModel.DeviceInformation.IsHighFrequencySupported.ToString());
+                yield return new Tuple<string, string>("IsHighFrequencySupported", (MeasurementModel?.DeviceInformation?.IsHighFrequencySupported ?? false).ToString());
             }
         }
 
