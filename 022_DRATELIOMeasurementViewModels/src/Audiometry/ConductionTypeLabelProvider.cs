@@ -44,6 +44,7 @@ namespace DRATELIO.MeasurementViewModels.Audiometry
         {
             this.UseAcOrIpExtension = toneAudiometries.Any(t => t.ConductionTypes == ConductionTypes.Air) &&
                                       toneAudiometries.Any(t => ConductionTypes.Phones == t.ConductionTypes);
+            this.UseAcOrIpMaskExtension = this.UseAcOrIpExtension;
         }
 
         public bool UseAcOrIpMaskExtension { get; }
