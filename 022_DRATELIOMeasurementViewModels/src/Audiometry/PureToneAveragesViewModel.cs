@@ -9,6 +9,7 @@ using DRATELIO.Common.TestData.Enums;
 using DRATELIO.TranslationLib;
 using DRATELIO.ViewModelsLib.Class;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
@@ -16,9 +17,11 @@ using System.Runtime.CompilerServices;
 
 namespace DRATELIO.MeasurementViewModels.Audiometry
 {
-    public class PureToneAveragesViewModel : List<RichString>, INotifyPropertyChanged
+    public class PureToneAveragesViewModel : List<RichString>, INotifyPropertyChanged, INotifyCollectionChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
+
+        public event NotifyCollectionChangedEventHandler CollectionChanged;
 
         public PureToneAveragesViewModel(PureToneAverages pureToneAverages, EarSide earSide, ConductionTypeLabelProvider conductionTypeLabelProvider, bool supplemental = false)
         {
@@ -85,6 +88,9 @@ namespace DRATELIO.MeasurementViewModels.Audiometry
         public void UpdateColor(bool supplemental)
         {
             this.UpdateRichStrings(supplemental);
+            this.OnPropertyChanged(nameof(this.Count));
+            this.OnPropertyChanged("Item[]");
+            this.CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
     }
 }
