@@ -202,6 +202,11 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.Dratelio.Class
                     var data = Encoding.UTF8.GetString((byte[])action.PublicData);
                     MessageLogger.Log(LogLevel.Error, typeof(ExtensionMethods), exception + "\n PublicData:" + data);
                 }
+                else
+                {
+                    MessageLogger.Log(LogLevel.Error, typeof(ExtensionMethods), exception.ToString());
+                }
+                return;
             }
             if (moduleServer == null)
                 return;
