@@ -32,7 +32,7 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.IDatabase_Implementatio
 
         public IEnumerable<string> PropertyNames
         {
-            get { return new string[1]; }
+            get { return new string[0]; }
         }
 
         #endregion
