@@ -31,7 +31,7 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.Noah4_Implementation
 
         public string Number => m_moduleApi?.CurrentPatient?.Number;
 
-        public Guid Guid => m_moduleApi.CurrentPatient.Guid;
+        public Guid Guid => m_moduleApi?.CurrentPatient?.Guid ?? Guid.Empty;
 
         public DateTime CreateDate => m_moduleApi?.CurrentPatient?.CreateDate ?? DateTime.MinValue;
 
@@ -90,7 +90,7 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.Noah4_Implementation
         public object Setup { get => throw new NotImplementedException(); set => throw new NotImplementedException(); }
 
 
-        public int ID => m_moduleApi.CurrentPatient.Id;
+        public int ID => m_moduleApi?.CurrentPatient?.Id ?? int.MinValue;
 
 
     }
