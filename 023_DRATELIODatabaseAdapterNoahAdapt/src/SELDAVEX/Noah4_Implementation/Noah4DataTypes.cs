@@ -53,12 +53,12 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.Noah4_Implementation
 
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return this.DataTypes.GetEnumerator();
+            return this.GetEnumerator();
         }
 
         IEnumerator INoahXDataTypes.GetEnumerator()
         {
-            return this.DataTypes.GetEnumerator();
+            return this.GetEnumerator();
         }
 
         public void Remove(int lIndex)
