@@ -9,6 +9,7 @@
  */
 using System;
 using System.Diagnostics;
+using System.Linq;
 using Himsa.Noah.Modules;
 using DRATELIO.Common.Logging.Enums;
 using DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.NoahX_Interfaces;
@@ -129,9 +130,17 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.Noah4_Implementation
             m_acceptToChangePatient = false;
             if (AcceptToChangePatient != null)
             {
-                // With several subscribers, invoking a delegate that returns a value yields only
-                // the last handler's answer.
-                m_acceptToChangePatient = AcceptToChangePatient();
+                // Every subscriber is asked in turn, and a single refusal withholds consent.
+                bool accept = true;
+                foreach (RequestDelegate handler in AcceptToChangePatient.GetInvocationList())
+                {
+                    if (!handler())
+                    {
+                        accept = false;
+                        break;
+                    }
+                }
+                m_acceptToChangePatient = accept;
             }
             return m_acceptToChangePatient;
         }
@@ -142,8 +151,8 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.Noah4_Implementation
         /// <returns>Returns false, if somebody does not accept to disconnect</returns>
         public bool AcceptToDisconnect()
         {
-            // No subscriber counts as consent to disconnect.
-            return AcceptToDosconnect == null || AcceptToDosconnect();
+            // No subscriber counts as consent to disconnect; otherwise a single refusal withholds it.
+            return AcceptToDosconnect == null || AcceptToDosconnect.GetInvocationList().Cast<RequestDelegate>().All(handler => handler());
         }
 
         #endregion

@@ -2,7 +2,7 @@
  * The adapter's whole channel to the host database. It exposes the current client, session and
  * user, creates empty actions and data types, and raises events when the patient, the action list
  * or the connection state changes. RequestDelegate returns a bool; when several handlers subscribe
- * to a request event, only the last handler's answer reaches the raiser. SafeToClose handlers
+ * to a request event, the raiser asks each in turn and a single refusal is its answer. SafeToClose handlers
  * exchange their result through ref parameters, so each handler sees what the previous one wrote.
  */
 namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.NoahX_Interfaces
