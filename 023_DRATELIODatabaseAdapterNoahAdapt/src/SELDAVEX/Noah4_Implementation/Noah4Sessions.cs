@@ -28,7 +28,8 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.Noah4_Implementation
         public Noah4Sessions(Sessions sessions)
         {
             m_sessions = sessions;
-            m_sessions.Filter = sessions.Filter;
+            if (m_sessions != null)
+                m_sessions.Filter = sessions.Filter;
         }
 
         /// <summary>
