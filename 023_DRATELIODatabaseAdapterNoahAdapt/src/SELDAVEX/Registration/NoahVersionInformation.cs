@@ -50,10 +50,12 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.Registration
             try
             {
                 RegistryKey key = Registry.LocalMachine;
-                RegistryKey editKeyPath = key.OpenSubKey(path, false);
-                if (editKeyPath != null)
+                using (RegistryKey editKeyPath = key.OpenSubKey(path, false))
                 {
-                    return (String)editKeyPath.GetValue("Version");
+                    if (editKeyPath != null)
+                    {
+                        return (String)editKeyPath.GetValue("Version");
+                    }
                 }
             }
             catch (Exception ex)
