@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Xml.Schema;
 using System.Xml.Serialization;
 
 namespace DRATELIO.Database.Xml.Noah.Export
@@ -16,13 +17,16 @@ namespace DRATELIO.Database.Xml.Noah.Export
                 if (m_xmlns == null)
                 {
                     m_xmlns = new XmlSerializerNamespaces();
-                    m_xmlns.Add("noNamespaceSchemaLocation", "PatientExport.xsd");
+                    m_xmlns.Add("xsi", XmlSchema.InstanceNamespace);
                     m_xmlns.Add("pt", "http://www.himsa.com/Measurement/PatientExport.xsd");
                 }
                 return m_xmlns;
             }
             set => m_xmlns = value;
         }
+
+        [XmlAttribute("noNamespaceSchemaLocation", Namespace = XmlSchema.InstanceNamespace)]
+        public string NoNamespaceSchemaLocation { get; set; } = "PatientExport.xsd";
 
         [XmlElement(ElementName = "Patient", Namespace = "http://www.himsa.com/Measurement/PatientExport.xsd")]
         public List<Patient> Patients { get; set; } = new List<Patient>();
