@@ -80,6 +80,31 @@ namespace DRATELIO.Tests
         }
 
         [Fact]
+        public void SisiPointWithoutLevel_IsExportedWithoutMaskingLevel()
+        {
+            var sisi = new AudiometryBuilder(t => "Sisi").Initialize(DateTimeOffset.Now)
+                .AddSisiAudiometryItems(new[]
+                {
+                    new Sisi
+                    {
+                        EarSide = EarSide.Right, ConductionTypes = ConductionTypes.AC,
+                        Results = new[]
+                        {
+                            new Result { Frequency = 1000, Intensity = 70, GivenCount = 20, RecognizedCount = 15 },
+                            new Result { Frequency = 4000, GivenCount = 20, RecognizedCount = 0 }
+                        }
+                    }
+                }).GetTestData().Get<IAudiometryMeasurements>();
+            var audiogram = XDocument.Parse(System.Text.Encoding.UTF8.GetString(new DratelioToNoahConverter<HIMSAAudiometricStandard>()
+                .Convert(sisi).ToByteArray()).TrimStart('\uFEFF'));
+
+            var points = audiogram.Descendants(Audiogram + "ShortIncrementSensitivityIndexPoints").ToArray();
+            Assert.Equal(2, points.Length);
+            Assert.Equal("70", points[0].Element(Audiogram + "MaskingLevel").Value);
+            Assert.Null(points[1].Element(Audiogram + "MaskingLevel"));
+        }
+
+        [Fact]
         public void NoahWriter_WritesPatientExportWithOneActionPerEarAndAudiogram()
         {
             var database = new VolatileDatabaseService<string>(null).CreateDatabase("volatile");

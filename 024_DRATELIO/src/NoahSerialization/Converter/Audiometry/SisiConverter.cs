@@ -62,7 +62,7 @@ namespace DRATELIO.NoahSerialization.Converter.Audiometry
                 point.MaskingFrequency = result.Frequency.ToString();
                 point.NumberOfAnswers = result.RecognizedCount.ToString();
                 point.NumberOfIncrements = result.GivenCount.ToString();
-                point.MaskingLevelSpecified = true;
+                point.MaskingLevelSpecified = result.Intensity.HasValue;
                 point.ModulationSize = 1;
                 yield return point;
             }
