@@ -24,7 +24,7 @@ namespace DRATELIO.NoahSerialization.Converter.Impedance
             if (m_etf2List == null || etf2 == null)
             {
                 MessageLogger.Error(GetType(), "Parameters are not valid");
-                return etfObject;
+                return null;
             }
 
             var numberOfCurvePoints = System.Math.Min(etf2.XAxisData.Length, etf2.YAxisData.Length);
