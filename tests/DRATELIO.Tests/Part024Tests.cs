@@ -80,6 +80,21 @@ namespace DRATELIO.Tests
         }
 
         [Fact]
+        public void TympanogramVolumes_AreRoundedToHundredthsForTheHost()
+        {
+            // 100 * 0.29 is 28.999... in binary floating point.
+            var tympanogram = new ImpedanceBuilder(t => "Impedance").Initialize(DateTimeOffset.Now)
+                .AddTympanogramItems(new[] { new Tympanogram { EarSide = EarSide.Right, Frequency = 226, Compliance = 0.29, Pressure = -20, ChannelVolume = 0.29 } })
+                .GetTestData().Get<IImpedanceMeasurements>();
+            var impedance = XDocument.Parse(System.Text.Encoding.UTF8.GetString(new DratelioToNoahConverter<AcousticImpedanceCompleteMeasurement>()
+                .Convert(tympanogram).ToByteArray()).TrimStart('\uFEFF'));
+
+            var test = impedance.Root.Element(Impedance + "TympanogramTest");
+            Assert.Equal("29", test.Element(Impedance + "MaximumCompliance").Descendants(Impedance + "ArgumentCompliance1").Single().Value);
+            Assert.Equal("29", test.Element(Impedance + "CanalVolume").Descendants(Impedance + "ArgumentCompliance1").Single().Value);
+        }
+
+        [Fact]
         public void SisiPointWithoutLevel_IsExportedWithoutMaskingLevel()
         {
             var sisi = new AudiometryBuilder(t => "Sisi").Initialize(DateTimeOffset.Now)

@@ -24,7 +24,7 @@ namespace DRATELIO.NoahSerialization.Converter.Impedance
             {
                 canalVlumeNoah.ComplianceValue = new ComplianceValue_Type
                 {
-                    ArgumentCompliance1 = (int) (100 * canalVolumeAtlas),
+                    ArgumentCompliance1 = (int) System.Math.Round(100 * canalVolumeAtlas),
                     ArgumentCompliance2 = 0
                 };
             }

@@ -55,7 +55,7 @@ namespace DRATELIO.NoahSerialization.Converter.Impedance
             {
                 currentTympanogram.MaximumCompliance.ComplianceValue = new ComplianceValue_Type
                 {
-                    ArgumentCompliance1 = (int) (100 * tympanogram.Compliance),
+                    ArgumentCompliance1 = (int) System.Math.Round(100 * tympanogram.Compliance),
                     ArgumentCompliance2 = 0
                 };
             }
