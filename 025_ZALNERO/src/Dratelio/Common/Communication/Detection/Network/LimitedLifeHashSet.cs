@@ -228,7 +228,7 @@ namespace Dratelio.Common.Communication.Detection.Network
         if (0 < wallTimes.Count)
         {
           // timer not empty
-          int delay = wallTimes.Values.Min() - now;
+          int delay = wallTimes.Values.Min(wallTime => unchecked(wallTime - now));
           if (0 >= delay)
           {
             // An expiry that is already due is handled at once on the calling thread; Monitor
@@ -265,12 +265,19 @@ namespace Dratelio.Common.Communication.Detection.Network
       {
         // Collects the due keys into a list so that the removals below do not change the
         // dictionary while it is being enumerated.
-        findItemsTimeout = wallTimes.Where(keyValuePair => keyValuePair.Value <= now).Select((keyValuePair) => keyValuePair.Key).ToList();
+        findItemsTimeout = wallTimes.Where(keyValuePair => unchecked(keyValuePair.Value - now) <= 0).Select((keyValuePair) => keyValuePair.Key).ToList();
       }
+      int removedCount = 0;
       foreach (var item in findItemsTimeout)
       {
         lock (syncRoot)
         {
+          int wallTime;
+          if (!wallTimes.TryGetValue(item, out wallTime) || unchecked(wallTime - now) > 0)
+          {
+            continue;
+          }
+          removedCount++;
           // Remove from hashSet and Dictionary, with lock(syncRoot) to guarantee atomicity
           // Item not yet removed: done in parallel
           hashSet.Remove(item);
@@ -283,7 +290,7 @@ namespace Dratelio.Common.Communication.Detection.Network
         }
       }
       // Inform if subscribed
-      if (0 < findItemsTimeout.Count() && null != ItemsRemoved)
+      if (0 < removedCount && null != ItemsRemoved)
       {
         // Raised once per pass, and only when at least one item expired.
         ItemsRemoved();
