@@ -103,10 +103,13 @@ namespace Dratelio.Paris
                 }
             }
 
-            foreach (FieldInfo fieldInfo in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
+            for (Type declaringType = type; declaringType != null; declaringType = declaringType.BaseType)
             {
-                var clonedValue = CloneIfNecessary(fieldInfo.GetValue(sourceObject), fieldInfo.FieldType);
-                fieldInfo.SetValue(destObject, clonedValue);
+                foreach (FieldInfo fieldInfo in declaringType.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                {
+                    var clonedValue = CloneIfNecessary(fieldInfo.GetValue(sourceObject), fieldInfo.FieldType);
+                    fieldInfo.SetValue(destObject, clonedValue);
+                }
             }
 
             return (T)destObject;
@@ -125,9 +128,9 @@ namespace Dratelio.Paris
 
             foreach (K key in sourceObject.Keys)
             {
-                // Keys and values both go through Clone<T>, so a null value stays null.
-                K clonedKey = key.Clone();
-                V clonedValue = sourceObject[key].Clone();
+                // Keys and values both go through CloneIfNecessary, so a null value stays null.
+                K clonedKey = (K)CloneIfNecessary(key, typeof(K));
+                V clonedValue = (V)CloneIfNecessary(sourceObject[key], typeof(V));
                 result.Add(clonedKey, clonedValue);
             }
 
