@@ -44,9 +44,10 @@ namespace Dratelio.Paris.InterfaceTypes
                     yield return SignalType.Mic1;
                     yield return SignalType.Mic3;
                     break;
-                // Only WaveFileRight is yielded, so WaveFileLeft maps to Wave but never comes back
+                // Both WaveFileLeft and WaveFileRight are yielded, so each maps to Wave and comes back
                 // from it.
                 case InputCalibrationSignal.Wave:
+                    yield return SignalType.WaveFileLeft;
                     yield return SignalType.WaveFileRight;
                     break;
                 case InputCalibrationSignal.Aux:
