@@ -1,6 +1,6 @@
 /*
  * Pairs a frequency with its maximum level and compares two such pairs by value. The fields are
- * readonly, so only the two-argument constructor sets them, and the parameterless one leaves both
+ * writable so that XML serialization can restore them, and the parameterless constructor leaves both
  * at zero.
  */
 using System;
@@ -34,12 +34,12 @@ namespace Dratelio.Paris.InterfaceTypes
 		/// <summary>
 		/// Frequency to which <see cref="Level"/> belongs
 		/// </summary>
-		public readonly int Frequency;
+		public int Frequency;
 
 		/// <summary>
 		/// Maximum level for the given frequency
 		/// </summary>
-		public readonly int Level;
+		public int Level;
 
 		/// <summary>
 		/// Indicates whether the current object is equal to another <see cref="MaximumLevel"/>.
