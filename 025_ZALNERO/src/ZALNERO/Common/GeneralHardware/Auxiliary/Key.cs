@@ -12,7 +12,6 @@ namespace ZALNERO.Common.GeneralHardware.Auxiliary
 // ReSharper disable UnusedMember.Global
 
     /// <summary>Defines all of the audiometer's key functions.</summary>
-    [Flags]
     public enum Key
     {
         /// <summary>This is used to undetermined input values.</summary>
