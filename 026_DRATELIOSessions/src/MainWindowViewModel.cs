@@ -68,9 +68,9 @@ namespace DRATELIO.Sessions
 
             m_multiAudiometryPageViewModel.CommandViewModels[CommandEnum.CompareSessions] = new CommandViewModel(
                 new ParameterCommand<SessionCollectionViewModel>(
-                    collection => m_multiAudiometryPageViewModel.CommandViewModels.Seek(CommandEnum.CompareSessions).IsSupported && collection.CurrentSessionViewModel != null && collection.CurrentSessionViewModel.HasMeasurements && CurrentTestDataViewModel.SupportsTestComparison,
+                    collection => m_multiAudiometryPageViewModel.CommandViewModels.Seek(CommandEnum.CompareSessions).IsSupported && collection.CurrentSessionViewModel != null && collection.CurrentSessionViewModel.HasMeasurements && CurrentTestDataViewModel?.SupportsTestComparison == true,
                     collection => { collection.IsComparingTests = !collection.IsComparingTests; }),
-                executabilityResolver: (collection) => PatientViewModel.IsPersistent && CurrentTestDataViewModel.SupportsTestComparison,
+                executabilityResolver: (collection) => PatientViewModel.IsPersistent && CurrentTestDataViewModel?.SupportsTestComparison == true,
                 stringId: TranslationLib.StringIDEnum.IDS_COMPARE_SESSIONS_CONTEXT_MENU,
                 keyGestures: new KeyGesture(Key.T, ModifierKeys.Control),
                 paramFunc: () => PatientViewModel.SessionCollectionViewModel);
