@@ -149,6 +149,18 @@ namespace DRATELIO.Tests
             Assert.False(valid);
         }
 
+        [Fact]
+        public void ToneWithoutThresholdsReadsBackAsHavingNoStatusAndNoThresholds()
+        {
+            var testData = new AudiometryBuilder(KindName).Initialize(Created).AddDeviceInformation(Device())
+                .AddToneAudiometryItems(new[] { new Tone { EarSide = EarSide.Left, ThresholdMethod = ThresholdMethodEnum.Manual } }).GetTestData();
+
+            var measurements = TestDataFactory.GetCopy(testData, null).Get<IAudiometryMeasurements>();
+
+            Assert.Null(measurements.ToneAudiometries.Single().Status);
+            Assert.False(measurements.HasThresholds);
+        }
+
         private class Configuration : IDeviceConfiguration
         {
             public bool? ShowEarSidesInterchanged => true;

@@ -32,7 +32,7 @@ namespace DRATELIO.Common.TestData.Audiometry
         {
             get
             {
-                return !Thresholds.Any()
+                return Thresholds == null || !Thresholds.Any()
                     ? (MeasurementStatus?)null
                     : Thresholds.Any(t => t.Status == ToneAudiometryStatus.Undefined)
                         ? MeasurementStatus.Undefined

@@ -76,7 +76,7 @@ namespace DRATELIO.Common.TestData.XML.Structure {
         public bool HasSecondaryManualToneAudiometry { get { return ToneAudiometryList?.Any(t => t.ThresholdMethod == ThresholdMethodEnum.SecondaryManual) == true; } }
 
         [XmlIgnore]
-        public bool HasThresholds { get { return ToneAudiometryList?.Any(t => t.Thresholds.Length > 0) == true; } }        
+        public bool HasThresholds { get { return ToneAudiometryList?.Any(t => t.Thresholds?.Length > 0) == true; } }        
 
         [XmlIgnore]
         public bool HasSpeechAudiometry { get { return SpeechAudiometryList?.Any() == true; } }
