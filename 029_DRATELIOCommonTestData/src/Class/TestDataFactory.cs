@@ -77,7 +77,7 @@ namespace DRATELIO.Common.TestData.Class
 
     public static ITestData GetCopy(ITestData testData, ILogger logger)
     {
-      return GetFromBytes(testData?.ToBytes(logger), logger);
+      return testData == null ? null : GetFromBytes(testData.ToBytes(logger), logger);
     }
 
     /// <summary>Create a TestData object from the specified byte array</summary>
