@@ -161,6 +161,17 @@ namespace DRATELIO.Tests
             Assert.False(measurements.HasThresholds);
         }
 
+        [Fact]
+        public void ImpedanceRecordHasDataForAnEarThatOnlyALaterListHolds()
+        {
+            var testData = new ImpedanceBuilder(KindName).Initialize(Created).AddDeviceInformation(Device())
+                .AddTympanogramItems(new[] { new Tympanogram { EarSide = EarSide.Right, Status = MeasurementStatus.Pass } })
+                .AddReflexItems(new[] { new Reflex { EarSide = EarSide.Left, Mode = ReflexMode.IPSI } }).GetTestData();
+
+            Assert.True(testData.HasData<IImpedanceMeasurements>(EarSide.Left));
+            Assert.True(testData.HasData<IImpedanceMeasurements>(EarSide.Both));
+        }
+
         private class Configuration : IDeviceConfiguration
         {
             public bool? ShowEarSidesInterchanged => true;

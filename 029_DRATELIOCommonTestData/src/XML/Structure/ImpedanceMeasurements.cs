@@ -184,19 +184,19 @@ namespace DRATELIO.Common.TestData.XML.Structure
             {
                 if (TympanogramList?.Length > 0)
                 {
-                    return TympanogramList.Any(t => earSide == t.EarSide);
+                    if (TympanogramList.Any(t => earSide == t.EarSide)) return true;
                 }
                 if (ReflexList?.Length > 0)
                 {
-                    return ReflexList.Any(r => earSide == r.EarSide);
+                    if (ReflexList.Any(r => earSide == r.EarSide)) return true;
                 }
                 if (ReflexDecayList?.Length > 0)
                 {
-                    return ReflexDecayList.Any(d => earSide == d.EarSide);
+                    if (ReflexDecayList.Any(d => earSide == d.EarSide)) return true;
                 }
                 if (ETF1List?.Length > 0)
                 {
-                    return ETF1List.Any(e => earSide == e.EarSide);
+                    if (ETF1List.Any(e => earSide == e.EarSide)) return true;
                 }
                 return ETF2List?.Length > 0 && ETF2List.Any(e => earSide == e.EarSide);
             }
