@@ -21,16 +21,17 @@ namespace DRATELIO.Simulation.TestDataGenerator.Class.Audiometry
 
             MeasurementCheckBoxViewModel.PropertyChanged += OnMeasurementCheckBoxViewModelPropertyChanged;
 
+            MaskEnabled = maskEnabled;
+
             MaskCheckBoxViewModel = new CheckBoxViewModel
             {
                 Title = title + " Mask",
                 IsChecked = hasMeasurement && IsMaskHidden,
-                IsEnabled = true
+                IsEnabled = true,
+                IsVisible = hasMeasurement && !IsMaskHidden
             };
 
             MaskCheckBoxViewModel.PropertyChanged += OnMaskCheckBoxViewModelPropertyChanged;
-
-            MaskEnabled = maskEnabled;
         }
 
         protected bool MaskEnabled { get; }
