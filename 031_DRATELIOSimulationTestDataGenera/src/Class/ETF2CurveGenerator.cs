@@ -53,7 +53,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.Class
 					lastTime = time;
 				}
 
-				if (lowOrHightOffset && (OpenClose.OpenCloseIndex.maximum != openCloseIndex))
+				if (lowOrHightOffset && (row > 0) && (OpenClose.OpenCloseIndex.maximum != openCloseIndex))
 				{
 					int prevIndex = Math.Max(row - 1, 0);
 					outOpenClose.SetOpenValue(openCloseIndex, time, pressure);
