@@ -11,6 +11,6 @@ namespace DRATELIO.Simulation.TestDataGenerator.Class
         }
 
         public EarSide Value { get; }
-        public string DisplayedName => Value == EarSide.LeftAndRight ? EarSide.LeftAndRight.ToLocalizedString() + " + " + EarSide.Left.ToLocalizedString() : Value.ToLocalizedString();
+        public string DisplayedName => Value == EarSide.LeftAndRight ? EarSide.Left.ToLocalizedString() + " + " + EarSide.Right.ToLocalizedString() : Value.ToLocalizedString();
     }
 }
