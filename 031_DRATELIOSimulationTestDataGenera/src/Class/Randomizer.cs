@@ -13,7 +13,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.Class
             get
             {
                 var randomNumber = m_random.Next(100);
-                return randomNumber <= 50;
+                return randomNumber < 50;
             }
         }
 
