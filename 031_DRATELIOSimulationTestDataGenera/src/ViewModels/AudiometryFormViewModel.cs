@@ -119,8 +119,8 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
             m_isBcAndMaskingSupported && ThresholdMethod != ThresholdMethodEnum.ManualWithoutResult;
 
         public bool SupportsAdditionalHwSettings => CurrentDeviceType == DeviceEnum.Astera;
-        public bool AcMeasurementIsEnabled => FormIsEnabled && GetHasMeasurement(MeasurementItemType.Bone);
-        public bool BcMeasurementIsEnabled => FormIsEnabled && GetHasMeasurement(MeasurementItemType.Air);
+        public bool AcMeasurementIsEnabled => FormIsEnabled && GetHasMeasurement(MeasurementItemType.Air);
+        public bool BcMeasurementIsEnabled => FormIsEnabled && GetHasMeasurement(MeasurementItemType.Bone);
         private IEnumerable<int> AvailableFrequencies
         {
             get
