@@ -168,7 +168,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
 
         #region Methods
 
-        public bool CanTransfer(CommandEnum command) => (CommandEnum.TransferAll != command && CommandEnum.TransferCurrent != command) || (SelectedViewModelProvider != null && SelectedViewModelProvider.IsSomeFormEnabled);
+        public bool CanTransfer(CommandEnum command) => (CommandEnum.TransferAll != command && CommandEnum.TransferCurrent != command) || (CommandEnum.TransferAll == command ? EnabledProviders.Any() : (SelectedViewModelProvider != null && SelectedViewModelProvider.IsSomeFormEnabled));
 
         private void OnCommandRecieved(CommandEnum command)
         {
@@ -389,13 +389,13 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
 
         private void Import()
         {
-            Reset();
             OpenFileDialog ofd = new OpenFileDialog
             {
                 DefaultExt = @".dat",
                 Filter = @"Data files (*.dat)|*.dat"
             };
             if (true != ofd.ShowDialog()) return;
+            Reset();
             var testDataFile = ofd.FileName;
 
             byte[] data = File.ReadAllBytes(testDataFile);
