@@ -104,6 +104,10 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
             OnPropertyChanged(nameof(NormativeBoxMaxPressure));
             OnPropertyChanged(nameof(NormativeBoxMinPressure));
             OnPropertyChanged(nameof(NormativeBoxMinCompliance));
+            OnPropertyChanged(nameof(LocalizedNormativeBoxMaxCompliance));
+            OnPropertyChanged(nameof(LocalizedNormativeBoxMaxPressure));
+            OnPropertyChanged(nameof(LocalizedNormativeBoxMinPressure));
+            OnPropertyChanged(nameof(LocalizedNormativeBoxMinCompliance));
             FormIsEnabled = true;
         }
 
