@@ -18,7 +18,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
 
         public override EarSide EarSide { get; set; }
         public override bool? ShowEarSidesInterchanged { get; set; }
-        public string ProtocolName => OaeViewModel.ProtocolName;
+        public string ProtocolName => OaeViewModel?.ProtocolName;
         public OaeViewModel OaeViewModel { get; private set; }
         internal OtoacousticEmission Model { get; private set; }
         public ICommand UpdateTableCommand { get => new SimpleCommand(() => true, UpdateTable); }
