@@ -155,6 +155,12 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
                 }
             }
 
+            if (IsUpperLimit && FrequencyLimit == AvailableFrequencies.Count(p => p.IsChecked))
+            {
+                AvailableFrequencies.Where(p => p.IsChecked == false)
+                    .ForEach(c => c.IsEnabled = false);
+            }
+
             SelectedPairCount = intensityPairCount;
             SelectedMeasurementCount = measurementCount;
         }
