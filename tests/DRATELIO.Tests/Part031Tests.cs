@@ -129,6 +129,27 @@ namespace DRATELIO.Tests
             Assert.Equal(CurvesColorEnum.Valsalva, loadedEtf.ETFIntactFormViewModelRight.CurvesColorMode);
         }
 
+        [Fact]
+        public void MlbTab_SavedWithOneEar_LoadsBackWithItsMeasurementCount()
+        {
+            var mlb = new MlbViewModelProvider();
+            mlb.Reset(Device);
+            // The right ear unticked (the left-hand form when the ear sides are not interchanged), three measurements chosen.
+            var right = (MlbFormViewModel)mlb.LhsViewModel;
+            right.FormIsEnabled = false;
+            right.UpdateTableCommand.Execute(null);
+            mlb.SettingsFormViewModel.SelectedMeasurementCount = 3;
+            var saved = Build<IAudiometryMeasurements>(mlb);
+
+            var loaded = new MlbViewModelProvider();
+            loaded.Reset(Device);
+            loaded.Load(new[] { TestDataFactory.GetFromBytes(saved.ToBytes(), MessageLogger.Instance) });
+            loaded.SettingsFormViewModel.SelectedPairCount = 5;
+
+            Assert.Equal(3, saved.Get<IAudiometryMeasurements>().MlbAudiometries.Count(m => EarSide.Left == m.EarSide));
+            Assert.Equal(3, Build<IAudiometryMeasurements>(loaded).Get<IAudiometryMeasurements>().MlbAudiometries.Count(m => EarSide.Left == m.EarSide));
+        }
+
         private static IEnumerable<int> Intensities(ITestData testData) =>
             testData.Get<IAudiometryMeasurements>().MlbAudiometries.SelectMany(m => m.ThresholdPairs).SelectMany(p => new[] { p.Intensity1, p.Intensity2 });
 

@@ -114,7 +114,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels.Provider
                 }
                 
                 var pairCount = models.First().ThresholdPairs.Length;
-                SettingsFormViewModel.ChangeSettings(freqInAudiometry.ToArray(), pairCount, models.Count() / 2);
+                SettingsFormViewModel.ChangeSettings(freqInAudiometry.ToArray(), pairCount, System.Math.Max(models.Count(t => t.EarSide == EarSide.Left), models.Count(t => t.EarSide == EarSide.Right)));
                 FormViewModelLeft.LoadModels(models.Where(t => t.EarSide == EarSide.Left));
                 FormViewModelRight.LoadModels(models.Where(t => t.EarSide == EarSide.Right));
             }
