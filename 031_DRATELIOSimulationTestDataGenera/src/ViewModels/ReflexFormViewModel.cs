@@ -302,6 +302,9 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
             OnPropertyChanged(nameof(Sensitivity));
             OnPropertyChanged(nameof(TableModeView));
             OnPropertyChanged(nameof(IsSelected));
+            OnPropertyChanged(nameof(EarSide));
+            OnPropertyChanged(nameof(Status));
+            OnPropertyChanged(nameof(IsPass));
             FormIsEnabled = true;
         }
 
