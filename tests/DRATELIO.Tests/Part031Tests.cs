@@ -150,6 +150,21 @@ namespace DRATELIO.Tests
             Assert.Equal(3, Build<IAudiometryMeasurements>(loaded).Get<IAudiometryMeasurements>().MlbAudiometries.Count(m => EarSide.Left == m.EarSide));
         }
 
+        [Fact]
+        public void SisiTab_FrequencyUntickedWithAnEarOff_LeavesThatEarsTableEmpty()
+        {
+            var sisi = new SisiViewModelProvider(Device);
+            sisi.FormViewModelRight.FormIsEnabled = false;
+            sisi.FormViewModelRight.UpdateTableCommand.Execute(null);
+            var frequency = sisi.AvailableFrequencies.First();
+            frequency.IsChecked = false;
+            sisi.FrequencyChangedCommand.Execute(frequency);
+
+            Assert.Empty(sisi.FormViewModelRight.Model.Results);
+            Assert.DoesNotContain(frequency.Frequency, sisi.FormViewModelLeft.Model.Results.Select(r => r.Frequency));
+            Assert.NotEmpty(sisi.FormViewModelLeft.Model.Results);
+        }
+
         private static IEnumerable<int> Intensities(ITestData testData) =>
             testData.Get<IAudiometryMeasurements>().MlbAudiometries.SelectMany(m => m.ThresholdPairs).SelectMany(p => new[] { p.Intensity1, p.Intensity2 });
 

@@ -94,7 +94,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
         public void AvailableFrequenciesChanged(int[] availableFrequencies)
         {
             m_availableFrequencies = availableFrequencies;
-            Update();
+            UpdateTable();
         }
 
         /// <summary>
