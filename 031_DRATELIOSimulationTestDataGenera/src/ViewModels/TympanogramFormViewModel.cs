@@ -380,6 +380,10 @@ namespace DRATELIO.Simulation.TestDataGenerator.ViewModels
             OnPropertyChanged("ChannelVolume");
             OnPropertyChanged("Compliance");
             OnPropertyChanged("Gradient");
+            OnPropertyChanged("LocalizedCompliance");
+            OnPropertyChanged("LocalizedVolume");
+            OnPropertyChanged("LocalizedGradient");
+            OnPropertyChanged("LocalizedPressure");
 
             FormIsEnabled = true;       
         }
