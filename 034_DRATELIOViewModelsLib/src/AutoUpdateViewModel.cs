@@ -103,8 +103,17 @@ namespace DRATELIO.ViewModelsLib
                     PromptButtons.YesNo, PromptImage.Question) == PromptResponse.Yes)
                 {
                     DialogService.ShowProcessingIndicator(this);
-                    CheckAndCreateDownloadDirectory();
-                    CheckAndDeleteOldSetupFile();
+                    try
+                    {
+                        CheckAndCreateDownloadDirectory();
+                        CheckAndDeleteOldSetupFile();
+                    }
+                    catch
+                    {
+                        DialogService.HideProcessingIndicator(this);
+                        StoppableDispatcher.Resume();
+                        throw;
+                    }
 
                     // A failed download skips verification; either failure leaves updateDownloaded
                     // false and falls through to resume.
