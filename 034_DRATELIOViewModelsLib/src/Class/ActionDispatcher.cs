@@ -7,6 +7,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Windows.Threading;
 using DRATELIO.Common.Logging.Enums;
 using DRATELIO.SybeNo.Interface;
@@ -44,7 +45,7 @@ public class ActionDispatcher(Dispatcher dispatcher) : IStoppable
     public void Resume(bool invokeAll, [CallerMemberName] string memberName = "",
         [CallerFilePath] string sourceFilePath = "", [CallerLineNumber] int sourceLineNumber = default)
     {
-        m_pauseCount--;
+        Interlocked.Decrement(ref m_pauseCount);
         SybeNo.Class.MessageLogger.Log(LogLevel.Trace, GetType(),
             $"ActionDispatcher pause count is {m_pauseCount}.", null, memberName, sourceFilePath, sourceLineNumber);
 
@@ -56,8 +57,13 @@ public class ActionDispatcher(Dispatcher dispatcher) : IStoppable
     {
         // Example: with one action waiting and the count at zero, a new action is still queued
         // behind it.
-        if (IsPaused || !IsEmpty)
+        var wasPaused = IsPaused;
+        if (wasPaused || !IsEmpty)
+        {
             m_buffer.Enqueue(action);
+            if (wasPaused && !IsPaused)
+                m_dispatcher.Invoke(InvokeAll);
+        }
         else
             m_dispatcher.Invoke(action);
     }
