@@ -16,7 +16,16 @@ namespace DRATELIO.ViewModelsLib.Class
 		private IDatabaseService<T> DatabaseService { get; }
 
 		public bool IsAvailable => DatabaseService.IsAvailable;
-		public Task<IModuleDatabase> CreateDatabaseAsync(T arg) => DatabaseService.CreateDatabaseAsync(arg);
+		public async Task<IModuleDatabase> CreateDatabaseAsync(T arg)
+		{
+			var database = await DatabaseService.CreateDatabaseAsync(arg);
+			if (database != null)
+			{
+				database.ExtraData = GdtParser.GetXGdtDataFromGdtFile(GdtDataExtractor?.Invoke(arg));
+			}
+
+			return database;
+		}
 
 		public Predicate<T> CreateCriterion => DatabaseService.CreateCriterion;
 		private Func<T, string> GdtDataExtractor { get; }
