@@ -29,7 +29,12 @@ public class ValidatingViewModel : BaseViewModel, INotifyDataErrorInfo
 
     protected void ClearErrors()
     {
+        var clearedPropertyNames = PropertyErrors.Keys.ToList();
         PropertyErrors.Clear();
+        foreach (var propertyName in clearedPropertyNames)
+        {
+            RaiseErrorsChanged(propertyName);
+        }
         OnPropertyChanged(nameof(HasErrors));
     }
 
