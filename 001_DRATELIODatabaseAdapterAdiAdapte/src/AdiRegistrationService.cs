@@ -73,7 +73,7 @@ namespace DRATELIO.Database.Adapter.AdiAdapter
             }
 
             ModuleRegistrationWriter.DeleteRegistrationFile(this.ApplicationGuid, logger);
-            return true;
+            return !IsModuleRegistered();
         }
 
         public bool IsModuleRegistered()
