@@ -371,6 +371,85 @@ namespace DRATELIO.Tests
             }
         }
 
+        [Fact]
+        public void WaveFileReaderSkipsAChunkBeforeTheData()
+        {
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".wav");
+            var samples = new byte[] { 1, 0, 2, 0, 3, 0, 4, 0 };
+            using (var writer = new BinaryWriter(File.Create(file)))
+            {
+                writer.Write(Encoding.ASCII.GetBytes("RIFF"));
+                writer.Write(4 + 24 + 14 + 8 + samples.Length);
+                writer.Write(Encoding.ASCII.GetBytes("WAVE"));
+                writer.Write(Encoding.ASCII.GetBytes("fmt "));
+                writer.Write(16);
+                writer.Write((short)1);
+                writer.Write((short)2);
+                writer.Write(22050);
+                writer.Write(22050 * 4);
+                writer.Write((short)4);
+                writer.Write((short)16);
+                // A LIST chunk of odd length, padded to an even size, between fmt and data.
+                writer.Write(Encoding.ASCII.GetBytes("LIST"));
+                writer.Write(5);
+                writer.Write(Encoding.ASCII.GetBytes("INFOx"));
+                writer.Write((byte)0);
+                writer.Write(Encoding.ASCII.GetBytes("data"));
+                writer.Write(samples.Length);
+                writer.Write(samples);
+            }
+            try
+            {
+                using (var reader = new WaveFileReader(file))
+                {
+                    reader.Read();
+                    Assert.Equal(samples.Length, reader.DataStream.Length);
+                    var read = new byte[32];
+                    Assert.Equal(samples.Length, reader.DataStream.Read(read, 0, read.Length));
+                    Assert.Equal(samples, read.Take(samples.Length));
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void CalibrationDataSetsGoOnAfterAnUncalibratedSet()
+        {
+            var rig = new Rig();
+            var audiometer = rig.Factory.CreateMeasurement<IAudiometer>();
+
+            // The TDH39 is not linearized, so the first set is not calibrated.
+            var sets = audiometer.GetCalibrationDataSets(new[]
+            {
+                new CalibrationDataSet(OutputTransducer.AirLeft, SignalType.Tone, FilterType.NaturalLinear),
+                new CalibrationDataSet(OutputTransducer.AirLeft, SignalType.Tone, FilterType.Natural)
+            }).ToArray();
+
+            Assert.Equal(new[] { 1000, 2000 }, sets.Select(set => set.Frequency));
+            Assert.All(sets, set => Assert.Equal(FilterType.Natural, set.FilterType));
+        }
+
+        [Fact]
+        public void CustomFreeFieldMaximumsSetAfterAnInactiveSaveAreSaved()
+        {
+            var document = new XmlDocument();
+            document.LoadXml("<CustomFreeField><Transducer><Tone /></Transducer></CustomFreeField>");
+            var custom = new CustomFreeFieldStandard(new MaxLevelsChangeObserver());
+            custom.Load(document.DocumentElement);
+            custom.Save(document.DocumentElement);
+
+            custom.Active = true;
+            custom.SetMaximumLevels(TransducerType.FreeField, new[] { new LevelInfo(SignalType.PureTone, 1000, 80) });
+            custom.Save(document.DocumentElement);
+
+            var reloaded = new CustomFreeFieldStandard(new MaxLevelsChangeObserver());
+            reloaded.Load(document.DocumentElement);
+            Assert.Equal(new[] { 80.0 }, reloaded.GetMaxLevels(TransducerType.FreeField).Select(level => level.Level));
+        }
+
         /// <summary>
         /// A 1000 Hz signal (a tone at 60 dB HL unless given) on the first hardware channel, switched on.
         /// </summary>

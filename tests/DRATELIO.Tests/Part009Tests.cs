@@ -96,7 +96,7 @@ namespace DRATELIO.Tests
             Measurements = new PilotCommon.Measurements { Measurement = measurements },
         };
 
-        private static PilotCommon.Measurement PilotMeasurement(MeasurementTypesEnum type, EarSideEnum ear) => new PilotCommon.Measurement
+        private static PilotCommon.Measurement PilotMeasurement(MeasurementTypesEnum type, EarSideEnum ear, string transducer = "TDH39") => new PilotCommon.Measurement
         {
             MeasurementType = type,
             Earside = ear,
@@ -105,8 +105,8 @@ namespace DRATELIO.Tests
             {
                 Threshold = new[]
                 {
-                    new ThresholdValue { Frequency = 500, Intensity = 30, Status = StatusEnum.NotHeard, Transducer = "TDH39" },
-                    new ThresholdValue { Frequency = 1000, Intensity = 20, Status = StatusEnum.Heard, Transducer = "TDH39" },
+                    new ThresholdValue { Frequency = 500, Intensity = 30, Status = StatusEnum.NotHeard, Transducer = transducer },
+                    new ThresholdValue { Frequency = 1000, Intensity = 20, Status = StatusEnum.Heard, Transducer = transducer },
                 }
             },
         };
@@ -142,6 +142,23 @@ namespace DRATELIO.Tests
             SimulatedPilot.Store(PilotRecord(PilotMeasurement(MeasurementTypesEnum.HL, EarSideEnum.Left)));
             device.RequestMeasurements();
             Assert.Single(received);
+        }
+
+        [Fact]
+        public void PilotTest_EachToneKeepsTheTransducerOfItsOwnThresholds()
+        {
+            using var manager = new SingleDeviceManager(new[] { DeviceEnum.AVANT });
+            var received = new List<ITestData>();
+            manager.Subscribe<DeviceTestDataReceivedEventArgs>((sender, e) => received.Add(e.TestData));
+            var device = manager.GetDevice(DeviceEnum.AVANT);
+            device.Activate();
+            Plug(DratelioVendorId, 0x101B, "P-2");
+
+            SimulatedPilot.Store(PilotRecord(PilotMeasurement(MeasurementTypesEnum.HL, EarSideEnum.Right), PilotMeasurement(MeasurementTypesEnum.HL, EarSideEnum.Left, "HDA200")));
+            device.RequestMeasurements();
+
+            var tones = Assert.Single(received).Get<IAudiometryMeasurements>().ToneAudiometries;
+            Assert.Equal(new[] { (EarSide.Right, TransducerType.TDH39), (EarSide.Left, TransducerType.HDA200) }, tones.Select(t => (t.EarSide, t.Transducer)));
         }
 
         [Fact]
@@ -215,6 +232,15 @@ namespace DRATELIO.Tests
             {
                 SimulatedMarsUnit.Detach(4121);
             }
+        }
+
+        [Fact]
+        public async Task Ma28_PuttingPatientsWithoutAConnection_GivesFalse()
+        {
+            using var manager = new SingleDeviceManager(new[] { DeviceEnum.ASP });
+            var storage = (IDevicePatientStorage)manager.GetDevice(DeviceEnum.ASP);
+
+            Assert.False(await storage.PutDevicePatientsAsync(new[] { new DevicePatient("Ann", "Lee", new DateTime(1970, 5, 6), Guid.NewGuid(), "7") }));
         }
 
         private static Dratelio.Paris.InterfaceTypes.Session ParisSession(params ToneAudiometryMeasurementPoint[] points) =>
@@ -383,6 +409,51 @@ namespace DRATELIO.Tests
             ImpedanceList = Enumerable.Repeat(0.01, 85).ToList(),
             TimeList = Enumerable.Range(0, 85).ToList(),
         };
+
+        [Fact]
+        public async Task EasyTymp_Etf1At1000HzWithoutPeak_StartsItsCurveAtZero()
+        {
+            var unit = new SimulatedEasyTymp("E-4");
+            unit.Patients.Add(new ETConnector.RootObjects.Patient
+            {
+                Id = "13", LastName = "Poe", UniqueId = Guid.NewGuid(),
+                CombinedSessions =
+                {
+                    new CombinedSession
+                    {
+                        CreateDate = new DateTime(2024, 7, 3),
+                        Sessions =
+                        {
+                            new ETConnector.RootObjects.Session
+                            {
+                                Side = ETConnector.Data.EarSide.Left,
+                                Setup = EasyTympSetup("ETF"),
+                                Tests =
+                                {
+                                    new Test { Measurements = { new ETConnector.Measurements.Tympanogram { TympanometryType = ETConnector.Measurements.Tympanogram.TympType.EtfNonPerforated, ProbeFrequency = 1000, EarVolume = 1.1, PeakCompliance = double.MaxValue, ImpedanceList = { 0.4, 1.9 }, PressureList = { -100, 0 } } } },
+                                }
+                            }
+                        }
+                    }
+                }
+            });
+            SimulatedEasyTymp.Register(unit);
+            try
+            {
+                using var manager = new SingleDeviceManager(new[] { DeviceEnum.EasyTymp });
+                var device = manager.GetDevice(DeviceEnum.EasyTymp);
+                device.Activate();
+                Plug(DratelioVendorId, device.ProductId, "E-4");
+
+                var patient = Assert.Single(await ((IDevicePatientSource)device).GetDevicePatientsAsync(true));
+                var etf1 = Assert.Single(patient.TestDataList.Single().Get<IImpedanceMeasurements>().Etf1s);
+                Assert.Equal(new[] { 0.0, 1.5 }, etf1.Curves.Single().YAxisData);
+            }
+            finally
+            {
+                SimulatedEasyTymp.Remove("E-4");
+            }
+        }
 
         [Fact]
         public async Task EasyTymp_PatientDownload_GivesOneImpedanceRecordPerCombinedSession()

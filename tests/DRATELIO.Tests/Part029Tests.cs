@@ -149,6 +149,29 @@ namespace DRATELIO.Tests
             Assert.False(valid);
         }
 
+        [Fact]
+        public void ToneWithoutThresholdsReadsBackAsHavingNoStatusAndNoThresholds()
+        {
+            var testData = new AudiometryBuilder(KindName).Initialize(Created).AddDeviceInformation(Device())
+                .AddToneAudiometryItems(new[] { new Tone { EarSide = EarSide.Left, ThresholdMethod = ThresholdMethodEnum.Manual } }).GetTestData();
+
+            var measurements = TestDataFactory.GetCopy(testData, null).Get<IAudiometryMeasurements>();
+
+            Assert.Null(measurements.ToneAudiometries.Single().Status);
+            Assert.False(measurements.HasThresholds);
+        }
+
+        [Fact]
+        public void ImpedanceRecordHasDataForAnEarThatOnlyALaterListHolds()
+        {
+            var testData = new ImpedanceBuilder(KindName).Initialize(Created).AddDeviceInformation(Device())
+                .AddTympanogramItems(new[] { new Tympanogram { EarSide = EarSide.Right, Status = MeasurementStatus.Pass } })
+                .AddReflexItems(new[] { new Reflex { EarSide = EarSide.Left, Mode = ReflexMode.IPSI } }).GetTestData();
+
+            Assert.True(testData.HasData<IImpedanceMeasurements>(EarSide.Left));
+            Assert.True(testData.HasData<IImpedanceMeasurements>(EarSide.Both));
+        }
+
         private class Configuration : IDeviceConfiguration
         {
             public bool? ShowEarSidesInterchanged => true;

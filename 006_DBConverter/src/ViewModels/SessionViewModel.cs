@@ -167,6 +167,10 @@ namespace DBConverter.ViewModels
         public void StoreSession()
         {
             Model?.SaveSync(false);
+            if (Model == null)
+            {
+                return;
+            }
             MessageLogger.Log(LogLevel.Info, GetType(), $"Save session with ID {Model.Id} created on {Model.CreateDate}.");
         }
 
@@ -347,7 +351,7 @@ namespace DBConverter.ViewModels
             // A fresh converter is created for every call, so its IsNotSupportedSession flag
             // reflects only this session.
             var testConverter = new TestConverter(m_dratelioDb);
-            var measurements = testConverter.ConvertSession(headInfoOfSession);
+            var measurements = testConverter.ConvertSession(headInfoOfSession).ToList();
 
             // Once the converter flags the session, no test data at all is produced, and this
             // instance keeps the flag for callers to read.
