@@ -40,9 +40,9 @@ namespace ZALNERO.Common.AudiometerCore.Calibration.Cache
             {
                 return;
             }
-            var temp = HLtoSPL;
+            var previousHlToSpl = HLtoSPL;
             HLtoSPL = customHlToSpl;
-            MaxHL = MaxHL + (temp - customHlToSpl);
+            MaxHL = MaxHL + (previousHlToSpl - customHlToSpl);
         }
 
         #endregion
