@@ -68,7 +68,7 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.Registration
                 return new List<Himsa.Noah.Modules.Registration.Protocol>();
             }
             List<Himsa.Noah.Modules.Registration.Protocol> ret = new List<Himsa.Noah.Modules.Registration.Protocol>(source.Count);
-            ret.AddRange(source.Select(tmp => tmp as Himsa.Noah.Modules.Registration.Protocol));
+            ret.AddRange(source.Select(protocol => protocol as Himsa.Noah.Modules.Registration.Protocol));
 
             return ret;
         }
@@ -80,7 +80,7 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.Registration
                 return new List<Himsa.Noah.Modules.Registration.DataType>();
             }
             List<Himsa.Noah.Modules.Registration.DataType> ret = new List<Himsa.Noah.Modules.Registration.DataType>(source.Count);
-            ret.AddRange(source.Select(tmp => tmp as Himsa.Noah.Modules.Registration.DataType));
+            ret.AddRange(source.Select(dataType => dataType as Himsa.Noah.Modules.Registration.DataType));
 
             return ret;
         }
