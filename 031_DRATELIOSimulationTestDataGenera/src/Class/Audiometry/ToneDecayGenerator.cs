@@ -8,7 +8,7 @@ namespace DRATELIO.Simulation.TestDataGenerator.Class.Audiometry
 {
     public class ToneDecayGenerator
     {
-        protected static int[] BaseLevelRange { get; } = Extensions.ToRange(BaseLevelStepFunc, -10, 30).ToArray();
+        protected static int[] BaseLevelRange { get; } = Extensions.ToRange(BaseLevelStepFunc, MinBaseLevelValue, MaxBaseLevelValue).ToArray();
 
         protected const int MinBaseLevelValue = -10;
 
