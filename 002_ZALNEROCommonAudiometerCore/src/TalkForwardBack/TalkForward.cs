@@ -68,7 +68,7 @@ namespace ZALNERO.Common.AudiometerCore.TalkForwardBack
             // changes; both start in reference-equivalent threshold sound pressure level mode.
             virtualChannel1 = new VirtualChannel(parent, calibrationValues, standard, calibrationFeatures) { LevelMode = LevelMode.ReferenceEquivalentThresholdSoundPressureLevel };
             hardwareChannel1 = (HardwareChannel)virtualChannel1.HardwareChannel1;
-            hardwareChannel1.MicLevelChanged += HardwareChannel1MicLevelChanged;
+            hardwareChannel1.MicLevelChanged += HardwareChannelMicLevelChanged;
             virtualChannel2 = new VirtualChannel(parent, calibrationValues, standard, calibrationFeatures) { LevelMode = LevelMode.ReferenceEquivalentThresholdSoundPressureLevel };
             hardwareChannel2 = (HardwareChannel)virtualChannel2.HardwareChannel1;
             SignalType = SignalType.ExternalInput2Ch;
@@ -79,7 +79,7 @@ namespace ZALNERO.Common.AudiometerCore.TalkForwardBack
             }
             // Channel 2 shares the handler named for channel 1, so MicLevelChanged fires for
             // either channel's microphone level.
-            hardwareChannel2.MicLevelChanged += HardwareChannel1MicLevelChanged;
+            hardwareChannel2.MicLevelChanged += HardwareChannelMicLevelChanged;
             if (audiometer.Monitor1 != null)
             {
                 oldMonitor1Status = audiometer.Monitor1.On;
@@ -341,9 +341,8 @@ namespace ZALNERO.Common.AudiometerCore.TalkForwardBack
 
         #region event handlers
 
-        private void HardwareChannel1MicLevelChanged(double levelParm)
+        private void HardwareChannelMicLevelChanged(double levelParm)
         {
-            // Serves both hardware channels despite its name.
             MicLevelChanged.Invoke(levelParm);
         }
 

@@ -46,7 +46,7 @@ namespace ZALNERO.Common.AudiometerCore.TalkForwardBack
             {
                 microphoneSense.MicrophoneChangeEvent += OnMicrophoneChange;
             }
-            hardwareChannel.MicLevelChanged += HardwareChannel1MicLevelChanged;
+            hardwareChannel.MicLevelChanged += HardwareChannelMicLevelChanged;
             vuMeter = audiometerControl.NewVuMeter();
             vuMeter.VuMeterData += VuMeterUpdate;
             // The non-short-circuit & gives the same result as && here. A parent stop turns sound
@@ -116,7 +116,7 @@ namespace ZALNERO.Common.AudiometerCore.TalkForwardBack
         #endregion
 
         #region event handlers
-        private void HardwareChannel1MicLevelChanged(double levelParm)
+        private void HardwareChannelMicLevelChanged(double levelParm)
         {
             MicLevelChanged.Invoke(levelParm);
         }
