@@ -141,10 +141,10 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.easyTymp
                     // with a maximum of 1.8 and a peak of 0.6, eq is 1.2, so 1.8 becomes 0.6 and
                     // 1.5 becomes 0.3. Without a peak, the curve's lowest point becomes 0, as in
                     // Tympanogram. LINQ Max throws on an empty impedance list.
-                    var tmp = deviceTympanogram[j].ImpedanceList.Max();
+                    var maxImpedance = deviceTympanogram[j].ImpedanceList.Max();
                     var eq = deviceTympanogram[j].PeakCompliance.Equals(double.MaxValue)
-                        ? tmp - (tmp - deviceTympanogram[j].ImpedanceList.Min())
-                        : tmp - deviceTympanogram[j].PeakCompliance;
+                        ? maxImpedance - (maxImpedance - deviceTympanogram[j].ImpedanceList.Min())
+                        : maxImpedance - deviceTympanogram[j].PeakCompliance;
                     etf1Impedance.AddRange(deviceTympanogram[j].ImpedanceList.ConvertAll(d => d - eq));
                 }
                 else
