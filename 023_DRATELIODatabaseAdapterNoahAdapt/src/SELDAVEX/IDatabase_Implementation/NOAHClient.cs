@@ -887,22 +887,19 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.IDatabase_Implementatio
 			// Invalidation comes first, so the next read of Sessions fetches this module's list
 			// from its factory again instead of from the cache.
 			ReinitializeSessionList(moduleId);
-			ISession newNoahSession = NewNoahSession(moduleId, sessionName);
-			return newNoahSession;
+			return NewNoahSession(moduleId, sessionName);
 		}
 
 		public ISession NewSession(string sessionName, ModuleId moduleId, DateTime createDate)
 		{
 			ReinitializeSessionList(moduleId);
-			ISession newNoahSession = NewNoahSessionEx(moduleId, sessionName, createDate);
-			return newNoahSession;
+			return NewNoahSessionEx(moduleId, sessionName, createDate);
 		}
 
 		public ISession NewSession(string sessionName, ModuleId moduleId, int alienModuleID)
 		{
 			ReinitializeSessionList(moduleId);
-			ISession newNoahSession = NewNoahSessionExEx(moduleId, sessionName, alienModuleID);
-			return newNoahSession;
+			return NewNoahSessionExEx(moduleId, sessionName, alienModuleID);
 		}
 
 		/// <summary>
