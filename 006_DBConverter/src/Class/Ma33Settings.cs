@@ -53,22 +53,19 @@ namespace DBConverter.Class {
         private static string Ma33SettingsPath {
             get {
                 var commonApplicationDataPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-                var settingsFilePath = Path.Combine(commonApplicationDataPath, "DRATELIO", "MA33");
-                return settingsFilePath;
+                return Path.Combine(commonApplicationDataPath, "DRATELIO", "MA33");
             }
         }
         
         private static string GermanSettingsFilePath {
             get {
-                var settingsFilePath = Path.Combine(Ma33SettingsPath, "ma33einst.aud");
-                return settingsFilePath;
+                return Path.Combine(Ma33SettingsPath, "ma33einst.aud");
             }
         }
 
         private static string InternationalSettingsFilePath {
             get {
-                var settingsFilePath = Path.Combine(Ma33SettingsPath, "ma33ieinst.aud");
-                return settingsFilePath;
+                return Path.Combine(Ma33SettingsPath, "ma33ieinst.aud");
             }
         }
 

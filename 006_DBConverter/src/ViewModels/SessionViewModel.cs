@@ -525,8 +525,7 @@ namespace DBConverter.ViewModels
                 {
                     // Audiometry notes are not taken from the row but looked up separately by the
                     // session's id value.
-                    var notesOfAudiometryMeasurement = m_dratelioDb.GetNotes(headInfoOfMeasurement.GetValue(ColumnName.IdMessen).ToString());
-                    return notesOfAudiometryMeasurement;
+                    return m_dratelioDb.GetNotes(headInfoOfMeasurement.GetValue(ColumnName.IdMessen).ToString());
                 }
             }
 
