@@ -71,14 +71,12 @@ namespace ZALNERO.Common.AudiometerCore.Calibration
         {
             if (transducerType == TransducerType.FreeField)
             {
-                var hlFilter = filterType == FilterType.FreeField ? FilterType.Natural : filterType;
-                return hlFilter;
+                return filterType == FilterType.FreeField ? FilterType.Natural : filterType;
             }
 
             if (IsTransducerLinearized(transducerType))
             {
-                var nlFilter = filterType == FilterType.FreeField ? FilterType.NaturalLinear : filterType;
-                return nlFilter;
+                return filterType == FilterType.FreeField ? FilterType.NaturalLinear : filterType;
             }
 
             switch (filterType)
