@@ -54,42 +54,20 @@ namespace DRATELIO.Integration
 
     public async Task<IModuleDatabase> CreateDatabaseAsync(T arg)
     {
-      IModuleDatabase database = await this.DatabaseService.CreateDatabaseAsync(arg);
-      if (database == null)
-        return null;
-
-      try
-      {
-        if (this.IntegrationSettings.IntegrationType != IntegrationTypeEnum.None)
-          this.HandleIntegration(database);
-      }
-      catch (FileAccessException exception)
-      {
-        this.Logger?.LogWarning(
-          this.GetType(),
-          string.Format(LanguageReader.Instance.GetString(StringIDEnum.StringID239), exception.FileName),
-          exception);
-      }
-      catch (ArgumentOutOfRangeException exception) when (exception.ParamName.ToLower().Contains("integrationtype"))
-      {
-        throw;
-      }
-      catch (Exception exception)
-      {
-        string fileName = this.IntegrationSettings.ImportFileName + this.IntegrationSettings.IntegrationType.ToFileExtension();
-
-        this.Logger?.LogWarning(
-          this.GetType(),
-          string.Format(LanguageReader.Instance.GetString(StringIDEnum.StringID239), fileName),
-          exception);
-      }
-
-      return database;
+      return this.ApplyIntegration(await this.DatabaseService.CreateDatabaseAsync(arg));
     }
 
     public IModuleDatabase CreateDatabase(T arg)
     {
-      IModuleDatabase database = this.DatabaseService.CreateDatabase(arg);
+      return this.ApplyIntegration(this.DatabaseService.CreateDatabase(arg));
+    }
+
+    /// <summary>
+    /// Imports the integration file into a created database, logging a failed import; both
+    /// CreateDatabase paths end here.
+    /// </summary>
+    private IModuleDatabase ApplyIntegration(IModuleDatabase database)
+    {
       if (database == null)
         return null;
 
