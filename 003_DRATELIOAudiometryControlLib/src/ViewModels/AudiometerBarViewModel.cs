@@ -52,7 +52,7 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
 
         private IAudiometerAdapter AudiometerAdapter { get; }
         /// <summary>
-        /// Read on every call by all Lhs/Rhs getters. When true, the right ear's state appears on
+        /// Read on every call by all Lhs/Rhs getters. When false, the right ear's state appears on
         /// the left-hand side and the left ear's on the right-hand side.
         /// </summary>
         private bool ShowEarSidesInterchanged => AudiometerAdapter.ShowEarSidesInterchanged;
@@ -63,13 +63,13 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
         public string DisplayedFrequency => IsEnabled ? m_frequency.ToString() : m_noValueString;
 
         /// <summary>
-        /// Level of the active tone or masking noise for left ear
+        /// Level of the active tone or masking noise for the left-hand side
         /// </summary>
         public string LhsLevel
         {
             // Precedence: the side carrying the tone shows the hearing level. Otherwise the masked
             // side shows the masking level, but only while masking is on. Everything else shows
-            // "--". Example: right ear presenting, no interchange, a masking type with IsMasking()
+            // "--". Example: left ear presenting, no interchange, a masking type with IsMasking()
             // true and level 40 gives LhsLevel "40", while RhsLevel shows the hearing level.
             get
             {
@@ -92,7 +92,7 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
         }
 
         /// <summary>
-        /// Level of the active tone or masking noise for right ear
+        /// Level of the active tone or masking noise for the right-hand side
         /// </summary>
         public string RhsLevel
         {
@@ -182,14 +182,14 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
         public string LocalizedHertz => LanguageReader.Instance.GetString(StringIDEnum.Sh_FreqUnit_Herz);
 
         /// <summary>
-        /// The hearing level unit for the left ear, e.g. [dB HL]. Only valid while tone signal is active!
+        /// The hearing level unit for the left-hand side, e.g. [dB HL]. Only valid while tone signal is active!
         /// </summary>
         public string LocalizedLhsUnit => IsLhsMaskingActive
             ? LanguageReader.Instance.GetString(StringIDEnum.Sh_LevelUnit_dB_FR)
             : LanguageReader.Instance.GetString(StringIDEnum.Sh_LevelUnit_dB_HL);
 
         /// <summary>
-        /// The hearing level unit for the right ear, e.g. [dB HL]. Only valid while tone signal is active!
+        /// The hearing level unit for the right-hand side, e.g. [dB HL]. Only valid while tone signal is active!
         /// </summary>
         public string LocalizedRhsUnit => IsRhsMaskingActive
             ? LanguageReader.Instance.GetString(StringIDEnum.Sh_LevelUnit_dB_FR)
@@ -210,19 +210,19 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
             : Brushes.Black;
 
         /// <summary>
-        /// True when connected and this side carries the tone: the left ear normally, the right ear
+        /// True when connected and this side carries the tone: the right ear normally, the left ear
         /// when interchanged, and always under binaural presentation. It depends on the selected
-        /// ear, not on whether the tone is playing. Example: EarSide.RightEar with interchange on
+        /// ear, not on whether the tone is playing. Example: EarSide.LeftEar with interchange on
         /// gives IsLhsActive true and IsRhsActive false.
         /// </summary>
         public bool IsLhsActive => IsEnabled &&
-                                   (m_presentingEarSide == EarSide.LeftEar && !ShowEarSidesInterchanged ||
-                                    m_presentingEarSide == EarSide.RightEar && ShowEarSidesInterchanged ||
+                                   (m_presentingEarSide == EarSide.RightEar && !ShowEarSidesInterchanged ||
+                                    m_presentingEarSide == EarSide.LeftEar && ShowEarSidesInterchanged ||
                                     m_presentingEarSide == EarSide.BinauralPresentation);
 
         public bool IsRhsActive => IsEnabled &&
-                                   (m_presentingEarSide == EarSide.RightEar && !ShowEarSidesInterchanged ||
-                                    m_presentingEarSide == EarSide.LeftEar && ShowEarSidesInterchanged ||
+                                   (m_presentingEarSide == EarSide.LeftEar && !ShowEarSidesInterchanged ||
+                                    m_presentingEarSide == EarSide.RightEar && ShowEarSidesInterchanged ||
                                     m_presentingEarSide == EarSide.BinauralPresentation);
 
         /// <summary>
@@ -395,7 +395,7 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
 
         /// <summary>
         /// The active side's signal type is read before the switch so UpdateToneSignalTypes can
-        /// move it to the newly active side. Example: moving from left to right ear with no
+        /// move it to the newly active side. Example: moving from right to left ear with no
         /// interchange turns the Lhs type into the Rhs type and resets Lhs to default. The listener
         /// stays attached, so the moved type is sent to the adapter. If no side was active, the Rhs
         /// type is carried over.
