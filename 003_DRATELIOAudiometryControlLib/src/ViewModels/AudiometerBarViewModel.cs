@@ -368,6 +368,8 @@ namespace DRATELIO.AudiometryControlLib.ViewModels
             OnPropertyChanged(nameof(IsRhsActive));
             OnPropertyChanged(nameof(IsLhsMaskingActive));
             OnPropertyChanged(nameof(IsRhsMaskingActive));
+            OnPropertyChanged(nameof(IsLhsPresenting));
+            OnPropertyChanged(nameof(IsRhsPresenting));
             OnPropertyChanged(nameof(LocalizedLhsUnit));
             OnPropertyChanged(nameof(LocalizedRhsUnit));
         }
