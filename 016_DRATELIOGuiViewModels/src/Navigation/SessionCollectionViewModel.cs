@@ -87,7 +87,7 @@ namespace DRATELIO.GuiViewModels.Navigation
             .SelectMany(s => s.MeasurementViewModels.OfType<MeasurementViewModel>());
 
         private bool CanCheckMoreMeasurements => CheckedMeasurementItems.Count < m_maxCheckedTestCount;
-        public int ComparedMeasurementItemsCount => CheckedMeasurementItems.Union(CurrentSessionViewModel?.SelectedMeasurementViewModel.ToEnumerable()).Count();
+        public int ComparedMeasurementItemsCount => CheckedMeasurementItems.Union((CurrentSessionViewModel?.SelectedMeasurementViewModel).ToEnumerable()).Count();
 
         public bool IsComparingTests
         {
