@@ -111,7 +111,7 @@ namespace DRATELIO.GuiViewModels.Navigation
                 }
                 OnPropertyChanged(nameof(SessionCount));
                 SelectSessionViewModel(previousSessionViewModel);
-                previousSessionViewModel.SelectedMeasurementViewModel.IsChecked = IsComparingTests;
+                previousSessionViewModel?.SelectedMeasurementViewModel?.IsChecked = IsComparingTests;
             }
         }
 
