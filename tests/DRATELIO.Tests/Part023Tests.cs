@@ -69,6 +69,17 @@ namespace DRATELIO.Tests
             Assert.Same(patient, database.Find<IPatient>(null).Single());
         }
 
+        [Fact]
+        public void Patient_ShowsNoSalutationAsOccupation()
+        {
+            NoahHost.CurrentPatient.Salutation = "Mr.";
+
+            var patient = OpenDatabase().SelectedPatient;
+
+            Assert.Equal("Mr.", patient.Salutation);
+            Assert.Equal("", patient.Occupation);
+        }
+
         // Saving goes through the session notes, which 005 turns into RTF with WPF's FlowDocument, so it
         // cannot run here; the host is given the actions that a save writes, and the adapter reads them.
         [Fact]

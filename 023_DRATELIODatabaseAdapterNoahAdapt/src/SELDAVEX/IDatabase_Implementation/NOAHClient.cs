@@ -644,18 +644,14 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.IDatabase_Implementatio
 		public string Fax { get; set; }
 		public DateTime UpdateDate { get; set; }
 		public string MothersName { get; set; }
+		/// <summary>
+		/// The host client has no occupation field, so this reads empty.
+		/// </summary>
 		public string Occupation
 		{
 			get
 			{
-				try
-				{
-					return NoahModuleServer.CurrentClient.Salutation;
-				}
-				catch
-				{
-					return "";
-				}
+				return "";
 			}
 			set
 			{
