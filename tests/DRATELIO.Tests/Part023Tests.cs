@@ -80,6 +80,14 @@ namespace DRATELIO.Tests
             Assert.Equal("", patient.Occupation);
         }
 
+        [Fact]
+        public void Patient_EveryListedPropertyNameCanBeRead()
+        {
+            var patient = OpenDatabase().SelectedPatient;
+
+            Assert.All(patient.PropertyNames, name => Assert.True(patient.PropertyExists(name) && patient[name] is bool, name));
+        }
+
         // Saving goes through the session notes, which 005 turns into RTF with WPF's FlowDocument, so it
         // cannot run here; the host is given the actions that a save writes, and the adapter reads them.
         [Fact]

@@ -749,8 +749,8 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.IDatabase_Implementatio
 		public bool Test { get; set; }
 
 		/// <summary>
-		/// Only "EditAllowed" and "Validated" are recognised; any other name, including null,
-		/// returns false.
+		/// Only "EditAllowed", "Validated" and "Test" are recognised; any other name, including
+		/// null, returns false.
 		/// </summary>
 		public bool PropertyExists(string propertyName)
 		{
@@ -758,6 +758,7 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.IDatabase_Implementatio
 			{
 				case "EditAllowed": return true;
 				case "Validated": return true;
+				case "Test": return true;
 				default: return false;
 			}
 		}
@@ -775,6 +776,7 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.IDatabase_Implementatio
 					// we assume here is Validator not present and that Noah will update the editing flag 	
 					case "EditAllowed": return CreateDate.Equals(DateTime.Today);
 					case "Validated": return Validated;
+					case "Test": return Test;
 					default: throw new NotSupportedException("The property is not supported.");
 				}
 			}
