@@ -88,7 +88,7 @@ namespace Himsa.Noah.Modules
 
         public short Format { get; set; }
 
-        public short FormatExt { get; set; }
+        public int FormatExt { get; set; }
     }
 
     public class DataTypes : IEnumerable<DataType>

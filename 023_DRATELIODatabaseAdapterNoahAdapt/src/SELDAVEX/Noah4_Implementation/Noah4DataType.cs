@@ -25,7 +25,7 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.Noah4_Implementation
             set => DataType.Format = value;
         }
 
-        public short FormatExt
+        public int FormatExt
         {
             get => DataType.FormatExt;
             set => DataType.FormatExt = value;

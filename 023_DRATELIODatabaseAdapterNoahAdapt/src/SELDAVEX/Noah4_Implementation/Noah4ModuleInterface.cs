@@ -225,7 +225,7 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.Noah4_Implementation
             return new Noah4DataType(new DataType());
         }
 
-        public INoahXDataType CreateDataType(short code, short format, short formatExt)
+        public INoahXDataType CreateDataType(short code, short format, int formatExt)
         {
             return new Noah4DataType(new DataType {Code = code, Format = format, FormatExt = formatExt});
         }

@@ -1,6 +1,7 @@
 /*
- * Identifies a kind of stored data by three short values used as query filters. Copy makes an
- * independent object, while Set overwrites this object's three values from another one.
+ * Identifies a kind of stored data by a short code, a short format and an int format extension,
+ * used as query filters. Copy makes an independent object, while Set overwrites this object's three
+ * values from another one.
  */
 namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.NoahX_Interfaces
 {
@@ -35,7 +36,7 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.NoahX_Interfaces
 		/// Format - Format are the msb ushorts in some data types.
 		/// FormatExt - FormatExt is the lsb ushorts in some data types.
 		/// </summary>
-		short FormatExt
+		int FormatExt
 		{
 			// Example of the rule below: a reftyp code of 1 placed in the higher 16 bits reads as
 			// 1 × 65536 = 65536.

@@ -86,7 +86,7 @@ namespace DRATELIO.Database.Adapter.NoahAdapter.SELDAVEX.NoahX_Interfaces
         /// <param name="format">Format</param>
         /// <param name="formatExt">FormatExt</param>
         /// <returns>INoahXDataType</returns>
-        INoahXDataType CreateDataType(short code, short format, short formatExt);
+        INoahXDataType CreateDataType(short code, short format, int formatExt);
 
         /// <summary>
         /// Returns the main module information
