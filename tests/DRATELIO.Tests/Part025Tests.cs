@@ -4,6 +4,7 @@ using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
 using Dratelio.Common.Communication;
+using Dratelio.Paris;
 using Dratelio.Paris.InterfaceTypes;
 using Xunit;
 
@@ -96,6 +97,19 @@ namespace DRATELIO.Tests
             Assert.Equal(MarketingName.MA52, product.MarketingName.Value);
             Assert.Equal((FeatureStatus)7, product.GetFeatureStatus(Feature.HighFrequency));
             Assert.False(product.HighFrequency.IsLicensed());
+        }
+
+        [Fact]
+        public void CloneCopiesTheListsOfASession()
+        {
+            var session = new Session();
+            session.ToneAudiometryMeasurementPoints.Add(TonePoint(ToneTestType.HL, Transducer.Phone, 40));
+
+            var clone = session.Clone();
+
+            Assert.NotSame(session.ToneAudiometryMeasurementPoints, clone.ToneAudiometryMeasurementPoints);
+            Assert.NotSame(session.ToneAudiometryMeasurementPoints[0], clone.ToneAudiometryMeasurementPoints[0]);
+            Assert.Equal(40, clone.ToneAudiometryMeasurementPoints[0].Level);
         }
 
         [Fact]

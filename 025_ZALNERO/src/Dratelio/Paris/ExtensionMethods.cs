@@ -3,7 +3,7 @@
  * reflection-based deep copy. Clone<T> makes a new T and copies each writable property and each
  * instance field through CloneIfNecessary. CloneIfNecessary leaves value types, strings and nulls
  * as they are. For any other value, GetCloneMethod finds the matching public Clone overload, which
- * is then invoked, so nested objects and dictionaries are copied recursively.
+ * is then invoked, so nested objects, lists and dictionaries are copied recursively.
  */
 using System;
 using System.Collections.Generic;
@@ -132,6 +132,23 @@ namespace Dratelio.Paris
                 K clonedKey = (K)CloneIfNecessary(key, typeof(K));
                 V clonedValue = (V)CloneIfNecessary(sourceObject[key], typeof(V));
                 result.Add(clonedKey, clonedValue);
+            }
+
+            return result;
+        }
+
+        public static List<T> Clone<T>(this List<T> sourceObject)
+        {
+            if (sourceObject == null)
+            {
+                return null;
+            }
+
+            List<T> result = (List<T>)Activator.CreateInstance(sourceObject.GetType());
+
+            foreach (T item in sourceObject)
+            {
+                result.Add((T)CloneIfNecessary(item, typeof(T)));
             }
 
             return result;
