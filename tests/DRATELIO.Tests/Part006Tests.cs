@@ -198,6 +198,20 @@ namespace DRATELIO.Tests
         }
 
         [Fact]
+        public void SisiSessionWithThePercentageInReport_ConvertsWithoutToneCounts()
+        {
+            WriteDbf("patient", "PATNR:C:8 VERSNR:C:8", new[] { "P1", "" });
+            var head = WriteSession("S1", "T", "SISI", "MA 42");
+            // A left row at I5 (1000 Hz) whose Report holds the percentage and whose Abgerk has no slash.
+            WriteDbf("ton", "IDMESSEN:C:8 FLGRT:L:1 FLGBL:L:1 SIGNALRT:C:4 SIGNALBL:C:4 SWRT:C:1 SWBL:C:1 PEGELRT:N:4 PEGELBL:N:4 ABGERK:C:5 REPORT:C:10",
+                new[] { "S1", "F", "T", "", "I5", "", "", "100", "0", "", "#80" });
+
+            var result = new TestConverter(DratelioDb()).ConvertSession(head).Cast<IAudiometryMeasurements>().Single().SisiAudiometries.Single().Results.Single();
+
+            Assert.Equal((1000, 80, 0, 0), (result.Frequency, result.Percentage, result.GivenCount, result.RecognizedCount));
+        }
+
+        [Fact]
         public void TympanogramSessionOfBothEars_KeepsASingleStoredCurve()
         {
             WriteDbf("patient", "PATNR:C:8 VERSNR:C:8", new[] { "P1", "" });

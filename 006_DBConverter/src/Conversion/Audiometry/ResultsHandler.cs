@@ -167,11 +167,10 @@ namespace DBConverter.Conversion.Audiometry
         /// <returns>Tuple(recognized tone responses, presented tone counts)</returns>
         private (int RecognizedCount, int GivenCount) ConvertToneCounts(DataRow dataMeasurement)
         {
-            // Abgerk must hold two integers around a slash, with the given count first. int.Parse
-            // throws on anything else, and this runs for every kept row before the percentage is
-            // read.
+            // Abgerk holds two integers around a slash, with the given count first. Without a
+            // slash (the percentage is then in Report) both counts are 0.
             var splits = dataMeasurement.GetValue(ColumnName.Abgerk).ToString().Split('/');
-            return (int.Parse(splits[1]), int.Parse(splits[0])); //In the measurement it is indicated as GivenCount/RecognizedCount, e.g. "3/1"
+            return splits.Length < 2 ? (0, 0) : (int.Parse(splits[1]), int.Parse(splits[0])); //In the measurement it is indicated as GivenCount/RecognizedCount, e.g. "3/1"
         }
 
         #endregion private methods
