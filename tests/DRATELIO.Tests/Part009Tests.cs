@@ -390,6 +390,15 @@ namespace DRATELIO.Tests
             }
         }
 
+        [Fact]
+        public void TouchTymp_ToneTypeFollowsTheWarble_NotThePulsing()
+        {
+            var signals = new[] { SimpleSignalType.Steady, SimpleSignalType.Pulse, SimpleSignalType.Warble, SimpleSignalType.PulseAndWarble };
+
+            Assert.Equal(new PulseTypeEnum?[] { PulseTypeEnum.PureTone, PulseTypeEnum.PureTone, PulseTypeEnum.Warble, PulseTypeEnum.Warble },
+                signals.Select(signal => Hardware.DeviceManagement.Devices.touchTymp.ExtensionMethods.ToTestDataPulseTypeEnum(signal)));
+        }
+
         private static XmlElement EasyTympSetup(string protocolName)
         {
             var document = new XmlDocument();

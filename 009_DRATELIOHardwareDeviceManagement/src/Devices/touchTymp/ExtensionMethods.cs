@@ -107,8 +107,8 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.touchTymp
         }
 
         /// <summary>
-        /// The pairing crosses over: the pulsed kinds map to PureTone and the steady or warbled
-        /// kinds map to Warble; an unlisted signal yields null rather than a member.
+        /// Groups signal kinds by whether they warble: Steady and Pulse give PureTone, Warble and
+        /// PulseAndWarble give Warble; an unlisted signal yields null rather than a member.
         /// </summary>
         public static PulseTypeEnum? ToTestDataPulseTypeEnum(this AppLibEnum<SimpleSignalType> romeSimpleSignalType)
         {
@@ -116,9 +116,9 @@ namespace DRATELIO.Hardware.DeviceManagement.Devices.touchTymp
             switch (simpleSignalType)
             {
                 case SimpleSignalType.Pulse:
-                case SimpleSignalType.PulseAndWarble:
-                    return PulseTypeEnum.PureTone;
                 case SimpleSignalType.Steady:
+                    return PulseTypeEnum.PureTone;
+                case SimpleSignalType.PulseAndWarble:
                 case SimpleSignalType.Warble:
                     return PulseTypeEnum.Warble;
                 default:
