@@ -20,7 +20,8 @@ namespace DRATELIO.Integration.Gdt
 
     private readonly Func<IEnumerable<ITestData>> m_testDataProvider;
     private readonly string m_pdfReportFilePath;
-    private readonly GdtFile m_gdtFile;
+    private readonly Version m_gdtVersion;
+    private readonly string m_gdtFormat;
 
     #endregion
 
@@ -35,7 +36,8 @@ namespace DRATELIO.Integration.Gdt
 
       this.m_testDataProvider = testDataProvider;
       this.m_pdfReportFilePath = pdfReportFilePath;
-      this.m_gdtFile = new GdtFile(extraData?.Version ?? XGdt.Version21, extraData?.Format?.ToString() ?? ((int) GdtFileFormatEnum.CP437).ToString());
+      this.m_gdtVersion = extraData?.Version ?? XGdt.Version21;
+      this.m_gdtFormat = extraData?.Format?.ToString() ?? ((int) GdtFileFormatEnum.CP437).ToString();
     }
 
     #endregion
@@ -44,16 +46,17 @@ namespace DRATELIO.Integration.Gdt
 
     public bool Export(string target, IPatient patient, ISession session)
     {
-      this.m_gdtFile.AddOrSetPatientData(patient);
-      this.m_gdtFile.AddOrSetData("ProcedureId", "AUDI00", false);
-      this.m_gdtFile.AddOrSetData("DateOfSession", session.CreateDate);
-      this.m_gdtFile.AddOrSetData("TimeOfSession", $"{session.CreateDate:HHmmss}", false);
-      this.m_gdtFile.AddOrSetData("Examiner", session.ScreenerName, false);
+      GdtFile gdtFile = new GdtFile(this.m_gdtVersion, this.m_gdtFormat);
+      gdtFile.AddOrSetPatientData(patient);
+      gdtFile.AddOrSetData("ProcedureId", "AUDI00", false);
+      gdtFile.AddOrSetData("DateOfSession", session.CreateDate);
+      gdtFile.AddOrSetData("TimeOfSession", $"{session.CreateDate:HHmmss}", false);
+      gdtFile.AddOrSetData("Examiner", session.ScreenerName, false);
       string comment = session.Description.ToFlowDocument().GetRawText(true);
-      this.m_gdtFile.AddOrSetData("Comment", comment, false);
+      gdtFile.AddOrSetData("Comment", comment, false);
       if (!string.IsNullOrEmpty(this.m_pdfReportFilePath))
       {
-        this.m_gdtFile.AddOrSetPdfReportInfo(this.m_pdfReportFilePath);
+        gdtFile.AddOrSetPdfReportInfo(this.m_pdfReportFilePath);
       }
 
       IEnumerable<IAudiometryMeasurements> audiometryMeasurementsEnumerable =
@@ -69,11 +72,11 @@ namespace DRATELIO.Integration.Gdt
           ConditionEnum Condition,
           SubMeasurementTypesEnum MeasurementType), Tone> tones in tonesGrouped)
         {
-          this.m_gdtFile.AddAudiometrieMeasurements(tones.ToArray(), audiometryMeasurements.HasAutomaticToneAudiometry);
+          gdtFile.AddAudiometrieMeasurements(tones.ToArray(), audiometryMeasurements.HasAutomaticToneAudiometry);
         }
       }
 
-      bool result = this.m_gdtFile.Save(target);
+      bool result = gdtFile.Save(target);
 
       return result;
     }
