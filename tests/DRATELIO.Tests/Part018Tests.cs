@@ -56,6 +56,16 @@ namespace DRATELIO.Tests
             Assert.Null(xGdt.DateOfBirth);
         }
 
+        [Theory]
+        [InlineData("\r\n")]
+        [InlineData("\n")]
+        public void GdtRequest_LinesEndedInCrLfOrLf_AreReadAlike(string lineEnd)
+        {
+            var xGdt = GdtParser.GetXGdtDataFromGdtFile(string.Join(lineEnd, "01380006302", "014921802.10", "0153101Muster", "017310315031980"));
+
+            Assert.Equal((6302, "Muster", (DateTime?)new DateTime(1980, 3, 15)), (xGdt.RecordType, xGdt.LastName, xGdt.DateOfBirth));
+        }
+
         [Fact]
         public void XmlExport_IsImportedOntoTheSelectedPatientOfAnotherDatabase()
         {

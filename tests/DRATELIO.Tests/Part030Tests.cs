@@ -64,6 +64,18 @@ namespace DRATELIO.Tests
             Assert.Equal("P-17", patient.Id);
         }
 
+        [Theory]
+        [InlineData("\r\n")]
+        [InlineData("\n")]
+        public void GdtRequest_LinesEndedInCrLfOrLf_AreReadAlike(string lineEnd)
+        {
+            var request = string.Join(lineEnd, "01380006302", "014921802.10", "0153101Muster", "017310315031980");
+
+            var gdtFile = new GdtPatientImporter(true).ImportFromContent(request);
+
+            Assert.Equal((6302, "Muster", (DateTime?)new DateTime(1980, 3, 15)), (gdtFile.RecordType, gdtFile.LastName, gdtFile.DateOfBirth));
+        }
+
         [Fact]
         public void XmlSessionExport_IsImportedBackAsPatient()
         {

@@ -15,7 +15,7 @@ namespace DRATELIO.Integration.Gdt
                 return new XGdt();
             }
 
-            return GetXGdtDataFromGdtFile(gdtData.Split(new[] { Environment.NewLine }, StringSplitOptions.None));
+            return GetXGdtDataFromGdtFile(gdtData.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None));
         }
 
         public static XGdt GetXGdtDataFromGdtFile(IEnumerable<string> gdtDataLines)

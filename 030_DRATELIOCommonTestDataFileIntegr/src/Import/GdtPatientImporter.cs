@@ -12,7 +12,6 @@ using System.IO;
 using System.Linq;
 using DRATELIO.Common.TestData.FileIntegration.Extensions;
 using DRATELIO.Common.TestData.FileIntegration.Models;
-using Environment = System.Environment;
 
 namespace DRATELIO.Common.TestData.FileIntegration.Import
 {
@@ -40,9 +39,8 @@ namespace DRATELIO.Common.TestData.FileIntegration.Import
 
         public GdtFile ImportFromContent(string importFileContent)
         {
-            // Only the current platform's newline splits lines, so content with other line breaks
-            // is read as fewer, longer lines.
-            return Import(importFileContent.Split(new[] { Environment.NewLine }, StringSplitOptions.None));
+            // Lines may end in CR LF, the format's norm, or in a bare LF.
+            return Import(importFileContent.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None));
         }
 
         private GdtFile Import(IEnumerable<string> gdtDataLines)
