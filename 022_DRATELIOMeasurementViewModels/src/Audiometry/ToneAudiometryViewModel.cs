@@ -55,8 +55,11 @@ namespace DRATELIO.MeasurementViewModels.Audiometry
         {
             get
             {
-                yield return
-                    LanguageReader.Instance.GetString(StringIDEnum.IDS_PTA_WEBER_PROVISIONAL).ToRichString();
+                if (ThresholdMethod == ThresholdMethodEnum.WeberHotBox)
+                {
+                    yield return
+                        LanguageReader.Instance.GetString(StringIDEnum.IDS_PTA_WEBER_PROVISIONAL).ToRichString();
+                }
             }
         }
 
