@@ -51,7 +51,7 @@ namespace DRATELIO.MeasurementViewModels.Audiometry.Legend
                             case ConductionTypes.AirConductionInsert:
                                 return LanguageReader.Instance.GetString(m_hasMasked ? StringIDEnum.IDS_LEGEND_AC_MASKED : StringIDEnum.IDS_LEGEND_AC);
                            case ConductionTypes.BoneConduction:
-                                return LanguageReader.Instance.GetString(m_hasMasked ? StringIDEnum.IDS_LEGEND_AC_MASKED : StringIDEnum.IDS_LEGEND_BC);
+                                return LanguageReader.Instance.GetString(m_hasMasked ? StringIDEnum.IDS_LEGEND_BC_MASKED : StringIDEnum.IDS_LEGEND_BC);
                             case ConductionTypes.SoundField:
                                 return LanguageReader.Instance.GetString(Condition == ConditionEnum.Aided ? StringIDEnum.IDS_LEGEND_SF_AIDED : StringIDEnum.IDS_LEGEND_SF);
                             default:
