@@ -822,6 +822,11 @@ namespace DRATELIO.MeasurementViewModels
                         false,
                         false);
                     break;
+                case MeasurementTypeEnum.SpeechAudiometry:
+                case MeasurementTypeEnum.SpeechAudiometryFreiburger:
+                case MeasurementTypeEnum.QuickSinAudiometry:
+                    // Like a record without these tests: no view models, the ears' collections stay empty.
+                    break;
                 case MeasurementTypeEnum.SisiAudiometry:
                     yield return NullSisiAudiometryViewModel.Create(EarSide.Right, ConductionTypes.AirConduction);
                     break;

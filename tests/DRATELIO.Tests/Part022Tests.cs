@@ -152,5 +152,14 @@ namespace DRATELIO.Tests
                 CultureInfo.CurrentCulture = culture;
             }
         }
+
+        [Fact]
+        public void EmptyQuickSinPage_IsMadeWithoutTests()
+        {
+            // The page for a QuickSin test that is about to be made; the speech pages take the same path but draw with WPF.
+            var viewModel = new TestDataViewModel(ViewModelsLib.Enums.MeasurementTypeEnum.QuickSinAudiometry, null, null);
+
+            Assert.Empty(viewModel.BothSidesViewModel);
+        }
     }
 }
