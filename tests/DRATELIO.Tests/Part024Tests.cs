@@ -120,6 +120,24 @@ namespace DRATELIO.Tests
         }
 
         [Fact]
+        public void SpeechAndFreiburgerInOneRecord_AreBothExported()
+        {
+            Score Score() => new Score { Intensity = 65, Percentage = 80, Status = ToneAudiometryStatus.Heard };
+            var speech = new AudiometryBuilder(t => "Speech").Initialize(DateTimeOffset.Now)
+                .AddSpeechAudiometryItems(new[]
+                {
+                    new Speech { EarSide = EarSide.Right, ConductionTypes = ConductionTypes.AC, MeasurementType = SubMeasurementTypesEnum.WRS, Scores = new[] { Score() } },
+                    new Freiburger { EarSide = EarSide.Right, ConductionTypes = ConductionTypes.AC, MeasurementType = SubMeasurementTypesEnum.Freiburg_Speech, Scores = new[] { Score() } }
+                }).GetTestData().Get<IAudiometryMeasurements>();
+            var audiogram = XDocument.Parse(System.Text.Encoding.UTF8.GetString(new DratelioToNoahConverter<HIMSAAudiometricStandard>()
+                .Convert(speech).ToByteArray()).TrimStart('\uFEFF'));
+
+            // The plain word test is written without an auxiliary parameter, the Freiburger test with its own.
+            Assert.Equal(new[] { null, "Freiburger" }, audiogram.Root.Elements(Audiogram + "SpeechDiscriminationAudiogram")
+                .Select(a => (string)a.Element(Audiogram + "AudMeasurementConditions").Element(Audiogram + "StimulusAuxiliary")));
+        }
+
+        [Fact]
         public void NoahWriter_WritesPatientExportWithOneActionPerEarAndAudiogram()
         {
             var database = new VolatileDatabaseService<string>(null).CreateDatabase("volatile");

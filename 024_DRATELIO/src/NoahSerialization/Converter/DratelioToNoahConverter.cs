@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using DRATELIO.Common.TestData.Audiometry;
 using DRATELIO.Common.TestData.Enums;
@@ -78,8 +79,8 @@ namespace DRATELIO.NoahSerialization.Converter
 
             if (audiometryMeasurements.HasSpeechAudiometry)
             {
-                var speechAudiometryConverter = GetSpeechAudiometryConverter(audiometryMeasurements);
-                SetSpeechValues(noahAudiometry, speechAudiometryConverter);
+                var speechAudiometryConverters = GetSpeechAudiometryConverters(audiometryMeasurements).ToList();
+                SetSpeechValues(noahAudiometry, speechAudiometryConverters);
             }
 
             if (audiometryMeasurements.HasSisiAudiometry)
@@ -105,14 +106,14 @@ namespace DRATELIO.NoahSerialization.Converter
             return noahAudiometry;
         }
 
-        internal SpeechAudiometryConverter GetSpeechAudiometryConverter(IAudiometryMeasurements audiometryMeasurements)
+        internal IEnumerable<SpeechAudiometryConverter> GetSpeechAudiometryConverters(IAudiometryMeasurements audiometryMeasurements)
         {
             var speechGroupedByType = from p in audiometryMeasurements.SpeechAudiometries group p by p.GetType() == typeof(Freiburger);
 
             return (from speechGroup in speechGroupedByType
                     select speechGroup.Key ? 
                     new FreiburgerAudiometryConverter(speechGroup) as SpeechAudiometryConverter : 
-                    new SpeechAudiometryConverter(speechGroup)).FirstOrDefault();
+                    new SpeechAudiometryConverter(speechGroup));
         }
 
         private static void SetToneValues(HIMSAAudiometricStandard noahAudiometry, ToneAudiometryConverter toneAudiometryConverter)
@@ -122,12 +123,12 @@ namespace DRATELIO.NoahSerialization.Converter
             noahAudiometry.UncomfortableLevel = toneAudiometryConverter.CreateHimsaUncomfortableLevels().ToArray();
         }
 
-        private static void SetSpeechValues(HIMSAAudiometricStandard noahAudiometry, SpeechAudiometryConverter speechAudiometryConverter)
+        private static void SetSpeechValues(HIMSAAudiometricStandard noahAudiometry, IEnumerable<SpeechAudiometryConverter> speechAudiometryConverters)
         {
-            noahAudiometry.SpeechReceptionThresholdAudiogram = speechAudiometryConverter.CreateHimsaSpeechReceptionAudiograms().ToArray();
-            noahAudiometry.SpeechDiscriminationAudiogram = speechAudiometryConverter.CreateHimsaSpeechDiscriminationAudiograms().ToArray();
-            noahAudiometry.SpeechMostComfortableLevel = speechAudiometryConverter.CreateHimsaMostComfortableLevels().ToArray();
-            noahAudiometry.SpeechUncomfortableLevel = speechAudiometryConverter.CreateHimsaUncomfortableLevels().ToArray();
+            noahAudiometry.SpeechReceptionThresholdAudiogram = speechAudiometryConverters.SelectMany(c => c.CreateHimsaSpeechReceptionAudiograms()).ToArray();
+            noahAudiometry.SpeechDiscriminationAudiogram = speechAudiometryConverters.SelectMany(c => c.CreateHimsaSpeechDiscriminationAudiograms()).ToArray();
+            noahAudiometry.SpeechMostComfortableLevel = speechAudiometryConverters.SelectMany(c => c.CreateHimsaMostComfortableLevels()).ToArray();
+            noahAudiometry.SpeechUncomfortableLevel = speechAudiometryConverters.SelectMany(c => c.CreateHimsaUncomfortableLevels()).ToArray();
         }
     }
 }
