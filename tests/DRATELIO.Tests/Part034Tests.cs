@@ -115,6 +115,20 @@ namespace DRATELIO.Tests
         }
 
         [Fact]
+        public void ToneWithSpeech_IsSplitIntoToneAndSpeech()
+        {
+            var builder = new TestDataBuilder(_ => "Tone");
+            builder.Initialize<IAudiometryMeasurements>(Created).AddDeviceInformation(Device(DeviceEnum.MA42, "A-1"));
+            builder.AddToneAudiometryItems(new[] { new Tone { EarSide = EarSide.Right, ConductionTypes = ConductionTypes.AC, ThresholdMethod = ThresholdMethodEnum.Manual } });
+            builder.AddSpeechAudiometryItems(new[] { new Speech { EarSide = EarSide.Right } });
+
+            var parts = builder.GetTestData().Distinct().ToList();
+
+            Assert.Equal(new[] { MeasurementTypeEnum.ToneAudiometry, MeasurementTypeEnum.SpeechAudiometry }, parts.Select(t => t.GetMeasurementType()));
+            Assert.Null(parts[1].Get<IAudiometryMeasurements>().ToneAudiometries);
+        }
+
+        [Fact]
         public void OaeTestData_IsNamedAfterItsProtocol()
         {
             var hs = LanguageReader.Instance.GetString(StringIDEnum.TEXT_HS);

@@ -390,7 +390,37 @@ namespace DRATELIO.ViewModelsLib.Class {
                         || audiometryMeasurements.HasMlbAudiometry
                         || audiometryMeasurements.HasToneDecayAudiometry
                         || audiometryMeasurements.HasLangenbeckAudiometry) {
-                        yield return testData;
+                        testDataBuilder.CreateNewTestData(audiometryMeasurements.CreateDate);
+                        testDataBuilder.AddDeviceInformation(testData.DeviceInformation);
+                        if (audiometryMeasurements.HasSpeechAudiometry) {
+                            testDataBuilder.AddSpeechAudiometryItems(audiometryMeasurements.SpeechAudiometries.ToArray());
+                        }
+
+                        if (audiometryMeasurements.HasQuickSinAudiometry) {
+                            testDataBuilder.AddQuickSinAudiometryItems(audiometryMeasurements.QuickSinAudiometries.ToArray());
+                        }
+
+                        if (audiometryMeasurements.HasSisiAudiometry) {
+                            testDataBuilder.AddSisiAudiometryItems(audiometryMeasurements.SisiAudiometries.ToArray());
+                        }
+
+                        if (audiometryMeasurements.HasAblbAudiometry) {
+                            testDataBuilder.AddAblbAudiometryItems(audiometryMeasurements.AblbAudiometries.ToArray());
+                        }
+
+                        if (audiometryMeasurements.HasMlbAudiometry) {
+                            testDataBuilder.AddMlbAudiometryItems(audiometryMeasurements.MlbAudiometries.ToArray());
+                        }
+
+                        if (audiometryMeasurements.HasToneDecayAudiometry) {
+                            testDataBuilder.AddToneDecayAudiometryItems(audiometryMeasurements.ToneDecayAudiometries.ToArray());
+                        }
+
+                        if (audiometryMeasurements.HasLangenbeckAudiometry) {
+                            testDataBuilder.AddLangenbeckAudiometryItems(audiometryMeasurements.LangenbeckAudiometries.ToArray());
+                        }
+
+                        yield return testDataBuilder.GetTestData();
                     }
                 } else {
                     var oaeMeasurements = testData.Get<IOaeMeasurements>();
